@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using Ixtarix.FinanceInterface;
+using System.Windows.Forms;
+using Ixtarix.RCP.NET;                //用于数据交换的类库
+using Ixtarix.RCP;                    //类库
+
+namespace ERP.Win.VoucherMakeWin
+{
+    /// <summary>
+    /// 导出凭证并调用K3凭证编辑组件显示凭证
+    /// </summary>
+    internal static class K3Voucher
+    {
+        private static Type objK3Login = Type.GetTypeFromProgID("k3login.clslogin");
+        private static object k3LoginInstance = Activator.CreateInstance(objK3Login);
+        private static bool CheckLogin = false;
+
+
+        public static bool ShowK3Voucher(string voucherGuid)
+        {
+            bool boo = false;
+
+            if (objK3Login != null)
+            {
+                if (CheckLogin == false)
+                {
+                    CheckLogin = (bool)(objK3Login.InvokeMember("CheckLogin", BindingFlags.InvokeMethod, null, k3LoginInstance, null));
+                }
+
+                if (CheckLogin == true)
+                {
+                    Type objk3 = Type.GetTypeFromProgID("Mvedit.MVoucherEdit");
+                    if (objk3 != null)
+                    {
+                        object obj = Activator.CreateInstance(objk3);
+
+                        object[] obj1 = new object[2];
+                        obj1[0] = 2;
+                        obj1[1] = voucherGuid;
+                        objk3.InvokeMember("LoadVoucher", BindingFlags.InvokeMethod, null, obj, obj1);
+                        boo = true;
+                    }
+                }
+            }
+            return boo;
+        }
+
+        public static void Export(string facadeURL, emLinkType linkType, string voucherGuid)
+        {
+            try
+            {
+                Finance sqlVoucher = new Finance();
+                sqlVoucher.FacadeURL = facadeURL;
+                sqlVoucher.LinkType = linkType;
+                ArrayList vouchers = new ArrayList();
+                vouchers.Add(voucherGuid);
+
+                sqlVoucher.VoucherGuids = vouchers;
+
+                string msg = sqlVoucher.CreateVouchers();
+
+                if (msg.Length == 0)
+                {
+                    if (sqlVoucher.OutVoucherGuids.Count > 0)
+                    {
+                        ShowK3Voucher(sqlVoucher.OutVoucherGuids[0].ToString());
+                    }
+                    else
+                    {
+                        MessageBox.Show("导出异常,错误信息:未生成凭证！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("导出失败,错误信息:" + sqlVoucher.OutVoucherMsgs[0].ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,1329 @@
+using System;
+using System.Collections;
+using System.Data;
+
+namespace ERP.Win.VoucherMakeWin
+{
+    public partial class frmVoucherMake : Ixtarix.Common.Win.FormBase
+    {
+		private void CreateVoucherDetail(DataRow dtVchTempRow, bool blBillBody, string strQuantityText, string strText, string strForText, string fieldName, string fieldValue, bool hasNextAccount, bool IsMultiItem, string strAccountGuid, string strAccountNumber, string orgExp, double dblSumJe, double dblSL, double dblPrice, ref int intEntryID, bool blDC, ref ArrayList arySQL, ref double dblJfje, double dblJfsl, ref double dblDfje, double dblDfsl, string strBillSettle, ref double dblForJfje, ref double dblForDfje, ref double dblForSumJe)
+		{
+			if (strForText.Length == 0)
+			{
+				strForText = strText;
+			}
+			string sqlFieldValue = (fieldValue ?? string.Empty).Replace("'", "''");
+			string accountGuid = strAccountGuid;
+			if (strAccountGuid != null)
+			{
+				strAccountGuid = strAccountGuid.Replace("'", "''");
+			}
+			if (strAccountNumber != null)
+			{
+				strAccountNumber = strAccountNumber.Replace("'", "''");
+			}
+			DataSet dataSet = new DataSet();
+			DataSet dataSet2 = new DataSet();
+			bool flag = false;
+			this.AuxItem1.Item = 0;
+			this.AuxItem2.Item = 0;
+			this.AuxItem3.Item = 0;
+			this.AuxItem4.Item = 0;
+			this.AuxItem5.Item = 0;
+			this.AuxItem6.Item = 0;
+			this.AuxItem7.Item = 0;
+			this.AuxItem8.Item = 0;
+			this.AuxItem9.Item = 0;
+			this.AuxItem10.Item = 0;
+			this.AuxItem11.Item = 0;
+			this.AuxItem1.FixedField = "";
+			this.AuxItem2.FixedField = "";
+			this.AuxItem3.FixedField = "";
+			this.AuxItem4.FixedField = "";
+			this.AuxItem5.FixedField = "";
+			this.AuxItem6.FixedField = "";
+			this.AuxItem7.FixedField = "";
+			this.AuxItem8.FixedField = "";
+			this.AuxItem9.FixedField = "";
+			this.AuxItem10.FixedField = "";
+			this.AuxItem11.FixedField = "";
+			this.AuxItem1.AisID = "-1";
+			this.AuxItem2.AisID = "-1";
+			this.AuxItem3.AisID = "-1";
+			this.AuxItem4.AisID = "-1";
+			this.AuxItem5.AisID = "-1";
+			this.AuxItem6.AisID = "-1";
+			this.AuxItem7.AisID = "-1";
+			this.AuxItem8.AisID = "-1";
+			this.AuxItem9.AisID = "-1";
+			this.AuxItem10.AisID = "-1";
+			this.AuxItem11.AisID = "-1";
+			this.AuxItem1.AisName = "";
+			this.AuxItem2.AisName = "";
+			this.AuxItem3.AisName = "";
+			this.AuxItem4.AisName = "";
+			this.AuxItem5.AisName = "";
+			this.AuxItem6.AisName = "";
+			this.AuxItem7.AisName = "";
+			this.AuxItem8.AisName = "";
+			this.AuxItem9.AisName = "";
+			this.AuxItem10.AisName = "";
+			this.AuxItem11.AisName = "";
+			string text = "Select * From V_VchTemplateItem Where FID='" + this.voucherModeType + "' And FEntryID='" + dtVchTempRow["FEntryID"].ToString() + "'";
+			dataSet = ((this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", text) as DataSet));
+			flag = true;
+			this.strSelect = "";
+			this.strGroupBy = "";
+			string text2 = "";
+			if (blBillBody)
+			{
+				if (this.bbTableMX == "1")
+				{
+					text2 += ((text2.Length == 0) ? "币别" : ",币别");
+				}
+				if (this.hlTableMX == "1")
+				{
+					text2 += ((text2.Length == 0) ? "汇率" : ",汇率");
+				}
+				if (this.jldwTableMX == "1")
+				{
+					text2 += ((text2.Length == 0) ? "计量单位" : ",计量单位");
+				}
+			}
+			else
+			{
+				if (this.bbTable == "1")
+				{
+					text2 += ((text2.Length == 0) ? "币别" : ",币别");
+				}
+				if (this.hlTable == "1")
+				{
+					text2 += ((text2.Length == 0) ? "汇率" : ",汇率");
+				}
+				if (this.jldwTable == "1")
+				{
+					text2 += ((text2.Length == 0) ? "计量单位" : ",计量单位");
+				}
+			}
+			if (dataSet.Tables[0].Rows.Count > 0)
+			{
+				flag = this.CreateObjSelect(dataSet.Tables[0]);
+				if (this.strManyGroupBy.Length > 0)
+				{
+					if (this.strGroupBy.Length == 0)
+					{
+						this.strGroupBy = this.strManyGroupBy;
+					}
+					else if (!("," + this.strGroupBy + ",").Contains("," + this.strManyGroupBy + ","))
+					{
+						this.strGroupBy = this.strGroupBy + "," + this.strManyGroupBy;
+					}
+					if (this.strSelect.Length == 0)
+					{
+						this.strSelect = this.strManyGroupBy;
+					}
+					else if (!("," + this.strSelect + ",").Contains("," + this.strManyGroupBy + ","))
+					{
+						this.strSelect = this.strSelect + "," + this.strManyGroupBy;
+					}
+				}
+				if (flag)
+				{
+					string text3 = "";
+					if (this.strManyGroupBy.Length > 0)
+					{
+						if (strQuantityText.Length > 0)
+						{
+							text3 = ",SUM(" + strQuantityText + ") As SlHz";
+						}
+						if (hasNextAccount)
+						{
+							DataTable dataTable = this.browGrid.DataGrid.DataSource as DataTable;
+							if (dataTable.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
+							{
+								text2 = text2 + ((text2.Length == 0) ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
+							}
+						}
+						if (text2.Length > 0)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select ",
+                                this.strSelect,
+								",",
+								text2,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz",
+								text3,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+                                " Group By ",
+                                this.strGroupBy,
+                                ",",
+								text2,
+								" Order By ",
+								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
+								",",
+								text2
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select ",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz",
+								text3,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By ",
+								this.strGroupBy,
+								" Order By ",
+								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
+							});
+						}
+					}
+					else
+					{
+						if (blBillBody && string.IsNullOrEmpty(this.tmpTableMX))
+						{
+							this.tmpTableMX = this.tmpTable;
+						}
+						if (strQuantityText.Length > 0)
+						{
+							text3 = ",SUM(" + strQuantityText + ") As SlHz";
+						}
+						if (hasNextAccount)
+						{
+							DataTable dataTable2 = this.browGrid.DataGrid.DataSource as DataTable;
+							if (dataTable2.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
+							{
+								text2 = text2 + ((text2.Length == 0) ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
+							}
+						}
+						if (text2.Length > 0)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select ",
+								text2,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz",
+								text3,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" GROUP BY ",
+								text2
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz",
+								text3,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : "")
+							});
+						}
+					}
+				}
+				else
+				{
+					string text4 = string.Empty;
+					if (strQuantityText.Length > 0)
+					{
+						text4 = text4 + ",SUM(" + strQuantityText + ") As SlHz";
+					}
+					if (hasNextAccount)
+					{
+						if (this.dataCenterType.ToUpper() == "ORACLE")
+						{
+							if (text2.Length > 0)
+							{
+								if (strAccountGuid != strAccountNumber)
+								{
+									text = string.Concat(new string[]
+									{
+										"Select '",
+										strAccountNumber,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										") As 科目编码",
+										this.FENTRYID.ToString(),
+										",",
+										this.strSelect,
+										",",
+										text2,
+										",SUM(",
+										strForText,
+										") As ForHz,SUM(",
+										strText,
+										") As Hz ",
+										text4,
+										" From ",
+										(blBillBody ? this.tmpTableMX : this.tmpTable),
+										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+										" Group By '",
+										strAccountNumber,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										"),",
+										this.strGroupBy,
+										",",
+										text2,
+										" ORDER By ",
+										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
+										",",
+										text2
+									});
+								}
+								else
+								{
+									text = string.Concat(new string[]
+									{
+										"Select '",
+										strAccountGuid,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										") As 科目编码",
+										this.FENTRYID.ToString(),
+										",",
+										this.strSelect,
+										",",
+										text2,
+										",SUM(",
+										strForText,
+										") As ForHz,SUM(",
+										strText,
+										") As Hz ",
+										text4,
+										" From ",
+										(blBillBody ? this.tmpTableMX : this.tmpTable),
+										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+										" Group By '",
+										strAccountGuid,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										"),",
+										this.strGroupBy,
+										",",
+										text2,
+										" ORDER By ",
+										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
+										",",
+										text2
+									});
+								}
+							}
+							else if (strAccountGuid != strAccountNumber)
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz ",
+									text4,
+									" From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									this.strGroupBy,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy
+								});
+							}
+							else
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz ",
+									text4,
+									" From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									this.strGroupBy,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy
+								});
+							}
+						}
+						else if (text2.Length > 0)
+						{
+							if (strAccountGuid != strAccountNumber)
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountNumber,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)) As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz ",
+									text4,
+									" From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountNumber,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)),",
+									this.strGroupBy,
+									",",
+									text2,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
+									",",
+									text2
+								});
+							}
+							else
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountGuid,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)) As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz ",
+									text4,
+									" From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountGuid,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)),",
+									this.strGroupBy,
+									",",
+									text2,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
+									",",
+									text2
+								});
+							}
+						}
+						else if (strAccountGuid != strAccountNumber)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz ",
+								text4,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)),",
+								this.strGroupBy,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz ",
+								text4,
+								" From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)),",
+								this.strGroupBy,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy
+							});
+						}
+					}
+					else if (text2.Length > 0)
+					{
+						text = string.Concat(new string[]
+						{
+							"Select ",
+							this.strSelect,
+							",",
+							text2,
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz ",
+							text4,
+							" From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By ",
+							this.strGroupBy,
+							",",
+							text2,
+							" ORDER By ",
+							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
+							",",
+							text2
+						});
+					}
+					else
+					{
+						text = string.Concat(new string[]
+						{
+							"Select ",
+							this.strSelect,
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz ",
+							text4,
+							" From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By ",
+							this.strGroupBy,
+							" ORDER By ",
+							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
+						});
+					}
+				}
+				this.htVoucher = new Hashtable();
+				this.htVoucher["DataCenterID"] = this.dataCenterID;
+				this.htVoucher["SQL"] = text;
+				dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+				DataTable dataTable3 = dataSet2.Tables[0];
+				if (dataTable3.Rows.Count > 0)
+				{
+					if (hasNextAccount && strAccountGuid != strAccountNumber)
+					{
+						for (int i = 0; i < dataTable3.Rows.Count; i++)
+						{
+							if (dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+							{
+								string text5 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+								dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text5;
+								dataTable3.Rows[i].EndEdit();
+							}
+						}
+					}
+					if (IsMultiItem)
+					{
+						if (hasNextAccount)
+						{
+							this.CreateBillSumInfo0(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+						}
+						else
+						{
+							this.CreateBillSumInfo1(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+						}
+					}
+					else
+					{
+						this.CreateBillSumInfo(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+					}
+				}
+			}
+			else
+			{
+				DataTable dataTable2 = new DataTable();
+				if (fieldName.Length > 0)
+				{
+					text = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable) + " Where " + fieldName + "='" + sqlFieldValue + "'";
+				}
+				else
+				{
+					text = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable);
+				}
+				this.htVoucher = new Hashtable();
+				this.htVoucher["DataCenterID"] = this.dataCenterID;
+				this.htVoucher["SQL"] = text;
+				dataTable2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataTable", this.htVoucher) as DataTable);
+				string brief = this.GetBrief(orgExp, fieldName, fieldValue, dataTable2);
+				if (this.strManyGroupBy.Length > 0)
+				{
+					if (this.strGroupBy.Length == 0)
+					{
+						this.strGroupBy = this.strManyGroupBy;
+					}
+					else
+					{
+						this.strGroupBy = this.strGroupBy + "," + this.strManyGroupBy;
+					}
+					if (this.strSelect.Length == 0)
+					{
+						this.strSelect = this.strManyGroupBy;
+					}
+					else
+					{
+						this.strSelect = this.strSelect + "," + this.strManyGroupBy;
+					}
+					if (strQuantityText.Length > 0)
+					{
+						if (text2.Length > 0)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select ",
+								this.strSelect,
+								",",
+								text2,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz,SUM(",
+								strQuantityText,
+								") As SlHz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By ",
+								this.strGroupBy,
+								",",
+								text2,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
+								",",
+								text2
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select ",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz,SUM(",
+								strQuantityText,
+								") As SlHz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By ",
+								this.strGroupBy,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
+							});
+						}
+					}
+					else if (hasNextAccount)
+					{
+						if (this.dataCenterType.ToUpper() == "ORACLE")
+						{
+							if (text2.Length > 0)
+							{
+								if (strAccountGuid != strAccountNumber)
+								{
+									text = string.Concat(new string[]
+									{
+										"Select '",
+										strAccountNumber,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										") As 科目编码",
+										this.FENTRYID.ToString(),
+										",",
+										this.strSelect,
+										",",
+										text2,
+										",SUM(",
+										strForText,
+										") As ForHz,SUM(",
+										strText,
+										") As Hz From ",
+										(blBillBody ? this.tmpTableMX : this.tmpTable),
+										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+										" Group By '",
+										strAccountNumber,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										"),",
+										this.strGroupBy,
+										",",
+										text2,
+										" ORDER By ",
+										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
+										",",
+										text2
+									});
+								}
+								else
+								{
+									text = string.Concat(new string[]
+									{
+										"Select '",
+										strAccountGuid,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										") As 科目编码",
+										this.FENTRYID.ToString(),
+										",",
+										this.strSelect,
+										",",
+										text2,
+										",SUM(",
+										strForText,
+										") As ForHz,SUM(",
+										strText,
+										") As Hz From ",
+										(blBillBody ? this.tmpTableMX : this.tmpTable),
+										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+										" Group By '",
+										strAccountGuid,
+										"' || to_char(科目编码",
+										this.FENTRYID.ToString(),
+										"),",
+										this.strGroupBy,
+										",",
+										text2,
+										" ORDER By ",
+										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
+										",",
+										text2
+									});
+								}
+							}
+							else if (strAccountGuid != strAccountNumber)
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									this.strGroupBy,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy
+								});
+							}
+							else
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									this.strGroupBy,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy
+								});
+							}
+						}
+						else if (text2.Length > 0)
+						{
+							if (strAccountGuid != strAccountNumber)
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountNumber,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)) As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountNumber,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)),",
+									this.strGroupBy,
+									",",
+									text2,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
+									",",
+									text2
+								});
+							}
+							else
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountGuid,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)) As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									this.strSelect,
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountGuid,
+									"' + cast(科目编码",
+									this.FENTRYID.ToString(),
+									" as varchar(30)),",
+									this.strGroupBy,
+									",",
+									text2,
+									" ORDER By ",
+									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
+									",",
+									text2
+								});
+							}
+						}
+						else if (strAccountGuid != strAccountNumber)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)),",
+								this.strGroupBy,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								this.strSelect,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(30)),",
+								this.strGroupBy,
+								" ORDER By ",
+								(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy
+							});
+						}
+					}
+					else if (text2.Length > 0)
+					{
+						text = string.Concat(new string[]
+						{
+							"Select ",
+							this.strSelect,
+							",",
+							text2,
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By ",
+							this.strGroupBy,
+							",",
+							text2,
+							" ORDER By ",
+							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
+							",",
+							text2
+						});
+					}
+					else
+					{
+						text = string.Concat(new string[]
+						{
+							"Select ",
+							this.strSelect,
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By ",
+							this.strGroupBy,
+							" ORDER By ",
+							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
+						});
+					}
+					this.htVoucher = new Hashtable();
+					this.htVoucher["DataCenterID"] = this.dataCenterID;
+					this.htVoucher["SQL"] = text;
+					dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+					DataTable dataTable4 = dataSet2.Tables[0];
+					if (dataTable4.Rows.Count > 0)
+					{
+						if (hasNextAccount && strAccountGuid != strAccountNumber)
+						{
+							for (int i = 0; i < dataTable4.Rows.Count; i++)
+							{
+								if (dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+								{
+									string text6 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text6;
+									dataTable4.Rows[i].EndEdit();
+								}
+							}
+						}
+						this.CreateBillSumInfo2(dtVchTempRow, dataTable4, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+					}
+				}
+				else if (hasNextAccount)
+				{
+					if (this.dataCenterType.ToUpper() == "ORACLE")
+					{
+						if (text2.Length > 0)
+						{
+							if (strAccountGuid != strAccountNumber)
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									text2,
+									" ORDER By '",
+									strAccountNumber,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									text2
+								});
+							}
+							else
+							{
+								text = string.Concat(new string[]
+								{
+									"Select '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									") As 科目编码",
+									this.FENTRYID.ToString(),
+									",",
+									text2,
+									",SUM(",
+									strForText,
+									") As ForHz,SUM(",
+									strText,
+									") As Hz From ",
+									(blBillBody ? this.tmpTableMX : this.tmpTable),
+									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+									" Group By '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									text2,
+									" ORDER By '",
+									strAccountGuid,
+									"' || to_char(科目编码",
+									this.FENTRYID.ToString(),
+									"),",
+									text2
+								});
+							}
+						}
+						else if (strAccountGuid != strAccountNumber)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountNumber,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								") As 科目编码",
+								this.FENTRYID.ToString(),
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountNumber,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								") ORDER By '",
+								strAccountNumber,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								")"
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountGuid,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								") As 科目编码",
+								this.FENTRYID.ToString(),
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountGuid,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								") ORDER By '",
+								strAccountGuid,
+								"' || to_char(科目编码",
+								this.FENTRYID.ToString(),
+								")"
+							});
+						}
+					}
+					else if (text2.Length > 0)
+					{
+						if (strAccountGuid != strAccountNumber)
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								text2,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)),",
+								text2,
+								" ORDER By '",
+								strAccountNumber,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)),",
+								text2
+							});
+						}
+						else
+						{
+							text = string.Concat(new string[]
+							{
+								"Select '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)) As 科目编码",
+								this.FENTRYID.ToString(),
+								",",
+								text2,
+								",SUM(",
+								strForText,
+								") As ForHz,SUM(",
+								strText,
+								") As Hz From ",
+								(blBillBody ? this.tmpTableMX : this.tmpTable),
+								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+								" Group By '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)),",
+								text2,
+								" ORDER By '",
+								strAccountGuid,
+								"' + cast(科目编码",
+								this.FENTRYID.ToString(),
+								" as varchar(20)),",
+								text2
+							});
+						}
+					}
+					else if (strAccountGuid != strAccountNumber)
+					{
+						text = string.Concat(new string[]
+						{
+							"Select '",
+							strAccountNumber,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20)) As 科目编码",
+							this.FENTRYID.ToString(),
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By '",
+							strAccountNumber,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20)) ORDER By '",
+							strAccountNumber,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20))"
+						});
+					}
+					else
+					{
+						text = string.Concat(new string[]
+						{
+							"Select '",
+							strAccountGuid,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20)) As 科目编码",
+							this.FENTRYID.ToString(),
+							",SUM(",
+							strForText,
+							") As ForHz,SUM(",
+							strText,
+							") As Hz From ",
+							(blBillBody ? this.tmpTableMX : this.tmpTable),
+							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
+							" Group By '",
+							strAccountGuid,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20)) ORDER By '",
+							strAccountGuid,
+							"' + cast(科目编码",
+							this.FENTRYID.ToString(),
+							" as varchar(20))"
+						});
+					}
+					this.htVoucher = new Hashtable();
+					this.htVoucher["DataCenterID"] = this.dataCenterID;
+					this.htVoucher["SQL"] = text;
+					dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+					DataTable dataTable5 = dataSet2.Tables[0];
+					if (dataTable5.Rows.Count > 0)
+					{
+						if (hasNextAccount && strAccountGuid != strAccountNumber)
+						{
+							for (int i = 0; i < dataTable5.Rows.Count; i++)
+							{
+								if (dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+								{
+									string text7 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text7;
+									dataTable5.Rows[i].EndEdit();
+								}
+							}
+						}
+						this.CreateBillSumInfo2(dtVchTempRow, dataTable5, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+					}
+				}
+				else
+				{
+					this.CreateVoucherDetailInfo(blBillBody, strQuantityText, strForText, strText, fieldName, fieldValue, dblSumJe, dblSL, dblPrice, ref intEntryID, brief, accountGuid, blDC, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+				}
+			}
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace ERP.Win.FinanceCheckTable
+{
+    public partial class frmViewXML : Form
+    {
+        public frmViewXML()
+        {
+            InitializeComponent();
+        }
+    }
+}

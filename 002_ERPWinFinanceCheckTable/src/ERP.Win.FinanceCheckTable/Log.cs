@@ -1,0 +1,9 @@
+namespace ERP.Win.FinanceCheckTable
+{
+    class Log
+    {
+        public Log()
+        {
+        }
+    }
+}
