@@ -4,7 +4,7 @@ using System.Data;
 
 namespace ERP.Win.VoucherMakeWin
 {
-    public partial class frmVoucherMake : Ixtarix.Common.Win.FormBase
+    public partial class frmVoucherMake : Romens.Common.Win.FormBase
     {
 		private void CreateVoucherDetail(DataRow dtVchTempRow, bool blBillBody, string strQuantityText, string strText, string strForText, string fieldName, string fieldValue, bool hasNextAccount, bool IsMultiItem, string strAccountGuid, string strAccountNumber, string orgExp, double dblSumJe, double dblSL, double dblPrice, ref int intEntryID, bool blDC, ref ArrayList arySQL, ref double dblJfje, double dblJfsl, ref double dblDfje, double dblDfsl, string strBillSettle, ref double dblForJfje, ref double dblForDfje, ref double dblForSumJe)
 		{
@@ -70,7 +70,7 @@ namespace ERP.Win.VoucherMakeWin
 			this.AuxItem10.AisName = "";
 			this.AuxItem11.AisName = "";
 			string text = "Select * From V_VchTemplateItem Where FID='" + this.voucherModeType + "' And FEntryID='" + dtVchTempRow["FEntryID"].ToString() + "'";
-			dataSet = ((this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", text) as DataSet));
+			dataSet = ((this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", text) as DataSet));
 			flag = true;
 			this.strSelect = "";
 			this.strGroupBy = "";
@@ -590,7 +590,7 @@ namespace ERP.Win.VoucherMakeWin
 				this.htVoucher = new Hashtable();
 				this.htVoucher["DataCenterID"] = this.dataCenterID;
 				this.htVoucher["SQL"] = text;
-				dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+				dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
 				DataTable dataTable3 = dataSet2.Tables[0];
 				if (dataTable3.Rows.Count > 0)
 				{
@@ -600,7 +600,7 @@ namespace ERP.Win.VoucherMakeWin
 						{
 							if (dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 							{
-								string text5 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+								string text5 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
 								dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text5;
 								dataTable3.Rows[i].EndEdit();
 							}
@@ -637,7 +637,7 @@ namespace ERP.Win.VoucherMakeWin
 				this.htVoucher = new Hashtable();
 				this.htVoucher["DataCenterID"] = this.dataCenterID;
 				this.htVoucher["SQL"] = text;
-				dataTable2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataTable", this.htVoucher) as DataTable);
+				dataTable2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", this.htVoucher) as DataTable);
 				string brief = this.GetBrief(orgExp, fieldName, fieldValue, dataTable2);
 				if (this.strManyGroupBy.Length > 0)
 				{
@@ -1023,7 +1023,7 @@ namespace ERP.Win.VoucherMakeWin
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
 					this.htVoucher["SQL"] = text;
-					dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+					dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
 					DataTable dataTable4 = dataSet2.Tables[0];
 					if (dataTable4.Rows.Count > 0)
 					{
@@ -1033,7 +1033,7 @@ namespace ERP.Win.VoucherMakeWin
 							{
 								if (dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 								{
-									string text6 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									string text6 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
 									dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text6;
 									dataTable4.Rows[i].EndEdit();
 								}
@@ -1300,7 +1300,7 @@ namespace ERP.Win.VoucherMakeWin
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
 					this.htVoucher["SQL"] = text;
-					dataSet2 = (this.objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
+					dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
 					DataTable dataTable5 = dataSet2.Tables[0];
 					if (dataTable5.Rows.Count > 0)
 					{
@@ -1310,7 +1310,7 @@ namespace ERP.Win.VoucherMakeWin
 							{
 								if (dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 								{
-									string text7 = this.objSystem.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									string text7 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
 									dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text7;
 									dataTable5.Rows[i].EndEdit();
 								}

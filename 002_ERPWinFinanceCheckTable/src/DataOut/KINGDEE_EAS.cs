@@ -8,7 +8,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 {
     public partial class KINGDEE_EAS : IDataOut
     {
-        private Ixtarix.RCP.NET.NetAccesser facade = null;
+        private Romens.RCP.NET.NetAccesser facade = null;
         private string orgCode = string.Empty;
         private string path1 = string.Empty;
         private string path2 = string.Empty;
@@ -18,9 +18,9 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         private bool blLocal = false;
         private ERP.Facade.VoucherFacade.LocalVoucher local = new ERP.Facade.VoucherFacade.LocalVoucher();
 
-        public KINGDEE_EAS(string facadeUrl, Ixtarix.RCP.NET.emLinkType linkType, System.Collections.Hashtable ht)
+        public KINGDEE_EAS(string facadeUrl, Romens.RCP.NET.emLinkType linkType, System.Collections.Hashtable ht)
         {
-            facade = new Ixtarix.RCP.NET.NetAccesser(facadeUrl, linkType);
+            facade = new Romens.RCP.NET.NetAccesser(facadeUrl, linkType);
             orgCode = ht["OrgCode"] as string;
             path1 = ht["Path1"] as string;
             path2 = ht["Path2"] as string;
@@ -40,7 +40,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                 Hashtable ht = new Hashtable();
 
-                object o = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetVoucherValue", sql) as string;
+                object o = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherValue", sql) as string;
                 if (o == null || o == DBNull.Value) o = "";
                 if (o.ToString().Trim().Length == 0)
                 {
@@ -54,7 +54,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 ht.Clear();
                 ht["DataCenterID"] = DataCenterID;
                 ht["SQL"] = sql;
-                DataTable resultDt = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable resultDt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "GetDataTable", ht) as DataTable;
                 if (facade.HasError)
                 {
@@ -71,7 +71,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 ht1.Add("path2", path2);
                 ht1.Add("BaseDataType", "sup");
 
-                string strValue = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
+                string strValue = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
                     as string;
                 if (strValue == "1")
                     blLocal = true;
@@ -81,7 +81,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 string str = string.Empty;
 
                 sql = "SELECT TJBH FROM ExportSupplier";
-                DataTable dtTjbh = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable dtTjbh = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "ExecQuery", sql) as DataTable;
                 ht1.Add("DataFilterTable", dtTjbh);
 
@@ -91,7 +91,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 }
                 else
                 {
-                    str = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                    str = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                         "EasBaseDataOut", ht1) as string;
 
                     if (facade.HasError)
@@ -143,7 +143,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 sql = "SELECT SELECTSQL FROM DataQueryDefine WHERE Guid='EASCUSTOMOUT'";
                 Hashtable ht = new Hashtable();
 
-                object o = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetVoucherValue", sql) as string;
+                object o = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherValue", sql) as string;
                 if (o == null || o == DBNull.Value) o = "";
                 if (o.ToString().Trim().Length == 0)
                 {
@@ -157,7 +157,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 ht.Clear();
                 ht["DataCenterID"] = DataCenterID;
                 ht["SQL"] = sql;
-                DataTable resultDt = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable resultDt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "GetDataTable", ht) as DataTable;
                 if (facade.HasError)
                 {
@@ -174,7 +174,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 ht1.Add("path2", path2);
                 ht1.Add("BaseDataType", "cus");
 
-                string strValue = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
+                string strValue = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
                     as string;
                 if (strValue == "1")
                     blLocal = true;
@@ -184,7 +184,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 string str = string.Empty;
 
                 sql = "SELECT TJBH FROM ExportCustomer";
-                DataTable dtTjbh = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable dtTjbh = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "ExecQuery", sql) as DataTable;
                 ht1.Add("DataFilterTable", dtTjbh);
 
@@ -194,7 +194,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 }
                 else
                 {
-                    str = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                    str = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                         "EasBaseDataOut", ht1) as string;
 
                     if (facade.HasError)

@@ -7,11 +7,11 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 {
     class KINGDEE_K3 : IDataOut
     {
-        private Ixtarix.RCP.NET.NetAccesser facade = null;
+        private Romens.RCP.NET.NetAccesser facade = null;
 
-        public KINGDEE_K3(string facadeUrl, Ixtarix.RCP.NET.emLinkType linkType)
+        public KINGDEE_K3(string facadeUrl, Romens.RCP.NET.emLinkType linkType)
         {
-            facade = new Ixtarix.RCP.NET.NetAccesser(facadeUrl, linkType);
+            facade = new Romens.RCP.NET.NetAccesser(facadeUrl, linkType);
         }
 
         public string ConnStr { get; set; }
@@ -33,7 +33,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     "left join t_supplier b on a.fitemid=b.fitemid where a.fitemclassid=8 order by a.fnumber";
 
                 ht["QueryInfo"] = sql;
-                DataTable dtBase = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                DataTable dtBase = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
 
                 for (int i = 0; i < rowList.Count; i++)
                 {
@@ -45,7 +45,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         sql = "Select Max(fitemid) as maxid from t_item";
                         ht["ConnStr"] = ConnStr;
                         ht["QueryInfo"] = sql;
-                        object obj = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
+                        object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
                             continue;
@@ -65,7 +65,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         int parentId = 0;
                         string parentFullName = string.Empty;
 
-                        DataTable dtParent = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                        DataTable dtParent = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                         if (dtParent.Rows.Count > 0)
                         {
                             parentId = Convert.ToInt32(dtParent.Rows[0]["fitemid"]);
@@ -96,7 +96,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                             ht["QueryInfo"] = sql;
                             int iItemid = -100;
 
-                            DataTable dt = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                            DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                             if (dt.Rows.Count > 0)
                             {
                                 iItemid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
@@ -112,7 +112,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                     ht["ConnStr"] = ConnStr;
                     ht["QueryInfo"] = ar;
-                    msg = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
+                    msg = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
                     if (msg.Length > 0)
                     {
                         result = result + "\r\n" + msg;
@@ -142,7 +142,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     "left join t_Organization b on a.fitemid=b.fitemid where a.fitemclassid=1 order by a.fnumber";
 
                 ht["QueryInfo"] = sql;
-                DataTable dtBase = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                DataTable dtBase = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
 
                 for (int i = 0; i < rowList.Count; i++)
                 {
@@ -154,7 +154,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         sql = "Select Max(fitemid) as maxid from t_item";
                         ht["ConnStr"] = ConnStr;
                         ht["QueryInfo"] = sql;
-                        object obj = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
+                        object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
                             continue;
@@ -174,7 +174,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         int parentId = 0;
                         string parentFullName = string.Empty;
 
-                        DataTable dtParent = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                        DataTable dtParent = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                         if (dtParent.Rows.Count > 0)
                         {
                             parentId = Convert.ToInt32(dtParent.Rows[0]["fitemid"]);
@@ -205,7 +205,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                             ht["QueryInfo"] = sql;
                             int iItemid = -100;
 
-                            DataTable dt = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                            DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                             if (dt.Rows.Count > 0)
                             {
                                 iItemid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
@@ -220,7 +220,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     }
 
                     ht["QueryInfo"] = ar;
-                    msg = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
+                    msg = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
                     if (msg.Length > 0)
                     {
                         result = result + "\r\n" + msg;
@@ -251,7 +251,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                 ht["QueryInfo"] = sql;
 
-                DataTable dtBase = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                DataTable dtBase = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
 
                 for (int i = 0; i < rowList.Count; i++)
                 {
@@ -262,7 +262,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     {
                         sql = "Select Max(fitemid) as maxid from t_item";
                         ht["QueryInfo"] = sql;
-                        object obj = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
+                        object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
                             continue;
@@ -280,7 +280,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         int parentId = 0;
                         string parentFullName = string.Empty;
 
-                        DataTable dtParent = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                        DataTable dtParent = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                         if (dtParent.Rows.Count > 0)
                         {
                             parentId = Convert.ToInt32(dtParent.Rows[0]["fitemid"]);
@@ -309,7 +309,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                             ht["QueryInfo"] = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + code.Replace("'", "''") + "'";
                             int iItemid = -100;
 
-                            DataTable dt = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+                            DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
                             if (dt.Rows.Count > 0)
                             {
                                 iItemid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
@@ -327,7 +327,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     }
 
                     ht["QueryInfo"] = ar;
-                    msg = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
+                    msg = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", ht).ToString();
                     if (msg.Length > 0)
                     {
                         result = result + "\r\n" + msg;

@@ -8,7 +8,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 {
     class UFIDA_TT : IDataOut
     {
-        private Ixtarix.RCP.NET.NetAccesser facade = null;
+        private Romens.RCP.NET.NetAccesser facade = null;
         public string ConnStr { get; set; }
         public string DataBaseType { get; set; }
 
@@ -16,16 +16,16 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         private bool blLocal = false;
         private ERP.Facade.VoucherFacade.LocalVoucher local = new ERP.Facade.VoucherFacade.LocalVoucher();
 
-        public UFIDA_TT(string facadeUrl, Ixtarix.RCP.NET.emLinkType linkType)
+        public UFIDA_TT(string facadeUrl, Romens.RCP.NET.emLinkType linkType)
         {
-            facade = new Ixtarix.RCP.NET.NetAccesser(facadeUrl, linkType);
+            facade = new Romens.RCP.NET.NetAccesser(facadeUrl, linkType);
         }
 
         public string OutSupplier(List<DataRow> rowList)
         {
             try
             {
-                string strValue = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
+                string strValue = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
                     as string;
                 if (strValue == "1")
                     blLocal = true;
@@ -35,7 +35,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 string str = string.Empty;
 
                 string sql = "SELECT TJBH FROM ExportSupplier";
-                DataTable dtTjbh = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable dtTjbh = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "ExecQuery", sql) as DataTable;
 
                 Hashtable ht = new Hashtable();
@@ -49,7 +49,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 }
                 else
                 {
-                    str = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                    str = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                         "TTBaseDataOut", ht) as string;
                     if (facade.HasError)
                     {
@@ -74,7 +74,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         {
             try
             {
-                string strValue = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
+                string strValue = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode")
                     as string;
                 if (strValue == "1")
                     blLocal = true;
@@ -84,7 +84,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 string str = string.Empty;
 
                 string sql = "SELECT TJBH FROM ExportCustomer";
-                DataTable dtTjbh = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                DataTable dtTjbh = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                     "ExecQuery", sql) as DataTable;
 
                 Hashtable ht = new Hashtable();
@@ -98,7 +98,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 }
                 else
                 {
-                    str = facade.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid,
+                    str = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid,
                         "TTBaseDataOut", ht) as string;
                     if (facade.HasError)
                     {

@@ -6,12 +6,12 @@ using System.Text;
 using System.Linq;
 using System.Resources;
 using ERP.Facade.VoucherFacade;
-using Ixtarix.Common;
-using Ixtarix.Common.Export;
-using Ixtarix.Common.Module.RCP;
-using Ixtarix.Common.Win.WinReport;
-using Ixtarix.Common.Win;
-using Ixtarix.RCP.NET;
+using Romens.Common;
+using Romens.Common.Export;
+using Romens.Common.Module.RCP;
+using Romens.Common.Win.WinReport;
+using Romens.Common.Win;
+using Romens.RCP.NET;
 namespace ERP.Win.FinanceCheckTable
 {
     public partial class frmDataImport : FormBase

@@ -1,12 +1,12 @@
 using DevExpress.XtraGrid;
-using Ixtarix.Common.Win;
+using Romens.Common.Win;
 using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using Ixtarix.RCP.NET;
-using Ixtarix.Common;
+using Romens.RCP.NET;
+using Romens.Common;
 
 namespace ERP.Win.VchTemplate
 {
@@ -18,7 +18,7 @@ namespace ERP.Win.VchTemplate
         private Button btnExit;
         private Button btnCode;
         private Button btnQuery;
-        private Ixtarix.Common.Win.Controls.BrowGrid browGrid1;
+        private Romens.Common.Win.Controls.BrowGrid browGrid1;
         private Button btnLBBM;
         private Button btnKMBM;
         private RadioButton rbEmp;
@@ -42,7 +42,7 @@ namespace ERP.Win.VchTemplate
         {
             NetAccesser accesser = new NetAccesser(facadeURL, linkType);
             string sql = "SELECT GUID,CODE,NAME,FTYPE,CONNSTRING,ORGCODE FROM VOUCHERINTERFACESETTING ORDER BY CODE";
-            DataTable dtComboSource = accesser.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetVoucherSetting", sql) as DataTable;
+            DataTable dtComboSource = accesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherSetting", sql) as DataTable;
             this.cmbJKFA.DisplayMember = "NAME";
             this.cmbJKFA.ValueMember = "GUID";
             this.cmbJKFA.DataSource = dtComboSource;
@@ -118,7 +118,7 @@ namespace ERP.Win.VchTemplate
             }
             DataTable dt = new DataTable();
             NetAccesser na = new NetAccesser(this.facadeURL, linkType);
-            dt = na.DoPostBack("RCP", Ixtarix.Common.PublicString.UserGuid, "GetDataTable", sql) as DataTable;
+            dt = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", sql) as DataTable;
             browGrid1.advGridView.Columns.Clear();
             this.browGrid1.BoundToDataTable(dt);
             browGrid1.advGridView.BestFitColumns();
@@ -208,7 +208,7 @@ namespace ERP.Win.VchTemplate
             this.btnCode = new System.Windows.Forms.Button();
             this.rbKH = new System.Windows.Forms.RadioButton();
             this.rbGYS = new System.Windows.Forms.RadioButton();
-            this.browGrid1 = new Ixtarix.Common.Win.Controls.BrowGrid();
+            this.browGrid1 = new Romens.Common.Win.Controls.BrowGrid();
             this.pnlTitle.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -334,7 +334,7 @@ namespace ERP.Win.VchTemplate
             this.browGrid1.FacadeURL = "";
             this.browGrid1.IsAllowSelected = false;
             this.browGrid1.KeyField = "";
-            this.browGrid1.LinkType = Ixtarix.RCP.NET.emLinkType.Tcp;
+            this.browGrid1.LinkType = Romens.RCP.NET.emLinkType.Tcp;
             this.browGrid1.Location = new System.Drawing.Point(0, 44);
             this.browGrid1.Name = "browGrid1";
             this.browGrid1.NetInfo = "";

@@ -2,12 +2,12 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Ixtarix.Common;
-using Ixtarix.RCP.NET;
+using Romens.Common;
+using Romens.RCP.NET;
 
 namespace ERP.Win.VchTemplate
 {
-    public partial class frmNewTemplate : Ixtarix.Common.Win.FormBase
+    public partial class frmNewTemplate : Romens.Common.Win.FormBase
     {
         public ButtonTypeEnum ButtonStatus { get { return buttonStatus; } set { buttonStatus = value; } }
         ButtonTypeEnum buttonStatus = ButtonTypeEnum.None;

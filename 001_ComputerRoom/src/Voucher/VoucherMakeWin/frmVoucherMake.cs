@@ -1,13 +1,13 @@
 using System;
 using System.Data;
-using Ixtarix.RCP.NET;
-using Ixtarix.Common;
+using Romens.RCP.NET;
+using Romens.Common;
 using System.Windows.Forms;
 using System.Collections;
 
 namespace ERP.Win.VoucherMakeWin
 {
-    public partial class frmVoucherMake : Ixtarix.Common.Win.FormBase
+    public partial class frmVoucherMake : Romens.Common.Win.FormBase
     {
         /// <summary>
         /// 转义SQL字符串值中的单引号

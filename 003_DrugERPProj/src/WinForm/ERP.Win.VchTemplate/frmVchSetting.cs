@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Windows.Forms;
 using Romens.Common.Win;
 using Romens.Common.Win.Controls;
-using Romens.Common.Win.IBase;
 using Romens.RCP.NET;
 
 namespace ERP.Win.VchTemplate
@@ -233,7 +233,7 @@ namespace ERP.Win.VchTemplate
                 htData = GetVch(browGrid.advGridView.GetSelectedRows()[0]);
 
                 NetAccesser netAccesser = new NetAccesser(facadeURL, linkType);
-                htData.Add("vch", htData);
+                htData.Add("vch", htData.Clone());
                 htData.Add("type", 2);
                 string errResult = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "UpdateVch", htData).ToString();
                 if (errResult.Length > 0)

@@ -19,13 +19,13 @@ namespace ERP.Win.VoucherMakeWin
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmFilter));
             this.tabFilter = new System.Windows.Forms.TabControl();
             this.pageCondition = new System.Windows.Forms.TabPage();
-            this.txtEndDate = new Ixtarix.Common.Win.Controls.RmDateTime();
-            this.txtStartDate = new Ixtarix.Common.Win.Controls.RmDateTime();
+            this.txtEndDate = new Romens.Common.Win.Controls.RmDateTime();
+            this.txtStartDate = new Romens.Common.Win.Controls.RmDateTime();
             this.txtAuditing = new System.Windows.Forms.ComboBox();
             this.lblAuditing = new System.Windows.Forms.Label();
             this.txtTime = new System.Windows.Forms.ComboBox();
             this.lblTime = new System.Windows.Forms.Label();
-            this.winFilter1 = new Ixtarix.Common.Win.Controls.WinFilter();
+            this.winFilter1 = new Romens.Common.Win.Controls.WinFilter();
             this.pageOrder = new System.Windows.Forms.TabPage();
             this.btnDelete = new System.Windows.Forms.Button();
             this.btnDownMove = new System.Windows.Forms.Button();
@@ -183,7 +183,7 @@ namespace ERP.Win.VoucherMakeWin
             // 
             this.winFilter1.Edition = "Other";
             this.winFilter1.FilterDescription = "";
-            this.winFilter1.FilterDescriptionType = Ixtarix.Common.Win.Controls.FilterType.Relation;
+            this.winFilter1.FilterDescriptionType = Romens.Common.Win.Controls.FilterType.Relation;
             this.winFilter1.ForUltraGrid = false;
             this.winFilter1.Location = new System.Drawing.Point(6, 6);
             this.winFilter1.Name = "winFilter1";
@@ -517,7 +517,7 @@ namespace ERP.Win.VoucherMakeWin
         private System.Windows.Forms.TabPage pageCondition;
         private System.Windows.Forms.TabPage pageOrder;
         private System.Windows.Forms.TabPage pageGridSet;
-        private Ixtarix.Common.Win.Controls.WinFilter winFilter1;
+        private Romens.Common.Win.Controls.WinFilter winFilter1;
         private System.Windows.Forms.ComboBox txtTime;
         private System.Windows.Forms.Label lblTime;
         private System.Windows.Forms.ComboBox txtAuditing;
@@ -538,8 +538,8 @@ namespace ERP.Win.VoucherMakeWin
         private FarPoint.Win.Spread.SheetView gridShowHidden_Sheet1;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
-        private Ixtarix.Common.Win.Controls.RmDateTime txtEndDate;
-        private Ixtarix.Common.Win.Controls.RmDateTime txtStartDate;
+        private Romens.Common.Win.Controls.RmDateTime txtEndDate;
+        private Romens.Common.Win.Controls.RmDateTime txtStartDate;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ToolStrip toolStrip;
         private System.Windows.Forms.ToolStripButton btnSave;

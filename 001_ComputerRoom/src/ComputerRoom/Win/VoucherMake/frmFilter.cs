@@ -3,10 +3,10 @@ using System.Collections;
 using System.Data;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using Ixtarix.Common;
-using Ixtarix.Common.Win;
-using Ixtarix.Common.Win.Controls;
-using Ixtarix.RCP.NET;
+using Romens.Common;
+using Romens.Common.Win;
+using Romens.Common.Win.Controls;
+using Romens.RCP.NET;
 
 namespace ERP.Win.VoucherMakeWin
 {

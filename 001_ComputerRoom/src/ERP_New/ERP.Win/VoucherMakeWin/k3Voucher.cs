@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
 using System.Reflection;
-using Ixtarix.FinanceInterface;
+using Romens.FinanceInterface;
 using System.Windows.Forms;
-using Ixtarix.RCP.NET;                //用于数据交换的类库
-using Ixtarix.RCP;                    //类库
+using Romens.RCP.NET;                //用于数据交换的类库
+using Romens.RCP;                    //类库
 
 namespace ERP.Win.VoucherMakeWin
 {

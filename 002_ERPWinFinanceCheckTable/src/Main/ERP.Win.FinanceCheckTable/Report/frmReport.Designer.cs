@@ -52,7 +52,7 @@ namespace ERP.Win.FinanceCheckTable
             this.toolStatusMain = new System.Windows.Forms.ToolStripStatusLabel();
             this.lblTime = new System.Windows.Forms.ToolStripStatusLabel();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.winReport1 = new Ixtarix.Common.Win.Controls.WinReport();
+            this.winReport1 = new Romens.Common.Win.Controls.WinReport();
             this.toolStrip.SuspendLayout();
             this.statusStrip.SuspendLayout();
             this.SuspendLayout();
@@ -258,7 +258,7 @@ namespace ERP.Win.FinanceCheckTable
             this.winReport1.DsSet = null;
             this.winReport1.FacadeURL = "";
             this.winReport1.IsSaveDataBase = true;
-            this.winReport1.LinkType = Ixtarix.RCP.NET.emLinkType.Unknown;
+            this.winReport1.LinkType = Romens.RCP.NET.emLinkType.Unknown;
             this.winReport1.Location = new System.Drawing.Point(0, 78);
             this.winReport1.Name = "winReport1";
             this.winReport1.NetInfo = "";
@@ -319,7 +319,7 @@ namespace ERP.Win.FinanceCheckTable
         private System.Windows.Forms.ToolStripStatusLabel toolStatusMain;
         private System.Windows.Forms.ToolStripStatusLabel lblTime;
         private System.Windows.Forms.Panel panel1;
-        private Ixtarix.Common.Win.Controls.WinReport winReport1;
+        private Romens.Common.Win.Controls.WinReport winReport1;
 
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Ixtarix.Common.Win;
-using Ixtarix.RCP.NET;
+using Romens.Common.Win;
+using Romens.RCP.NET;
 using ERP.Win.FinanceCheck;
 namespace ERP.Win.FinanceCheckTable
 {
@@ -309,7 +309,7 @@ namespace ERP.Win.FinanceCheckTable
                 Hashtable HsInfo = new Hashtable();
                 HsInfo.Add("RightModelGuid", RightModelGuid);
                 HsInfo.Add("IsOperatorCode", false);
-                object o = access.DoPostBack("Right", Ixtarix.Common.PublicString.UserGuid, "GetOperatorRightString", HsInfo);
+                object o = access.DoPostBack("Right", Romens.Common.PublicString.UserGuid, "GetOperatorRightString", HsInfo);
                 if (access.HasError)
                 {
                     this.ShowMessage(access.Error.Message);

@@ -4,16 +4,16 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
-using Ixtarix.Common.Win.Bars;
-using Ixtarix.Common.Win.Basic.Controls;
-using Ixtarix.Common.Win.WinReport;
-using Ixtarix.Common.Win;
-using Ixtarix.Common;
+using Romens.Common.Win.Bars;
+using Romens.Common.Win.Basic.Controls;
+using Romens.Common.Win.WinReport;
+using Romens.Common.Win;
+using Romens.Common;
 using ERP.Facade.VoucherFacade;
 using DevExpress.XtraGrid.Columns;
 
-using Ixtarix.RCP.NET;
-using Ixtarix.RCP;
+using Romens.RCP.NET;
+using Romens.RCP;
 
 namespace ERP.Win.FinanceCheckTable
 {

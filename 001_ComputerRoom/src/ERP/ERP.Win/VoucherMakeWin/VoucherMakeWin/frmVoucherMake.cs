@@ -2,12 +2,12 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections;
-using Ixtarix.Common;
-using Ixtarix.Common.Win;
+using Romens.Common;
+using Romens.Common.Win;
 using FarPoint.Win.Spread;
 
-using Ixtarix.RCP.NET;
-using Ixtarix.FinanceInterface;
+using Romens.RCP.NET;
+using Romens.FinanceInterface;
 
 namespace ERP.Win.VoucherMakeWin
 {
@@ -94,7 +94,7 @@ namespace ERP.Win.VoucherMakeWin
             htVoucher = new System.Collections.Hashtable();
             htVoucher["DataCenterID"] = dataCenterID;
             htVoucher["SQL"] = strSQL;
-            dsTemp = objSystem.DoPostBack("Voucher", Ixtarix.Common.PublicString.UserGuid, "GetDataSet", htVoucher) as DataSet;
+            dsTemp = objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", htVoucher) as DataSet;
             dtTemp = dsTemp.Tables[0];
             for (int j = 0; j < dtTemp.Rows.Count; j++)
             {

@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using Ixtarix.RCP.NET;
-using Ixtarix.Common;
+using Romens.RCP.NET;
+using Romens.Common;
 
 namespace ERP.Win.VoucherMakeWin
 {

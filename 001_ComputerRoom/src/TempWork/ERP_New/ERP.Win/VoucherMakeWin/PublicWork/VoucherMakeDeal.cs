@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Collections;
 using System.Collections.Generic;
-using Ixtarix.FinanceInterface;
-using Ixtarix.Common;
-using Ixtarix.RCP.NET;
+using Romens.FinanceInterface;
+using Romens.Common;
+using Romens.RCP.NET;
 using System.Text;
 using System.Windows.Forms;
 

@@ -3,9 +3,9 @@ using System.Collections;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Ixtarix.Common;
-using Ixtarix.Common.Win;
-using Ixtarix.RCP.NET;
+using Romens.Common;
+using Romens.Common.Win;
+using Romens.RCP.NET;
 using ERP.Facade.VoucherFacade;
 
 namespace ERP.Win.FinanceCheckTable

@@ -1,0 +1,78 @@
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+using Romens.Common;
+using Romens.RCP.NET;
+
+namespace ERP
+{
+    /// <summary>
+    /// 程序入口: 按设置登录, 打开模块窗口列表; "ERP.Finance.exe 窗口名" 直接打开该窗口
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// 模块: 标题, 窗口类, 窗口参数, 权限模块
+        /// </summary>
+        public static readonly string[,] Modules = {
+            { "凭证模板定义", "ERP.Win.VchTemplate.frmVchSetting", "", "VchSetting" } };
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            SignIn();
+            Application.EnableVisualStyles();
+            if (args.Length > 0)
+            {
+                Application.Run(CreateForm(args[0]));
+            }
+            else
+            {
+                Application.Run(new frmLauncher());
+            }
+        }
+
+        /// <summary>
+        /// 按设置登录
+        /// </summary>
+        public static void SignIn()
+        {
+            OperatorInfo info = new OperatorInfo();
+            info.userGuid = Setting("userGuid");
+            info.userCode = Setting("userCode");
+            info.userName = Setting("userName");
+            info.orgGuid = Setting("orgGuid");
+            info.orgCode = Setting("orgCode");
+            info.orgName = Setting("orgName");
+            info.facadeURL = Setting("FacadeURL");
+            info.linkType = (emLinkType)Enum.Parse(typeof(emLinkType), Setting("LinkType") == "" ? "LocalHost" : Setting("LinkType"));
+            info.DBType = Setting("DBType") == "" ? "SQLSERVER" : Setting("DBType");
+            PublicString.OperatorInfo = info;
+        }
+
+        private static string Setting(string key)
+        {
+            return ConfigurationManager.AppSettings[key] ?? "";
+        }
+
+        /// <summary>
+        /// 宿主的部分: 建立模块窗口(按标题、类名或全名), 交给它服务地址、连接方式、参数和权限模块
+        /// </summary>
+        public static Romens.Common.Win.FormBase CreateForm(string name)
+        {
+            for (int i = 0; i < Modules.GetLength(0); i++)
+            {
+                string typeName = Modules[i, 1];
+                if (name != Modules[i, 0] && name != typeName && name != typeName.Substring(typeName.LastIndexOf('.') + 1))
+                    continue;
+                Romens.Common.Win.FormBase form = (Romens.Common.Win.FormBase)Activator.CreateInstance(typeof(Program).Assembly.GetType(typeName, true));
+                form.FacadeURL = PublicString.OperatorInfo.facadeURL;
+                form.LinkType = PublicString.OperatorInfo.linkType;
+                form.FormParas = Modules[i, 2];
+                form.RightModelGuid = Modules[i, 3];
+                return form;
+            }
+            throw new ArgumentException("没有这个窗口: " + name);
+        }
+    }
+}

@@ -1,0 +1,155 @@
+// Stand-in for the database servers (SQL Server, Oracle, Access): SQLite files through Mono.Data.Sqlite.
+// A connection string names the file ("Data Source=..."); a missing ERP database is created from the
+// program's schema script (ERP.sql) and the sample rows of stubs/sample.sql. The SQL that the project writes
+// in either dialect is accepted: the functions it calls are registered (SqlFunctions.cs) and the few
+// constructs SQLite lacks are rewritten (Dialect).
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace DatabaseServer
+{
+    public class SqlDatabase
+    {
+        private static string erpConnectionString;
+        private readonly string path;
+        private readonly string[] createScripts;
+
+        static SqlDatabase()
+        {
+            SqlFunctions.Register();
+        }
+
+        public SqlDatabase(string connectionString, params string[] createScripts)
+        {
+            path = FileOf(connectionString);
+            this.createScripts = createScripts;
+        }
+
+        /// <summary>The ERP database's connection: the settings' connection string "ERP", unless set here.</summary>
+        public static string ErpConnectionString
+        {
+            get
+            {
+                if (erpConnectionString == null)
+                {
+                    ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["ERP"];
+                    erpConnectionString = setting == null ? "Data Source=erp.db" : setting.ConnectionString;
+                }
+                return erpConnectionString;
+            }
+            set { erpConnectionString = value; }
+        }
+
+        public static SqlDatabase Erp
+        {
+            get { return new SqlDatabase(ErpConnectionString, InBaseDirectory("ERP.sql"), InBaseDirectory("sample.sql")); }
+        }
+
+        public static string InBaseDirectory(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+        }
+
+        /// <summary>The file named by "Data Source=" (or by the whole string); relative to the program's folder.</summary>
+        public static string FileOf(string connectionString)
+        {
+            Match m = Regex.Match(connectionString ?? "", @"(?:Data Source|DataSource|Server)\s*=\s*([^;]+)", RegexOptions.IgnoreCase);
+            string file = (m.Success ? m.Groups[1].Value : connectionString ?? "").Trim();
+            if (file.Length == 0)
+                throw new ArgumentException("连接字符串没有指定数据库文件: " + connectionString);
+            return Path.IsPathRooted(file) ? file : InBaseDirectory(file);
+        }
+
+        public SqliteConnection Open()
+        {
+            bool create = !File.Exists(path);
+            SqliteConnection conn = new SqliteConnection("Data Source=" + path + ";Version=3");
+            conn.Open();
+            if (create)
+            {
+                foreach (string script in createScripts)
+                {
+                    if (!File.Exists(script))
+                        continue;
+                    using (SqliteCommand cmd = new SqliteCommand(File.ReadAllText(script), conn))
+                        cmd.ExecuteNonQuery();
+                }
+            }
+            return conn;
+        }
+
+        public DataSet GetDataSet(string sql)
+        {
+            DataSet ds = new DataSet();
+            using (SqliteConnection conn = Open())
+            using (SqliteDataAdapter adapter = new SqliteDataAdapter(Dialect.Rewrite(sql), conn))
+                adapter.Fill(ds);
+            return ds;
+        }
+
+        public DataTable GetDataTable(string sql)
+        {
+            DataTable table = GetDataSet(sql).Tables[0];
+            table.DataSet.Tables.Remove(table);
+            return table;
+        }
+
+        public object GetValue(string sql)
+        {
+            using (SqliteConnection conn = Open())
+            using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(sql), conn))
+                return cmd.ExecuteScalar();
+        }
+
+        public int ExecSQL(string sql)
+        {
+            using (SqliteConnection conn = Open())
+            using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(sql), conn))
+                return cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>Runs the statements in one transaction; "" when all went through, else the error text.</summary>
+        public string ExecSQLList(IList sqls)
+        {
+            using (SqliteConnection conn = Open())
+            using (SqliteTransaction tran = conn.BeginTransaction())
+            {
+                try
+                {
+                    foreach (object sql in sqls)
+                    {
+                        using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(sql.ToString()), conn, tran))
+                            cmd.ExecuteNonQuery();
+                    }
+                    tran.Commit();
+                    return "";
+                }
+                catch (Exception err)
+                {
+                    tran.Rollback();
+                    return err.Message;
+                }
+            }
+        }
+    }
+
+    /// <summary>Rewrites the SQL Server / Oracle constructs that SQLite lacks, in the forms the project's SQL uses.</summary>
+    public static class Dialect
+    {
+        public static string Rewrite(string sql)
+        {
+            sql = Regex.Replace(sql, @"\bdbo\.", "", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bsysdate\b", "datetime('now','localtime')", RegexOptions.IgnoreCase);
+            Match top = Regex.Match(sql, @"^\s*select\s+(distinct\s+)?top\s+(\d+)\s+", RegexOptions.IgnoreCase);
+            if (top.Success)
+                sql = "SELECT " + top.Groups[1].Value + sql.Substring(top.Length) + " LIMIT " + top.Groups[2].Value;
+            return sql;
+        }
+    }
+}

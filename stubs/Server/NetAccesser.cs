@@ -1,0 +1,112 @@
+// Stand-in for the Romens application server (Romens.RCP.NET.NetAccesser): DoPostBack runs in process.
+//   "RCP"     generic data access on the ERP database (RcpFacade below);
+//   "Voucher" the program's own facade ERP.Facade.VoucherFacade.LocalVoucher, created by name, the method of
+//             that name called with the argument;
+//   "Right"   operator rights: granted unless the settings' DeniedRights lists the right's text.
+// HasError/Error are reset at each call; an exception from the facade sets them and the call returns null.
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Data;
+using System.Reflection;
+using DatabaseServer;
+
+namespace Romens.RCP.NET
+{
+    public enum emLinkType
+    {
+        None, Unknown, WebService, IIS, Tcp, NetRemoting, LocalHost
+    }
+
+    public class NetAccesser
+    {
+        private string facadeURL;
+        private emLinkType linkType;
+
+        public NetAccesser()
+        {
+        }
+
+        public NetAccesser(string facadeURL, emLinkType linkType)
+        {
+            this.facadeURL = facadeURL;
+            this.linkType = linkType;
+        }
+
+        public bool HasError { get; private set; }
+
+        public Exception Error { get; private set; }
+
+        public object DoPostBack(string facade, string userGuid, string method, object arg)
+        {
+            HasError = false;
+            Error = null;
+            try
+            {
+                object target;
+                if (facade == "RCP")
+                    target = new RcpFacade();
+                else if (facade == "Right")
+                    target = new RightFacade();
+                else if (facade == "Voucher")
+                    target = CreateByName("ERP.Facade.VoucherFacade.LocalVoucher");
+                else
+                    throw new InvalidOperationException("未知的服务: " + facade);
+                MethodInfo mi = target.GetType().GetMethod(method, new Type[] { arg == null ? typeof(object) : arg.GetType() })
+                    ?? target.GetType().GetMethod(method);
+                if (mi == null)
+                    throw new MissingMethodException(facade, method);
+                return mi.Invoke(target, new object[] { arg });
+            }
+            catch (Exception err)
+            {
+                HasError = true;
+                Error = err is TargetInvocationException && err.InnerException != null ? err.InnerException : err;
+                return null;
+            }
+        }
+
+        private static object CreateByName(string typeName)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(typeName);
+                if (type != null)
+                    return Activator.CreateInstance(type);
+            }
+            throw new TypeLoadException(typeName);
+        }
+    }
+
+    /// <summary>"RCP": generic data access on the ERP database.</summary>
+    public class RcpFacade
+    {
+        public DataSet GetDataSet(string sql) { return SqlDatabase.Erp.GetDataSet(sql); }
+
+        public DataTable GetDataTable(string sql) { return SqlDatabase.Erp.GetDataTable(sql); }
+
+        public object GetValue(string sql) { return SqlDatabase.Erp.GetValue(sql); }
+
+        public ArrayList GetList(string sql)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in SqlDatabase.Erp.GetDataTable(sql).Rows)
+                list.Add(row[0]);
+            return list;
+        }
+
+        public int ExecSQL(string sql) { return SqlDatabase.Erp.ExecSQL(sql); }
+
+        public string ExecSQLList(ArrayList sqls) { return SqlDatabase.Erp.ExecSQLList(sqls); }
+    }
+
+    /// <summary>"Right": the sign-in stand-in; rights come from the settings, granted by default.</summary>
+    public class RightFacade
+    {
+        public bool GetRightValue(Hashtable ht)
+        {
+            string denied = ConfigurationManager.AppSettings["DeniedRights"] ?? "";
+            return Array.IndexOf(denied.Split(','), Convert.ToString(ht["RightText"])) < 0;
+        }
+    }
+}
