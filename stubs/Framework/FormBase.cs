@@ -1,5 +1,5 @@
-// Stand-in for the Romens framework's base form (Romens.Common.Win.FormBase) and base control (ControlBase):
-// the host hands them the facade URL, link type, parameters and right model; ShowMessage opens a message box,
+// Stand-in for the Romens framework's base form (Romens.Common.Win.FormBase):
+// the host hands it the facade URL, link type, parameters and right model; ShowMessage opens a message box,
 // or with ERP_UNATTENDED=1 prints the text and returns the default answer.
 using System;
 using System.Collections;
@@ -68,34 +68,6 @@ namespace Romens.Common.Win
             ht["RightText"] = rightText;
             object granted = new NetAccesser(facadeURL, linkType).DoPostBack("Right", PublicString.UserGuid, "GetRightValue", ht);
             return granted is bool && (bool)granted;
-        }
-    }
-
-    public class ControlBase : UserControl
-    {
-        protected string facadeURL = "";
-        protected emLinkType linkType;
-
-        public string FacadeURL
-        {
-            get { return facadeURL; }
-            set { facadeURL = value; }
-        }
-
-        public emLinkType LinkType
-        {
-            get { return linkType; }
-            set { linkType = value; }
-        }
-
-        public emMessageResult ShowMessage(string message)
-        {
-            return MessageShower.Show(message, emMessageButton.OK, emMessageType.Information, Text);
-        }
-
-        public emMessageResult ShowMessage(string message, emMessageButton button, emMessageType type)
-        {
-            return MessageShower.Show(message, button, type, Text);
         }
     }
 
