@@ -21,3 +21,20 @@ INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FTable, FWh
 VALUES (3, 3, '03', '资金', '收款单',
     'SELECT a.DJBH 单据编号, a.RQ 日期, a.DWMC 单位名称, a.JE 金额', 'FROM YW_SK a', 'WHERE 1=1', 'a.DJBH', 'YW_SK', 'DJBH',
     'DJBH', 'RQ', 'DJBH', '单据编号', 0, 0, '', 1);
+
+-- 凭证模板: 一个接口方案(K3), 它的凭证字和科目表
+INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, FCLASS1, FCLASSNAME1, FCLASS2, FCLASSNAME2,
+    FCLASS3, FCLASSNAME3, FCLASS4, FCLASSNAME4)
+VALUES ('00000000-0000-0000-0000-0000000000A1', '01', '默认方案', 2, 'Data Source=k3.db', '01', '8', '供应商', '1', '客户',
+    '2', '部门', '3', '职员');
+INSERT INTO VOUCHERTYPE_ORG(ORGGUID, GUID, CODE, NAME) VALUES ('00000000-0000-0000-0000-0000000000A1', 'PZZ01', '01', '记');
+INSERT INTO VOUCHERTYPE_ORG(ORGGUID, GUID, CODE, NAME) VALUES ('00000000-0000-0000-0000-0000000000A1', 'PZZ02', '02', '收');
+INSERT INTO Account_ORG(ORGGUID, GUID, CODE, NAME, FULLNAME, FLEVEL, ISDETAIL, DIRECTION, PARENTGUID, ISCLASS1, CLASSCODE1, CLASSNAME1,
+    ISCLASS2, CLASSCODE2, CLASSNAME2)
+VALUES ('00000000-0000-0000-0000-0000000000A1', 'KM1002', '1002', '银行存款', '银行存款', 1, 1, 1, '', 0, '', '', 0, '', ''),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM1122', '1122', '应收账款', '应收账款', 1, 1, 1, '', 0, '', '', 1, '1', '客户'),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM1405', '1405', '库存商品', '库存商品', 1, 1, 1, '', 0, '', '', 0, '', ''),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM2202', '2202', '应付账款', '应付账款', 1, 1, 0, '', 1, '8', '供应商', 0, '', ''),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM2221', '2221', '应交税费', '应交税费', 1, 0, 0, '', 0, '', '', 0, '', ''),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM222101', '222101', '应交增值税', '应交税费_应交增值税', 2, 1, 0, 'KM2221', 0, '', '', 0, '', ''),
+       ('00000000-0000-0000-0000-0000000000A1', 'KM6001', '6001', '主营业务收入', '主营业务收入', 1, 1, 0, '', 0, '', '', 0, '', '');
