@@ -487,6 +487,7 @@ namespace ERP.Win.VchTemplate
                 tt.Add("vchTypeID", this.tvVchType.SelectedNode.Tag.ToString());
                 tt.Add("fGroupID", testvalue.GroupGuid); //凭证字Guid
                 tt.Add("vchTemplateName", testvalue.TemplateName); ;//凭证模板名称
+                tt.Add("vchTemplateMany", testvalue.TemplateMany);//多张凭证关键字
                 tt.Add("voucherSettingGuid", testvalue.VoucherSettingGuid);                   //凭证对应的类型
                 tt.Add("IsVisible", testvalue.IsVisible ? "1" : "0");                   //是否隐藏
                 tt.Add("IsOperationDate", testvalue.IsOperationDate ? "1" : "0");//是否经营日期
@@ -847,7 +848,7 @@ namespace ERP.Win.VchTemplate
                 frmTemplateSetting testValue = new frmTemplateSetting();
                 testValue.FacadeURL = this.facadeURL;
                 testValue.LinkType = this.linkType;
-                testValue.VCHGUID = this.tvVchType.SelectedNode.Level.ToString();
+                testValue.VCHGUID = this.tvVchType.SelectedNode.Tag.ToString();
 
                 object objSelectGUID = this.vchTemplateBll.DoPostBack(
                         "RCP",
@@ -929,7 +930,8 @@ namespace ERP.Win.VchTemplate
                 if (this.tvVchType.SelectedNode != null && this.tvVchType.SelectedNode.Level == 2)
                 {
                     tranInfo["FID"] = this.tvVchType.SelectedNode.Tag.ToString();
-                    tranInfo["FEntryID"] = dgvMain.RowCount.ToString();
+                    object maxEntryID = dsVchTemplate.Tables[0].Compute("Max(FEntryID)", "");
+                    tranInfo["FEntryID"] = (maxEntryID is DBNull ? 1 : Convert.ToInt32(maxEntryID) + 1).ToString();
                     tranInfo["OrderIndex"] = dgvMain.RowCount;
                 }
             }
@@ -1060,7 +1062,7 @@ namespace ERP.Win.VchTemplate
                         else
                         {
                             array.Add("Update V_VchTemplateEntry Set OrderIndex = " + (i + 1).ToString()
-                            + " Where FID = " + this.dsVchTemplate.Tables[0].Rows[i]["FID"] + "" + " And  FEntryID = " + this.dsVchTemplate.Tables[0].Rows[i]["FEntryID"] + "");
+                            + " Where FID = '" + this.dsVchTemplate.Tables[0].Rows[i]["FID"] + "'" + " And  FEntryID = " + this.dsVchTemplate.Tables[0].Rows[i]["FEntryID"] + "");
                         }
                     }
 
