@@ -15,7 +15,8 @@ namespace ERP
         /// 模块: 标题, 窗口类, 窗口参数, 权限模块
         /// </summary>
         public static readonly string[,] Modules = {
-            { "凭证模板定义", "ERP.Win.VchTemplate.frmVchSetting", "", "VchSetting" } };
+            { "凭证模板定义", "ERP.Win.VchTemplate.frmVchSetting", "", "VchSetting" },
+            { "凭证模板", "ERP.Win.VchTemplate.frmMain", "", "VchTemplate" } };
 
         [STAThread]
         public static void Main(string[] args)
