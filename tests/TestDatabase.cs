@@ -4,6 +4,9 @@ using System.Threading;
 using System.Windows.Forms;
 using DatabaseServer;
 
+// The ERP database's connection is one static setting: test classes run one after the other.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ERP.Finance.Tests
 {
     /// <summary>
