@@ -62,6 +62,9 @@ namespace ERP.Finance.Tests
             Assert.Equal("采购入库凭证", tree.SelectedNode.Text);
             Assert.Equal("默认模板", ((Label)Field(form, "lblDefaultTemplate")).Text);
             Assert.Equal("收", ((ComboBox)Field(form, "cboVchKey")).Text);
+            WithDialog<frmVchSetting>(() => form.GetType().GetMethod("frmMain_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(form, new object[] { form, new KeyEventArgs(Keys.Control | Keys.F12) }), dlg => dlg.Close());
+            Assert.Equal(3, tree.Nodes.Count);
             form.Close();
 
             form = Open();

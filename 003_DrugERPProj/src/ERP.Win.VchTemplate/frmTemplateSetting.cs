@@ -37,7 +37,7 @@ namespace ERP.Win.VchTemplate
         /// </summary>
         DataTable dtSavedItem = new DataTable();
         /// <summary>
-        /// 所选科目的核算项目: FAcctID 科目的第n个项目, FAISID 项目类别, 核算项目, FVchID 取值项目, 固定值
+        /// 所选科目的核算项目: FAcctID 科目的第n个项目, FAISID 项目类别, 核算项目, 取值项目(方案核算项目的取值列), 固定值
         /// </summary>
         DataTable dtItem = new DataTable();
         /// <summary>
@@ -93,19 +93,20 @@ namespace ERP.Win.VchTemplate
                 "SELECT * FROM VOUCHERINTERFACESETTING WHERE GUID='" + setting + "'") as DataTable;
             dtClass.Columns.Add("No", typeof(int));
             dtClass.Columns.Add("Name", typeof(string));
+            colVchID.Items.Add("");
             for (int i = 1; dtSetting != null && dtSetting.Rows.Count > 0 && i <= 10; i++)
             {
                 if (dtSetting.Rows[0]["FCLASSNAME" + i].ToString().Length > 0)
+                {
                     dtClass.Rows.Add(i, dtSetting.Rows[0]["FCLASSNAME" + i].ToString());
+                    colVchID.Items.Add(dtSetting.Rows[0]["FCLASSNAME" + i].ToString());
+                }
             }
-            colVchID.DataSource = dtClass;
-            colVchID.DisplayMember = "Name";
-            colVchID.ValueMember = "No";
 
             dtItem.Columns.Add("FAcctID", typeof(int));
             dtItem.Columns.Add("FAISID", typeof(string));
             dtItem.Columns.Add("核算项目", typeof(string));
-            dtItem.Columns.Add("FVchID", typeof(int));
+            dtItem.Columns.Add("取值项目", typeof(string));
             dtItem.Columns.Add("固定值", typeof(string));
             dgvItem.AutoGenerateColumns = false;
             dgvItem.DataSource = dtItem;
@@ -156,11 +157,10 @@ namespace ERP.Win.VchTemplate
             {
                 if (!IsTrue(account["ISCLASS" + i]))
                     continue;
-                DataRow row = dtItem.Rows.Add(i, account["CLASSCODE" + i].ToString(), account["CLASSNAME" + i].ToString(),
-                    dtClass.Select("No=" + i).Length > 0 ? (object)i : DBNull.Value, "");
+                DataRow row = dtItem.Rows.Add(i, account["CLASSCODE" + i].ToString(), account["CLASSNAME" + i].ToString(), ClassName(i), "");
                 foreach (DataRow saved in dtSavedItem.Select("FAcctID=" + i))
                 {
-                    row["FVchID"] = saved["FVchID"] is DBNull ? (object)DBNull.Value : Convert.ToInt32(saved["FVchID"]);
+                    row["取值项目"] = ClassName(saved["FVchID"]);
                     row["固定值"] = saved["FFixed"].ToString();
                 }
             }
@@ -186,14 +186,15 @@ namespace ERP.Win.VchTemplate
             ArrayList items = new ArrayList();
             foreach (DataRow row in dtItem.Rows)
             {
-                if (row["FVchID"] is DBNull && row["固定值"].ToString().Trim().Length == 0)
+                DataRow[] source = dtClass.Select("Name='" + row["取值项目"].ToString().Replace("'", "''") + "'");
+                if (source.Length == 0 && row["固定值"].ToString().Trim().Length == 0)
                 {
                     ShowMessage("核算项目'" + row["核算项目"] + "'没有取值项目或固定值！");
                     return;
                 }
                 Hashtable item = new Hashtable();
                 item["FAcctID"] = row["FAcctID"];
-                item["FVchID"] = row["FVchID"] is DBNull ? row["FAcctID"] : row["FVchID"];
+                item["FVchID"] = source.Length == 0 ? row["FAcctID"] : source[0]["No"];
                 item["FFixed"] = row["固定值"].ToString().Trim();
                 item["FAISID"] = row["FAISID"];
                 items.Add(item);
@@ -227,6 +228,15 @@ namespace ERP.Win.VchTemplate
                 return;
             }
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// 方案第n个核算项目的取值列; 没有时为""
+        /// </summary>
+        private string ClassName(object no)
+        {
+            DataRow[] rows = no is DBNull ? new DataRow[0] : dtClass.Select("No=" + Convert.ToInt32(no));
+            return rows.Length == 0 ? "" : rows[0]["Name"].ToString();
         }
 
         private static bool IsTrue(object value)
@@ -305,12 +315,12 @@ namespace ERP.Win.VchTemplate
             // 
             // 方向
             // 
-            this.rbDebit.AutoSize = true;
-            this.rbDebit.Location = new System.Drawing.Point(0, 3);
+            this.rbDebit.Location = new System.Drawing.Point(0, 2);
             this.rbDebit.Name = "rbDebit";
+            this.rbDebit.Size = new System.Drawing.Size(70, 20);
             this.rbDebit.Text = "借方";
-            this.rbCredit.AutoSize = true;
-            this.rbCredit.Location = new System.Drawing.Point(80, 3);
+            this.rbCredit.Location = new System.Drawing.Point(80, 2);
+            this.rbCredit.Size = new System.Drawing.Size(70, 20);
             this.rbCredit.Name = "rbCredit";
             this.rbCredit.Text = "贷方";
             this.pnlDirection.Controls.Add(this.rbDebit);
@@ -351,7 +361,7 @@ namespace ERP.Win.VchTemplate
             this.colItemName.HeaderText = "核算项目";
             this.colItemName.Name = "colItemName";
             this.colItemName.ReadOnly = true;
-            this.colVchID.DataPropertyName = "FVchID";
+            this.colVchID.DataPropertyName = "取值项目";
             this.colVchID.HeaderText = "取值项目";
             this.colVchID.Name = "colVchID";
             this.colFixed.DataPropertyName = "固定值";
