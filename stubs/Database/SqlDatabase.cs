@@ -50,6 +50,16 @@ namespace DatabaseServer
             get { return new SqlDatabase(ErpConnectionString, InBaseDirectory("ERP.sql"), InBaseDirectory("sample.sql")); }
         }
 
+        /// <summary>
+        /// A finance package's database (VOUCHERINTERFACESETTING.CONNSTRING): a missing file "name.db" is created
+        /// from the package script Packages/name.sql beside the program (stubs/Packages).
+        /// </summary>
+        public static SqlDatabase Package(string connectionString)
+        {
+            string script = Path.Combine("Packages", Path.GetFileNameWithoutExtension(FileOf(connectionString)) + ".sql");
+            return new SqlDatabase(connectionString, InBaseDirectory(script));
+        }
+
         public static string InBaseDirectory(string name)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
@@ -116,25 +126,37 @@ namespace DatabaseServer
         /// <summary>Runs the statements in one transaction; "" when all went through, else the error text.</summary>
         public string ExecSQLList(IList sqls)
         {
-            using (SqliteConnection conn = Open())
-            using (SqliteTransaction tran = conn.BeginTransaction())
+            try
             {
-                try
+                using (SqliteConnection conn = Open())
+                using (SqliteTransaction tran = conn.BeginTransaction())
                 {
                     foreach (object sql in sqls)
                     {
-                        using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(sql.ToString()), conn, tran))
+                        using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(NextVal(sql.ToString(), conn, tran)), conn, tran))
                             cmd.ExecuteNonQuery();
                     }
                     tran.Commit();
                     return "";
                 }
-                catch (Exception err)
-                {
-                    tran.Rollback();
-                    return err.Message;
-                }
             }
+            catch (Exception err)
+            {
+                return err.Message;
+            }
+        }
+
+        /// <summary>
+        /// Oracle sequences (seq.nextval): the one-row table of the sequence's name holds its LAST_NUMBER.
+        /// </summary>
+        private static string NextVal(string sql, SqliteConnection conn, SqliteTransaction tran)
+        {
+            return Regex.Replace(sql, @"\b(\w+)\.nextval\b", delegate(Match m)
+            {
+                string seq = m.Groups[1].Value;
+                using (SqliteCommand cmd = new SqliteCommand("UPDATE " + seq + " SET LAST_NUMBER=LAST_NUMBER+1; SELECT LAST_NUMBER FROM " + seq, conn, tran))
+                    return Convert.ToString(cmd.ExecuteScalar());
+            }, RegexOptions.IgnoreCase);
         }
     }
 

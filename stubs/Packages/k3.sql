@@ -1,0 +1,38 @@
+-- Stand-in for a Kingdee K3 (FTYPE 2) database: the tables and columns the ERP reads and writes, a few rows.
+-- t_item: every base item; FItemClassID 1 客户 2 部门 3 职员 4 物料 8 供应商; FNumber is unique in its class.
+CREATE TABLE t_item (
+    FItemID INTEGER PRIMARY KEY, FItemClassID INTEGER NOT NULL, FExternID INTEGER, FNumber VARCHAR(80) NOT NULL,
+    FParentID INTEGER, FLevel INTEGER, FDetail INTEGER, FName VARCHAR(255), FFullNumber VARCHAR(80),
+    FShortNumber VARCHAR(80), FFullName VARCHAR(255),
+    UNIQUE (FItemClassID, FNumber)
+);
+CREATE TABLE t_Supplier (
+    FItemID INTEGER PRIMARY KEY, FAddress VARCHAR(255), FBank VARCHAR(255), FTaxNum VARCHAR(50), FPhone VARCHAR(50),
+    FTypeID INTEGER, FNumber VARCHAR(80), FName VARCHAR(255), FParentID INTEGER, FShortNumber VARCHAR(80)
+);
+CREATE TABLE t_Organization (
+    FItemID INTEGER PRIMARY KEY, FAddress VARCHAR(255), FBank VARCHAR(255), FTaxNum VARCHAR(50), FPhone VARCHAR(50),
+    FName VARCHAR(255), FNumber VARCHAR(80), FParentID INTEGER, FShortNumber VARCHAR(80)
+);
+CREATE TABLE t_ICItem (
+    FItemID INTEGER PRIMARY KEY, FName VARCHAR(255), FModel VARCHAR(255), FNumber VARCHAR(80), FParentID INTEGER,
+    FShortNumber VARCHAR(80)
+);
+CREATE TABLE t_Department (FItemID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FHelpCode VARCHAR(50));
+CREATE TABLE t_Emp (FItemID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FHelpCode VARCHAR(50));
+CREATE TABLE t_Account (FAccountID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FDetail INTEGER);
+
+INSERT INTO t_item VALUES (1001, 8, -1, '01', 0, 1, 0, '华北地区', '01', '01', '华北地区');
+INSERT INTO t_item VALUES (1002, 8, -1, '01.002', 1001, 2, 1, '同仁药材', '01.002', '002', '华北地区_同仁药材');
+INSERT INTO t_Supplier VALUES (1002, '北京', '', '', '', 1, '01.002', '同仁药材', 1001, '002');
+INSERT INTO t_item VALUES (1003, 1, -1, 'K03', 0, 1, 1, '第三医院', 'K03', 'K03', '第三医院');
+INSERT INTO t_Organization VALUES (1003, '', '', '', '', '第三医院', 'K03', 0, 'K03');
+INSERT INTO t_item VALUES (1004, 2, -1, '01', 0, 1, 1, '采购部', '01', '01', '采购部');
+INSERT INTO t_Department VALUES (1004, '01', '采购部', 'CGB');
+INSERT INTO t_item VALUES (1005, 3, -1, '001', 0, 1, 1, '张三', '001', '001', '张三');
+INSERT INTO t_Emp VALUES (1005, '001', '张三', 'ZS');
+INSERT INTO t_item VALUES (1006, 4, -1, '1', 0, 1, 0, '药品', '1', '1', '药品');
+INSERT INTO t_item VALUES (1007, 4, -1, '1.01', 1006, 2, 1, '阿莫西林', '1.01', '01', '药品_阿莫西林');
+INSERT INTO t_ICItem VALUES (1007, '阿莫西林', '0.25g*24', '1.01', 1006, '01');
+INSERT INTO t_Account VALUES (1, '2202', '应付账款', 1);
+INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
