@@ -176,10 +176,10 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",8,-1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "',0,1,1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname + "_" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
+                                                browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
-                                            strsql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid ) values (" + (Convert.ToInt32(objReturn) + 1).ToString()
-                                                + ",'','','','',1)";
+                                            strsql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid,FName,FNumber,FParentID,FShortNumber) values (" + (Convert.ToInt32(objReturn) + 1).ToString()
+                                                + ",'','','','',1,'" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'," + fparentid.ToString() + ",'" + shortnumber + "')";
                                             list1.Add(strsql);
                                             break;
                                         case 1://业务部门
@@ -203,17 +203,17 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",1,-1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "',0,1,1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname1 + "_" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
+                                                browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
                                             strsql = "insert into t_Organization (fitemid,faddress,fbank,ftaxnum,fphone,FName,FNumber,FParentID,FShortNumber)  values (" + (Convert.ToInt32(objReturn) + 1).ToString()
                                                 + ",'','','','','" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'," + fparentid1.ToString() + ",'" + shortnumber + "')";
                                             list1.Add(strsql);
                                             break;
                                         case 2://部门
-                                            strsql = "select a.fnumber as 部门编号,a.fname as 部门名称 from t_item a inner join t_Department b on a.fitemid=b.fitemid where a.fitemclassid=2 order by a.fnumber";
+                                            AddK3Item(na, list1, Convert.ToInt32(objReturn) + 1, 2, "t_Department", browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString(), browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''"));
                                             break;
                                         case 3://职员
-                                            strsql = "select a.fnumber as 职员编号,a.fname as 职员名称 from t_item a inner join t_Emp b on a.fitemid=b.fitemid where a.fitemclassid=3 order by a.fnumber";
+                                            AddK3Item(na, list1, Convert.ToInt32(objReturn) + 1, 3, "t_Emp", browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString(), browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''"));
                                             break;
                                         case 4://物料
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + fullnumber + "'";
@@ -236,7 +236,7 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",4,-1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "',0,1,1,'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname2 + "_" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
+                                                browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
                                             strsql = "insert into t_ICitem (fitemid,fname,fmodel,FNumber,FParentID,FShortNumber)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",'" +
                                                 browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "规格").ToString().Replace("'", "''") + "','" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'," + fparentid2.ToString() + ",'"
@@ -602,13 +602,13 @@ namespace ERP.Win.VchTemplate
                                         break;
                                     case 2://部门
                                         strsql = "insert into GLOBJ (fobjid,fobjname,fclsid,FParentID,FLevel,FDetail,FFullPath)  values ('" + dtYW.Rows[i]["财务编码"].ToString() + "','" +
-                                        dtYW.Rows[i]["部门名称"].ToString().Replace("'", "''") + "',2,'*',1,1,'" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
+                                        dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "',2,'*',1,1,'" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
                                         list.Add(strsql);
                                         factresult.Add(dtYW.Rows[i]["财务编码"].ToString());
                                         break;
                                     case 3://职员
                                         strsql = "insert into GLOBJ (fobjid,fobjname,fclsid,FParentID,FLevel,FDetail,FFullPath)  values ('" + dtYW.Rows[i]["财务编码"].ToString() + "','" +
-                                        dtYW.Rows[i]["职员名称"].ToString().Replace("'", "''") + "',3,'*',1,1,'" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
+                                        dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "',3,'*',1,1,'" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
                                         list.Add(strsql);
                                         factresult.Add(dtYW.Rows[i]["财务编码"].ToString());
                                         break;
@@ -691,10 +691,10 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",8,-1,'" +
                                                 dtYW.Rows[i]["财务编码"].ToString() + "',0,1,1,'" +
                                                 dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname + "_" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
+                                                dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
-                                            strsql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid ) values (" + (Convert.ToInt32(objReturn) + 1).ToString()
-                                                + ",'','','','',1)";
+                                            strsql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid,FName,FNumber,FParentID,FShortNumber) values (" + (Convert.ToInt32(objReturn) + 1).ToString()
+                                                + ",'','','','',1,'" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "'," + fparentid.ToString() + ",'" + shortnumber + "')";
                                             list1.Add(strsql);
                                             break;
                                         case 1://业务部门
@@ -718,17 +718,17 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",1,-1,'" +
                                                 dtYW.Rows[i]["财务编码"].ToString() + "',0,1,1,'" +
                                                 dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname1 + "_" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
+                                                dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
                                             strsql = "insert into t_Organization (fitemid,faddress,fbank,ftaxnum,fphone,FName,FNumber,FParentID,FShortNumber)  values (" + (Convert.ToInt32(objReturn) + 1).ToString()
                                                 + ",'','','','','" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "'," + fparentid1.ToString() + ",'" + shortnumber + "')";
                                             list1.Add(strsql);
                                             break;
                                         case 2://部门
-                                            strsql = "select a.fnumber as 部门编号,a.fname as 部门名称 from t_item a inner join t_Department b on a.fitemid=b.fitemid where a.fitemclassid=2 order by a.fnumber";
+                                            AddK3Item(na, list1, Convert.ToInt32(objReturn) + 1, 2, "t_Department", dtYW.Rows[i]["财务编码"].ToString(), dtYW.Rows[i]["名称"].ToString().Replace("'", "''"));
                                             break;
                                         case 3://职员
-                                            strsql = "select a.fnumber as 职员编号,a.fname as 职员名称 from t_item a inner join t_Emp b on a.fitemid=b.fitemid where a.fitemclassid=3 order by a.fnumber";
+                                            AddK3Item(na, list1, Convert.ToInt32(objReturn) + 1, 3, "t_Emp", dtYW.Rows[i]["财务编码"].ToString(), dtYW.Rows[i]["名称"].ToString().Replace("'", "''"));
                                             break;
                                         case 4://物料
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + fullnumber + "'";
@@ -751,7 +751,7 @@ namespace ERP.Win.VchTemplate
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",4,-1,'" +
                                                 dtYW.Rows[i]["财务编码"].ToString() + "',0,1,1,'" +
                                                 dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "','" + shortnumber + "','" +
-                                                fparentfullname2 + "_" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
+                                                dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "')";
                                             list1.Add(strsql);
                                             strsql = "insert into t_ICitem (fitemid,fname,fmodel,FNumber,FParentID,FShortNumber)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",'" +
                                                 dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["规格"].ToString().Replace("'", "''") + "','" + dtYW.Rows[i]["财务编码"].ToString() + "'," + fparentid2.ToString() + ",'"
@@ -946,6 +946,27 @@ namespace ERP.Win.VchTemplate
                 Close();
             }
             table.DefaultView.RowFilter = "";
+        }
+
+        /// <summary>
+        /// K3 部门(2)、职员(3): t_item 及其明细表(t_Department / t_Emp)的插入语句; 上级按编码的上级段找
+        /// </summary>
+        private void AddK3Item(NetAccesser na, ArrayList list1, int fitemid, int fitemclassid, string detailTable, string code, string name)
+        {
+            Hashtable ht = new Hashtable();
+            ht["ConnStr"] = this.connStr;
+            ht["QueryInfo"] = "Select fitemid,ffullname from t_item where fitemclassid=" + fitemclassid.ToString() + " and fnumber='" + GetParentCode(code) + "'";
+            int fparentid = 0;
+            string ffullname = name;
+            DataTable dt = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+            if (dt.Rows.Count > 0)
+            {
+                fparentid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
+                ffullname = dt.Rows[0]["ffullname"].ToString() + "_" + name;
+            }
+            list1.Add("insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + fitemid.ToString() + "," + fitemclassid.ToString() + ",-1,'" +
+                code + "'," + fparentid.ToString() + "," + (GetStringCount(code, ".") + 1).ToString() + ",1,'" + name + "','" + code + "','" + GetLastCode(code) + "','" + ffullname + "')");
+            list1.Add("insert into " + detailTable + " (fitemid,FNUMBER,FNAME,FHELPCODE) values (" + fitemid.ToString() + ",'" + code + "','" + name + "','')");
         }
 
         private int GetStringCount(string strField, string strFind)
