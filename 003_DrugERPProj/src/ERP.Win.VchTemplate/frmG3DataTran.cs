@@ -1,4 +1,3 @@
-using DevExpress.XtraGrid;
 using Romens.Common.Win;
 using System;
 using System.ComponentModel;
@@ -52,7 +51,7 @@ namespace ERP.Win.VchTemplate
 
         private void btnLBBM_Click(object sender, EventArgs e)
         {
-            if (this.browGrid1.RowCount() > 0 && rbKH.Checked)
+            if (this.browGrid1.RowCount() > 0 && (rbGYS.Checked || rbKH.Checked))
             {
                 frmCode f7 = new frmCode();
                 f7.LinkType = linkType;
@@ -65,7 +64,7 @@ namespace ERP.Win.VchTemplate
                 f7.DWName = browGrid1.GetCellText("单位名称").ToString();
                 if (f7.ShowDialog() == DialogResult.OK)
                 {
-                    browGrid1.SetCellText("财务客户类别编码", f7.WLDWCode);
+                    browGrid1.SetCellText("类别编码", f7.WLDWCode);
                 }
                 f7.Dispose();
             }
@@ -78,6 +77,12 @@ namespace ERP.Win.VchTemplate
                 frmCode f7 = new frmCode();
                 f7.LinkType = linkType;
                 f7.FacadeURL = facadeURL;
+                DataRowView drv = cmbJKFA.SelectedItem as DataRowView;
+                if (drv != null)
+                {
+                    f7.ConnStr = drv["CONNSTRING"].ToString();
+                    f7.FinanceType = Convert.ToInt32(drv["FTYPE"]);
+                }
                 if (rbGYS.Checked)  //供应商+科目编码
                     f7.InfoType = 10;
                 else
@@ -102,11 +107,11 @@ namespace ERP.Win.VchTemplate
             string sql = "";
             if (rbGYS.Checked)
             {
-                sql = "Select CODE 单位编码,FINANCECODE 财务编码,HELPCODE 助记码,NAME 单位名称,APACCOUNTCODE 科目编码 FROM SUPPLIERS ORDER BY CODE";
+                sql = "Select CODE 单位编码,FINANCECODE 财务编码,HELPCODE 助记码,NAME 单位名称,APACCOUNTCODE 科目编码,(SELECT KM3 FROM GL_SUPER WHERE TJBH=SUPPLIERS.CODE) 类别编码 FROM SUPPLIERS ORDER BY CODE";
             }
             if (rbKH.Checked)
             {
-                sql = "Select CODE 单位编码,FINANCECODE 财务编码,HELPCODE 助记码,NAME 单位名称,ARACCOUNTCODE 科目编码 FROM CUSTOMERS ORDER BY CODE";
+                sql = "Select CODE 单位编码,FINANCECODE 财务编码,HELPCODE 助记码,NAME 单位名称,ARACCOUNTCODE 科目编码,(SELECT KM3 FROM GL_CUSTOM WHERE TJBH=CUSTOMERS.CODE) 类别编码 FROM CUSTOMERS ORDER BY CODE";
             }
             if (rbDep.Checked)
             {
@@ -267,7 +272,6 @@ namespace ERP.Win.VchTemplate
             this.btnLBBM.TabIndex = 6;
             this.btnLBBM.Text = "类别编码";
             this.btnLBBM.UseVisualStyleBackColor = true;
-            this.btnLBBM.Visible = false;
             // 
             // btnKMBM
             // 

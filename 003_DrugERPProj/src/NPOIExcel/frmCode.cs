@@ -87,12 +87,31 @@ namespace ERP.Win.VchTemplate
         void btnOK_Click(object sender, EventArgs e)
         {   
             wldwCode = txtCode.Text;
-            string strSql = "";
             NetAccesser netAccesser = null;
-            ArrayList aList = new ArrayList();
+            ArrayList aList = UpdateSQLList();
 
             netAccesser = new NetAccesser(this.FacadeURL, this.LinkType);
 
+            string strErr = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", aList).ToString();
+            if (strErr.Length > 0)
+            {
+                ShowMessage("更新失败!");
+                this.DialogResult = DialogResult.Cancel;
+            }
+            else
+            {
+                ShowMessage("更新成功!");
+                this.DialogResult = DialogResult.OK;
+            }
+        }
+
+        /// <summary>
+        /// 把财务编码写回 ERP 项目的语句
+        /// </summary>
+        protected virtual ArrayList UpdateSQLList()
+        {
+            string strSql = "";
+            ArrayList aList = new ArrayList();
 
             switch (infoType)
             {
@@ -131,19 +150,16 @@ namespace ERP.Win.VchTemplate
                     strSql = "Update YW_KCK Set SPID='" + SqlText(wldwCode) + "' Where HH='" + SqlText(DWCode) + "'";
                     aList.Add(strSql);
                     break;
+                case 10://供应商应付科目
+                    strSql = "Update SUPPLIERS Set APACCOUNTCODE='" + SqlText(wldwCode) + "' Where CODE='" + SqlText(DWCode) + "'";
+                    aList.Add(strSql);
+                    break;
+                case 11://客户应收科目
+                    strSql = "Update CUSTOMERS Set ARACCOUNTCODE='" + SqlText(wldwCode) + "' Where CODE='" + SqlText(DWCode) + "'";
+                    aList.Add(strSql);
+                    break;
             }
-
-            string strErr = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", aList).ToString();
-            if (strErr.Length > 0)
-            {
-                ShowMessage("更新失败!");
-                this.DialogResult = DialogResult.Cancel;
-            }
-            else
-            {
-                ShowMessage("更新成功!");
-                this.DialogResult = DialogResult.OK;
-            }
+            return aList;
         }
 
         void btnInput_Click(object sender, EventArgs e)
@@ -289,11 +305,11 @@ namespace ERP.Win.VchTemplate
                     Hashtable hsSP = new Hashtable();
                     hsSP["ConnStr"] = connStr;
                     if (financeType == 1)
-                        hsSP["QueryInfo"] = "select FNumber 商品编号,FName_L2 商品名称,'' FHELPCODE,FID 商品内码 from T_BD_Person  ORDER BY FNUMBER";
+                        hsSP["QueryInfo"] = "select FNumber 商品编号,FName_L2 商品名称,'' FHELPCODE,FID 商品内码 from T_BD_Material  ORDER BY FNUMBER";
                     if (financeType == 2)
                         hsSP["QueryInfo"] = "select FNUMBER 商品编号,FNAME 商品名称,'' FHELPCODE,FITEMID 商品内码 from t_ICitem order by  FNUMBER";
                     if (financeType == 3)
-                        hsSP["QueryInfo"] = "SELECT CPERSONCODE 商品编号,CPERSONNAME 商品名称,CPERSONCODE 商品内码 FROM PERSON order by CPERSONCODE";
+                        hsSP["QueryInfo"] = "SELECT CINVCODE 商品编号,CINVNAME 商品名称,CINVCODE 商品内码 FROM INVENTORY order by CINVCODE";
                     if (financeType == 7)
                         hsSP["QueryInfo"] = "select fzhswlh_Codeid as 商品编号,name as 商品名称,qydm ,fzhswlh_Codeid as 商品内码 from fzhswlh order by fzhswlh_Codeid";
                     if (financeType == 5)
@@ -321,6 +337,46 @@ namespace ERP.Win.VchTemplate
                         {
                             txtCode.Text = fLook.Row.Columns["商品编号"].Value.ToString();
                             txtCode.Tag = fLook.Row.Columns["商品内码"].Value.ToString();
+                        }
+                        else
+                        {
+                            txtCode.Text = "";
+                            txtCode.Tag = "";
+                        }
+                        fLook.Dispose();
+                    }
+                    break;
+                case 10:
+                case 11://科目
+
+                    Hashtable hsKM = new Hashtable();
+                    hsKM["ConnStr"] = connStr;
+                    if (financeType == 1)
+                        hsKM["QueryInfo"] = "select FNumber 科目编号,FName_L2 科目名称,FID 科目内码 from T_BD_AccountView WHERE FISLEAF=1 ORDER BY FNUMBER";
+                    if (financeType == 2)
+                        hsKM["QueryInfo"] = "select FNUMBER 科目编号,FNAME 科目名称,FACCOUNTID 科目内码 from t_Account WHERE FDETAIL=1 order by FNUMBER";
+                    if (financeType == 3)
+                        hsKM["QueryInfo"] = "SELECT CCODE 科目编号,CCODE_NAME 科目名称,CCODE 科目内码 FROM CODE WHERE BEND=1 order by CCODE";
+                    if (financeType == 9)
+                        hsKM["QueryInfo"] = "SELECT FACCTID as 科目编号,FACCTNAME as 科目名称,FACCTID AS 科目内码 FROM GLACCT WHERE FDETAIL=1 order by FACCTID";
+
+                    dt = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", hsKM) as DataTable;
+                    if (na.HasError)
+                    {
+                        ShowMessage(na.Error.Message);
+                    }
+                    else
+                    {
+                        fLook = new frmLookup();
+                        fLook.LinkType = this.LinkType;
+                        fLook.FacadeURL = this.FacadeURL;
+                        fLook.SelectTableInfo = dt;
+                        fLook.ShowDialog();
+
+                        if (fLook.Row != null && fLook.Row.Columns != null && fLook.Row.Columns.Count > 0)
+                        {
+                            txtCode.Text = fLook.Row.Columns["科目编号"].Value.ToString();
+                            txtCode.Tag = fLook.Row.Columns["科目内码"].Value.ToString();
                         }
                         else
                         {
