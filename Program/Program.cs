@@ -15,7 +15,14 @@ namespace ERP
         /// 模块: 标题, 窗口类, 窗口参数, 权限模块
         /// </summary>
         public static readonly string[,] Modules = {
-            { "凭证模板定义", "ERP.Win.VchTemplate.frmVchSetting", "", "VchSetting" } };
+            { "凭证模板定义", "ERP.Win.VchTemplate.frmVchSetting", "", "VchSetting" },
+            // 业务项目/编码: 参数 "方案编码,项目类型(0 供应商 1 客户 2 部门 3 职员 4 商品)[,项目编号]" (ItemLists)
+            { "数据同步", "ERP.Win.VchTemplate.frmG3DataTran", "", "G3DataTran" },
+            { "业务项目导出(K3 供应商)", "ERP.Win.VchTemplate.frmToFinance", "K3,0", "ToFinance" },
+            { "业务项目导出(K3 职员)", "ERP.Win.VchTemplate.frmToFinance", "K3,3", "ToFinance" },
+            { "业务项目导出(KIS 部门)", "ERP.Win.VchTemplate.frmToFinance", "KIS,2", "ToFinance" },
+            { "业务项目导出(金算盘 客户)", "ERP.Win.VchTemplate.frmToFinance", "JSP,1", "ToFinance" },
+            { "编码(U8 商品 H002)", "ERP.Win.VchTemplate.frmCode", "U8,4,H002", "Code" } };
 
         [STAThread]
         public static void Main(string[] args)
@@ -24,7 +31,7 @@ namespace ERP
             Application.EnableVisualStyles();
             if (args.Length > 0)
             {
-                Application.Run(CreateForm(args[0]));
+                CreateForm(args[0]).ShowDialog();
             }
             else
             {
@@ -70,6 +77,7 @@ namespace ERP
                 form.LinkType = PublicString.OperatorInfo.linkType;
                 form.FormParas = Modules[i, 2];
                 form.RightModelGuid = Modules[i, 3];
+                ItemLists.Hand(form);
                 return form;
             }
             throw new ArgumentException("没有这个窗口: " + name);
