@@ -4,6 +4,9 @@ using System.Threading;
 using System.Windows.Forms;
 using DatabaseServer;
 
+// The tests show forms: Mono's WinForms (one X11 connection) must not run them on two threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ERP.Finance.Tests
 {
     /// <summary>
