@@ -4,7 +4,8 @@ using System.Threading;
 using System.Windows.Forms;
 using DatabaseServer;
 
-// The ERP database's connection is one static setting: test classes run one after the other.
+// The ERP database's connection is one static setting, and Mono's WinForms (one X11 connection) must not
+// show forms on two threads at once: test classes run one after the other.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ERP.Finance.Tests
