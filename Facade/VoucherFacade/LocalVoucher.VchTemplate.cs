@@ -124,7 +124,7 @@ namespace ERP.Facade.VoucherFacade
         private static readonly string[] EntryShownColumns = { "方向", "科目", "取单据公式", "原币取单据公式" };
 
         /// <summary>
-        /// 分录的列(除 FID, FEntryID, ORDERINDEX), 引入时照抄
+        /// 分录的列(除 FID, FEntryID, ORDERINDEX), 引入时照抄, 导入模板时按此顺序写
         /// </summary>
         private const string EntryColumns = "FDC,FAcctID,FAcctNumber,FBodyExp,FForBodyExp,FBodyExpDesc,FHeadExpDesc,FAcctTable,FAcctColumn,"
             + "FAcctSrc,FAcctYwy,FBillBody,FMeasureUnitID,FManyEntryKey,FAuto,IsSelectNextAccount,HasNextAccount,IsMultiItem";
@@ -406,12 +406,11 @@ namespace ERP.Facade.VoucherFacade
                     if (Cell(entry, "FID") != key)
                         continue;
                     string account = Convert.ToString(entryKeys[key + "/" + Cell(entry, "FEntryID")]);
-                    sqls.Add("INSERT INTO V_VchTemplateEntry(FID, FEntryID, ORDERINDEX, FAcctID, FAcctNumber, FDC, FBodyExp, FForBodyExp, FBodyExpDesc, "
-                        + "FHeadExpDesc, FAcctTable, FAcctColumn, FAcctSrc, FAcctYwy, FBillBody, FMeasureUnitID, FManyEntryKey, FAuto, IsSelectNextAccount, "
-                        + "HasNextAccount, IsMultiItem) VALUES(" + fid + ", " + SqlInt(Cell(entry, "FEntryID")) + ", "
+                    sqls.Add("INSERT INTO V_VchTemplateEntry(FID, FEntryID, ORDERINDEX, " + EntryColumns + ") VALUES(" + fid + ", "
+                        + SqlInt(Cell(entry, "FEntryID")) + ", "
                         + SqlInt(Cell(entry, "ORDERINDEX").Length == 0 ? Cell(entry, "FEntryID") : Cell(entry, "ORDERINDEX")) + ", "
-                        + SqlText(account.Split('\t')[0]) + ", " + SqlText(account.Split('\t')[1]) + ", "
                         + (Cell(entry, "FDC") == "贷" ? "0" : Cell(entry, "FDC") == "借" ? "1" : SqlFlag(Cell(entry, "FDC"))) + ", "
+                        + SqlText(account.Split('\t')[0]) + ", " + SqlText(account.Split('\t')[1]) + ", "
                         + SqlText(Cell(entry, "FBodyExp")) + ", " + SqlText(Cell(entry, "FForBodyExp")) + ", " + SqlText(Cell(entry, "FBodyExpDesc")) + ", "
                         + SqlText(Cell(entry, "FHeadExpDesc")) + ", " + SqlText(Cell(entry, "FAcctTable")) + ", " + SqlText(Cell(entry, "FAcctColumn")) + ", "
                         + SqlText(Cell(entry, "FAcctSrc")) + ", " + SqlText(Cell(entry, "FAcctYwy")) + ", " + SqlFlag(Cell(entry, "FBillBody")) + ", "

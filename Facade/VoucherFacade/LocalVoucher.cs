@@ -7,7 +7,7 @@ namespace ERP.Facade.VoucherFacade
 {
     /// <summary>
     /// 凭证服务(服务器"Voucher"; 本地模式直接调用)。每个调用它的部分一个文件:
-    /// LocalVoucher.VchTemplate.cs(003 凭证模板) ...
+    /// LocalVoucher.VchTemplate.cs(003 凭证模板), LocalVoucher.Finance.cs(接口方案及财务软件数据库)
     /// </summary>
     public partial class LocalVoucher
     {
