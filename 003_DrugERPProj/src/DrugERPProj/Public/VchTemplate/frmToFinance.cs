@@ -474,6 +474,7 @@ namespace ERP.Win.VchTemplate
                 ShowMessage("导出完毕!");
             }
             table.DefaultView.RowFilter = "";
+            InitData();
         }
 
         private void frmToFinance_Load(object sender, EventArgs e)
