@@ -23,7 +23,16 @@ namespace ERP
             { "业务项目导出(K3 职员)", "ERP.Win.VchTemplate.frmToFinance", "K3,3", "ToFinance" },
             { "业务项目导出(KIS 部门)", "ERP.Win.VchTemplate.frmToFinance", "KIS,2", "ToFinance" },
             { "业务项目导出(金算盘 客户)", "ERP.Win.VchTemplate.frmToFinance", "JSP,1", "ToFinance" },
-            { "编码(U8 商品 H002)", "ERP.Win.VchTemplate.frmCode", "U8,4,H002", "Code" } };
+            { "编码(U8 商品 H002)", "ERP.Win.VchTemplate.frmCode", "U8,4,H002", "Code" },
+            // 002 财务数据导入
+
+            // 002 基础数据导出
+
+            // 002 财务对账
+
+            // 001 凭证生成
+
+        };
 
         [STAThread]
         public static void Main(string[] args)

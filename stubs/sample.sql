@@ -72,3 +72,17 @@ INSERT INTO DEPARTMENTS VALUES ('D01', '', '采购部');
 INSERT INTO DEPARTMENTS VALUES ('D02', '', '销售部');
 INSERT INTO EMPLOYEES VALUES ('E01', '', '张三');
 INSERT INTO EMPLOYEES VALUES ('E02', '', '李四');
+
+-- 财务当前年度、期间; 业务数据中心(指向 stubs/Packages/yw.sql 的替身库)
+INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'FinanceCurrYear', '2026');
+INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'FinanceCurrPeriod', '12');
+INSERT INTO DATACENTER(GUID, CODE, NAME, CONNSTRING, DATATYPE) VALUES ('DC000000-0000-0000-0000-000000000001', 'YW', '业务数据', 'Data Source=yw.db', 'SQLSERVER');
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput, frmDataOutput1)
+
+-- 002 财务对账 (frmReport)
+
+-- 001 凭证生成 (frmVoucherMake)
+

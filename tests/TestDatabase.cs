@@ -11,22 +11,46 @@ using DatabaseServer;
 namespace ERP.Finance.Tests
 {
     /// <summary>
-    /// Each test on a fresh ERP database (schema and sample rows), signed in as the program does.
+    /// Each test on a fresh ERP database (schema and sample rows), signed in as the program does, with fresh
+    /// copies of the finance packages' and the data centre's stand-in databases.
     /// </summary>
     public abstract class TestDatabase : IDisposable
     {
         protected readonly string DbFile = Path.Combine(Path.GetTempPath(), "erp-test-" + Guid.NewGuid().ToString("N") + ".db");
+        protected readonly string Packages = Path.Combine(Path.GetTempPath(), "erp-packages-" + Guid.NewGuid().ToString("N"));
+        private FinanceServer.Server financeServer;
 
         protected TestDatabase()
         {
             Environment.SetEnvironmentVariable("ERP_UNATTENDED", "1");
             SqlDatabase.ErpConnectionString = "Data Source=" + DbFile;
             ERP.Program.SignIn();
+            Directory.CreateDirectory(Packages);
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + Packages + "/')");
+            SqlDatabase.Erp.ExecSQL("UPDATE DATACENTER SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + Packages + "/')");
         }
 
         public void Dispose()
         {
+            if (financeServer != null)
+                financeServer.Stop();
             File.Delete(DbFile);
+            Directory.Delete(Packages, true);
+        }
+
+        /// <summary>
+        /// Starts the finance packages' services stand-in on a free port over the package copies; the schemes'
+        /// addresses (127.0.0.1:8790 in the samples) name that port.
+        /// </summary>
+        protected void StartFinanceServer()
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            financeServer = FinanceServer.Server.Start(port, Packages);
+            foreach (string column in new[] { "CONNSTRING", "PATH1", "PATH2" })
+                SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET " + column + "=REPLACE(" + column + ",'127.0.0.1:8790','127.0.0.1:" + port + "')");
         }
 
         /// <summary>

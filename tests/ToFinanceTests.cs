@@ -17,22 +17,8 @@ namespace ERP.Finance.Tests
     /// T6 业务项目导出 (frmToFinance), T7 数据同步 (frmG3DataTran, frmG3Code), T8 编码 (frmCode) from the program's
     /// start, each test on fresh copies of the finance packages' stand-in databases.
     /// </summary>
-    public class ToFinanceTests : TestDatabase, IDisposable
+    public class ToFinanceTests : TestDatabase
     {
-        private readonly string packages = Path.Combine(Path.GetTempPath(), "erp-packages-" + Guid.NewGuid().ToString("N"));
-
-        public ToFinanceTests()
-        {
-            Directory.CreateDirectory(packages);
-            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + packages + "/')");
-        }
-
-        public new void Dispose()
-        {
-            base.Dispose();
-            Directory.Delete(packages, true);
-        }
-
         [Fact]
         public void K3SuppliersAreExportedWithTheirParents()
         {

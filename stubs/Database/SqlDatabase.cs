@@ -123,7 +123,7 @@ namespace DatabaseServer
                 return cmd.ExecuteNonQuery();
         }
 
-        /// <summary>Runs the statements in one transaction; "" when all went through, else the error text.</summary>
+        /// <summary>Runs the statements (empty ones skipped) in one transaction; "" when all went through, else the error text.</summary>
         public string ExecSQLList(IList sqls)
         {
             try
@@ -133,6 +133,8 @@ namespace DatabaseServer
                 {
                     foreach (object sql in sqls)
                     {
+                        if (Convert.ToString(sql).Trim().Length == 0)
+                            continue;
                         using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(NextVal(sql.ToString(), conn, tran)), conn, tran))
                             cmd.ExecuteNonQuery();
                     }

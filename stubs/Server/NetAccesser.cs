@@ -66,6 +66,12 @@ namespace Romens.RCP.NET
             }
         }
 
+        /// <summary>With a time-out (seconds) and the framework's flag: in process, the call as above.</summary>
+        public object DoPostBack(string facade, string userGuid, string method, object arg, int timeout, bool compress)
+        {
+            return DoPostBack(facade, userGuid, method, arg);
+        }
+
         private static object CreateByName(string typeName)
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -87,11 +93,16 @@ namespace Romens.RCP.NET
 
         public object GetValue(string sql) { return SqlDatabase.Erp.GetValue(sql); }
 
-        public ArrayList GetList(string sql)
+        /// <summary>The first row: column name (in any case) -> value; empty when there is no row.</summary>
+        public Hashtable GetList(string sql)
         {
-            ArrayList list = new ArrayList();
-            foreach (DataRow row in SqlDatabase.Erp.GetDataTable(sql).Rows)
-                list.Add(row[0]);
+            Hashtable list = new Hashtable(StringComparer.OrdinalIgnoreCase);
+            DataTable table = SqlDatabase.Erp.GetDataTable(sql);
+            if (table.Rows.Count > 0)
+            {
+                foreach (DataColumn column in table.Columns)
+                    list[column.ColumnName] = table.Rows[0][column];
+            }
             return list;
         }
 
