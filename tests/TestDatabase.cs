@@ -12,7 +12,8 @@ namespace ERP.Finance.Tests
 {
     /// <summary>
     /// Each test on a fresh ERP database (schema and sample rows), signed in as the program does, with fresh
-    /// copies of the finance packages' and the data centre's stand-in databases.
+    /// copies of the finance packages' and the data centre's stand-in databases (CONNSTRING, and PATH1 where it
+    /// names a database).
     /// </summary>
     public abstract class TestDatabase : IDisposable
     {
@@ -26,7 +27,8 @@ namespace ERP.Finance.Tests
             SqlDatabase.ErpConnectionString = "Data Source=" + DbFile;
             ERP.Program.SignIn();
             Directory.CreateDirectory(Packages);
-            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + Packages + "/')");
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + Packages + "/'), PATH1=REPLACE(PATH1,'Data Source=','Data Source=" + Packages + "/')");
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET PATH1='" + Packages + "/'||PATH1 WHERE PATH1 LIKE '%.db'");
             SqlDatabase.Erp.ExecSQL("UPDATE DATACENTER SET CONNSTRING=REPLACE(CONNSTRING,'Data Source=','Data Source=" + Packages + "/')");
         }
 

@@ -4,3 +4,8 @@ CREATE TABLE fzhswlh (fzhswlh_Codeid VARCHAR(50) PRIMARY KEY, name VARCHAR(100),
 INSERT INTO fzhswlh VALUES ('01.001', '华北医药公司', '01');
 INSERT INTO fzhswlh VALUES ('K01', '仁和医院', '01');
 INSERT INTO fzhswlh VALUES ('01', '采购部', '01');
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+

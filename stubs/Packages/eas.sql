@@ -18,3 +18,8 @@ INSERT INTO T_BD_Material VALUES ('m1', '1.01', '阿莫西林');
 INSERT INTO T_BD_Material VALUES ('m2', '1.02', '板蓝根颗粒');
 INSERT INTO T_BD_AccountView VALUES ('a1', '2202', '应付账款', 1);
 INSERT INTO T_BD_AccountView VALUES ('a2', '1122', '应收账款', 1);
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+

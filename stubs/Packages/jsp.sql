@@ -20,3 +20,8 @@ INSERT INTO EMPLOYEE VALUES (1, '001', '张三');
 INSERT INTO EMPLOYEE VALUES (2, '002', '李四');
 INSERT INTO ITEM VALUES (1, '1.01', '阿莫西林');
 INSERT INTO ITEM VALUES (2, '1.02', '板蓝根颗粒');
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+

@@ -36,3 +36,8 @@ INSERT INTO t_item VALUES (1007, 4, -1, '1.01', 1006, 2, 1, '阿莫西林', '1.0
 INSERT INTO t_ICItem VALUES (1007, '阿莫西林', '0.25g*24', '1.01', 1006, '01');
 INSERT INTO t_Account VALUES (1, '2202', '应付账款', 1);
 INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+

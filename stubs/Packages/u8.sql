@@ -18,3 +18,8 @@ INSERT INTO Inventory VALUES ('1.01', '阿莫西林', '0.25g*24');
 INSERT INTO Inventory VALUES ('1.02', '板蓝根颗粒', '10g*20');
 INSERT INTO code VALUES ('2202', '应付账款', 1);
 INSERT INTO code VALUES ('1122', '应收账款', 1);
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+

@@ -1,0 +1,8 @@
+-- Stand-in for an Inspur LC/GS (FTYPE 8) database: the tables and columns the ERP reads and writes, a few rows.
+
+-- 002 财务数据导入 (frmDataImport)
+
+-- 002 基础数据导出 (frmDataOutput)
+
+-- 002 财务对账 (frmReport)
+
