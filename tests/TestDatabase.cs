@@ -79,6 +79,30 @@ namespace ERP.Finance.Tests
             timer.Stop();
         }
 
+        protected static Control Find(Control form, string name)
+        {
+            return form.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
+        /// The query's result on the package database of the scheme with that CODE.
+        /// </summary>
+        protected static System.Data.DataTable Package(string scheme, string sql)
+        {
+            return SqlDatabase.Package(SqlDatabase.Erp.GetValue("SELECT CONNSTRING FROM VOUCHERINTERFACESETTING WHERE CODE='" + scheme + "'").ToString()).GetDataTable(sql);
+        }
+
+        /// <summary>
+        /// Each row as its values joined by "|".
+        /// </summary>
+        protected static string[] Rows(System.Data.DataTable table)
+        {
+            string[] rows = new string[table.Rows.Count];
+            for (int i = 0; i < rows.Length; i++)
+                rows[i] = string.Join("|", table.Rows[i].ItemArray);
+            return rows;
+        }
+
         protected static object Field(object target, string name)
         {
             return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);

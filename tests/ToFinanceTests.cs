@@ -134,23 +134,5 @@ namespace ERP.Finance.Tests
             });
             ((Button)Find(dialog, "btnOK")).PerformClick();
         }
-
-        private static Control Find(Form form, string name)
-        {
-            return form.Controls.Find(name, true)[0];
-        }
-
-        private static DataTable Package(string scheme, string sql)
-        {
-            return SqlDatabase.Package(SqlDatabase.Erp.GetValue("SELECT CONNSTRING FROM VOUCHERINTERFACESETTING WHERE CODE='" + scheme + "'").ToString()).GetDataTable(sql);
-        }
-
-        private static string[] Rows(DataTable table)
-        {
-            string[] rows = new string[table.Rows.Count];
-            for (int i = 0; i < rows.Length; i++)
-                rows[i] = string.Join("|", table.Rows[i].ItemArray);
-            return rows;
-        }
     }
 }
