@@ -170,10 +170,29 @@ namespace DatabaseServer
             sql = Regex.Replace(sql, @"\bdbo\.", "", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bsysdate\b", "datetime('now','localtime')", RegexOptions.IgnoreCase);
+            sql = JoinStrings(sql);
             Match top = Regex.Match(sql, @"^\s*select\s+(distinct\s+)?top\s+(\d+)\s+", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + top.Groups[1].Value + sql.Substring(top.Length) + " LIMIT " + top.Groups[2].Value;
             return sql;
+        }
+
+        /// <summary>
+        /// T-SQL's "+" joining strings, in the forms the project writes: beside a string constant ('0' + CODE,
+        /// a + ' ' + b) and between two CASE expressions (CASE ... END + CASE ...), becomes SQLite's "||".
+        /// </summary>
+        private static string JoinStrings(string sql)
+        {
+            string[] parts = Regex.Split(sql, "('(?:[^']|'')*')");
+            for (int i = 0; i < parts.Length; i += 2)
+            {
+                if (i > 0)
+                    parts[i] = Regex.Replace(parts[i], @"^\s*\+", " ||");
+                if (i < parts.Length - 1)
+                    parts[i] = Regex.Replace(parts[i], @"\+\s*$", "|| ");
+                parts[i] = Regex.Replace(parts[i], @"\bEND\s*\+\s*CASE\b", "END || CASE", RegexOptions.IgnoreCase);
+            }
+            return string.Join("", parts);
         }
     }
 }
