@@ -24,12 +24,12 @@ namespace ERP.Finance.Tests
         {
             frmToFinance form = (frmToFinance)Program.CreateForm("业务项目导出(K3 供应商)");
             form.Show();
-            Assert.Equal(4, ((BrowGrid)Find(form, "browGrid1")).RowCount());
-            BrowGrid package = (BrowGrid)Find(form, "browGrid2");
+            BrowGrid items = (BrowGrid)Find(form, "browGrid1"), package = (BrowGrid)Find(form, "browGrid2");
+            Assert.Equal(4, items.RowCount());
             int before = package.RowCount();
-            ((BrowGrid)Find(form, "browGrid1")).advGridView.SelectRow(0);
+            items.advGridView.SelectRow(0);
             ((Button)Find(form, "btnSelectTo")).PerformClick();
-            Assert.Equal(before + 1, package.RowCount());
+            Assert.Equal(new[] { 4, before + 1 }, new[] { items.RowCount(), package.RowCount() });
             ((Button)Find(form, "btnFinance")).PerformClick();
 
             Assert.True(form.IsDisposed);

@@ -53,6 +53,7 @@ namespace Romens.Common.Win.Controls
 
         public void BoundToDataTable(DataTable table)
         {
+            grid.DataSource = null;
             grid.DataSource = table;
             HideColumns(table);
         }
