@@ -27,6 +27,8 @@ namespace ERP
             // 002 财务数据导入
 
             // 002 基础数据导出
+            { "基础数据导出", "ERP.Win.FinanceCheckTable.frmDataOutput", "", "DataOutput" },
+            { "NC 基础数据导出", "ERP.Win.FinanceCheckTable.frmDataOutput1", "", "DataOutput1" },
 
             // 002 财务对账
 

@@ -50,7 +50,7 @@ INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE
 -- stubs/FinanceServer(127.0.0.1:8790)
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, PATH1, PATH2) VALUES ('F0000000-0000-0000-0000-000000000004', 'NC', '用友NC', 4, 'Data Source=nc.db', '01', 'http://127.0.0.1:8790/nc/XChange?account=[组织机构]', 'ncxml');
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, DBUSER) VALUES ('F0000000-0000-0000-0000-000000000008', 'LC', '浪潮GS', 8, 'Data Source=inspur.db', '0101', 'LC0019999');
-INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE) VALUES ('F0000000-0000-0000-0000-000000000010', 'TPLUS', '用友T+', 10, 'Data Source=tplus.db', '01');
+INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE) VALUES ('F0000000-0000-0000-0000-000000000010', 'TPLUS', '用友T+', 10, 'Data Source=tplus.db;URL=http://127.0.0.1:8790/tplus', '01');
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, DBUSER) VALUES ('F0000000-0000-0000-0000-000000000011', 'PS', '浪潮PS', 11, 'Data Source=inspurps.db', '01', 'LC0019999');
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE) VALUES ('F0000000-0000-0000-0000-000000000012', 'K3CLOUD', '金蝶K3 Cloud', 12, 'Data Source=k3cloud.db', '01');
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, PATH1) VALUES ('F0000000-0000-0000-0000-000000000013', 'SAP', 'SAP', 13, 'Data Source=sap.db', '1000', 'Data Source=sapcenter.db');
@@ -93,6 +93,23 @@ INSERT INTO DATACENTER(GUID, CODE, NAME, CONNSTRING, DATATYPE) VALUES ('DC000000
 -- 002 财务数据导入 (frmDataImport)
 
 -- 002 基础数据导出 (frmDataOutput, frmDataOutput1)
+-- 导出选项(全部基础数据); 导出查询(业务数据中心 yw.db): Common_Import_* 导出窗口的列表(TJBH 业务编号, 财务编码, 名称 ...),
+-- YWTOFIN* 用友NC 的交换文件(code, name ...), EAS*OUT 金蝶EAS; [选择条件] 为选中的行
+INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'ExportItem', '供应商,客户,商品,职员,部门,供应商结算项目');
+INSERT INTO DataQueryDefine(GUID, CODE, NAME, SELECTSQL, HiddenCols) VALUES
+    ('Common_Import_Supplier', 'Common_Import_Supplier', '供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, DWMC 供应商名称, DZ 地址 FROM GL_SUPER ORDER BY TJBH', 'TJBH'),
+    ('Common_Import_Customer', 'Common_Import_Customer', '客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, DWMC 客户名称, DZ 地址 FROM GL_CUSTOM ORDER BY TJBH', 'TJBH'),
+    ('Common_Import_Materiel', 'Common_Import_Materiel', '商品', 'SELECT HH TJBH, HH 货号, SPID 财务编码, TYMC 商品通用名称, GG 规格, SL 税率 FROM YW_KCK ORDER BY HH', 'TJBH'),
+    ('Common_Import_Employee', 'Common_Import_Employee', '职员', 'SELECT DH TJBH, DH 职员编号, RYID 财务编码, XM 职员名称 FROM GL_RYK ORDER BY DH', 'TJBH'),
+    ('Common_Import_Department', 'Common_Import_Department', '部门', 'SELECT FDEPTID TJBH, FDEPTID 部门编号, BMID 财务编码, BMMC 部门名称 FROM GL_DEPT ORDER BY FDEPTID', 'TJBH'),
+    ('Common_Import_SupBalItem', 'Common_Import_SupBalItem', '供应商结算项目', 'SELECT Code TJBH, Code 结算项目编号, FinanceCode 财务编码, Name 结算项目名称 FROM GL_GYSJSXM ORDER BY Code', 'TJBH'),
+    ('YWTOFINGYS', 'YWTOFINGYS', 'NC 供应商', 'SELECT DWID code, DWMC name, DZ address FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('YWTOFINKH', 'YWTOFINKH', 'NC 客户', 'SELECT DWID code, DWMC name, DZ address FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('YWTOFINYWY', 'YWTOFINYWY', 'NC 职员', 'SELECT RYID code, XM name FROM GL_RYK WHERE 1=1 [选择条件] ORDER BY DH', ''),
+    ('YWTOFINBM', 'YWTOFINBM', 'NC 部门', 'SELECT BMID code, BMMC name FROM GL_DEPT WHERE 1=1 [选择条件] ORDER BY FDEPTID', ''),
+    ('YWTOFINGYSJSXM', 'YWTOFINGYSJSXM', 'NC 供应商结算项目', 'SELECT FinanceCode code, Name name FROM GL_GYSJSXM WHERE 1=1 [选择条件] ORDER BY Code', ''),
+    ('EASSUPPLIEROUT', 'EASSUPPLIEROUT', 'EAS 供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, DWMC 供应商名称, DZ 地址 FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('EASCUSTOMOUT', 'EASCUSTOMOUT', 'EAS 客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, DWMC 客户名称, DZ 地址 FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', '');
 
 -- 002 财务对账 (frmReport)
 

@@ -168,6 +168,8 @@ namespace DatabaseServer
         public static string Rewrite(string sql)
         {
             sql = Regex.Replace(sql, @"\bdbo\.", "", RegexOptions.IgnoreCase);
+            // the owner (database user) before a table name: the stand-in file holds that one user's tables
+            sql = Regex.Replace(sql, @"\b(FROM|JOIN|INTO|UPDATE)\s+\w+\.(?=\w)", "$1 ", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bsysdate\b", "datetime('now','localtime')", RegexOptions.IgnoreCase);
             sql = JoinStrings(sql);

@@ -22,4 +22,15 @@ INSERT INTO code VALUES ('1122', '应收账款', 1);
 -- 002 财务数据导入 (frmDataImport)
 
 -- 002 基础数据导出 (frmDataOutput)
+-- 档案导出写的列: 简称、分类、地址, 商品的税率与存货分类(InventoryClass)
+ALTER TABLE Vendor ADD COLUMN cVenAbbName VARCHAR(60);
+ALTER TABLE Vendor ADD COLUMN cDCCode VARCHAR(12);
+ALTER TABLE Vendor ADD COLUMN cVenAddress VARCHAR(255);
+ALTER TABLE Customer ADD COLUMN cCusAbbName VARCHAR(60);
+ALTER TABLE Customer ADD COLUMN cCCCode VARCHAR(12);
+ALTER TABLE Customer ADD COLUMN cCusAddress VARCHAR(255);
+ALTER TABLE Inventory ADD COLUMN iTaxRate DECIMAL(5,2);
+ALTER TABLE Inventory ADD COLUMN cInvCCode VARCHAR(12);
+CREATE TABLE InventoryClass (cInvCCode VARCHAR(12) PRIMARY KEY, cInvCName VARCHAR(255));
+INSERT INTO InventoryClass VALUES ('01', '药品');
 

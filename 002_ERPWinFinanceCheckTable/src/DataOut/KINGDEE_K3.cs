@@ -79,7 +79,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         if (level > 0)
                             sql = string.Format(sql, itemId, code.Replace("'", "''"), parentId, level + 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
                         else
-                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
+                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), name);
                         ar.Add(sql);
 
                         sql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid ) values (" + itemId.ToString() + ",'','','','',1)";
@@ -188,7 +188,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         if (level > 0)
                             sql = string.Format(sql, itemId, code.Replace("'", "''"), parentId, level + 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
                         else
-                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
+                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), name);
                         ar.Add(sql);
 
                         sql = "insert into t_Organization (fitemid,faddress,fbank,ftaxnum,fphone,FName,FNumber,FParentID,FShortNumber)  values ({0},'','','','','{1}','{2}',{3},'{4}')";
@@ -294,7 +294,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         if (level > 0)
                             sql = string.Format(sql, itemId, code.Replace("'", "''"), parentId, level + 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
                         else
-                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), parentFullName.Replace("'", "''") + "_" + name);
+                            sql = string.Format(sql, itemId, code.Replace("'", "''"), 0, 1, name, lastCode.Replace("'", "''"), name);
                         ar.Add(sql);
 
                         sql = "insert into t_ICitem (fitemid,fname,fmodel,FNumber,FParentID,FShortNumber,FDSManagerID,FForbbitBarcodeEdit,FAuxInMrpCal,FOrderDept)  values ({0},'{1}','{2}','{3}',{4},'{5}',0,1,0,0)";

@@ -8,7 +8,6 @@ using System.Xml;
 
 using Romens.Common;
 using Romens.Common.Win;
-using Romens.RCP.Interface;
 using Romens.RCP.NET;
 
 using ERP.Facade.VoucherFacade;
@@ -220,7 +219,7 @@ namespace ERP.Win.FinanceCheckTable
                 return;
             }
 
-            sql = o.ToString();
+            sql = o.ToString().Replace("[选择条件]", "");
 
             Hashtable param = new Hashtable();
 
@@ -247,7 +246,6 @@ namespace ERP.Win.FinanceCheckTable
             DataSetToXML pxml = new DataSetToXML();
             string sxml = pxml.CreateEmployeeXML(ds, Path2);
             this.Cursor = Cursors.Default;
-            this.ShowMessage(sxml);
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
@@ -281,7 +279,7 @@ namespace ERP.Win.FinanceCheckTable
                 return;
             }
 
-            sql = o.ToString();
+            sql = o.ToString().Replace("[选择条件]", "");
 
             Hashtable param = new Hashtable();
 
@@ -308,7 +306,6 @@ namespace ERP.Win.FinanceCheckTable
             DataSetToXML pxml = new DataSetToXML();
             string sxml = pxml.CreateDepartmentXML(ds, Path2);
             this.Cursor = Cursors.Default;
-            this.ShowMessage(sxml);
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
@@ -342,7 +339,7 @@ namespace ERP.Win.FinanceCheckTable
                 return;
             }
 
-            sql = o.ToString();
+            sql = o.ToString().Replace("[选择条件]", "");
 
             Hashtable param = new Hashtable();
 
@@ -369,7 +366,6 @@ namespace ERP.Win.FinanceCheckTable
             DataSetToXML pxml = new DataSetToXML();
             string sxml = pxml.CreateSupBalItemXML(ds, Path2);
             this.Cursor = Cursors.Default;
-            this.ShowMessage(sxml);
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
@@ -403,7 +399,7 @@ namespace ERP.Win.FinanceCheckTable
                 return;
             }
 
-            sql = o.ToString();
+            sql = o.ToString().Replace("[选择条件]", "");
 
             Hashtable param = new Hashtable();
 
@@ -463,7 +459,7 @@ namespace ERP.Win.FinanceCheckTable
                 return;
             }
 
-            sql = o.ToString();
+            sql = o.ToString().Replace("[选择条件]", "");
 
             Hashtable param = new Hashtable();
 

@@ -170,6 +170,7 @@ namespace ERP.Win.FinanceCheckTable
                 case FinanceType.UFIDA_U8_PLUS_DB:
                     dataOut = new ERP.Win.FinanceCheckTable.DataOut.UFIDA_U8_Plus_DB(facadeUrl, linkType);
                     dataOut.ConnStr = connStr;
+                    dataOut.DataBaseType = "SqlServer";
                     dataOut.DataCenterID = DataCenterID;
                     break;
                 default:

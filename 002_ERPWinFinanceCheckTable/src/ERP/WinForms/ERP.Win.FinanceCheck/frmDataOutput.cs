@@ -7,9 +7,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Romens.Common;
-using ERP.Communication;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Base;
 
 namespace ERP.Win.FinanceCheckTable
 {
@@ -64,6 +61,7 @@ namespace ERP.Win.FinanceCheckTable
             {
                 DataRowView drv = cmbYW.SelectedItem as DataRowView;
                 dataCenterID =drv["GUID"].ToString();
+                if (bd != null) bd.DataCenterID = dataCenterID;
             }
             catch (Exception ex)
             {
@@ -82,6 +80,7 @@ namespace ERP.Win.FinanceCheckTable
             {
                 DataRowView drv = cmbJKFA.SelectedItem as DataRowView;
                 int fType = Convert.ToInt32(drv["FType"]);
+                SetBaseData(drv);
                 SetFinanceType(fType, drv);
                 SetExportItem();
                 SetDataSelect();
@@ -241,7 +240,7 @@ namespace ERP.Win.FinanceCheckTable
                 DataRow row = dtTemp.NewRow();
                 for (int j = 0; j < dtTemp.Columns.Count; j++)
                 {
-                    row[j] = browGrid1.GetCellText(indexs[i], j);
+                    row[j] = browGrid1.GetCellText(indexs[i], dtTemp.Columns[j].ColumnName);
                 }
                 list.Add(row);
             }
@@ -301,6 +300,17 @@ namespace ERP.Win.FinanceCheckTable
                 cmbYW.SelectedIndex = 0;
 
             DataRowView drv = cmbJKFA.SelectedItem as DataRowView;
+            SetBaseData(drv);
+            if (cmbJKFA.Items.Count > 0)
+            {
+                cmbJKFA.SelectedIndex = 0;
+                SetFinanceType(Convert.ToInt32(voucherSet.Rows[0]["FType"]), drv);
+            }
+            BoundGridData(dataQueryDefineCode);
+        }
+
+        private void SetBaseData(DataRowView drv)
+        {
             connStr = drv["CONNSTRING"].ToString();
             Hashtable ht = new Hashtable();
             ht.Add(@"OrgCode", drv["OrgCode"].ToString());
@@ -313,17 +323,13 @@ namespace ERP.Win.FinanceCheckTable
             {
                 bd.dbUser = drv["DBUSER"].ToString();
             }
-            if (cmbJKFA.Items.Count > 0)
-            {
-                cmbJKFA.SelectedIndex = 0;
-                SetFinanceType(Convert.ToInt32(voucherSet.Rows[0]["FType"]), drv);
-            }
-            BoundGridData(dataQueryDefineCode);
         }
 
         private void SetFinanceType(int fType, DataRowView drv)
         {
             ft = BaseData.FinanceType.UFIDA_U8;
+            lab_dataSelect.Visible = false;
+            cmbDataSelect.Visible = false;
             switch (fType)
             {
                 case 1:
@@ -446,6 +452,12 @@ namespace ERP.Win.FinanceCheckTable
                             break;
                         case "部门":
                             selectsql = @"SELECT TJBH FROM ExportDepartment";
+                            break;
+                        case "职员":
+                            selectsql = @"SELECT TJBH FROM ExportEmployee";
+                            break;
+                        case "供应商结算项目":
+                            selectsql = @"SELECT TJBH FROM ExportSupBalItem";
                             break;
                         case "商品":
                             selectsql = @"SELECT TJBH FROM ExportMateriel";

@@ -170,7 +170,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
 
 
-            object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherValue", sql);
+            object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherValue", ht);
 
             strCondition = GetCondition(rowList, "客户编号", "TJBH");
 
@@ -187,6 +187,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             ht["DataCenterID"] = DataCenterID;
             ht["SQL"] = sql;
             DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", ht) as DataTable;
+            if (facade.HasError)
+                return facade.Error.Message;
             if (dt.Rows.Count == 0)
             {
                 msg = "没有需要传输的数据！";
@@ -283,6 +285,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             ht["DataCenterID"] = DataCenterID;
             ht["SQL"] = sql;
             DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", ht) as DataTable;
+            if (facade.HasError)
+                return facade.Error.Message;
             if (dt.Rows.Count == 0)
             {
                 msg = "没有需要传输的数据！";
@@ -344,6 +348,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             ht["DataCenterID"] = DataCenterID;
             ht["SQL"] = sql;
             DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", ht) as DataTable;
+            if (facade.HasError)
+                return facade.Error.Message;
             if (dt.Rows.Count == 0)
             {
                 msg = "没有需要传输的数据！";
@@ -402,6 +408,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             ht["DataCenterID"] = DataCenterID;
             ht["SQL"] = sql;
             DataTable dt = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", ht) as DataTable;
+            if (facade.HasError)
+                return facade.Error.Message;
             if (dt.Rows.Count == 0)
             {
                 msg = "没有需要传输的数据！";

@@ -127,7 +127,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             string cinvCCode = string.Empty;
 
             ssql = "Select cInvCCode From InventoryClass Order By cInvCCode";
-            object obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ssql);
+            hash["QueryInfo"] = ssql;
+            object obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", hash);
 
             if (obj == null)
             {
@@ -140,9 +141,11 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 foreach (DataRow row in rowList)
                 {
                     ssql = string.Format("select count(*) num From Inventory where cInvCode = '{0}'", SqlText(row["财务编码"]));
-                    obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ssql);
-                    alSql.Add(string.Format("Insert Into Inventory (cInvCode,cInvName,cInvStd,iTaxRate,cInvCCode) " +
-                    "Values ('{0}','{1}','{2}',{3},'{4}')", SqlText(row["财务编码"]), SqlText(row["商品通用名称"]), SqlText(row["规格"]), SqlText(row["税率"]), SqlText(cinvCCode)));
+                    hash["QueryInfo"] = ssql;
+                    obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", hash);
+                    if (Convert.ToInt32(obj) == 0)
+                        alSql.Add(string.Format("Insert Into Inventory (cInvCode,cInvName,cInvStd,iTaxRate,cInvCCode) " +
+                        "Values ('{0}','{1}','{2}',{3},'{4}')", SqlText(row["财务编码"]), SqlText(row["商品通用名称"]), SqlText(row["规格"]), SqlText(row["税率"]), SqlText(cinvCCode)));
 
                     alSql1.Add("INSERT INTO ExportMateriel(TJBH,DWID,MC) VALUES('" + SqlText(row["货号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["商品通用名称"]) + "')");
                 }
