@@ -84,6 +84,7 @@ namespace ERP.Finance.Tests
         public void PackagesWrittenDirectlyGetTheMissingCodesUnderTheirParents()
         {
             Export(Open("金蝶K3", "供应商"), 0, 1, 2).Close();
+            Export(Open("金蝶K3", "商品"), 0).Close();
             Form t3 = Export(Open("用友T3", "商品"), 0, 1);
             ((ComboBox)Find(t3, "cmbDataSelect")).SelectedItem = "已导出";
             Assert.Equal("[] 导出成功！", Printed(() => Export(t3, 0, 1).Close()).Trim());
@@ -93,6 +94,7 @@ namespace ERP.Finance.Tests
 
             Assert.Equal(new[] { "01|1|0|华北地区", "01.002|2|1001|华北地区_同仁药材", "01.003|2|1001|华北地区_恒安医药", "01.004|2|1001|华北地区_天元制药", "04|1|0|南方药业" },
                 Rows(Package("K3", "SELECT FNumber,FLevel,FParentID,FFullName FROM t_item WHERE FItemClassID=8 ORDER BY FNumber")));
+            Assert.Equal(new[] { "1.11|药品_布洛芬缓释胶囊|0.3g*20" }, Rows(Package("K3", "SELECT i.FNumber,i.FFullName,c.FModel FROM t_item i JOIN t_ICItem c ON c.FItemID=i.FItemID WHERE i.FNumber='1.11'")));
             Assert.Equal(new[] { "1.01|阿莫西林|13|01", "1.11|布洛芬缓释胶囊|13|01", "1.12|感冒灵颗粒|13|01" }, Rows(Package("T3", "SELECT cInvCode,cInvName,iTaxRate,cInvCCode FROM Inventory ORDER BY cInvCode")));
             Assert.Equal(new[] { "1|K03|第三医院", "2|K11|仁济医院", "3|K12|康复医院" }, Rows(Package("JSP", "SELECT lngCustomerID,strCustomerCode,strCustomerName FROM Customer ORDER BY lngCustomerID")));
             Assert.Equal(new[] { "103|孙八" }, Rows(Package("LC", "SELECT * FROM LSZGZD")));

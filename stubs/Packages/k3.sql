@@ -40,4 +40,9 @@ INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
 -- 002 财务数据导入 (frmDataImport)
 
 -- 002 基础数据导出 (frmDataOutput)
+-- 物料导出写的列
+ALTER TABLE t_ICItem ADD COLUMN FDSManagerID INTEGER;
+ALTER TABLE t_ICItem ADD COLUMN FForbbitBarcodeEdit INTEGER;
+ALTER TABLE t_ICItem ADD COLUMN FAuxInMrpCal INTEGER;
+ALTER TABLE t_ICItem ADD COLUMN FOrderDept INTEGER;
 
