@@ -25,6 +25,7 @@ namespace ERP
             { "业务项目导出(金算盘 客户)", "ERP.Win.VchTemplate.frmToFinance", "JSP,1", "ToFinance" },
             { "编码(U8 商品 H002)", "ERP.Win.VchTemplate.frmCode", "U8,4,H002", "Code" },
             // 002 财务数据导入
+            { "财务数据导入", "ERP.Win.FinanceCheckTable.frmDataImport", "", "DataImport" },
 
             // 002 基础数据导出
 

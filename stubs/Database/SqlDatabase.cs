@@ -17,6 +17,7 @@ namespace DatabaseServer
     {
         private static string erpConnectionString;
         private readonly string path;
+        private readonly string user;
         private readonly string[] createScripts;
 
         static SqlDatabase()
@@ -27,6 +28,7 @@ namespace DatabaseServer
         public SqlDatabase(string connectionString, params string[] createScripts)
         {
             path = FileOf(connectionString);
+            user = Regex.Match(connectionString ?? "", @"User ID\s*=\s*(\w+)", RegexOptions.IgnoreCase).Groups[1].Value;
             this.createScripts = createScripts;
         }
 
@@ -89,6 +91,12 @@ namespace DatabaseServer
                     using (SqliteCommand cmd = new SqliteCommand(File.ReadAllText(script), conn))
                         cmd.ExecuteNonQuery();
                 }
+            }
+            // The database user (User ID=) owns the tables: "user.table" names them too
+            if (user.Length > 0)
+            {
+                using (SqliteCommand cmd = new SqliteCommand("ATTACH DATABASE '" + path.Replace("'", "''") + "' AS " + user, conn))
+                    cmd.ExecuteNonQuery();
             }
             return conn;
         }

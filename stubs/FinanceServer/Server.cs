@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -123,6 +124,15 @@ namespace FinanceServer
         public SqlDatabase Package(string name)
         {
             return SqlDatabase.Package("Data Source=" + Path.Combine(packageFolder, name + ".db"));
+        }
+
+        /// <summary>A table as the reply: its XML with its schema (the program reads it back with DataTable.ReadXml).</summary>
+        public static string Reply(DataTable table)
+        {
+            StringWriter writer = new StringWriter();
+            table.TableName = "Table";
+            table.WriteXml(writer, XmlWriteMode.WriteSchema);
+            return writer.ToString();
         }
     }
 }

@@ -38,6 +38,12 @@ INSERT INTO t_Account VALUES (1, '2202', '应付账款', 1);
 INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
 
 -- 002 财务数据导入 (frmDataImport)
+-- 凭证字
+CREATE TABLE t_VoucherGroup (FGroupID INTEGER PRIMARY KEY, FName VARCHAR(80));
+INSERT INTO t_VoucherGroup VALUES (1, '记');
+INSERT INTO t_VoucherGroup VALUES (2, '收');
+INSERT INTO t_VoucherGroup VALUES (3, '付');
+INSERT INTO t_VoucherGroup VALUES (4, '转');
 
 -- 002 基础数据导出 (frmDataOutput)
 

@@ -19,6 +19,11 @@ INSERT INTO GLACCT VALUES ('2121', '应付账款', 1);
 INSERT INTO GLACCT VALUES ('1131', '应收账款', 1);
 
 -- 002 财务数据导入 (frmDataImport)
+-- 凭证字
+CREATE TABLE GLVchGroup (FGROUP VARCHAR(10) PRIMARY KEY);
+INSERT INTO GLVchGroup VALUES ('记');
+INSERT INTO GLVchGroup VALUES ('收');
+INSERT INTO GLVchGroup VALUES ('付');
 
 -- 002 基础数据导出 (frmDataOutput)
 

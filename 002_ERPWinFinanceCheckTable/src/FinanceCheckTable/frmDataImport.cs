@@ -7,9 +7,6 @@ using System.Linq;
 using System.Resources;
 using ERP.Facade.VoucherFacade;
 using Romens.Common;
-using Romens.Common.Export;
-using Romens.Common.Module.RCP;
-using Romens.Common.Win.WinReport;
 using Romens.Common.Win;
 using Romens.RCP.NET;
 namespace ERP.Win.FinanceCheckTable

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data;
 using System.Text;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Base;
 using Romens.RCP.NET;
 using Romens.Common.Win;
 using ERP.Facade.VoucherFacade;
@@ -169,7 +167,7 @@ namespace ERP.Win.FinanceCheckTable
             {
                 sb = new StringBuilder();
                 sb.Append("'" + EscapeSqlLiteral(dtsource.Rows[i]["guid"].ToString()) + "'");
-                sb.Append(",'" + EscapeSqlLiteral(dtsource.Rows[i]["GUID"].ToString()) + "'");
+                sb.Append(",'" + EscapeSqlLiteral(dtsource.Rows[i]["CODE"].ToString()) + "'");
                 sb.Append(",'" + EscapeSqlLiteral(dtsource.Rows[i]["name"].ToString()) + "'");
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Romens.Common.Win.WinReport;
 using Romens.RCP.NET;
 using Romens.Common;
 using System.Collections;
@@ -14,16 +13,7 @@ namespace ERP.Win.FinanceCheckTable
     public partial class frmDataImport : FormBase
     {
 
-        #region 私有变量
-        private Boolean blLocal = false;      
-        private ERP.Facade.VoucherFacade.LocalVoucher local;
-        #endregion
         #region 私有方法
-        private static string SqlEscape(string value)
-        {
-            return value == null ? "" : value.Replace("'", "''");
-        }
-
         private void ImportJSPAccount(DataRowView drv)
         {
             NetAccesser access_Net = new NetAccesser(facadeURL, linkType);

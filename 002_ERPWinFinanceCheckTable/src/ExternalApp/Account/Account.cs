@@ -1,6 +1,4 @@
 using Romens.Common;
-using Romens.Common.DataAccess;
-using Romens.Common.DataAccess.SqlServer;
 using Romens.RCP.NET;
 using System;
 using System.Collections;

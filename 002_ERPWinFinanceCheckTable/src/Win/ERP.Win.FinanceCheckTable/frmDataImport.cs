@@ -61,6 +61,7 @@ namespace ERP.Win.FinanceCheckTable
 				{
 					this.DBUser = (string.IsNullOrEmpty(dataRowView["DBUSER"].ToString()) ? string.Empty : (dataRowView["DBUSER"].ToString() + "."));
 				}
+				this.ControlButtonDisplay();
 			}
 		}
 
@@ -192,7 +193,8 @@ namespace ERP.Win.FinanceCheckTable
 			frmHSXM.kdSetting = dataRowView;
 			frmHSXM.ShowDialog();
 			frmHSXM.Dispose();
-			this.GetVoucherSet();
+			this.voucherSet = this.GetVoucherSet();
+			this.cmbJKFA.SelectedValue = dataRowView["GUID"];
 		}
 
 		private void btnExit_Click(object sender, System.EventArgs e)

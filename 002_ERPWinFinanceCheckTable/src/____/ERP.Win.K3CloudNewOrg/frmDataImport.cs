@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using ERP.Facade.VoucherFacade;
 using Romens.Common;
 using Romens.Common.Win;
-using Romens.Common.Win.WinReport;
 using Romens.RCP.NET;
 using Romens.RCP;
 

@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections;
-using Romens.Common.Win.WinReport;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid;
 using Romens.RCP.NET;
 using System.Text;
 

@@ -3,15 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.BandedGrid;
-using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraVerticalGrid;
 using Romens.RCP.NET;
 using Romens.Common.Win;
 using Romens.Common;
 using ERP.Facade.VoucherFacade;
-using Romens.Common.Win.WinReport;
 
 namespace ERP.Win.FinanceCheckTable
 {

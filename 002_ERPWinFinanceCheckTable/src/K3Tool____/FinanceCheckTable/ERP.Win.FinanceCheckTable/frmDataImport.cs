@@ -9,7 +9,6 @@ using ERP.Facade.VoucherFacade;
 using ERP.Win.K3Cloud;
 
 using Romens.Common.Win;
-using Romens.Common.Win.WinReport;
 using Romens.RCP;
 using Romens.RCP.NET;
 
@@ -35,11 +34,6 @@ namespace ERP.Win.FinanceCheckTable
                         row[column] = text.Replace("'", "''");
                 }
             }
-        }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? "" : value.Replace("'", "''");
         }
 
         private void ImportT6Account(DataRowView drv)

@@ -4,13 +4,9 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
-using Romens.Common.Win.Bars;
-using Romens.Common.Win.Basic.Controls;
-using Romens.Common.Win.WinReport;
 using Romens.Common.Win;
 using Romens.Common;
 using ERP.Facade.VoucherFacade;
-using DevExpress.XtraGrid.Columns;
 
 using Romens.RCP.NET;
 using Romens.RCP;

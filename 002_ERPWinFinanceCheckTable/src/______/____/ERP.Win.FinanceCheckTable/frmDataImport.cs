@@ -1,10 +1,8 @@
 namespace ERP.Win.FinanceCheckTable
 {
-    using DevExpress.XtraGrid.Columns;
     using ERP.Facade.VoucherFacade;
     using Romens.Common;
     using Romens.Common.Win;
-    using Romens.Common.Win.WinReport;
     using Romens.RCP.NET;
     using System;
     using System.Collections;
@@ -14,11 +12,6 @@ namespace ERP.Win.FinanceCheckTable
 
     public partial class frmDataImport : FormBase
     {
-        private static string SqlText(object value)
-        {
-            return value == null ? "" : value.ToString().Replace("'", "''");
-        }
-
         private void ImportT3Account(DataRowView drv)
         {
             NetAccesser accesser = new NetAccesser(facadeURL, linkType);

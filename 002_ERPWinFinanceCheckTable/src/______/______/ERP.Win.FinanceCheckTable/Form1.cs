@@ -1,10 +1,6 @@
 using System.Windows.Forms;
 using Romens.Common.Win;
-using ERP.Facade.VoucherFacade.ServiceContracts;
-using ERP.Facade.VoucherFacade.DataContracts;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using ERP.Facade.VoucherFacade;
-using Romens.Common.DataAccess;
 
 namespace ERP.Win.FinanceCheckTable
 {
