@@ -74,8 +74,8 @@ INSERT INTO GL_RYK VALUES ('E03', '', '王五(未编码)', '');
 INSERT INTO YW_KCK VALUES ('H001', '1.01', '阿莫西林', '0.25g*24');
 INSERT INTO YW_KCK VALUES ('H002', '', '板蓝根颗粒(未编码)', '10g*20');
 INSERT INTO YW_KCK VALUES ('H003', '1.03', '维C银翘片', '12片*2板');
-INSERT INTO dataitem VALUES ('D1', '01', '医院', '20000508');
-INSERT INTO dataitem VALUES ('D2', '02', '药店', '20000508');
+INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid) VALUES ('D1', '01', '医院', '20000508');
+INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid) VALUES ('D2', '02', '药店', '20000508');
 INSERT INTO SUPPLIERS VALUES ('S001', '', 'HBYY', '华北医药公司', '');
 INSERT INTO SUPPLIERS VALUES ('S002', '', 'KTYY', '康泰药业', '');
 INSERT INTO CUSTOMERS VALUES ('C001', '', 'RHYY', '仁和医院', '');
@@ -91,6 +91,10 @@ INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'FinanceCurrP
 INSERT INTO DATACENTER(GUID, CODE, NAME, CONNSTRING, DATATYPE) VALUES ('DC000000-0000-0000-0000-000000000001', 'YW', '业务数据', 'Data Source=yw.db', 'SQLSERVER');
 
 -- 002 财务数据导入 (frmDataImport)
+-- ERP 的核算项目(核算项目对应的备选, 财务软件不列核算项目时)
+INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid, HELPCODE, NOTES) VALUES ('D1000-01', '01', '供应商', '1000', 'GYS', '供应商');
+INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid, HELPCODE, NOTES) VALUES ('D1000-02', '02', '客户', '1000', 'KH', '客户');
+INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid, HELPCODE, NOTES) VALUES ('D1000-03', '03', '部门', '1000', 'BM', '部门');
 
 -- 002 基础数据导出 (frmDataOutput, frmDataOutput1)
 

@@ -11,7 +11,8 @@ using Xunit;
 namespace ERP.Finance.Tests
 {
     /// <summary>
-    /// F1 凭证字导入 (frmDataImport) from the program's start, on fresh copies of the finance packages' stand-ins.
+    /// F1 凭证字导入, F2 科目导入 and F3 核算项目对应 (frmDataImport, FrmHSXM) from the program's start, on fresh copies of
+    /// the finance packages' stand-ins.
     /// </summary>
     public class DataImportTests : TestDatabase
     {
@@ -112,6 +113,130 @@ namespace ERP.Finance.Tests
             Hashtable row = (Hashtable)net.DoPostBack("RCP", PublicString.UserGuid, "GetList", "SELECT FCLASS1,FCLASSNAME1 FROM VOUCHERINTERFACESETTING WHERE CODE='01'");
             Assert.Equal("8|供应商", row["FCLASS1"] + "|" + row["fclassname1"]);
             Assert.Empty((Hashtable)net.DoPostBack("RCP", PublicString.UserGuid, "GetList", "SELECT FCLASS1 FROM VOUCHERINTERFACESETTING WHERE CODE='none'"));
+        }
+
+        [Fact]
+        public void MappedClassesAreFlaggedOnTheImportedAccounts()
+        {
+            Form form = Program.CreateForm("财务数据导入");
+            form.Show();
+            Select(form, "K3");
+            WithDialog<FrmHSXM>(((Button)Find(form, "btnHSXM")).PerformClick, dialog =>
+            {
+                DataGridView classes = (DataGridView)Find(dialog, "gridHsxm");
+                DataGridView setting = (DataGridView)Find(dialog, "gridSetting");
+                Assert.Equal(new[] { "001|客户", "002|部门", "008|供应商" }, Rows((System.Data.DataTable)classes.DataSource));
+                foreach (int row in new[] { 2, 1 })
+                {
+                    classes.CurrentCell = classes.Rows[row].Cells[0];
+                    setting.CurrentCell = setting.Rows[2 - row].Cells[0];
+                    ((Button)Find(dialog, "btnSet")).PerformClick();
+                }
+                ((Button)Find(dialog, "btnOK")).PerformClick();
+            });
+            Assert.Equal("K3", SqlDatabase.Erp.GetValue("SELECT CODE FROM VOUCHERINTERFACESETTING WHERE GUID='" + ((ComboBox)Find(form, "cmbJKFA")).SelectedValue + "'"));
+            Assert.Equal(new[] { "008|供应商|002|部门|" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT FCLASS1,FCLASSNAME1,FCLASS2,FCLASSNAME2,FCLASS3 FROM VOUCHERINTERFACESETTING WHERE CODE='K3'")));
+
+            ((Button)Find(form, "btnKM")).PerformClick();
+            Assert.Equal(new[] { "1002|3||1|0|0|01|0|0||", "100201|4|3|2|1|0|01|0|0||", "1122|2||1|1|0|01|0|0||", "2202|1||1|1|1|02|1|1|008,002|供应商,部门" },
+                Rows(SqlDatabase.Erp.GetDataTable("SELECT CODE,GUID,PARENTGUID,FLEVEL,ISDETAIL,DIRECTION,ACCOUNTTYPEGUID,ISCLASS1,ISCLASS2,CLASSCODE,CLASSNAME FROM Account_ORG WHERE ORGGUID='F0000000-0000-0000-0000-000000000002' ORDER BY CODE")));
+            Assert.Equal(new[] { "2202|008|供应商|002|部门" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CODE,CLASSCODE1,CLASSNAME1,CLASSCODE2,CLASSNAME2 FROM account WHERE ISCLASS1=1")));
+            form.Close();
+        }
+
+        [Fact]
+        public void AccountsOfEachPackageGetTheClassesTheSchemeMaps()
+        {
+            StartFinanceServer();
+            string[,] schemes = {
+                { "EAS", "供应商", "客户", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|1|客户, 2202||1|1|02|1|0|供应商" },
+                { "U8", "供应商", "00", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|0|, 2202||1|1|02|1|0|供应商, 6602||1|0|06|0|1|00" },
+                { "NC", "02", "03", "1002||0|0|01|0|0|, 100201|1002|0|0|01|0|0|, 1122||0|0|01|0|0|, 2202||0|1|01|1|1|02,03" },
+                { "JSP", "供应商", "职员", "1002||0|0|1|0|0|, 100201|1|1|0|1|0|0|, 1122||1|0|1|0|0|, 2202||1|1|2|1|0|, 6602||1|0|6|0|1|" },
+                { "BK", "供应商", "客户", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|1|, 2202||1|1|02|1|0|" },
+                { "LC", "1", "01", "1002||0|0|01|0|0|, 1002001|1002|1|0|01|0|0|, 1122||1|0|01|1|0|1, 2202||1|1|02|1|1|1,01" },
+                { "KIS", "1", "5", "1002||0|0|01|0|0|, 100201|1002|0|0|01|0|0|, 1131||0|0|01|1|0|1, 2121||0|1|02|1|0|1, 5501||0|0|05|0|1|5" },
+                { "TPLUS", "供应商", "部门", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|0|, 2202||1|1|02|1|1|供应商,部门" },
+                { "PS", "1", "2", "1002||0|0|01|0|0|, 1002001|1002|1|0|01|0|0|, 1122||1|0|01|1|0|1, 2202||1|1|02|1|1|1,2" },
+                { "K3CLOUD", "FLX01", "FLX06", "1002||0|0||0|0|, 100201|1002|0|0||0|0|, 1122||0|0||0|0|, 2202||0|1||1|0|FLX01, 6602||0|0||0|1|FLX06" },
+                { "SAP", "", "", "1002||1|||0|0|, 2202||1|||0|0|" },
+                { "T3", "", "", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|0|, 2202||1|1|02|0|0|, 6602||1|0|06|0|0|" },
+                { "T6", "部门", "自定义项1", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|0|, 2202||1|1|02|1|0|部门, 6602||1|0|06|0|1|自定义项1" },
+                { "U8API", "供应商", "00", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|0|0|, 2202||1|1|02|1|0|供应商, 6602||1|0|06|0|1|00" },
+                { "U8PLUS", "客户", "供应商", "1002||0|0|01|0|0|, 100201|1002|1|0|01|0|0|, 1122||1|0|01|1|0|客户, 2202||1|1|02|0|1|供应商, 6602||1|0|06|0|0|" } };
+            for (int i = 0; i < schemes.GetLength(0); i++)
+                SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET FCLASS1='" + schemes[i, 1] + "',FCLASSNAME1='" + schemes[i, 1] + "',FCLASS2='" + schemes[i, 2] + "',FCLASSNAME2='" + schemes[i, 2] + "' WHERE CODE='" + schemes[i, 0] + "'");
+            string config = File.ReadAllText(SqlDatabase.InBaseDirectory("SAP.xml"));
+            File.WriteAllText(SqlDatabase.InBaseDirectory("SAP.xml"), config.Replace("127.0.0.1:8790", new Uri(SqlDatabase.Erp.GetValue("SELECT PATH1 FROM VOUCHERINTERFACESETTING WHERE CODE='EAS'").ToString()).Authority));
+            Form form = Program.CreateForm("财务数据导入");
+            form.Show();
+            try
+            {
+                for (int i = 0; i < schemes.GetLength(0); i++)
+                {
+                    Select(form, schemes[i, 0]);
+                    ClosingMessageBoxes(((Button)Find(form, "btnKM")).PerformClick);
+                    Assert.Equal(schemes[i, 0] + ": " + schemes[i, 3], schemes[i, 0] + ": " + string.Join(", ", Rows(SqlDatabase.Erp.GetDataTable("SELECT a.CODE,a.PARENTGUID,a.ISDETAIL,a.DIRECTION,a.ACCOUNTTYPEGUID,a.ISCLASS1,a.ISCLASS2,a.CLASSCODE FROM Account_ORG a JOIN VOUCHERINTERFACESETTING s ON s.GUID=a.ORGGUID WHERE s.CODE='" + schemes[i, 0] + "' ORDER BY a.CODE"))));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(SqlDatabase.InBaseDirectory("SAP.xml"), config);
+            }
+            Assert.Equal(new[] { "C100|9999-12-31", "P100|9999-12-31" }, Rows(SqlDatabase.Package(SqlDatabase.Erp.GetValue("SELECT PATH1 FROM VOUCHERINTERFACESETTING WHERE CODE='SAP'").ToString())
+                .GetDataTable("SELECT KOSTL,date(DATBI) FROM COSTCENTER UNION ALL SELECT PRCTR,date(DATBI) FROM PROFITCENTER")));
+            Assert.Equal(new[] { "1000|FLX01|供应商|GYS|FDetailID__FF100001", "1000|FLX04|银行账号|YXZH|FDetailID__FF100004", "1001|001|工行基本户|GXJBH|" },
+                Rows(SqlDatabase.Erp.GetDataTable("SELECT DataitemTypeGuid,Code,Name,HELPCODE,NOTES FROM dataitem WHERE Code IN ('FLX01','FLX04','001') ORDER BY DataitemTypeGuid,Code")));
+            form.Close();
+        }
+
+        [Fact]
+        public void ItemClassesOfEachPackageAreListedForTheMapping()
+        {
+            StartFinanceServer();
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET DBUSER='' WHERE CODE='LC'");
+            Form form = Program.CreateForm("财务数据导入");
+            form.Show();
+            string[,] lists = {
+                { "EAS", "供应商,部门,客户" }, { "U8", "供应商,客户,部门,职员,00,自定义项1,自定义项2" }, { "NC", "01,02,03" },
+                { "JSP", "供应商,客户,部门,职员,统计,项目" }, { "BK", "供应商,客户,部门,职员" }, { "LC", "1,2,3,4,01" }, { "KIS", "1,2,3,5" },
+                { "TPLUS", "供应商,客户,部门,职员,P01" }, { "PS", "1,2,3,4,5,6,7,8,9" }, { "K3CLOUD", "FLX01,FLX02,FLX03,FLX04,FLX05,FLX06" }, { "SAP", "01,02,03" },
+                { "T3", "供应商,客户,部门,职员,00,自定义项1,自定义项2" }, { "T6", "供应商,客户,部门,职员,00,自定义项1,自定义项2" },
+                { "U8API", "供应商,客户,部门,职员,00,自定义项1,自定义项2" }, { "U8PLUS", "供应商,客户,部门,职员,00,自定义项1,自定义项2" } };
+            for (int i = 0; i < lists.GetLength(0); i++)
+            {
+                Select(form, lists[i, 0]);
+                WithDialog<FrmHSXM>(() => ClosingMessageBoxes(((Button)Find(form, "btnHSXM")).PerformClick), dialog =>
+                {
+                    Assert.Equal(lists[i, 0] + ": " + lists[i, 1], lists[i, 0] + ": " + string.Join(",", Array.ConvertAll(Rows((System.Data.DataTable)((DataGridView)Find(dialog, "gridHsxm")).DataSource), row => row.Split('|')[0])));
+                    ((Button)Find(dialog, "btnCancel")).PerformClick();
+                });
+            }
+            Assert.Equal("00|项目管理|XMGL", string.Join(",", Rows(SqlDatabase.Erp.GetDataTable("SELECT Code,Name,HELPCODE FROM dataitem WHERE DataitemTypeGuid='1000' AND Code='00'"))));
+            form.Close();
+        }
+
+        /// <summary>
+        /// Runs the action, closing the message boxes (MessageBox.Show) it opens.
+        /// </summary>
+        private static void ClosingMessageBoxes(Action action)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    if (box.GetType().Name == "MessageBoxForm")
+                    {
+                        box.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
         }
 
         private static void Select(Form form, string scheme)

@@ -175,6 +175,10 @@ namespace DatabaseServer
     {
         public static string Rewrite(string sql)
         {
+            // TOP n in the members of a UNION ALL: each such member becomes a subquery with its LIMIT
+            string[] members = Regex.Split(sql, @"\bUNION\s+ALL\b", RegexOptions.IgnoreCase);
+            if (members.Length > 1 && Array.Exists(members, m => Regex.IsMatch(m, @"^\s*select\s+top\s", RegexOptions.IgnoreCase)))
+                return string.Join(" UNION ALL ", Array.ConvertAll(members, m => "SELECT * FROM (" + Rewrite(m) + ")"));
             sql = Regex.Replace(sql, @"\bdbo\.", "", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bsysdate\b", "datetime('now','localtime')", RegexOptions.IgnoreCase);

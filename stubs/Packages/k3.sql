@@ -20,7 +20,11 @@ CREATE TABLE t_ICItem (
 );
 CREATE TABLE t_Department (FItemID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FHelpCode VARCHAR(50));
 CREATE TABLE t_Emp (FItemID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FHelpCode VARCHAR(50));
-CREATE TABLE t_Account (FAccountID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FDetail INTEGER);
+CREATE TABLE t_Account (
+    FAccountID INTEGER PRIMARY KEY, FNumber VARCHAR(80), FName VARCHAR(255), FDetail INTEGER, FFullName VARCHAR(255),
+    FDelete INTEGER DEFAULT 0, FLevel INTEGER DEFAULT 1, FDC INTEGER DEFAULT 1, FGroupID VARCHAR(10), FHelperCode VARCHAR(50),
+    FParentID INTEGER DEFAULT 0, FIsCash INTEGER DEFAULT 0, FIsBank INTEGER DEFAULT 0, FDetailID INTEGER DEFAULT 0
+);
 
 INSERT INTO t_item VALUES (1001, 8, -1, '01', 0, 1, 0, '华北地区', '01', '01', '华北地区');
 INSERT INTO t_item VALUES (1002, 8, -1, '01.002', 1001, 2, 1, '同仁药材', '01.002', '002', '华北地区_同仁药材');
@@ -34,8 +38,8 @@ INSERT INTO t_Emp VALUES (1005, '001', '张三', 'ZS');
 INSERT INTO t_item VALUES (1006, 4, -1, '1', 0, 1, 0, '药品', '1', '1', '药品');
 INSERT INTO t_item VALUES (1007, 4, -1, '1.01', 1006, 2, 1, '阿莫西林', '1.01', '01', '药品_阿莫西林');
 INSERT INTO t_ICItem VALUES (1007, '阿莫西林', '0.25g*24', '1.01', 1006, '01');
-INSERT INTO t_Account VALUES (1, '2202', '应付账款', 1);
-INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
+INSERT INTO t_Account (FAccountID, FNumber, FName, FDetail, FFullName, FDC, FGroupID, FHelperCode, FDetailID) VALUES (1, '2202', '应付账款', 1, '应付账款', -1, '201', 'YFZK', 2);
+INSERT INTO t_Account (FAccountID, FNumber, FName, FDetail, FFullName, FDC, FGroupID, FHelperCode, FDetailID) VALUES (2, '1122', '应收账款', 1, '应收账款', 1, '101', 'YSZK', 1);
 
 -- 002 财务数据导入 (frmDataImport)
 -- 凭证字
@@ -44,6 +48,18 @@ INSERT INTO t_VoucherGroup VALUES (1, '记');
 INSERT INTO t_VoucherGroup VALUES (2, '收');
 INSERT INTO t_VoucherGroup VALUES (3, '付');
 INSERT INTO t_VoucherGroup VALUES (4, '转');
+-- 科目 (t_Account: FDC 1 借 -1 贷, FGroupID 科目类别, FDetailID 核算项目组合) and their 核算项目类别
+INSERT INTO t_Account (FAccountID, FNumber, FName, FDetail, FFullName, FDC, FGroupID, FHelperCode, FIsBank) VALUES (3, '1002', '银行存款', 0, '银行存款', 1, '101', 'YHCK', 1);
+INSERT INTO t_Account (FAccountID, FNumber, FName, FDetail, FFullName, FLevel, FDC, FGroupID, FHelperCode, FParentID, FIsBank) VALUES (4, '100201', '工商银行', 1, '银行存款_工商银行', 2, 1, '101', 'GSYH', 3, 1);
+CREATE TABLE t_ItemClass (FItemClassID INTEGER PRIMARY KEY, FNumber VARCHAR(20), FName VARCHAR(50));
+INSERT INTO t_ItemClass VALUES (1, '001', '客户');
+INSERT INTO t_ItemClass VALUES (2, '002', '部门');
+INSERT INTO t_ItemClass VALUES (3, '003', '职员');
+INSERT INTO t_ItemClass VALUES (8, '008', '供应商');
+CREATE TABLE t_ItemDetailV (FDetailID INTEGER, FItemClassID INTEGER);
+INSERT INTO t_ItemDetailV VALUES (1, 1);
+INSERT INTO t_ItemDetailV VALUES (2, 8);
+INSERT INTO t_ItemDetailV VALUES (2, 2);
 
 -- 002 基础数据导出 (frmDataOutput)
 

@@ -5,6 +5,16 @@
 CREATE TABLE v_pzlb (CODE VARCHAR(20) PRIMARY KEY, NAME VARCHAR(50));
 INSERT INTO v_pzlb VALUES ('01', '记账凭证');
 INSERT INTO v_pzlb VALUES ('02', '现金凭证');
+-- 科目 (the view V_kmb: BALANORIENT 0 借 1 贷, FZCODE/FZNAME 辅助核算, comma separated) and 辅助核算 (the view v_fzhs)
+CREATE TABLE V_kmb (KMCODE VARCHAR(40), KMNAME VARCHAR(100), ACCLEV INTEGER, BALANORIENT INTEGER, FZCODE VARCHAR(100), FZNAME VARCHAR(200));
+INSERT INTO V_kmb VALUES ('1002', '银行存款', 1, 0, '', '');
+INSERT INTO V_kmb VALUES ('100201', '工商银行', 2, 0, '', '');
+INSERT INTO V_kmb VALUES ('1122', '应收账款', 1, 0, '01', '客户');
+INSERT INTO V_kmb VALUES ('2202', '应付账款', 1, 1, '02,03', '供应商,部门');
+CREATE TABLE v_fzhs (code VARCHAR(20), name VARCHAR(50));
+INSERT INTO v_fzhs VALUES ('01', '客户');
+INSERT INTO v_fzhs VALUES ('02', '供应商');
+INSERT INTO v_fzhs VALUES ('03', '部门');
 
 -- 002 基础数据导出 (frmDataOutput)
 

@@ -263,6 +263,8 @@ namespace ERP.Win.FinanceCheckTable
                 }
                 #endregion
             }
+            else
+                romensForm.ShowMessage(err);
         }
         #endregion
     }

@@ -207,7 +207,7 @@ namespace ERP.Win.FinanceCheckTable
                         theSb.Append(",'FDetailID__" + dt.Rows[i]["FFlexNumber"].ToString() + "'");
                         arylstCmd.Add(theSql + theSb.ToString() + ")");
                     }
-                    err = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
+                    err += na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
                 }
                 catch (Exception erp)
                 {

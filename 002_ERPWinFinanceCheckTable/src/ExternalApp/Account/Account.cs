@@ -51,8 +51,8 @@ namespace ERP.Win.FinanceCheckTable
             string strClass = "";
             if (strAccountItem.Trim().Length > 0)
             {
-                string[] strCodes = strAccountItem.Split(',').Distinct().ToArray();
-                string[] strNames = strAccountItemName.Replace("'", "''").Split(',').Distinct().ToArray();
+                string[] strCodes = strAccountItem.Split(',');
+                string[] strNames = strAccountItemName.Replace("'", "''").Split(',');
                 for (int i = 0; i < strCodes.Length; i++)
                 {
                     string strMsg = "";

@@ -182,7 +182,7 @@ namespace ERP.Win.FinanceCheckTable
 				base.ShowMessage("此核算项目设置目前不支持此财务类型!");
 				return;
 			}
-			if (dataTable.Rows.Count == 0)
+			if (dataTable == null || dataTable.Rows.Count == 0)
 			{
 				dataTable = this.HSXMList(dataRowView);
 			}

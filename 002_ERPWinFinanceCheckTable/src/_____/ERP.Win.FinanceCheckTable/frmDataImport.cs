@@ -338,7 +338,7 @@ namespace ERP.Win.FinanceCheckTable
                 strDataValue.Append("," + SqlNumber(dtAct.Rows[i]["flevel"]));
                 strDataValue.Append("," + ((dtAct.Rows[i]["ISDETAIL"].ToString().ToUpper() == "TRUE" || dtAct.Rows[i]["ISDETAIL"].ToString().ToUpper() == "1") ? "1" : "0"));
 
-                strDataValue.Append("," + ((dtAct.Rows[i]["direction"].ToString().ToUpper() == "TRUE" || dtAct.Rows[i]["direction"].ToString().ToUpper() == "1") ? "0" : "1"));
+                strDataValue.Append("," + ((dtAct.Rows[i]["direction"].ToString().ToUpper() == "TRUE" || dtAct.Rows[i]["direction"].ToString().ToUpper() == "1") ? "1" : "0"));
 
                 strDataValue.Append(",'" + SqlText(dtAct.Rows[i]["accountnatureguid"]) + "'");
 
@@ -524,7 +524,9 @@ namespace ERP.Win.FinanceCheckTable
         {
             string text = value == null ? "" : value.ToString();
             decimal number;
-            if (text.Trim().Length == 0 || decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out number))
+            if (text.Trim().Length == 0)
+                return "NULL";
+            if ( decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out number))
                 return text;
             return "'" + SqlText(text) + "'";
         }

@@ -41,7 +41,7 @@ namespace ERP.Win.FinanceCheckTable
             else
                 dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
 
-            if (!dt.Columns.Contains("KMLEN"))
+            if (dt == null || !dt.Columns.Contains("KMLEN"))
             {
                 queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,0 as FLEVEL,0 AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'00' AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
                 dirt = new Hashtable();
@@ -110,7 +110,7 @@ namespace ERP.Win.FinanceCheckTable
                 sb.Append("," + (dt.Rows[i]["isforbidden"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["isforbidden"].ToString().ToUpper() == "1" ? "1" : "0"));//ISFORBIDDEN
                 sb.Append("," + dt.Rows[i]["flevel"].ToString());//FLEVEL
                 sb.Append("," + (dt.Rows[i]["ISDETAIL"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["ISDETAIL"].ToString().ToUpper() == "1" ? "1" : "0"));//ISDETAIL
-                sb.Append("," + (dt.Rows[i]["direction"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["direction"].ToString().ToUpper() == "1" ? "0" : "1"));//DIRECTION
+                sb.Append("," + (dt.Rows[i]["direction"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["direction"].ToString().ToUpper() == "1" ? "1" : "0"));//DIRECTION
                 sb.Append(",'" + SqlEscape(dt.Rows[i]["accountnatureguid"]) + "'");//ACCOUNTNATUREGUID
                 sb.Append("," + (dt.Rows[i]["ISSUPPLIER"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["ISSUPPLIER"].ToString().ToUpper() == "1" ? "1" : "0"));//ISSUPPLIER
                 sb.Append(",'" + SqlEscape(dt.Rows[i]["accounttypeguid"]) + "'");//ACCOUNTTYPEGUID

@@ -104,7 +104,7 @@ namespace ERP.Win.FinanceCheckTable
                 {
                     for (int i = 0; i < dtSetting.Columns.Count / 2; i++)
                     {
-                        if (!string.IsNullOrEmpty(dtSetting.Rows[0][i].ToString()))
+                        if (!string.IsNullOrEmpty(dtSetting.Rows[0][i].ToString()) && dtSetting.Rows[0][i + dtSetting.Columns.Count / 2].ToString().Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Length == 4)
                         {
                             dicSetting.Add(dtSetting.Rows[0][i].ToString(), dtSetting.Rows[0][i + dtSetting.Columns.Count / 2].ToString());
                         }
@@ -139,22 +139,22 @@ namespace ERP.Win.FinanceCheckTable
                             strSQL = "UPDATE ACCOUNT_org SET issupplier=1,ISCLASS2=1 WHERE GUID='" + EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()) + "' and orgguid='" + EscapeSqlText(drv["Guid"].ToString()) + "'";
                             lst.Add(strSQL);
                         }
-                        if (dt.Rows[i]["ZWHSGX_BMHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_BMHS"].ToString().Trim() == "1")
+                        if (dt.Rows[i]["ZWHSGX_BMHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_BMHS"].ToString().Trim() == "1" && dicSetting.ContainsKey("2"))
                         {
                             strSQL = string.Format("UPDATE ACCOUNT_org SET {0}=1,{1}='{2}',{3}='{4}' WHERE GUID='{5}' and orgguid='{6}'", dicSetting["2"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0], dicSetting["2"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[1], EscapeSqlText(dicSetting["2"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[3]), dicSetting["2"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[2], "2", EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()), strAccountBookGUID);
                             lst.Add(strSQL);
                         }
-                        if (dt.Rows[i]["ZWHSGX_GRHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_GRHS"].ToString().Trim() == "1")
+                        if (dt.Rows[i]["ZWHSGX_GRHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_GRHS"].ToString().Trim() == "1" && dicSetting.ContainsKey("3"))
                         {
                             strSQL = string.Format("UPDATE ACCOUNT_org SET {0}=1,{1}='{2}',{3}='{4}' WHERE GUID='{5}' and orgguid='{6}'", dicSetting["3"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0], dicSetting["3"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[1], EscapeSqlText(dicSetting["3"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[3]), dicSetting["3"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[2], "3", EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()), strAccountBookGUID);
                             lst.Add(strSQL);
                         }
-                        if (dt.Rows[i]["ZWHSGX_DWHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_DWHS"].ToString().Trim() == "1")
+                        if (dt.Rows[i]["ZWHSGX_DWHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_DWHS"].ToString().Trim() == "1" && dicSetting.ContainsKey("1"))
                         {
                             strSQL = string.Format("UPDATE ACCOUNT_org SET {0}=1,{1}='{2}',{3}='{4}' WHERE GUID='{5}' and orgguid='{6}'", dicSetting["1"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0], dicSetting["1"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[1], EscapeSqlText(dicSetting["1"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[3]), dicSetting["1"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[2], "1", EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()), strAccountBookGUID);
                             lst.Add(strSQL);
                         }
-                        if (dt.Rows[i]["ZWHSGX_CPHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_CPHS"].ToString().Trim() == "1")
+                        if (dt.Rows[i]["ZWHSGX_CPHS"].ToString().Trim().Length > 0 && dt.Rows[i]["ZWHSGX_CPHS"].ToString().Trim() == "1" && dicSetting.ContainsKey("4"))
                         {
                             strSQL = string.Format("UPDATE ACCOUNT_org SET {0}=1,{1}='{2}',{3}='{4}' WHERE GUID='{5}' and orgguid='{6}'", dicSetting["4"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0], dicSetting["4"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[1], EscapeSqlText(dicSetting["4"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[3]), dicSetting["4"].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[2], "4", EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()), strAccountBookGUID);
                             lst.Add(strSQL);
@@ -165,8 +165,9 @@ namespace ERP.Win.FinanceCheckTable
                             string[] arrItem = strItem.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                             for (int j = 0; j < arrItem.Length; j++)
                             {
+                                if (!dicSetting.ContainsKey(arrItem[j]))
+                                    continue;
                                 strSQL = string.Format("UPDATE ACCOUNT_org SET {0}=1,{1}='{2}',{3}='{4}' WHERE GUID='{5}' and orgguid='{6}'", dicSetting[arrItem[j]].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0], dicSetting[arrItem[j]].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[1], EscapeSqlText(dicSetting[arrItem[j]].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[3]), dicSetting[arrItem[j]].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[2], EscapeSqlText(arrItem[j]), EscapeSqlText(dt.Rows[i]["ZWHSGX_KMBH"].ToString()), strAccountBookGUID);
-                                lst.Add(strSQL);
                                 lst.Add(strSQL);
                             }
                         }

@@ -350,7 +350,7 @@ namespace ERP.Win.FinanceCheckTable
                    + " UNION ALL SELECT '2' AS ID, '部门' AS NAME "
                    + " UNION ALL SELECT '3' AS ID, '职员' AS NAME "
                    + " UNION ALL SELECT '4' AS ID, '产品' AS NAME "
-                   + " UNION ALL SELECT LSXMLB_LBBH AS ID,LSXMLB_LBMC AS NAME" + " FROM " + drv["DBUser"].ToString() + ".LSXMLB" + objCurrYear.ToString();
+                   + " UNION ALL SELECT LSXMLB_LBBH AS ID,LSXMLB_LBMC AS NAME" + " FROM " + this.DBUser + "LSXMLB" + objCurrYear.ToString();
             Hashtable ht = new Hashtable();
             ht["ConnStr"] = strConn;
             ht["QueryInfo"] = strSql;

@@ -221,7 +221,7 @@ namespace ERP.Win.FinanceCheckTable
                 switch (VTable.Rows[i]["type"].ToString())
                 {
                     case "资产": strbuilder.Append(",'01'"); break;
-                    case "负债": strbuilder.Append(",'02j'"); break;
+                    case "负债": strbuilder.Append(",'02'"); break;
                     case "共同": strbuilder.Append(",'03'"); break;
                     case "权益": strbuilder.Append(",'04'"); break;
                     case "成本": strbuilder.Append(",'05'"); break;
@@ -318,8 +318,8 @@ namespace ERP.Win.FinanceCheckTable
                             strbuilder.Append(",NULL");
                         }
                     }
-                    else if (HSTable.Rows[0]["FCLASS" + j.ToString()].ToString().Contains("项目管理")||(!string.IsNullOrEmpty(VTable.Rows[i]["person_acc"].ToString()) 
-                        && HSTable.Rows[0]["FCLASS" + j.ToString()].ToString()==VTable.Rows[i]["person_acc"].ToString()))
+                    else if (HSTable.Rows[0]["FCLASS" + j.ToString()].ToString().Contains("项目管理")||(!string.IsNullOrEmpty(VTable.Rows[i]["cass_item"].ToString()) 
+                        && HSTable.Rows[0]["FCLASS" + j.ToString()].ToString()==VTable.Rows[i]["cass_item"].ToString()))
                     {
                         if (VTable.Rows[i]["item_acc"].ToString() == "1")
                         {
