@@ -1,6 +1,4 @@
 using Romens.Common;
-using Romens.Common.DataAccess;
-using Romens.Common.DataAccess.SqlServer;
 using Romens.RCP.NET;
 using System;
 using System.Collections;
@@ -53,8 +51,8 @@ namespace ERP.Win.FinanceCheckTable
             string strClass = "";
             if (strAccountItem.Trim().Length > 0)
             {
-                string[] strCodes = strAccountItem.Split(',').Distinct().ToArray();
-                string[] strNames = strAccountItemName.Replace("'", "''").Split(',').Distinct().ToArray();
+                string[] strCodes = strAccountItem.Split(',');
+                string[] strNames = strAccountItemName.Replace("'", "''").Split(',');
                 for (int i = 0; i < strCodes.Length; i++)
                 {
                     string strMsg = "";

@@ -61,6 +61,7 @@ namespace ERP.Win.FinanceCheckTable
 				{
 					this.DBUser = (string.IsNullOrEmpty(dataRowView["DBUSER"].ToString()) ? string.Empty : (dataRowView["DBUSER"].ToString() + "."));
 				}
+				this.ControlButtonDisplay();
 			}
 		}
 
@@ -181,7 +182,7 @@ namespace ERP.Win.FinanceCheckTable
 				base.ShowMessage("此核算项目设置目前不支持此财务类型!");
 				return;
 			}
-			if (dataTable.Rows.Count == 0)
+			if (dataTable == null || dataTable.Rows.Count == 0)
 			{
 				dataTable = this.HSXMList(dataRowView);
 			}
@@ -192,7 +193,8 @@ namespace ERP.Win.FinanceCheckTable
 			frmHSXM.kdSetting = dataRowView;
 			frmHSXM.ShowDialog();
 			frmHSXM.Dispose();
-			this.GetVoucherSet();
+			this.voucherSet = this.GetVoucherSet();
+			this.cmbJKFA.SelectedValue = dataRowView["GUID"];
 		}
 
 		private void btnExit_Click(object sender, System.EventArgs e)
