@@ -95,4 +95,10 @@ CREATE TABLE DataQueryDefine (GUID VARCHAR(50) PRIMARY KEY, CODE VARCHAR(100), N
 -- 002 财务对账 (frmReport)
 
 -- 001 凭证生成 (frmVoucherMake)
+-- 系统设置(KeyName VersionType: 版本)
+CREATE TABLE SYSTEMPROFILE (KeyName VARCHAR(50), KeyValue VARCHAR(500));
+-- 过滤方案(frmFilter): FilterSchemeTypeGuid 单据类型(V_Vch.FID), OperatorGuid 操作员; 明细 FKey: cboTime 时间, cboAuditing
+-- 凭证标志, cboStartDate/cboEndDate 起止日期, Relation 条件
+CREATE TABLE FilterScheme (Guid VARCHAR(50) PRIMARY KEY, FilterSchemeTypeGuid VARCHAR(50), Code VARCHAR(100), Name VARCHAR(100), OperatorGuid VARCHAR(50));
+CREATE TABLE FilterSchemeDetail (Guid VARCHAR(50) PRIMARY KEY, FilterSchemeGuid VARCHAR(50), FKey VARCHAR(50), FType VARCHAR(50), FValue TEXT);
 

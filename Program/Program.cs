@@ -31,6 +31,7 @@ namespace ERP
             // 002 财务对账
 
             // 001 凭证生成
+            { "凭证生成", "ERP.Win.VoucherMakeWin.frmVoucherMake", "", "VoucherMake" },
 
         };
 

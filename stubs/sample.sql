@@ -4,23 +4,28 @@
 -- 单据类型定义
 INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FSelectMX, FTable, FTableMX, FWhere, FWhereParent,
     FWhereMX, FOrder, FFilter, FTableName, FAttachMX, FAttachField, FGroup0, FUPDATEWHERE, FDATEFIELD, FGUID, FGUIDALIAS,
-    FSUMFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
+    FSUMFIELDS, FDETAILSUMFIELDS, FHIDDENFIELDS, FCHECKFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
 VALUES (1, 1, '01', '采购', '采购入库单',
-    'SELECT a.DJBH 单据编号, a.RQ 日期, a.DWMC 单位名称, a.JE 金额', 'SELECT b.SPMC 商品名称, b.SL 数量, b.JE 金额',
-    'FROM YW_CGRK a', 'FROM YW_CGRKMX b', 'WHERE 1=1', 'DJBH', 'WHERE 1=1', 'a.DJBH', '', 'YW_CGRK', 0, '', 'DJBH',
-    'DJBH', 'RQ', 'DJBH', '单据编号', '金额', 1, 0, '', 1);
+    'DJBH 单据编号,RQ 日期,DWBH 供应商,DWMC 单位名称,BMBH 部门,JBR 经办人,JE 金额,SE 税额,JSHJ 价税合计,FVch 是否已作凭证',
+    'DJBH 单据编号,HH 货号,SPMC 商品名称,SL 数量,DJ 单价,JE 金额,SE 税额,JSHJ 价税合计',
+    'YW_CGRK', 'YW_CGRKMX', 'YW_CGRK.ORGCODE=''$OrgCode$''', '单据编号', 'DJBH', 'DJBH',
+    '[单据编号,DJBH][单位名称,DWMC][经办人,JBR][金额,JE]', 'YW_CGRK', 0, '单据编号', 'DJBH',
+    'DJBH', 'RQ', 'DJBH', '单据编号', '金额', '数量', '供应商,部门', '供应商', 1, 0, 'DC000000-0000-0000-0000-000000000001', 1);
 INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FSelectMX, FTable, FTableMX, FWhere, FWhereParent,
     FWhereMX, FOrder, FFilter, FTableName, FAttachMX, FAttachField, FGroup0, FUPDATEWHERE, FDATEFIELD, FGUID, FGUIDALIAS,
-    FSUMFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
+    FSUMFIELDS, FDETAILSUMFIELDS, FHIDDENFIELDS, FCHECKFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
 VALUES (2, 2, '02', '销售', '销售出库单',
-    'SELECT a.DJBH 单据编号, a.RQ 日期, a.DWMC 单位名称, a.JE 金额', 'SELECT b.SPMC 商品名称, b.SL 数量, b.JE 金额',
-    'FROM YW_XSCK a', 'FROM YW_XSCKMX b', 'WHERE 1=1', 'DJBH', 'WHERE 1=1', 'a.DJBH', '', 'YW_XSCK', 0, '', 'DJBH',
-    'DJBH', 'RQ', 'DJBH', '单据编号', '金额', 1, 0, '', 1);
-INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FTable, FWhere, FOrder, FTableName, FGroup0,
-    FUPDATEWHERE, FDATEFIELD, FGUID, FGUIDALIAS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
+    'DJBH 单据编号,RQ 日期,KHBH 客户,DWMC 单位名称,BMBH 部门,JBR 经办人,JE 金额,SE 税额,JSHJ 价税合计,FVch 是否已作凭证',
+    'DJBH 单据编号,HH 货号,SPMC 商品名称,SL 数量,DJ 单价,JE 金额,SE 税额,JSHJ 价税合计',
+    'YW_XSCK', 'YW_XSCKMX', 'YW_XSCK.ORGCODE=''$OrgCode$''', '单据编号', 'DJBH', 'DJBH',
+    '[单据编号,DJBH][单位名称,DWMC][经办人,JBR][金额,JE]', 'YW_XSCK', 0, '单据编号', 'DJBH',
+    'DJBH', 'RQ', 'DJBH', '单据编号', '金额', '数量', '客户,部门', '客户', 1, 0, 'DC000000-0000-0000-0000-000000000001', 1);
+INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FTable, FWhere, FOrder, FFilter, FTableName,
+    FAttachField, FGroup0, FUPDATEWHERE, FDATEFIELD, FGUID, FGUIDALIAS, FHIDDENFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
 VALUES (3, 3, '03', '资金', '收款单',
-    'SELECT a.DJBH 单据编号, a.RQ 日期, a.DWMC 单位名称, a.JE 金额', 'FROM YW_SK a', 'WHERE 1=1', 'a.DJBH', 'YW_SK', 'DJBH',
-    'DJBH', 'RQ', 'DJBH', '单据编号', 0, 0, '', 1);
+    'DJBH 单据编号,RQ 日期,KHBH 客户,DWMC 单位名称,JBR 经办人,JE 金额,FVch 是否已作凭证', 'YW_SK', 'YW_SK.ORGCODE=''$OrgCode$''',
+    'DJBH', '[单据编号,DJBH][单位名称,DWMC][金额,JE]', 'YW_SK', '1', 'DJBH',
+    'DJBH', 'RQ', 'DJBH', '单据编号', '客户', 0, 0, 'DC000000-0000-0000-0000-000000000001', 1);
 
 -- 凭证模板: 一个接口方案(K3), 它的凭证字和科目表
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, FCLASS1, FCLASSNAME1, FCLASS2, FCLASSNAME2,
@@ -97,4 +102,11 @@ INSERT INTO DATACENTER(GUID, CODE, NAME, CONNSTRING, DATATYPE) VALUES ('DC000000
 -- 002 财务对账 (frmReport)
 
 -- 001 凭证生成 (frmVoucherMake)
+-- 版本(SYSTEMPROFILE VersionType)
+INSERT INTO SYSTEMPROFILE(KeyName, KeyValue) VALUES ('VersionType', 'Medicine');
+-- 凭证模板(接口方案"默认方案"): 采购入库单的两个(一个按经办人分张), 销售出库单的一个
+INSERT INTO V_VchTemplate(FID, FName, FType, IsVisible, FDefault, FBodyTable, FVOUCHERSETTINGGUID, FGroupID)
+VALUES (1, '采购入库凭证', '1', 1, 1, '', '00000000-0000-0000-0000-0000000000A1', 'PZZ01'),
+       (2, '采购入库(按经办人分张)', '1', 1, 0, '经办人', '00000000-0000-0000-0000-0000000000A1', 'PZZ01'),
+       (3, '销售出库凭证', '2', 1, 1, '', '00000000-0000-0000-0000-0000000000A1', 'PZZ01');
 

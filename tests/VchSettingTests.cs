@@ -36,7 +36,7 @@ namespace ERP.Finance.Tests
             grid.advGridView.SelectRow(0);
             WithDialog<frmNewVchSetting>(((ToolStripButton)Field(form, "toolModify")).PerformClick, dlg =>
             {
-                Assert.Equal("FROM YW_CGRK a", dlg.Controls.Find("ctlFTable", true)[0].Text);
+                Assert.Equal("YW_CGRK", dlg.Controls.Find("ctlFTable", true)[0].Text);
                 dlg.Controls.Find("ctlFName", true)[0].Text = "采购入库单(改)";
                 ((Button)Field(dlg, "btnOK")).PerformClick();
             });
@@ -47,7 +47,7 @@ namespace ERP.Finance.Tests
             ((ToolStripButton)Field(form, "toolCopy")).PerformClick();
             Assert.Equal(5, grid.RowCount());
             Assert.Equal("采购入库单(改)", grid.GetCellText(4, "名称"));
-            Assert.Equal("FROM YW_CGRK a", grid.GetCellText(4, "主表选择部分"));
+            Assert.Equal("YW_CGRK", grid.GetCellText(4, "主表选择部分"));
             Assert.Equal(5L, grid.GetCellText(4, "FID"));
 
             grid.advGridView.SelectRow(1);

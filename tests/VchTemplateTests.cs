@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
+using DatabaseServer;
 using ERP.Win.VchTemplate;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -19,6 +20,12 @@ namespace ERP.Finance.Tests
     {
         private const string Scheme = "00000000-0000-0000-0000-0000000000A1";
         private readonly NetAccesser net = new NetAccesser("local", emLinkType.LocalHost);
+
+        /// <summary>The templates are made here: none of the sample templates (001 凭证生成's).</summary>
+        public VchTemplateTests()
+        {
+            SqlDatabase.Erp.ExecSQLList(new ArrayList { "DELETE FROM V_VchTemplate", "DELETE FROM V_VchTemplateEntry", "DELETE FROM V_VchTemplateItem" });
+        }
 
         [Fact]
         public void TemplatesAreAddedModifiedMadeDefaultAndDeleted()

@@ -1,6 +1,7 @@
 // Stand-in for the Romens framework's data grid (Romens.Common.Win.Controls.BrowGrid, a DevExpress grid in the
 // original) on a WinForms DataGridView: DataGrid is the grid control, advGridView the view with the members the
-// project calls. Row numbers are those of the rows as shown.
+// project calls. Row numbers are those of the rows as shown. Columns whose ExtendedProperties name Summary=SUM
+// are summed in the line below the grid.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,6 +13,7 @@ namespace Romens.Common.Win.Controls
     public class BrowGrid : UserControl
     {
         private readonly DataGridView grid = new DataGridView();
+        private readonly Label summary = new Label();
         private readonly GridView view;
 
         public BrowGrid()
@@ -23,6 +25,9 @@ namespace Romens.Common.Win.Controls
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             grid.MultiSelect = false;
             Controls.Add(grid);
+            summary.Dock = DockStyle.Bottom;
+            summary.Visible = false;
+            Controls.Add(summary);
             view = new GridView(grid);
         }
 
@@ -35,11 +40,17 @@ namespace Romens.Common.Win.Controls
         public string RemoteDataType { get; set; }
         public string RemoteUserGuid { get; set; }
         public string TipCaption { get; set; }
-        public bool IsAllowSelected { get; set; }
         public bool ShowCaption { get; set; }
         public bool IsUseColumnColor { get; set; }
         public emLinkType LinkType { get; set; }
         public DateTime SysDate { get; set; }
+
+        /// <summary>Several rows may be selected.</summary>
+        public bool IsAllowSelected
+        {
+            get { return grid.MultiSelect; }
+            set { grid.MultiSelect = value; }
+        }
 
         public DataGridView DataGrid
         {
@@ -55,6 +66,14 @@ namespace Romens.Common.Win.Controls
         {
             grid.DataSource = table;
             HideColumns(table);
+            string sums = "";
+            foreach (DataColumn column in table.Columns)
+            {
+                if (Convert.ToString(column.ExtendedProperties["Summary"]) == "SUM")
+                    sums += "  " + column.ColumnName + ": " + table.Compute("Sum([" + column.ColumnName + "])", "");
+            }
+            summary.Text = "合计" + sums;
+            summary.Visible = sums.Length > 0;
         }
 
         public void BoundToDataSet(DataSet ds, string tableName)
@@ -79,6 +98,11 @@ namespace Romens.Common.Win.Controls
         public int[] SelectedRows()
         {
             return view.GetSelectedRows();
+        }
+
+        public int SelectedRowsCount()
+        {
+            return view.GetSelectedRows().Length;
         }
 
         public object GetCellText(int row, string column)
@@ -118,11 +142,16 @@ namespace Romens.Common.Win.Controls
         {
             this.grid = grid;
             OptionsSelection = new GridOptionsSelection(grid);
+            Columns = new GridColumnCollection(grid);
         }
 
-        public DataGridViewColumnCollection Columns
+        public GridColumnCollection Columns { get; private set; }
+
+        /// <summary>The value of the field in the row as shown; null when there is no such row or field.</summary>
+        public object GetRowCellValue(int row, string fieldName)
         {
-            get { return grid.Columns; }
+            DataRowView item = row >= 0 && row < grid.Rows.Count ? grid.Rows[row].DataBoundItem as DataRowView : null;
+            return item == null || !item.Row.Table.Columns.Contains(fieldName) ? null : item.Row[fieldName];
         }
 
         public GridOptionsSelection OptionsSelection { get; private set; }
@@ -177,6 +206,88 @@ namespace Romens.Common.Win.Controls
         {
             get { return grid.MultiSelect; }
             set { grid.MultiSelect = value; }
+        }
+    }
+
+    /// <summary>The view's columns (GridColumn in the original): by position or by field name.</summary>
+    public class GridColumnCollection
+    {
+        private readonly DataGridView grid;
+
+        public GridColumnCollection(DataGridView grid)
+        {
+            this.grid = grid;
+        }
+
+        public int Count
+        {
+            get { return grid.Columns.Count; }
+        }
+
+        public GridColumn this[int index]
+        {
+            get { return new GridColumn(grid.Columns[index]); }
+        }
+
+        public GridColumn this[string fieldName]
+        {
+            get { return ColumnByFieldName(fieldName); }
+        }
+
+        /// <summary>The column showing that field; null when none does.</summary>
+        public GridColumn ColumnByFieldName(string fieldName)
+        {
+            foreach (DataGridViewColumn column in grid.Columns)
+            {
+                if (column.DataPropertyName == fieldName || column.Name == fieldName)
+                    return new GridColumn(column);
+            }
+            return null;
+        }
+
+        public void Clear()
+        {
+            grid.Columns.Clear();
+        }
+    }
+
+    public class GridColumn
+    {
+        private readonly DataGridViewColumn column;
+
+        public GridColumn(DataGridViewColumn column)
+        {
+            this.column = column;
+            OptionsColumn = new GridOptionsColumn(column);
+        }
+
+        public string FieldName
+        {
+            get { return column.DataPropertyName; }
+        }
+
+        public int Width
+        {
+            get { return column.Width; }
+            set { column.Width = value; }
+        }
+
+        public GridOptionsColumn OptionsColumn { get; private set; }
+    }
+
+    public class GridOptionsColumn
+    {
+        private readonly DataGridViewColumn column;
+
+        public GridOptionsColumn(DataGridViewColumn column)
+        {
+            this.column = column;
+        }
+
+        public bool AllowEdit
+        {
+            get { return !column.ReadOnly; }
+            set { column.ReadOnly = !value; }
         }
     }
 }

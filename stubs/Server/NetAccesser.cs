@@ -109,6 +109,69 @@ namespace Romens.RCP.NET
         public int ExecSQL(string sql) { return SqlDatabase.Erp.ExecSQL(sql); }
 
         public string ExecSQLList(ArrayList sqls) { return SqlDatabase.Erp.ExecSQLList(sqls); }
+
+        /// <summary>{ds, tableName, sql}: the rows of sql as the table tableName of ds (its other tables stay).</summary>
+        public DataSet FillDataSet(Hashtable ht)
+        {
+            DataSet ds = (DataSet)ht["ds"];
+            DataTable table = SqlDatabase.Erp.GetDataTable(Convert.ToString(ht["sql"]));
+            table.TableName = Convert.ToString(ht["tableName"]);
+            if (ds.Tables.Contains(table.TableName))
+                ds.Tables.Remove(table.TableName);
+            ds.Tables.Add(table);
+            return ds;
+        }
+
+        /// <summary>
+        /// The changes of the tables marked Saved=1 written to the table of that name in one transaction: deleted
+        /// rows and the changed columns marked Saved=1 by the table's Keyword column, new rows inserted; "" or the error.
+        /// </summary>
+        public string UpdateDataSet(DataSet ds)
+        {
+            ArrayList sqls = new ArrayList();
+            foreach (DataTable table in ds.Tables)
+            {
+                if (Convert.ToString(table.ExtendedProperties["Saved"]) != "1")
+                    continue;
+                string key = Convert.ToString(table.ExtendedProperties["Keyword"]);
+                ArrayList names = new ArrayList();
+                ArrayList values = new ArrayList();
+                foreach (DataRow row in table.Rows)
+                {
+                    names.Clear();
+                    values.Clear();
+                    if (row.RowState == DataRowState.Deleted)
+                    {
+                        sqls.Add("DELETE FROM " + table.TableName + " WHERE " + key + "=" + Literal(row[key, DataRowVersion.Original]));
+                        continue;
+                    }
+                    foreach (DataColumn column in table.Columns)
+                    {
+                        if (Convert.ToString(column.ExtendedProperties["Saved"]) == "1")
+                        {
+                            names.Add(column.ColumnName);
+                            values.Add(row.RowState == DataRowState.Added ? Literal(row[column]) : column.ColumnName + "=" + Literal(row[column]));
+                        }
+                    }
+                    if (row.RowState == DataRowState.Added)
+                        sqls.Add("INSERT INTO " + table.TableName + "(" + string.Join(",", (string[])names.ToArray(typeof(string))) + ") VALUES(" + string.Join(",", (string[])values.ToArray(typeof(string))) + ")");
+                    else if (row.RowState == DataRowState.Modified)
+                        sqls.Add("UPDATE " + table.TableName + " SET " + string.Join(",", (string[])values.ToArray(typeof(string))) + " WHERE " + key + "=" + Literal(row[key, DataRowVersion.Original]));
+                }
+            }
+            return SqlDatabase.Erp.ExecSQLList(sqls);
+        }
+
+        private static string Literal(object value)
+        {
+            if (value == null || value is DBNull)
+                return "NULL";
+            if (value is DateTime)
+                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            if (value is string)
+                return "'" + value.ToString().Replace("'", "''") + "'";
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 
     /// <summary>"Right": the sign-in stand-in; rights come from the settings, granted by default.</summary>

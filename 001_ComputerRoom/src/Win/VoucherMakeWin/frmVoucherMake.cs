@@ -5,15 +5,8 @@ using System.Windows.Forms;
 using Romens.Common.Win;
 using Romens.Common.Win.Controls;
 using Romens.RCP.NET;
-using FarPoint.Win.Spread.CellType;
-using Romens.Common.Win.WinReport;
 using Romens.FinanceInterface;
-using FarPoint.Win.Spread.DrawingSpace;
 using ERP.Common.VoucherAddNew;
-using ERP.Common.VoucherAddNew.Voucher;
-using ERP.Common.VoucherAddNew.Voucher.Model;
-using ERP.Common.VoucherAddNew.Voucher.Entity;
-using ERP.Common.VoucherAddNew.Voucher.Perform;
 
 namespace ERP.Win.VoucherMakeWin
 {
@@ -294,6 +287,7 @@ namespace ERP.Win.VoucherMakeWin
                 SystemKeyDeal keyDeal = new SystemKeyDeal(facadeURL, linkType);
                 DataTable dtKey = keyDeal.GetKeyTable();
                 ds.Tables[0].Rows[0]["FSelect"] = keyDeal.ReplaceKeyString(ds.Tables[0].Rows[0]["FSelect"].ToString(), dtKey);
+                ds.Tables[0].Rows[0]["FTable"] = keyDeal.ReplaceKeyString(ds.Tables[0].Rows[0]["FTable"].ToString(), dtKey);
                 ds.Tables[0].Rows[0]["FWhere"] = keyDeal.ReplaceKeyString(ds.Tables[0].Rows[0]["FWhere"].ToString(), dtKey);
                 ds.Tables[0].Rows[0]["FSelectMX"] = keyDeal.ReplaceKeyString(ds.Tables[0].Rows[0]["FSelectMX"].ToString(), dtKey);
                 ds.Tables[0].Rows[0]["FTableMX"] = keyDeal.ReplaceKeyString(ds.Tables[0].Rows[0]["FTableMX"].ToString(), dtKey);

@@ -209,7 +209,7 @@ namespace ERP.Win.VoucherMakeWin
                 {
                     ArrayList sqlList = new ArrayList();
 
-                    sqlList.Add("Delete From FilterSchemeDetail A Where Exists(Select * From FilterScheme Where A.FilterSchemeGuid = Guid  And FilterSchemeTypeGuid='" + QuoteSql(BillGuid) + "' And Name='" + QuoteSql(lstScheme.SelectedItems[0].Text) + "' And OperatorGuid='" + PublicString.OperatorInfo.userGuid + "')");
+                    sqlList.Add("Delete From FilterSchemeDetail Where FilterSchemeGuid In (Select Guid From FilterScheme Where FilterSchemeTypeGuid='" + QuoteSql(BillGuid) + "' And Name='" + QuoteSql(lstScheme.SelectedItems[0].Text) + "' And OperatorGuid='" + PublicString.OperatorInfo.userGuid + "')");
                     sqlList.Add("Delete From FilterScheme Where FilterSchemeTypeGuid='" + QuoteSql(BillGuid) + "' And Name='" + QuoteSql(lstScheme.SelectedItems[0].Text) + "' And OperatorGuid='" + PublicString.OperatorInfo.userGuid + "'");
                     string ret = objSystem.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlList).ToString();
 
@@ -282,6 +282,7 @@ namespace ERP.Win.VoucherMakeWin
                         if (SaveFilterScheme(sSchemeName))
                         {
                             ListViewItem item = new ListViewItem(sSchemeName);
+                            item.Name = sSchemeName;
                             item.ImageIndex = 0;
                             lstScheme.Items.Add(item);
 
@@ -505,22 +506,22 @@ namespace ERP.Win.VoucherMakeWin
                                 {
                                     if (BaseTableNameAlias.Length > 0)
                                     {
-                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToShortDateString() + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToShortDateString() + "','yyyy-MM-dd')";
+                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
                                     }
                                     else
                                     {
-                                        sTmp = "(" + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToShortDateString() + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToShortDateString() + "','yyyy-MM-dd')";
+                                        sTmp = "(" + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
                                     }
                                 }
                                 else
                                 {
                                     if (BaseTableNameAlias.Length > 0)
                                     {
-                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between '" + txtStartDate.Value.ToShortDateString() + "' And '" + txtEndDate.Value.ToShortDateString() + "' ";
+                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
                                     }
                                     else
                                     {
-                                        sTmp = "(" + txtTime.Tag + " Between '" + txtStartDate.Value.ToShortDateString() + "' And '" + txtEndDate.Value.ToShortDateString() + "' ";
+                                        sTmp = "(" + txtTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
                                     }
                                 }
                                 break;
@@ -838,15 +839,14 @@ namespace ERP.Win.VoucherMakeWin
                 string schemeGuid = "";
                 string tmpStr = "";
 
-                if (dsScheme.Tables["FilterScheme"].Rows.Count > 0)
+                if (filterSchemeName.Length > 0)
                 {
-                    schemeGuid = dsScheme.Tables["FilterScheme"].Rows[0]["Guid"].ToString();
                     sqlCommand = "";
-                    sqlCommand = "Delete From FilterSchemeDetail Where FilterSchemeGuid='" + QuoteSql(schemeGuid) + "'";
+                    sqlCommand = "Delete From FilterSchemeDetail Where FilterSchemeGuid In (Select Guid From FilterScheme Where FilterSchemeTypeGuid='" + QuoteSql(BillGuid) + "' And Name='" + QuoteSql(filterSchemeName) + "' And OperatorGuid='" + PublicString.OperatorInfo.userGuid + "')";
                     sqlList.Add(sqlCommand);
 
                     sqlCommand = "";
-                    sqlCommand = "Delete From FilterScheme Where Guid='" + QuoteSql(schemeGuid) + "'";
+                    sqlCommand = "Delete From FilterScheme Where FilterSchemeTypeGuid='" + QuoteSql(BillGuid) + "' And Name='" + QuoteSql(filterSchemeName) + "' And OperatorGuid='" + PublicString.OperatorInfo.userGuid + "'";
                     sqlList.Add(sqlCommand);
                 }
 

@@ -1,27 +1,8 @@
 using System;
 using System.Collections;
 using System.Data;
-using DevExpress.XtraEditors.Controls;
 using Romens.Common;
-using Romens.Common.Controls.PublicFunction;
-using Romens.Common.DataAccess.Loader;
-using Romens.Common.DataAccess.SDAL;
-using Romens.Common.PublicControls;
-using Romens.Common.PublicControls.DataAccess;
-using Romens.Common.PublicControls.Excute;
-using Romens.Common.PublicControls.SqlExpress;
-using Romens.Common.Utility.PublicFunction;
-using Romens.FinanceInterface.AccountManage;
-using Romens.FinanceInterface.AccountManage.IAccountantSubject;
-using Romens.FinanceInterface.CashFlow;
-using Romens.FinanceInterface.CashFlow.Data;
-using Romens.FinanceInterface.Voucher;
-using Romens.FinanceInterface.Voucher.DAODomain;
-using Romens.FinanceInterface.Voucher.IVoucher;
-using Romens.FinanceInterface.Voucher.IVoucherBillTemp;
 using Romens.RCP.NET;
-using Romens.Rcp.Core.Core;
-using Romens.Rcp.Core.Core.Modele.Excute;
 using DataTable = System.Data.DataTable;
 
 namespace ERP.Win.VoucherMakeWin

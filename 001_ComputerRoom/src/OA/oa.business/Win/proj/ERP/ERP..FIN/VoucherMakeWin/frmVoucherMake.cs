@@ -6,7 +6,6 @@ using ERP.Common.VoucherAddNew;
 using Romens.Common;
 using Romens.Common.Win;
 using Romens.Common.Win.Controls;
-using Romens.Common.Win.WinReport;
 using Romens.FinanceInterface;
 using Romens.RCP.NET;
 using System.Resources;
