@@ -23,9 +23,9 @@ VALUES (2, 2, '02', '销售', '销售出库单',
 INSERT INTO V_Vch(FID, OrderIndex, FType, FTypeName, FName, FSelect, FTable, FWhere, FOrder, FFilter, FTableName,
     FAttachField, FGroup0, FUPDATEWHERE, FDATEFIELD, FGUID, FGUIDALIAS, FHIDDENFIELDS, FDetailMX, FVch, FDataCenterGuid, IsVisible)
 VALUES (3, 3, '03', '资金', '收款单',
-    'DJBH 单据编号,RQ 日期,KHBH 客户,DWMC 单位名称,JBR 经办人,JE 金额,FVch 是否已作凭证', 'YW_SK', 'YW_SK.ORGCODE=''$OrgCode$''',
+    'DJBH 单据编号,RQ 日期,KHBH 客户,DWMC 单位名称,JBR 经办人,JE 金额,KMBM 科目编码2,FVch 是否已作凭证', 'YW_SK', 'YW_SK.ORGCODE=''$OrgCode$''',
     'DJBH', '[单据编号,DJBH][单位名称,DWMC][金额,JE]', 'YW_SK', '1', 'DJBH',
-    'DJBH', 'RQ', 'DJBH', '单据编号', '客户', 0, 0, 'DC000000-0000-0000-0000-000000000001', 1);
+    'DJBH', 'RQ', 'DJBH', '单据编号', '客户,科目编码2', 0, 0, 'DC000000-0000-0000-0000-000000000001', 1);
 
 -- 凭证模板: 一个接口方案(K3), 它的凭证字和科目表
 INSERT INTO VOUCHERINTERFACESETTING(GUID, CODE, NAME, FTYPE, CONNSTRING, ORGCODE, FCLASS1, FCLASSNAME1, FCLASS2, FCLASSNAME2,
@@ -104,9 +104,43 @@ INSERT INTO DATACENTER(GUID, CODE, NAME, CONNSTRING, DATATYPE) VALUES ('DC000000
 -- 001 凭证生成 (frmVoucherMake)
 -- 版本(SYSTEMPROFILE VersionType)
 INSERT INTO SYSTEMPROFILE(KeyName, KeyValue) VALUES ('VersionType', 'Medicine');
--- 凭证模板(接口方案"默认方案"): 采购入库单的两个(一个按经办人分张), 销售出库单的一个
+-- 凭证模板(接口方案"默认方案"): 采购入库单的两个(一个按经办人分张), 销售出库单、收款单的各一个
 INSERT INTO V_VchTemplate(FID, FName, FType, IsVisible, FDefault, FBodyTable, FVOUCHERSETTINGGUID, FGroupID)
 VALUES (1, '采购入库凭证', '1', 1, 1, '', '00000000-0000-0000-0000-0000000000A1', 'PZZ01'),
        (2, '采购入库(按经办人分张)', '1', 1, 0, '经办人', '00000000-0000-0000-0000-0000000000A1', 'PZZ01'),
        (3, '销售出库凭证', '2', 1, 1, '', '00000000-0000-0000-0000-0000000000A1', 'PZZ01');
+-- 凭证模板的分录与核算项目: FDC 1 借 0 贷 (凭证模板所写); 核算项目 FAcctID/FVchID 为方案的第n个项目(1 供应商 2 客户 3 部门)
+-- 1 采购入库凭证: 借 库存商品(金额)、进项税(税额), 贷 应付账款(价税合计, 按供应商; 部门为生成时所选的固定值)
+-- 2 按经办人分张: 借 库存商品、进项税, 贷 应付账款(自动平衡)
+-- 3 销售出库凭证: 借 应收账款(价税合计, 按客户拆分), 贷 主营业务收入(明细金额与数量, 每张单据一行), 贷 应交税费(生成时选下级科目)
+-- 4 收款凭证: 借 银行存款, 贷 应收账款的下级科目(单据的科目编码2, 按客户拆分)
+INSERT INTO V_VchTemplate(FID, FName, FType, IsVisible, FDefault, FBodyTable, FVOUCHERSETTINGGUID, FGroupID)
+VALUES (4, '收款凭证', '3', 1, 1, '', '00000000-0000-0000-0000-0000000000A1', 'PZZ02');
+INSERT INTO V_VchTemplateEntry(FID, FEntryID, ORDERINDEX, FDC, FAcctID, FAcctNumber, FBodyExp, FBodyExpDesc, FHeadExpDesc, FBillBody,
+    FManyEntryKey, FAuto, IsSelectNextAccount, HasNextAccount, IsMultiItem)
+VALUES (1, 1, 1, 1, 'KM1405', '1405', '金额', '', '采购入库 [START:单据编号]-[END:单据编号]', 0, '', 0, 0, 0, 0),
+       (1, 2, 2, 1, 'KM222101', '222101', '税额', '', '进项税额', 0, '', 0, 0, 0, 0),
+       (1, 3, 3, 0, 'KM2202', '2202', '价税合计', '', '应付[单位名称]', 0, '', 0, 0, 0, 0),
+       (2, 1, 1, 1, 'KM1405', '1405', '金额', '', '[经办人]采购入库', 0, '', 0, 0, 0, 0),
+       (2, 2, 2, 1, 'KM222101', '222101', '税额', '', '进项税额', 0, '', 0, 0, 0, 0),
+       (2, 3, 3, 0, 'KM2202', '2202', '', '', '应付货款', 0, '', 1, 0, 0, 0),
+       (3, 1, 1, 1, 'KM1122', '1122', '价税合计', '', '销售[单位名称]', 0, '', 0, 0, 0, 1),
+       (3, 2, 2, 0, 'KM6001', '6001', '金额', '数量', '销售收入[单据编号]', 1, '单据编号', 0, 0, 0, 0),
+       (3, 3, 3, 0, 'KM2221', '2221', '税额', '', '销项税额', 0, '', 0, 1, 0, 0),
+       (4, 1, 1, 1, 'KM1002', '1002', '金额', '', '收款[单据编号]', 0, '', 0, 0, 0, 0),
+       (4, 2, 2, 0, 'KM1122', '1122', '金额', '', '收[单位名称]货款', 0, '', 0, 0, 1, 1);
+INSERT INTO V_VchTemplateItem(FID, FEntryID, FAcctID, FVchID, FFixed, FAISID)
+VALUES (1, 3, 1, 1, '', '8'), (1, 3, 3, 3, '{部门}', '2'), (3, 1, 2, 2, '', '1'), (4, 2, 2, 2, '', '1');
+-- 应收账款的下级科目(收款单的科目编码2 为其后缀)
+INSERT INTO Account_ORG(ORGGUID, GUID, CODE, NAME, FULLNAME, FLEVEL, ISDETAIL, DIRECTION, PARENTGUID, ISCLASS2, CLASSCODE2, CLASSNAME2)
+VALUES ('00000000-0000-0000-0000-0000000000A1', 'KM112201', '112201', '第三医院', '应收账款_第三医院', 2, 1, 1, 'KM1122', 1, '1', '客户');
+-- 凭证编号, 会计期间, 生成后在 K3 中打开(1)与否, 选择项"部门"
+INSERT INTO BillNumber(BillGuid, BillNo, Prefix, DateFormat, MaxNum, NumDigit) VALUES ('3001080', '3001080', '', '[年][月]', 0, 4);
+INSERT INTO GLEndDate(FTYPE, FYEAR, FPERIOD, FSTARTDATE)
+VALUES (6, 2026, 1, '2026-01-01'), (6, 2026, 2, '2026-02-01'), (6, 2026, 3, '2026-03-01'), (6, 2026, 4, '2026-04-01'),
+       (6, 2026, 5, '2026-05-01'), (6, 2026, 6, '2026-06-01'), (6, 2026, 7, '2026-07-01'), (6, 2026, 8, '2026-08-01'),
+       (6, 2026, 9, '2026-09-01'), (6, 2026, 10, '2026-10-01'), (6, 2026, 11, '2026-11-01'), (6, 2026, 12, '2026-12-01'),
+       (6, 2027, 1, '2027-01-01');
+INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'OpenK3Voucher', '0');
+INSERT INTO DataSelectDefine(DataSelectType, NAME, TABLENAME) VALUES ('部门', '部门', 'GL_DEPT');
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DatabaseServer;
+using ERP.Common.VoucherAddNew;
 using ERP.Win.VoucherMakeWin;
 using Romens.Common;
 using Romens.Common.Win.Controls;
@@ -117,6 +118,144 @@ namespace ERP.Finance.Tests
         }
 
         [Fact]
+        public void SelectedBillsMakeABalancedVoucherThatIsShownAndTheBillsAreDone()
+        {
+            frmVoucherMake form = Open("采购入库单");
+            string[] shown = null;
+            WithDialog<frmMain>(() => Create(form, 0, 1), viewer =>
+            {
+                shown = Rows(((DataGridView)Find(viewer, "gridDetail")).DataSource as System.Data.DataTable);
+                viewer.Close();
+            });
+            Assert.Equal(new[] { "1|采购入库 CG001-CG002|1405|库存商品|1500|0", "2|进项税额|222101|应交增值税|195|0", "3|应付同仁药材|2202|应付账款|0|1695" }, shown);
+            Assert.Equal(new[] { DateTime.Today.ToString("yyyyMM") + "0001|2026-12-15|2026|12|2|PZZ01|张三" }, Rows(SqlDatabase.Erp.GetDataTable(
+                "SELECT BILLNO, substr(BILLDATE, 1, 10), FYEAR, FPERIOD, ATTACHCOUNT, VOUCHERTYPEGUID, FHANDLER FROM Voucher")));
+            Assert.Equal(new[] { "01.002|02|1695|1" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT SUPPLIERGUID, DEPARTMENTGUID, AMOUNT, DIRECTION FROM VOUCHERITEM")));
+            Assert.Empty(Bills((BrowGrid)Field(form, "browGrid")));
+
+            Filter(form, "全部", "全部", null);
+            SqlDatabase.Erp.ExecSQL("INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'ShowVoucherForm', '0')");
+            Assert.Equal("你选择的记录中有已经制作凭证的明细，请重新过滤!", Message(() => Create(form, 0)));
+            Assert.Equal(1, SqlDatabase.Erp.GetDataTable("SELECT * FROM Voucher").Rows.Count);
+            form.Close();
+        }
+
+        [Fact]
+        public void SplitTemplateMakesOneBalancedVoucherPerKeyNumberedInTurn()
+        {
+            frmVoucherMake form = Open("采购入库单");
+            ((ComboBox)Field(form, "cmbModel")).SelectedIndex = 1;
+            WithDialog<frmMain>(() => Make(form, 0, 1), viewer => viewer.Close());
+            Assert.Equal(new[] { "0001|张三|1|张三采购入库|1000|0|0", "0001|张三|2|进项税额|130|0|0", "0001|张三|3|应付货款|0|1130|0",
+                "0002|李四|1|李四采购入库|500|0|0", "0002|李四|2|进项税额|65|0|0", "0002|李四|3|应付货款|0|565|0" }, Lines());
+            form.Close();
+        }
+
+        [Fact]
+        public void SalesVoucherAsksTheSubAccountSplitsByCustomerAndHasALinePerBillWithItsQuantity()
+        {
+            frmVoucherMake form = Open("销售出库单");
+            WithDialog<frmMain>(() => WithDialog<frmNextAccountSelect>(() => Create(form, 0, 1), dlg =>
+            {
+                Assert.Equal(new[] { "KM222101|222101|应交增值税" }, Rows((System.Data.DataTable)dlg.table));
+                ((Button)Find(dlg, "btnOK")).PerformClick();
+            }), viewer => viewer.Close());
+            Assert.Equal(new[] { "0001|李四|1|销售第三医院|3164|0|0", "0001|李四|2|销售收入XS001|0|2000|100", "0001|李四|3|销售收入XS002|0|800|40",
+                "0001|李四|4|销项税额|0|364|0" }, Lines());
+            Assert.Equal(new[] { "2026-12-14" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DISTINCT substr(OPTDATE, 1, 10) FROM VoucherDetail WHERE REMARK LIKE '销售收入%'")));
+            Assert.Equal(new[] { "K03|3164|KM1122" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CUSTOMERGUID, AMOUNT, ACCOUNTGUID FROM VOUCHERITEM")));
+            form.Close();
+        }
+
+        [Fact]
+        public void ReceiptVoucherTakesTheBillsSubAccountAndEachCustomerKeepsItsItem()
+        {
+            Yw("INSERT INTO YW_SK VALUES ('SK002', date('now'), '01', 'K04', '人民药房', '李四', 1000, '01', 0)");
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            Assert.Equal(new[] { "0001|李四|1|收款SK001|3260|0|0", "0001|李四|2|收第三医院货款|0|3260|0" }, Lines());
+            Assert.Equal(new[] { "PZZ02|KM112201" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT v.VOUCHERTYPEGUID, d.ACCOUNTGUID FROM Voucher v JOIN VoucherDetail d ON d.VOUCHERGUID=v.GUID WHERE d.DETAILNO=2")));
+            Assert.Equal(new[] { "K03|KM112201|2260", "K04|KM112201|1000" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CUSTOMERGUID, ACCOUNTGUID, AMOUNT FROM VOUCHERITEM ORDER BY AMOUNT DESC")));
+            form.Close();
+        }
+
+        [Fact]
+        public void SubAccountLinesCarryTheQuantityWithAndWithoutAManyEntryKey()
+        {
+            Yw("INSERT INTO YW_SK VALUES ('SK002', date('now'), '01', 'K03', '第三医院', '李四', 1000, '01', 0)");
+            SqlDatabase.Erp.ExecSQLList(new System.Collections.ArrayList { "DELETE FROM V_VchTemplateItem WHERE FID=4",
+                "UPDATE V_VchTemplateEntry SET IsMultiItem=0, FBodyExpDesc='1', FHeadExpDesc='收款[单据编号]' WHERE FID=4 AND FEntryID=2" });
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET FManyEntryKey='单据编号' WHERE FID=4 AND FEntryID=2");
+            Yw("UPDATE YW_SK SET FVch=0");
+            ((ToolStripButton)Field(form, "toolRefresh")).PerformClick();
+            Make(form, 0, 1);
+            Assert.Equal(new[] { "0001|李四|1|收款SK001|3260|0|0", "0001|李四|2|收款SK001|0|3260|2",
+                "0002|李四|1|收款SK001|3260|0|0", "0002|李四|2|收款SK001|0|2260|1", "0002|李四|3|收款SK002|0|1000|1" }, Lines());
+            Assert.Equal(3, SqlDatabase.Erp.GetDataTable("SELECT * FROM VoucherDetail WHERE ACCOUNTGUID='KM112201'").Rows.Count);
+            form.Close();
+        }
+
+        [Fact]
+        public void AutoLineBalancesEveryOtherLineAndAnUnbalancedVoucherIsSaid()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET FAuto=1 WHERE FID=1 AND FEntryID=2");
+            frmVoucherMake form = Open("采购入库单");
+            Make(form, 0);
+            Assert.Equal(new[] { "0001|张三|1|采购入库 CG001-CG001|1000|0|0", "0001|张三|2|进项税额|130|0|0", "0001|张三|3|应付同仁药材|0|1130|0" }, Lines());
+
+            Yw("UPDATE YW_CGRK SET JSHJ=NULL WHERE DJBH='CG002'");
+            SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET FAuto=0 WHERE FID=1");
+            Assert.Equal("凭证" + DateTime.Today.ToString("yyyyMM") + "0002借贷不平衡: 借方565, 贷方0!", Message(() => Make(form, 0)));
+            form.Close();
+        }
+
+        [Fact]
+        public void OracleDialectMakesTheSameVouchers()
+        {
+            PublicString.OperatorInfo.DBType = "ORACLE";
+            SqlDatabase.Erp.ExecSQL("UPDATE DATACENTER SET DATATYPE='ORACLE'");
+            frmVoucherMake form = Open("采购入库单");
+            Make(form, 0);
+            Make(form, 0);
+            form.Close();
+            form = Open("收款单");
+            Make(form, 0);
+            Assert.Equal(new[] { "0001|张三|1|采购入库 CG001-CG001|1000|0|0", "0001|张三|2|进项税额|130|0|0", "0001|张三|3|应付同仁药材|0|1130|0",
+                "0002|李四|1|采购入库 CG002-CG002|500|0|0", "0002|李四|2|进项税额|65|0|0", "0002|李四|3|应付同仁药材|0|565|0",
+                "0003|李四|1|收款SK001|2260|0|0", "0003|李四|2|收第三医院货款|0|2260|0" }, Lines());
+            form.Close();
+        }
+
+        [Fact]
+        public void PeriodWithoutValueIsRefused()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE t_SystemProfile SET FValue=NULL WHERE FKey='FinanceCurrPeriod'");
+            frmVoucherMake form = Open("采购入库单");
+            Assert.Equal("当前年度，当前期间不能为0，请进行账期设置!", Message(() => Create(form, 0)));
+            Assert.Empty(SqlDatabase.Erp.GetDataTable("SELECT * FROM Voucher").Rows);
+            form.Close();
+        }
+
+        [Fact]
+        public void WithOpenK3VoucherTheVoucherIsWrittenToK3AndTheMissingClientIsSaid()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE t_SystemProfile SET FValue='1' WHERE FKey='OpenK3Voucher'");
+            frmVoucherMake form = Open("采购入库单");
+            Assert.Equal("凭证已导出至K3,但没有K3客户端或未登录,不能打开凭证!", MessageBoxText(() => Create(form, 0)));
+            Assert.Equal(new[] { "1|2026-12-15|2026|12|PZZ01|1|" + DateTime.Today.ToString("yyyyMM") + "0001|3|1130|1130" }, Rows(Package("K3",
+                "SELECT FVoucherID, substr(FDate, 1, 10), FYear, FPeriod, FGroupID, FNumber, FReference, FEntryCount, FDebitTotal, FCreditTotal FROM t_Voucher")));
+            Assert.Equal(new[] { "0|102|1|1000|1000", "1|103|1|130|130", "2|1|0|1130|1130" },
+                Rows(Package("K3", "SELECT FEntryID, FAccountID, FDC, FAmount, FAmountFor FROM t_VoucherEntry ORDER BY FEntryID")));
+
+            SqlDatabase.Package(SqlDatabase.Erp.GetValue("SELECT CONNSTRING FROM VOUCHERINTERFACESETTING WHERE CODE='K3'").ToString()).ExecSQL("DELETE FROM t_Account WHERE FNumber='1405'");
+            Assert.Equal("导出失败,错误信息:凭证" + DateTime.Today.ToString("yyyyMM") + "0002的科目[1405]在K3中不存在", MessageBoxText(() => Create(form, 0)));
+            Assert.Single(Package("K3", "SELECT * FROM t_Voucher").Rows);
+            form.Close();
+        }
+
+        [Fact]
         public void SystemKeysAreReplacedInTheBillTypesSqlAndInTexts()
         {
             SqlDatabase.Erp.ExecSQL("UPDATE V_Vch SET FTable='(Select * From YW_CGRK Where ORGCODE=''$OrgCode$'') YW_CGRK', FWhere='' WHERE FID=1");
@@ -141,6 +280,87 @@ namespace ERP.Finance.Tests
                     conditions.Rows.Add(condition);
                 ((Button)Field(dlg, "btnOK")).PerformClick();
             });
+        }
+
+        /// <summary>生成凭证 of the bills in those rows: voucher date 2026-12-15, business date 2026-12-14, 2 attachments, 部门 销售部 where the template asks.</summary>
+        private static void Create(frmVoucherMake form, params int[] rows)
+        {
+            BrowGrid grid = (BrowGrid)Field(form, "browGrid");
+            grid.DataGrid.ClearSelection();
+            foreach (int row in rows)
+                grid.DataGrid.Rows[row].Selected = true;
+            WithDialog<frmCreateSelect>(((ToolStripButton)Field(form, "toolCreate")).PerformClick, dlg =>
+            {
+                ((RmDateTime)Field(dlg, "txtVoucherDate")).Value = new DateTime(2026, 12, 15);
+                ((RmDateTime)Field(dlg, "txtDate")).Value = new DateTime(2026, 12, 14);
+                ((RmInteger)Field(dlg, "txtAttach")).Value = 2;
+                Control[] department = dlg.Controls.Find("部门", true);
+                if (department.Length > 0)
+                {
+                    WithDialog<Romens.Common.Win.frmLookup>(((Button)Find(department[0], "btnSelect")).PerformClick, lookup =>
+                    {
+                        ((DataGridView)Find(lookup, "grid")).CurrentCell = ((DataGridView)Find(lookup, "grid")).Rows[1].Cells[0];
+                        ((Button)Find(lookup, "btnOK")).PerformClick();
+                    });
+                }
+                ((Button)Field(dlg, "btnOK")).PerformClick();
+            });
+        }
+
+        /// <summary>生成凭证 (Create) with the voucher shown in the viewer, which is closed.</summary>
+        private static void Make(frmVoucherMake form, params int[] rows)
+        {
+            WithDialog<frmMain>(() => Create(form, rows), viewer => viewer.Close());
+        }
+
+        /// <summary>The text of the message box (MessageBox.Show) that the action opens, answered with OK.</summary>
+        private static string MessageBoxText(Action action)
+        {
+            string text = null;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    if (box.GetType().Name == "MessageBoxForm" && box.Visible)
+                    {
+                        timer.Stop();
+                        text = Convert.ToString(Field(box, "msgbox_text"));
+                        box.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return text;
+        }
+
+        /// <summary>The last message the action shows (printed, as with ERP_UNATTENDED=1).</summary>
+        private static string Message(Action action)
+        {
+            System.IO.TextWriter output = Console.Out;
+            System.IO.StringWriter shown = new System.IO.StringWriter();
+            Console.SetOut(shown);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(output);
+            }
+            string[] lines = shown.ToString().Trim().Split('\n');
+            return lines[lines.Length - 1].Substring(lines[lines.Length - 1].IndexOf(']') + 2);
+        }
+
+        /// <summary>The voucher lines: 凭证编号 (its number after the year and month)|经办人|序号|摘要|借方|贷方|数量.</summary>
+        private static string[] Lines()
+        {
+            return Rows(SqlDatabase.Erp.GetDataTable("SELECT substr(v.BILLNO, 7), v.FHANDLER, d.DETAILNO, d.REMARK, d.DEBITAMOUNT, d.CREDITAMOUNT, d.QUANTITY FROM Voucher v "
+                + "JOIN VoucherDetail d ON d.VOUCHERGUID=v.GUID ORDER BY v.BILLNO, d.DETAILNO"));
         }
 
         private static string[] Schemes(frmFilter dlg)

@@ -174,7 +174,22 @@ namespace DatabaseServer
             Match top = Regex.Match(sql, @"^\s*select\s+(distinct\s+)?top\s+(\d+)\s+", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + top.Groups[1].Value + sql.Substring(top.Length) + " LIMIT " + top.Groups[2].Value;
-            return sql;
+            return VoucherMake(sql);
+        }
+
+        /// <summary>
+        /// 凭证生成's SQL in both dialects: its temporary tables (SELECT ... INTO t FROM, "if exists(... sysobjects Where
+        /// name='t') Drop Table t", Oracle's user_tables, ROWNUM&lt;0), FROM dual, and isnull(c,' ')&lt;&gt;' ', where SQL
+        /// Server and Oracle take '' as ' ' (blank padded; '' is NULL in Oracle).
+        /// </summary>
+        private static string VoucherMake(string sql)
+        {
+            sql = Regex.Replace(sql, @"\b(?:ifnull|nvl)\s*\(\s*([\w.]+)\s*,\s*' '\s*\)\s*<>\s*' '", "trim(ifnull($1,'')) <> ''", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"^\s*SELECT\s+([\s\S]*?)\s+INTO\s+(\w+)\s+FROM\s", "CREATE TABLE $2 AS SELECT $1 FROM ", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"^\s*if\s+exists\s*\(\s*select\s[^)]*\bfrom\s+sysobjects\s+where\s+name\s*=\s*'[^']*'\s*\)\s*drop\s+table\s", "DROP TABLE IF EXISTS ", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\buser_tables\b", "(SELECT upper(name) table_name FROM sqlite_master WHERE type='table')", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\brownum\s*<\s*0\b", "1=0", RegexOptions.IgnoreCase);
+            return Regex.Replace(sql, @"\s+from\s+dual\b", "", RegexOptions.IgnoreCase);
         }
 
         /// <summary>

@@ -1,8 +1,11 @@
 // Stand-in for the Romens framework's text box (Romens.Common.Win.Controls.RmText): a caption and a TextBox;
-// Value is the text, GUID the picked item's GUID.
+// Value is the text, GUID the picked item's GUID. With a DataSelectType its button picks a row of the table that
+// DataSelectDefine names for it: GUID is the row's SelectGuid column (else its first), Value its second column.
 using System;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Romens.RCP.NET;
 
 namespace Romens.Common.Win.Controls
 {
@@ -20,13 +23,22 @@ namespace Romens.Common.Win.Controls
     {
         private readonly Label label = new Label();
         private readonly TextBox box = new TextBox();
+        private readonly Button btnSelect = new Button();
+        private string dataSelectType;
 
         public RmText()
         {
             label.Dock = DockStyle.Left;
             label.TextAlign = ContentAlignment.MiddleLeft;
             box.Dock = DockStyle.Fill;
+            btnSelect.Name = "btnSelect";
+            btnSelect.Text = "...";
+            btnSelect.Width = 24;
+            btnSelect.Dock = DockStyle.Right;
+            btnSelect.Visible = false;
+            btnSelect.Click += new EventHandler(btnSelect_Click);
             Controls.Add(box);
+            Controls.Add(btnSelect);
             Controls.Add(label);
             Height = box.PreferredHeight;
         }
@@ -35,7 +47,6 @@ namespace Romens.Common.Win.Controls
         public string AttachInfo { get; set; }
         public string AttachWhere { get; set; }
         public string Code { get; set; }
-        public string DataSelectType { get; set; }
         public string DefaultValue { get; set; }
         public string FieldName { get; set; }
         public string GUID { get; set; }
@@ -62,6 +73,16 @@ namespace Romens.Common.Win.Controls
         public int MultiSelectStyle { get; set; }
         public emRefreshType RefreshType { get; set; }
         public emTextBoxType Type { get; set; }
+
+        public string DataSelectType
+        {
+            get { return dataSelectType; }
+            set
+            {
+                dataSelectType = value;
+                btnSelect.Visible = !string.IsNullOrEmpty(value);
+            }
+        }
 
         public string Caption
         {
@@ -97,6 +118,27 @@ namespace Romens.Common.Win.Controls
         {
             get { return box.Text; }
             set { box.Text = value; }
+        }
+
+        private void btnSelect_Click(object sender, EventArgs e)
+        {
+            NetAccesser net = new NetAccesser(facadeURL, linkType);
+            object table = net.DoPostBack("RCP", PublicString.UserGuid, "GetValue", "SELECT TABLENAME FROM DataSelectDefine WHERE DataSelectType='" + dataSelectType.Replace("'", "''") + "'");
+            if (table == null || table is DBNull)
+            {
+                ShowMessage("没有定义选择项: " + dataSelectType);
+                return;
+            }
+            DataTable rows = net.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", "SELECT * FROM " + table) as DataTable;
+            frmLookup lookup = new frmLookup();
+            lookup.Text = Caption;
+            lookup.SelectTableInfo = rows;
+            if (lookup.ShowDialog() == DialogResult.OK)
+            {
+                GUID = Convert.ToString(lookup.Row.Columns[rows.Columns.Contains(SelectGuid ?? "") ? SelectGuid : rows.Columns[0].ColumnName].Value);
+                Value = Convert.ToString(lookup.Row.Columns[rows.Columns[rows.Columns.Count > 1 ? 1 : 0].ColumnName].Value);
+            }
+            lookup.Dispose();
         }
     }
 }

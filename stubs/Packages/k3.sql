@@ -41,3 +41,16 @@ INSERT INTO t_Account VALUES (2, '1122', '应收账款', 1);
 
 -- 002 基础数据导出 (frmDataOutput)
 
+-- 001 凭证生成
+-- 凭证(由 ERP 的凭证导出): t_Voucher 凭证头(FGroupID 凭证字, FNumber 凭证号, FReference ERP 的凭证编号), t_VoucherEntry 分录(FDC 1 借 0 贷)
+CREATE TABLE t_Voucher (
+    FVoucherID INTEGER PRIMARY KEY, FDate DATETIME, FYear INTEGER, FPeriod INTEGER, FGroupID VARCHAR(50), FNumber INTEGER,
+    FReference VARCHAR(255), FExplanation VARCHAR(255), FAttachments INTEGER, FEntryCount INTEGER, FDebitTotal DECIMAL(28,10),
+    FCreditTotal DECIMAL(28,10)
+);
+CREATE TABLE t_VoucherEntry (
+    FVoucherID INTEGER NOT NULL, FEntryID INTEGER NOT NULL, FExplanation VARCHAR(255), FAccountID INTEGER, FDC INTEGER,
+    FAmountFor DECIMAL(28,10), FAmount DECIMAL(28,10), FQuantity DECIMAL(28,10), FUnitPrice DECIMAL(28,10), PRIMARY KEY (FVoucherID, FEntryID)
+);
+INSERT INTO t_Account(FAccountID, FNumber, FName, FDetail) VALUES (101, '1002', '银行存款', 1), (102, '1405', '库存商品', 1),
+    (103, '222101', '应交增值税', 1), (104, '6001', '主营业务收入', 1), (105, '112201', '第三医院', 1);

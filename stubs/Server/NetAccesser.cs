@@ -106,7 +106,8 @@ namespace Romens.RCP.NET
             return list;
         }
 
-        public int ExecSQL(string sql) { return SqlDatabase.Erp.ExecSQL(sql); }
+        /// <summary>"" when the statement went through, else the error.</summary>
+        public string ExecSQL(string sql) { return SqlDatabase.Erp.ExecSQLList(new ArrayList { sql }); }
 
         public string ExecSQLList(ArrayList sqls) { return SqlDatabase.Erp.ExecSQLList(sqls); }
 

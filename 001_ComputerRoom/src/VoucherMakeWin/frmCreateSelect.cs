@@ -85,11 +85,11 @@ namespace ERP.Win.VoucherMakeWin
             var netClient = new NetAccesser(PublicString.OperatorInfo.facadeURL, PublicString.OperatorInfo.linkType);
             if (PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
             {
-                sql = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+                sql = "Select NVL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
             }
             else
             {
-                sql = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+                sql = "Select ISNULL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
             }
             object obj= netClient.DoPostBack("RCP", PublicString.UserGuid, "GetValue",sql);
             if (obj == null || obj == DBNull.Value)
@@ -102,11 +102,11 @@ namespace ERP.Win.VoucherMakeWin
             }
             if (PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
             {
-                sql = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
+                sql = "Select NVL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
             }
             else
             {
-                sql = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
+                sql = "Select ISNULL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
             }
             object obj1= netClient.DoPostBack("RCP", PublicString.UserGuid, "GetValue", sql);
             if (obj1 == null || obj1 == DBNull.Value)
@@ -567,9 +567,9 @@ namespace ERP.Win.VoucherMakeWin
             }
             intAttach = Convert.ToInt16(this.txtAttach.Value);
             DateTime dteBillTemp = this.txtDate.Value;
-            dteBill = this.txtDate.Value.ToShortDateString();
+            dteBill = this.txtDate.Value.ToString("yyyy-MM-dd");
             DateTime dteVoucherTemp = this.txtVoucherDate.Value;
-            voucherDate = this.txtVoucherDate.Value.ToShortDateString();
+            voucherDate = this.txtVoucherDate.Value.ToString("yyyy-MM-dd");
             if (pnlControl.Controls.Count > 0)
             {
                 RmText ctrlRmText = null;

@@ -8,48 +8,40 @@ namespace ERP.Win.VoucherMakeWin
     partial class frmVoucherMake
     {
         /// <summary>
-        /// 一行合计数据的核算项目值: 分录的各核算项目(V_VchTemplateItem)取固定值或单据上方案取值列(FCLASSNAMEn)的值, 放到
-        /// 科目的第n个项目(strItemIDn)及按项目类别(FAISID: 8 供应商 1 客户 2 部门 3 职员 4 物料)放到往来单位、部门、职员、物料;
-        /// 现金流量取单据的"现金流量"列
+        /// 一行合计数据的核算项目值: 分录的各核算项目(V_VchTemplateItem)取固定值或单据上方案取值列(FCLASSNAMEn)的值, 按方案的项目序号
+        /// FAcctID(与 VoucherMakeDeal 写 VOUCHERITEM 的次序相同: 1 供应商 2 客户 3 部门 4 职员 5 物料 6-10 核算项目1-5)放到 strSuperID,
+        /// strCustID, strDeptID, strEmpID, strMaterielID, strItemID1..5; 现金流量取单据的"现金流量"列
         /// </summary>
         private void GetObj(DataRow billSumRow, int FEntryID)
         {
-            string[] itemIDs = { "", "", "", "", "", "" };
+            string[] values = { "", "", "", "", "", "", "", "", "", "", "" };
             ObjValue[] auxItems = { AuxItem1, AuxItem2, AuxItem3, AuxItem4, AuxItem5, AuxItem6, AuxItem7, AuxItem8, AuxItem9, AuxItem10, AuxItem11 };
-            strSuperID = "";
-            strCustID = "";
-            strDeptID = "";
-            strEmpID = "";
-            strMaterielID = "";
-            DataTable items = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", "Select FAcctID,FVchID,FFixed,FAISID From V_VchTemplateItem Where FID='"
-                + SqlEscape(voucherModeType) + "' And FEntryID=" + FEntryID + " Order By FAcctID") as DataTable;
+            DataTable items = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", "Select FAcctID,FVchID,FFixed From V_VchTemplateItem Where FID='"
+                + SqlEscape(voucherModeType) + "' And FEntryID=" + FEntryID) as DataTable;
             foreach (DataRow item in items.Rows)
             {
                 int vchID = Convert.ToInt32(item["FVchID"]);
+                int acctID = Convert.ToInt32(item["FAcctID"]);
                 string value = ReplaceFixedField(item["FFixed"].ToString());
                 if (value.Length == 0 && vchID >= 1 && vchID <= auxItems.Length && billSumRow.Table.Columns.Contains(auxItems[vchID - 1].Field ?? ""))
                 {
                     value = billSumRow[auxItems[vchID - 1].Field].ToString();
                 }
-                int acctID = Convert.ToInt32(item["FAcctID"]);
-                if (acctID >= 1 && acctID <= 5)
+                if (acctID >= 1 && acctID <= 10)
                 {
-                    itemIDs[acctID] = value;
-                }
-                switch (item["FAISID"].ToString())
-                {
-                    case "8": strSuperID = value; break;
-                    case "1": strCustID = value; break;
-                    case "2": strDeptID = value; break;
-                    case "3": strEmpID = value; break;
-                    case "4": strMaterielID = value; break;
+                    values[acctID] = value;
                 }
             }
-            strItemID1 = itemIDs[1];
-            strItemID2 = itemIDs[2];
-            strItemID3 = itemIDs[3];
-            strItemID4 = itemIDs[4];
-            strItemID5 = itemIDs[5];
+            strSuperID = values[1];
+            strCustID = values[2];
+            strDeptID = values[3];
+            strEmpID = values[4];
+            strMaterielID = values[5];
+            strItemID1 = values[6];
+            strItemID2 = values[7];
+            strItemID3 = values[8];
+            strItemID4 = values[9];
+            strItemID5 = values[10];
             strCashFlow = billSumRow.Table.Columns.Contains("现金流量") ? billSumRow["现金流量"].ToString() : "";
         }
 

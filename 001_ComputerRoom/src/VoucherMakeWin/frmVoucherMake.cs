@@ -12,6 +12,10 @@ namespace ERP.Win.VoucherMakeWin
 			{
 				strForText = strText;
 			}
+			string isNull = this.dataCenterType.ToUpper() == "ORACLE" ? "NVL(" : "IsNull(";
+			strText = isNull + strText + ",0)";
+			strForText = isNull + strForText + ",0)";
+			strQuantityText = strQuantityText.Length > 0 ? isNull + strQuantityText + ",0)" : "";
 			string sqlFieldValue = (fieldValue ?? string.Empty).Replace("'", "''");
 			string accountGuid = strAccountGuid;
 			if (strAccountGuid != null)
@@ -657,7 +661,7 @@ namespace ERP.Win.VoucherMakeWin
 					{
 						this.strSelect = this.strSelect + "," + this.strManyGroupBy;
 					}
-					if (strQuantityText.Length > 0)
+					if (strQuantityText.Length > 0 && !hasNextAccount)
 					{
 						if (text2.Length > 0)
 						{
@@ -1020,6 +1024,7 @@ namespace ERP.Win.VoucherMakeWin
 							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
 						});
 					}
+					text = strQuantityText.Length > 0 ? text.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : text;
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
 					this.htVoucher["SQL"] = text;
@@ -1297,6 +1302,7 @@ namespace ERP.Win.VoucherMakeWin
 							" as varchar(20))"
 						});
 					}
+					text = strQuantityText.Length > 0 ? text.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : text;
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
 					this.htVoucher["SQL"] = text;

@@ -499,9 +499,10 @@ namespace ERP.Win.VoucherMakeWin
                         else
                         {
                             FixedFieldTable = frm.FixedFieldTable;
+                            toolTip1.Text = "";
                             CreateVoucher();
                         }
-                        if (toolTip1.Text != "生成凭证失败!" && !result)
+                        if (toolTip1.Text == "凭证生成成功!" && !result)
                         {
                             ShowMessage("生成凭证成功!");
                         }

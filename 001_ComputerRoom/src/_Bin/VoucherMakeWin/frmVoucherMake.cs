@@ -213,11 +213,11 @@ namespace ERP.Win.VoucherMakeWin
             //得到系统当前会计年
             if (Romens.Common.PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
             {
-                strSQL = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+                strSQL = "Select NVL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
             }
             else
             {
-                strSQL = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+                strSQL = "Select ISNULL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
             }
 
             object obj = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", strSQL);
@@ -233,11 +233,11 @@ namespace ERP.Win.VoucherMakeWin
             //得到系统当前会计期
             if (Romens.Common.PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
             {
-                strSQL = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
+                strSQL = "Select NVL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
             }
             else
             {
-                strSQL = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
+                strSQL = "Select ISNULL(FValue,'0') KeyValue From t_SystemProfile Where FKey='FinanceCurrPeriod'";
             }
 
             object obj1 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", strSQL);
@@ -485,7 +485,7 @@ namespace ERP.Win.VoucherMakeWin
 
                 strSQLTemp = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CurrencyGuid,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE,AcceptanceBillCode,AcceptanceBillDate) Values("
                     + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + strTemp + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + strCurrencyGuid + "','" + dblSumJe + "','" + strExchangeRate + "','" + strUnitGuid + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"
-                   + "'" + (blDC ? 0 : dblSumJe) + "','" + (blDC ? dblSumJe : 0) + "'," + this.dteBill + ",'" + SqlEscape(strBillNo) + "','" + strBillDate + "')";
+                   + "'" + (blDC ? 0 : dblSumJe) + "','" + (blDC ? dblSumJe : 0) + "'," + (this.dteBill.Length == 0 ? "null" : "'" + this.dteBill + "'") + ",'" + SqlEscape(strBillNo) + "','" + strBillDate + "')";
 
                 arySQL.Add(strSQLTemp);
 

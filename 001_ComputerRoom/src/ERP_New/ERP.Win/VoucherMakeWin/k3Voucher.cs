@@ -13,9 +13,24 @@ namespace ERP.Win.VoucherMakeWin
     /// </summary>
     internal static class K3Voucher
     {
-        private static Type objK3Login = Type.GetTypeFromProgID("k3login.clslogin");
-        private static object k3LoginInstance = Activator.CreateInstance(objK3Login);
+        private static Type objK3Login = ProgIDType("k3login.clslogin");
+        private static object k3LoginInstance = objK3Login == null ? null : Activator.CreateInstance(objK3Login);
         private static bool CheckLogin = false;
+
+        /// <summary>
+        /// 注册的 COM 类; 没有安装 K3 客户端(或此平台没有 COM)时为 null
+        /// </summary>
+        private static Type ProgIDType(string progID)
+        {
+            try
+            {
+                return Type.GetTypeFromProgID(progID);
+            }
+            catch (NotImplementedException)
+            {
+                return null;
+            }
+        }
 
 
         public static bool ShowK3Voucher(string voucherGuid)
@@ -65,7 +80,10 @@ namespace ERP.Win.VoucherMakeWin
                 {
                     if (sqlVoucher.OutVoucherGuids.Count > 0)
                     {
-                        ShowK3Voucher(sqlVoucher.OutVoucherGuids[0].ToString());
+                        if (!ShowK3Voucher(sqlVoucher.OutVoucherGuids[0].ToString()))
+                        {
+                            MessageBox.Show("凭证已导出至K3,但没有K3客户端或未登录,不能打开凭证!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
                     }
                     else
                     {
@@ -74,7 +92,7 @@ namespace ERP.Win.VoucherMakeWin
                 }
                 else
                 {
-                    MessageBox.Show("导出失败,错误信息:" + sqlVoucher.OutVoucherMsgs[0].ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("导出失败,错误信息:" + msg, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             catch (Exception e)

@@ -183,7 +183,6 @@ namespace ERP.Win.VoucherMakeWin
             }
             string paperNo = dtVchTempRow.Table.Columns.Contains("票据号") ? dtVchTempRow["票据号"].ToString() : String.Empty;
             string paperDate = (dtVchTempRow.Table.Columns.Contains("票据日期") ? Convert.ToDateTime(dtVchTempRow["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
-            if (dteBill.Trim().Length > 0)
             {
                 sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount "
                    + ",Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid"
@@ -367,8 +366,8 @@ namespace ERP.Win.VoucherMakeWin
                         + voucherGuid + "','"
                         + strGuid + "','" + strAccount + "','" + strDeptID + "','" + strSuperID + "','"
                         + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode + "'," + (blDC ? 1 : 0)
-                        + "," + dblSL + "," + dblPrice + ",'" + dblHzJe + "','" + ex_rate + "','"
-                        + unitCode + "'," + dblForHzJe + "," + dtebill + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + cunt
+                        + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate + "','"
+                        + unitCode + "'," + dblForSumJe + "," + dtebill + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + cunt
                         + ",'" + strItemID1 + "','" + strItemID2 + "','" + strItemID3 + "','" + strItemID4 + "','"
                         + strItemID5 + "','" + strCashFlow + "','" + aisid + "','" + AuxItem1.AisID + "','" + AuxItem2.AisID + "','" + AuxItem3.AisID + "','" + AuxItem4.AisID + "','" + AuxItem5.AisID + "','" + AuxItem6.AisID + "','" + AuxItem7.AisID + "','" + AuxItem8.AisID + "','" + AuxItem9.AisID + "','" + AuxItem10.AisID + "','" + AuxItem11.AisID + "','" + AuxItem1.AisName + "','" + AuxItem2.AisName + "','" + AuxItem3.AisName + "','" + AuxItem4.AisName + "','" + AuxItem5.AisName + "','" + AuxItem6.AisName + "','" + AuxItem7.AisName + "','" + AuxItem8.AisName + "','" + AuxItem9.AisName + "','" + AuxItem10.AisName + "')";
                         arySQL.Add(sqlString);
@@ -408,11 +407,25 @@ namespace ERP.Win.VoucherMakeWin
             param.Add("VoucherGuid", voucherGuid);
             param.Add("Table", dtSourceTable);
             param.Add("StrDate", dteBill);
+            param.Add("DetailNo", intEntryID);
             VoucherMakeDeal deal = new VoucherMakeDeal(facadeURL, linkType, FixedFieldTable);
             ArrayList sqlList = deal.CreateSql(dtVchTempRow, dtBillSum, param);
             foreach (string s in sqlList)
             {
                 arySQL.Add(s);
+                intEntryID += s.StartsWith("Insert Into VoucherDetail") ? 1 : 0;
+            }
+            dblSumJe = Convert.ToDouble(dtBillSum.Compute("Sum(HZ)", ""));
+            dblForSumJe = Convert.ToDouble(dtBillSum.Compute("Sum(ForHZ)", ""));
+            if (blDC)
+            {
+                dblJfje = dblJfje + dblSumJe;
+                dblForJfje = dblForJfje + dblForSumJe;
+            }
+            else
+            {
+                dblDfje = dblDfje + dblSumJe;
+                dblForDfje = dblForDfje + dblForSumJe;
             }
         }
     }

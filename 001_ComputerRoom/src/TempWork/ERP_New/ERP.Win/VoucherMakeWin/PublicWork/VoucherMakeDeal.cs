@@ -196,7 +196,7 @@ namespace ERP.Win.VoucherMakeWin
             }
             #endregion
 
-            int detailNo = 1;  //明细的分录号
+            int detailNo = Convert.ToInt32(htTable["DetailNo"]);  //明细的分录号
             if (strGroupArray == null) //不以任何列进行组合，一条记录
             {
                 string detailGuid = Guid.NewGuid().ToString();  //记录guid
@@ -266,7 +266,7 @@ namespace ERP.Win.VoucherMakeWin
                 int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
                 bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
 
-                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
+                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? false : true;  //取值字段(凭证模板: 1 借方), true 贷方
 
 
                 string sql = string.Empty;
@@ -321,19 +321,13 @@ namespace ERP.Win.VoucherMakeWin
                     accountID = hasNextAccount ? dtBillSumRows[i]["科目编码" + FEntryID.ToString()].ToString() : accountID;
 
 
-                    if (!FDC)
-                    {
-                        HZ = HZ + Convert.ToDouble(dtBillSumRows[i]["HZ"]);
-                    }
-                    else
-                    {
-                        ForHZ = ForHZ + Convert.ToDouble(dtBillSumRows[i]["ForHZ"]);
-                    }
+                    HZ = HZ + Convert.ToDouble(dtBillSumRows[i]["HZ"]);
+                    ForHZ = ForHZ + Convert.ToDouble(dtBillSumRows[i]["ForHZ"]);
 
                     SLHZ = IsContainColumn(dtBillSumRows[i].Table, "SLHZ") ? SLHZ + Convert.ToDouble(dtBillSumRows[i]["SLHZ"]) : 0;
                 }
 
-                double dCurrAmount = !FDC ? HZ : ForHZ;
+                double dCurrAmount = HZ;
                 double dQuantity = SLHZ == 0 ? 0 : Math.Round(dCurrAmount / SLHZ, 6);  //单价
 
                 sql = "Insert Into VoucherDetail(Guid,"
@@ -351,7 +345,7 @@ namespace ERP.Win.VoucherMakeWin
                         + summary.Replace("'", "''") + "','"//摘要
                         + SqlText(accountID) + "','"
                         + (FDC ? "1" : "0") + "','"
-                        + HZ + "','" + //HZ
+                        + ForHZ + "','" + //ForHZ
                         SqlText(currencyGuid) + "','"
                         + dCurrAmount + "','" //计算得到
                         + SqlText(rate) + "','"
@@ -361,7 +355,7 @@ namespace ERP.Win.VoucherMakeWin
                         + "'','','','',''," //ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid
                         + "'','','','',null,'" //EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate
                         + (FDC ? 0 : HZ) + "','" //DebitAmount
-                        + (FDC ? ForHZ : 0) + "','',"//CreditAmount SettleTypeGuid
+                        + (FDC ? HZ : 0) + "','',"//CreditAmount SettleTypeGuid
                         + strDate + ",'"//操作日期
                         + SqlText(chequeNumber) + "','" + SqlText(chequeDate) + "'"
                         + ")";
@@ -382,7 +376,7 @@ namespace ERP.Win.VoucherMakeWin
             bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
             int FID = Convert.ToInt32(dtVchTempRow["FID"]);
             int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
-            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
+            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? false : true;  //取值字段(凭证模板: 1 借方), true 贷方
             AccountItemDeal accItemDeal = new AccountItemDeal(facadeUrl, linkType);
             int Seq = 1;
             string sql = string.Empty;

@@ -387,7 +387,7 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         sql = "SELECT TOP 0 " + strSelect + " Into " + tmpTable + " FROM " + strTable;
                     }
-                    if (strOrder.Trim().Length > 0 && strOrder.Trim().Substring(0, 5).ToUpper() == "GROUP")
+                    if (strOrder.Trim().ToUpper().StartsWith("GROUP"))
                         sql = sql + " " + strOrder;
 
                     //删除临时表
