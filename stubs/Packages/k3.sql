@@ -79,5 +79,6 @@ CREATE TABLE t_VoucherEntry (
     FVoucherID INTEGER NOT NULL, FEntryID INTEGER NOT NULL, FExplanation VARCHAR(255), FAccountID INTEGER, FDC INTEGER,
     FAmountFor DECIMAL(28,10), FAmount DECIMAL(28,10), FQuantity DECIMAL(28,10), FUnitPrice DECIMAL(28,10), PRIMARY KEY (FVoucherID, FEntryID)
 );
-INSERT INTO t_Account(FAccountID, FNumber, FName, FDetail) VALUES (101, '1002', '银行存款', 1), (102, '1405', '库存商品', 1),
-    (103, '222101', '应交增值税', 1), (104, '6001', '主营业务收入', 1), (105, '112201', '第三医院', 1);
+INSERT INTO t_Account(FAccountID, FNumber, FName, FDetail) VALUES (102, '1405', '库存商品', 1),
+    (103, '222101', '应交增值税', 1), (104, '6001', '主营业务收入', 1);
+INSERT INTO t_Account(FAccountID, FNumber, FName, FDetail, FFullName, FLevel, FParentID) VALUES (105, '112201', '第三医院', 1, '应收账款_第三医院', 2, 2);
