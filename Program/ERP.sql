@@ -56,10 +56,10 @@ CREATE TABLE V_VchTemplate (
     FDefault INTEGER NOT NULL DEFAULT 0, FBodyTable VARCHAR(200), FVOUCHERSETTINGGUID VARCHAR(50), FGroupID VARCHAR(50),
     IsOperationDate INTEGER NOT NULL DEFAULT 0
 );
--- 模板分录: FDC 1 借 0 贷; FBodyExp 金额公式, FForBodyExp 原币公式, FBodyExpDesc 数量公式, FHeadExpDesc 摘要
+-- 模板分录: FDC 0 借 1 贷 (凭证生成所读); FBodyExp 金额公式, FForBodyExp 原币公式, FBodyExpDesc 数量公式, FHeadExpDesc 摘要
 CREATE TABLE V_VchTemplateEntry (
     FID INTEGER NOT NULL, FEntryID INTEGER NOT NULL, ORDERINDEX INTEGER,
-    FDC INTEGER NOT NULL DEFAULT 1, FAcctID VARCHAR(50), FAcctNumber VARCHAR(50),
+    FDC INTEGER NOT NULL DEFAULT 0, FAcctID VARCHAR(50), FAcctNumber VARCHAR(50),
     FBodyExp TEXT, FForBodyExp TEXT, FBodyExpDesc TEXT, FHeadExpDesc TEXT,
     FAcctTable VARCHAR(100) DEFAULT '', FAcctColumn VARCHAR(100) DEFAULT '', FAcctSrc VARCHAR(200) DEFAULT '',
     FAcctYwy VARCHAR(100) DEFAULT '', FBillBody INTEGER NOT NULL DEFAULT 0, FMeasureUnitID VARCHAR(50) DEFAULT '',

@@ -168,7 +168,7 @@ namespace ERP.Facade.VoucherFacade
         public DataSet GetDsVchTemplateEntry(Hashtable ht)
         {
             string where = Convert.ToInt32(ht["type"]) == 2 ? "e.FID = " + SqlInt(ht["fid"]) : "1 = 0";
-            DataSet ds = Erp.GetDataSet("SELECT CASE WHEN e.FDC = 1 THEN '借' ELSE '贷' END AS 方向, e.FBodyExp AS 取单据公式, e.FForBodyExp AS 原币取单据公式, "
+            DataSet ds = Erp.GetDataSet("SELECT CASE WHEN e.FDC = 1 THEN '贷' ELSE '借' END AS 方向, e.FBodyExp AS 取单据公式, e.FForBodyExp AS 原币取单据公式, "
                 + "e.FID, e.FEntryID, ISNULL(e.FDC,0) AS FDC, e.FAcctID, e.FAcctNumber, ISNULL(a.NAME,'') AS FAcctName, e.FBodyExpDesc, "
                 + "e.FAuto, e.FBillBody, e.FHeadExpDesc, e.FAcctSrc, e.FManyEntryKey, e.IsSelectNextAccount, e.HasNextAccount, "
                 + "e.IsMultiItem AS ISMULTIITEM, e.ORDERINDEX AS OrderIndex "
@@ -409,7 +409,7 @@ namespace ERP.Facade.VoucherFacade
                     sqls.Add("INSERT INTO V_VchTemplateEntry(FID, FEntryID, ORDERINDEX, " + EntryColumns + ") VALUES(" + fid + ", "
                         + SqlInt(Cell(entry, "FEntryID")) + ", "
                         + SqlInt(Cell(entry, "ORDERINDEX").Length == 0 ? Cell(entry, "FEntryID") : Cell(entry, "ORDERINDEX")) + ", "
-                        + (Cell(entry, "FDC") == "贷" ? "0" : Cell(entry, "FDC") == "借" ? "1" : SqlFlag(Cell(entry, "FDC"))) + ", "
+                        + (Cell(entry, "FDC") == "借" ? "0" : Cell(entry, "FDC") == "贷" ? "1" : SqlFlag(Cell(entry, "FDC"))) + ", "
                         + SqlText(account.Split('\t')[0]) + ", " + SqlText(account.Split('\t')[1]) + ", "
                         + SqlText(Cell(entry, "FBodyExp")) + ", " + SqlText(Cell(entry, "FForBodyExp")) + ", " + SqlText(Cell(entry, "FBodyExpDesc")) + ", "
                         + SqlText(Cell(entry, "FHeadExpDesc")) + ", " + SqlText(Cell(entry, "FAcctTable")) + ", " + SqlText(Cell(entry, "FAcctColumn")) + ", "

@@ -122,8 +122,8 @@ namespace ERP.Win.VchTemplate
             if (ButtonStatus == ButtonTypeEnum.View)
             {
                 this.Text = this.Text + "--修改";
-                rbDebit.Checked = Convert.ToString(TranInfo["Derection"]) == "1";
-                rbCredit.Checked = !rbDebit.Checked;
+                rbCredit.Checked = Convert.ToString(TranInfo["Derection"]) == "1";
+                rbDebit.Checked = !rbCredit.Checked;
                 cboAccount.SelectedValue = Convert.ToString(TranInfo["AccountGuid"]);
                 txtAmount.Text = Convert.ToString(TranInfo["AmountFormula"]);
                 txtForAmount.Text = Convert.ToString(TranInfo["ForAmountFormula"]);
@@ -203,7 +203,7 @@ namespace ERP.Win.VchTemplate
             Hashtable ht = new Hashtable(TranInfo);
             ht["FID"] = VCHGUID;
             ht["IsNew"] = ButtonStatus == ButtonTypeEnum.New ? "1" : "0";
-            ht["Derection"] = rbDebit.Checked ? 1 : 0;
+            ht["Derection"] = rbCredit.Checked ? 1 : 0;
             ht["AccountGuid"] = account["GUID"].ToString();
             ht["AccountCode"] = account["CODE"].ToString();
             ht["AmountFormula"] = txtAmount.Text.Trim();

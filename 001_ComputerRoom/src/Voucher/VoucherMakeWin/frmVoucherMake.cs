@@ -107,7 +107,7 @@ namespace ERP.Win.VoucherMakeWin
                             blMultiIterm = false;
                         }
 
-                        blFDC = !Convert.ToBoolean(dtRule.Rows[i]["FDC"]);    //凭证模板的 FDC: 1 借方, 0 贷方
+                        blFDC = Convert.ToBoolean(dtRule.Rows[i]["FDC"]);
 
                         //获取账户
                         FAcctID = dtRule.Rows[i]["FAcctID"].ToString();

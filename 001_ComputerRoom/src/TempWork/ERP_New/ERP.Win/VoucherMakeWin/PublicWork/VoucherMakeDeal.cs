@@ -266,7 +266,7 @@ namespace ERP.Win.VoucherMakeWin
                 int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
                 bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
 
-                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? false : true;  //取值字段(凭证模板: 1 借方), true 贷方
+                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
 
 
                 string sql = string.Empty;
@@ -376,7 +376,7 @@ namespace ERP.Win.VoucherMakeWin
             bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
             int FID = Convert.ToInt32(dtVchTempRow["FID"]);
             int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
-            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? false : true;  //取值字段(凭证模板: 1 借方), true 贷方
+            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
             AccountItemDeal accItemDeal = new AccountItemDeal(facadeUrl, linkType);
             int Seq = 1;
             string sql = string.Empty;
