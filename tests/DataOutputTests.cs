@@ -152,7 +152,6 @@ namespace ERP.Finance.Tests
         private static Form Export(Form form, params int[] rows)
         {
             DataGridView grid = ((BrowGrid)Find(form, "browGrid1")).DataGrid;
-            grid.MultiSelect = true;
             grid.ClearSelection();
             foreach (int row in rows)
                 grid.Rows[row].Selected = true;

@@ -1,6 +1,7 @@
 // Stand-in for the Romens framework's data grid (Romens.Common.Win.Controls.BrowGrid, a DevExpress grid in the
 // original) on a WinForms DataGridView: DataGrid is the grid control, advGridView the view with the members the
-// project calls. Row numbers are those of the rows as shown. Columns whose ExtendedProperties name Summary=SUM
+// project calls. Row numbers are those of the rows as shown; the user selects one row or several (Ctrl/Shift),
+// which SelectedRows gives. Columns whose ExtendedProperties name Summary=SUM
 // are summed in the line below the grid.
 using System;
 using System.Collections.Generic;
@@ -23,7 +24,7 @@ namespace Romens.Common.Win.Controls
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            grid.MultiSelect = false;
+            grid.MultiSelect = true;
             Controls.Add(grid);
             summary.Dock = DockStyle.Bottom;
             summary.Visible = false;
@@ -45,12 +46,7 @@ namespace Romens.Common.Win.Controls
         public emLinkType LinkType { get; set; }
         public DateTime SysDate { get; set; }
 
-        /// <summary>Several rows may be selected.</summary>
-        public bool IsAllowSelected
-        {
-            get { return grid.MultiSelect; }
-            set { grid.MultiSelect = value; }
-        }
+        public bool IsAllowSelected { get; set; }
 
         public DataGridView DataGrid
         {
