@@ -5,9 +5,11 @@
 // constructs SQLite lacks are rewritten (Dialect).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
@@ -93,12 +95,45 @@ namespace DatabaseServer
             return conn;
         }
 
+        /// <summary>
+        /// The result sets as tables Table, Table1, ... A column without a declared type (an expression) is typed by
+        /// its values: by the first, as SQLite does, but decimal (the servers' numeric) where fractions are among
+        /// them, which SQLite would cut when the first row holds a whole number (195.07 below 1300 became 195).
+        /// </summary>
         public DataSet GetDataSet(string sql)
         {
             DataSet ds = new DataSet();
             using (SqliteConnection conn = Open())
-            using (SqliteDataAdapter adapter = new SqliteDataAdapter(Dialect.Rewrite(sql), conn))
-                adapter.Fill(ds);
+            using (SqliteCommand cmd = new SqliteCommand(Dialect.Rewrite(sql), conn))
+            using (SqliteDataReader reader = cmd.ExecuteReader())
+            {
+                do
+                {
+                    if (reader.FieldCount == 0)
+                        continue;
+                    List<object[]> rows = new List<object[]>();
+                    while (reader.Read())
+                    {
+                        object[] values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        rows.Add(values);
+                    }
+                    DataTable table = ds.Tables.Add("Table" + (ds.Tables.Count == 0 ? "" : ds.Tables.Count.ToString()));
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        string name = reader.GetName(i);
+                        for (int n = 1; table.Columns.Contains(name); n++)
+                            name = reader.GetName(i) + n;
+                        object first = rows.Select(r => r[i]).FirstOrDefault(v => !(v is DBNull));
+                        table.Columns.Add(name, reader.GetDataTypeName(i) != "" ? reader.GetFieldType(i) : first == null ? typeof(object)
+                            : rows.Any(r => r[i] is double) && rows.All(r => r[i] is DBNull || r[i] is long || r[i] is double) ? typeof(decimal) : first.GetType());
+                    }
+                    foreach (object[] values in rows)
+                        table.Rows.Add(values);
+                }
+                while (reader.NextResult());
+            }
+            ds.AcceptChanges();
             return ds;
         }
 

@@ -119,5 +119,17 @@ namespace Romens.RCP.NET
             string denied = ConfigurationManager.AppSettings["DeniedRights"] ?? "";
             return Array.IndexOf(denied.Split(','), Convert.ToString(ht["RightText"])) < 0;
         }
+
+        /// <summary>
+        /// The operator's rights on a module as one flag a right, '1' granted or '0' denied, in the order of the
+        /// report forms' rights: 预览 at 9, 导出 at 10 (the rights before them no caller names: granted).
+        /// </summary>
+        public string GetOperatorRightString(Hashtable ht)
+        {
+            string flags = "";
+            foreach (string right in new string[] { "", "", "", "", "", "", "", "", "", "预览", "导出" })
+                flags += right.Length == 0 || GetRightValue(new Hashtable { { "RightText", right } }) ? "1" : "0";
+            return flags;
+        }
     }
 }
