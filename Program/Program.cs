@@ -29,6 +29,9 @@ namespace ERP
             // 002 基础数据导出
 
             // 002 财务对账
+            { "代扣税金财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "TAXCHECK", "FinanceCheckTax" },
+            { "应付账款财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "YFCHECK", "FinanceYFCheck" },
+            { "应收账款财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "YSCHECK", "FinanceYSCheck" },
 
             // 001 凭证生成
 

@@ -43,11 +43,12 @@ namespace ERP.Win.FinanceCheck
             btnQuery.Click += new EventHandler(btnQuery_Click);
             btnAdjust.Click += new EventHandler(btnAdjust_Click);
             txtToPeriod.ValueChanged += new EventHandler(txtToPeriod_ValueChanged);
+            txtFromYear.ValueChanged += new EventHandler(txtToPeriod_ValueChanged);
         }
 
         void txtToPeriod_ValueChanged(object sender, EventArgs e)
         {
-            txtStart.Value = Convert.ToDateTime(txtFromYear.Value.ToString() + "-" + this.txtToPeriod.Value.ToString() + "-26");
+            txtStart.Value = Convert.ToDateTime(txtFromYear.Value.ToString() + "-" + this.txtToPeriod.Value.ToString() + "-26").AddMonths(-1);
             txtEnd.Value = Convert.ToDateTime(txtFromYear.Value.ToString() + "-" + this.txtToPeriod.Value.ToString() + "-25");
         }
 
@@ -93,7 +94,9 @@ namespace ERP.Win.FinanceCheck
                     string strPeriod = txtFromYear.Value.ToString();
                     string strBfyear = txtToPeriod.Value.ToString();
 
-                    string ls_sql = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWFZYS1TAX'").ToString();
+                    object define = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWFZYS1TAX'");
+                    if (define == null) throw new Exception(access.HasError ? access.Error.Message : "没有定义查询 LCZWFZYS1TAX");
+                    string ls_sql = define.ToString();
                     ls_sql = ls_sql.Replace("{操作人员内码}", Romens.Common.PublicString.OperatorInfo.userGuid);
                     ls_sql = ls_sql.Replace("{用户内码}", Romens.Common.PublicString.OperatorInfo.userGuid);
                     ls_sql = ls_sql.Replace("{组织机构内码}", Romens.Common.PublicString.OperatorInfo.orgGuid);
@@ -113,6 +116,7 @@ namespace ERP.Win.FinanceCheck
                     param["QueryInfo"] = ls_sql;
 
                     DataTable tmp = access.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTaxInfo", param) as DataTable;
+                    if (tmp == null) throw new Exception(access.Error.Message);
                     ls_sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FTAXYE,0) 业务余额,NVL(T3.SE,0) 变动发票额,NVL(T1.FTAXYE,0)-NVL(T3.SE,0) 期末余额,0.00 财务余额 " +
                                " FROM (SELECT FDWBH,SUM(FTAXYE) FTAXYE FROM CWYFYE WHERE FYEAR=" + strPeriod + "" +
                                " AND FPERIOD=" + strBfyear + " " +

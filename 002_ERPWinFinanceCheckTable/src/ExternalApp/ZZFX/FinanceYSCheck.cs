@@ -1,6 +1,4 @@
 using Romens.Common;
-using Romens.Common.DataAccess;
-using Romens.Common.DataAccess.SqlServer;
 using Romens.Common.Win;
 using Romens.Common.Win.Controls;
 using Romens.RCP.NET;
@@ -72,7 +70,9 @@ namespace ERP.Win.FinanceCheck
 
                     string yyear = txtFromYear.Value.ToString();
                     string yMonth = txtToPeriod.Value.ToString();
-                    string psql = ((object)access.DoPostBack("RCP", PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWYSYE'")).ToString();
+                    object define = access.DoPostBack("RCP", PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWYSYE'");
+                    if (define == null) throw new Exception(access.HasError ? access.Error.Message : "没有定义查询 LCZWYSYE");
+                    string psql = define.ToString();
                     psql = psql.Replace("{操作人员内码}", PublicString.OperatorInfo.userGuid);
                     psql = psql.Replace("{用户内码}", PublicString.OperatorInfo.userGuid);
                     psql = psql.Replace("{组织机构内码}", PublicString.OperatorInfo.orgGuid);
@@ -92,6 +92,7 @@ namespace ERP.Win.FinanceCheck
                     hsAssParam["DWBH"] = strOrgCode;
                     hsAssParam["QueryInfo"] = psql;
                     DataTable dtSY = access.DoPostBack("Voucher", PublicString.UserGuid, "GetLCTaxInfo", hsAssParam) as DataTable;
+                    if (dtSY == null) throw new Exception(access.Error.Message);
                         psql = "SELECT "
     +" T1.FDWBH 客户代码"
     +",T2.KM2 财务代码"
@@ -101,7 +102,7 @@ namespace ERP.Win.FinanceCheck
     +",0.00 财务期初余额"
 
     +",NVL(T1.FJFJE,0) 借方金额"
-    +",0 财务借方金额"
+    +",0.00 财务借方金额"
 
     +",NVL(T1.FDFJE,0) 贷方金额"
     +",0.00 财务贷方金额"
@@ -117,7 +118,7 @@ namespace ERP.Win.FinanceCheck
                     dt1.Columns.Add("标志");
                     for (int i = 0; i < dtSY.Rows.Count; i++)
                     {
-                        dt1.DefaultView.RowFilter = "财务代码='" + dtSY.Rows[i]["DWBH"].ToString() + "'";
+                        dt1.DefaultView.RowFilter = "财务代码='" + dtSY.Rows[i]["DWBH"].ToString().Replace("'", "''") + "'";
                         if (dt1.DefaultView.Count > 0)
                         {
                             for (int j = 0; j < dt1.DefaultView.Count; j++)

@@ -205,7 +205,7 @@ namespace ERP.Win.FinanceCheckTable
             winReport1.ReportCode = e.reportCode;
             winReport1.ReportName = e.reportName;
             winReport1.DataSource = e.dataSource;
-            winReport1.AccString = "11111111111111111111111111111111111111111";
+            winReport1.AccString = accString;
 
             winReport1.BoundToDataSource();
         }

@@ -66,7 +66,9 @@ namespace ERP.Win.FinanceCheck
                     string fromyear = txtFromYear.Value.ToString();
                     string toperiod = txtToPeriod.Value.ToString();
 
-                    string sql = ws.DoPostBack("RCP", PublicString.UserGuid, "GetValue","Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWYFYE'").ToString();
+                    object define = ws.DoPostBack("RCP", PublicString.UserGuid, "GetValue","Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWYFYE'");
+                    if (define == null) throw new Exception(ws.HasError ? ws.Error.Message : "没有定义查询 LCZWYFYE");
+                    string sql = define.ToString();
 
                     sql = sql.Replace("{操作人员内码}", PublicString.OperatorInfo.userGuid);
                     sql = sql.Replace("{用户内码}", PublicString.OperatorInfo.userGuid);
@@ -87,8 +89,9 @@ namespace ERP.Win.FinanceCheck
                     hash["QueryInfo"] = sql;
 
                     DataTable dtFY = ws.DoPostBack("Voucher", PublicString.UserGuid, "GetLCTaxInfo", hash) as DataTable;
+                    if (dtFY == null) throw new Exception(ws.Error.Message);
 
-                    sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FQCJE,0) 期初余额,0.00 财务期初余额,NVL(T1.FJFJE,0) 借方金额,0 财务借方金额,NVL(T1.FDFJE,0) 贷方金额,0.00 财务贷方金额,NVL(T1.FYE,0) 期末余额,0.00 财务期末余额 "
+                    sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FQCJE,0) 期初余额,0.00 财务期初余额,NVL(T1.FJFJE,0) 借方金额,0.00 财务借方金额,NVL(T1.FDFJE,0) 贷方金额,0.00 财务贷方金额,NVL(T1.FYE,0) 期末余额,0.00 财务期末余额 "
                         + " FROM (SELECT FDWBH,SUM(FYE) FYE,SUM(FQCJE) FQCJE,SUM(FJFJE) FJFJE,SUM(FDFJE) FDFJE FROM CWYFYE WHERE FYEAR=" + fromyear + " AND FPERIOD=" + toperiod+ " GROUP BY FDWBH) T1 "
                         + " INNER JOIN GL_SUPER T2 ON T1.FDWBH=T2.TJBH ";
                     ds = ws.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet", sql) as DataSet;
@@ -97,7 +100,7 @@ namespace ERP.Win.FinanceCheck
                     dtTB.Columns.Add("标志");
                     for (int i = 0; i < dtFY.Rows.Count; i++)
                     {
-                        dtTB.DefaultView.RowFilter = "财务代码='"+dtFY.Rows[i]["DWBH"].ToString()+"'";
+                        dtTB.DefaultView.RowFilter = "财务代码='"+dtFY.Rows[i]["DWBH"].ToString().Replace("'", "''")+"'";
                         if (dtTB.DefaultView.Count > 0)
                         {
                             for (int j = 0; j < dtTB.DefaultView.Count; j++)
