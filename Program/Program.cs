@@ -32,6 +32,9 @@ namespace ERP
             { "NC 基础数据导出", "ERP.Win.FinanceCheckTable.frmDataOutput1", "", "DataOutput1" },
 
             // 002 财务对账
+            { "代扣税金财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "TAXCHECK", "FinanceCheckTax" },
+            { "应付账款财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "YFCHECK", "FinanceYFCheck" },
+            { "应收账款财务业务对账", "ERP.Win.FinanceCheckTable.frmReport", "YSCHECK", "FinanceYSCheck" },
 
             // 001 凭证生成
             { "凭证生成", "ERP.Win.VoucherMakeWin.frmVoucherMake", "", "VoucherMake" },
