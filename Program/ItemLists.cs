@@ -17,8 +17,8 @@ namespace ERP
         /// 项目类型 0 供应商 1 客户 2 部门 3 职员 4 商品: 财务编码、名称(、规格)与编号
         /// </summary>
         private static readonly string[] Items = {
-            "SELECT DWID 财务编码,DWMC 名称,TJBH 编号 FROM GL_SUPER ORDER BY TJBH",
-            "SELECT DWID 财务编码,DWMC 名称,TJBH 编号 FROM GL_CUSTOM ORDER BY TJBH",
+            "SELECT DWID 财务编码,MC 名称,TJBH 编号 FROM GL_SUPER ORDER BY TJBH",
+            "SELECT DWID 财务编码,MC 名称,TJBH 编号 FROM GL_CUSTOM ORDER BY TJBH",
             "SELECT FDEPTID 财务编码,BMMC 名称,FDEPTID 编号 FROM GL_DEPT ORDER BY FDEPTID",
             "SELECT RYID 财务编码,XM 名称,DH 编号 FROM GL_RYK ORDER BY DH",
             "SELECT SPID 财务编码,PM 名称,GG 规格,HH 编号 FROM YW_KCK ORDER BY HH" };

@@ -106,19 +106,19 @@ INSERT INTO dataitem (GUID, Code, Name, DataitemTypeGuid, HELPCODE, NOTES) VALUE
 -- YWTOFIN* 用友NC 的交换文件(code, name ...), EAS*OUT 金蝶EAS; [选择条件] 为选中的行
 INSERT INTO t_SystemProfile(FCategory, FKey, FValue) VALUES ('GL', 'ExportItem', '供应商,客户,商品,职员,部门,供应商结算项目');
 INSERT INTO DataQueryDefine(GUID, CODE, NAME, SELECTSQL, HiddenCols) VALUES
-    ('Common_Import_Supplier', 'Common_Import_Supplier', '供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, DWMC 供应商名称, DZ 地址 FROM GL_SUPER ORDER BY TJBH', 'TJBH'),
-    ('Common_Import_Customer', 'Common_Import_Customer', '客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, DWMC 客户名称, DZ 地址 FROM GL_CUSTOM ORDER BY TJBH', 'TJBH'),
+    ('Common_Import_Supplier', 'Common_Import_Supplier', '供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, MC 供应商名称, DZ 地址 FROM GL_SUPER ORDER BY TJBH', 'TJBH'),
+    ('Common_Import_Customer', 'Common_Import_Customer', '客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, MC 客户名称, DZ 地址 FROM GL_CUSTOM ORDER BY TJBH', 'TJBH'),
     ('Common_Import_Materiel', 'Common_Import_Materiel', '商品', 'SELECT HH TJBH, HH 货号, SPID 财务编码, TYMC 商品通用名称, GG 规格, SL 税率 FROM YW_KCK ORDER BY HH', 'TJBH'),
     ('Common_Import_Employee', 'Common_Import_Employee', '职员', 'SELECT DH TJBH, DH 职员编号, RYID 财务编码, XM 职员名称 FROM GL_RYK ORDER BY DH', 'TJBH'),
     ('Common_Import_Department', 'Common_Import_Department', '部门', 'SELECT FDEPTID TJBH, FDEPTID 部门编号, BMID 财务编码, BMMC 部门名称 FROM GL_DEPT ORDER BY FDEPTID', 'TJBH'),
     ('Common_Import_SupBalItem', 'Common_Import_SupBalItem', '供应商结算项目', 'SELECT Code TJBH, Code 结算项目编号, FinanceCode 财务编码, Name 结算项目名称 FROM GL_GYSJSXM ORDER BY Code', 'TJBH'),
-    ('YWTOFINGYS', 'YWTOFINGYS', 'NC 供应商', 'SELECT DWID code, DWMC name, DZ address FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
-    ('YWTOFINKH', 'YWTOFINKH', 'NC 客户', 'SELECT DWID code, DWMC name, DZ address FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('YWTOFINGYS', 'YWTOFINGYS', 'NC 供应商', 'SELECT DWID code, MC name, DZ address FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('YWTOFINKH', 'YWTOFINKH', 'NC 客户', 'SELECT DWID code, MC name, DZ address FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
     ('YWTOFINYWY', 'YWTOFINYWY', 'NC 职员', 'SELECT RYID code, XM name FROM GL_RYK WHERE 1=1 [选择条件] ORDER BY DH', ''),
     ('YWTOFINBM', 'YWTOFINBM', 'NC 部门', 'SELECT BMID code, BMMC name FROM GL_DEPT WHERE 1=1 [选择条件] ORDER BY FDEPTID', ''),
     ('YWTOFINGYSJSXM', 'YWTOFINGYSJSXM', 'NC 供应商结算项目', 'SELECT FinanceCode code, Name name FROM GL_GYSJSXM WHERE 1=1 [选择条件] ORDER BY Code', ''),
-    ('EASSUPPLIEROUT', 'EASSUPPLIEROUT', 'EAS 供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, DWMC 供应商名称, DZ 地址 FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
-    ('EASCUSTOMOUT', 'EASCUSTOMOUT', 'EAS 客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, DWMC 客户名称, DZ 地址 FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', '');
+    ('EASSUPPLIEROUT', 'EASSUPPLIEROUT', 'EAS 供应商', 'SELECT TJBH, TJBH 供应商编号, DWID 财务编码, MC 供应商名称, DZ 地址 FROM GL_SUPER WHERE 1=1 [选择条件] ORDER BY TJBH', ''),
+    ('EASCUSTOMOUT', 'EASCUSTOMOUT', 'EAS 客户', 'SELECT TJBH, TJBH 客户编号, DWID 财务编码, MC 客户名称, DZ 地址 FROM GL_CUSTOM WHERE 1=1 [选择条件] ORDER BY TJBH', '');
 
 -- 002 财务对账 (frmReport)
 -- 业务年度、期间(对账的默认期间); 浪潮余额的查询: [FYear] 年度, [FPeriod] 期间(MM), [DWBH] 方案的单位编号
