@@ -8,8 +8,9 @@ namespace ERP.Facade.VoucherFacade
 {
     /// <summary>
     /// 凭证服务(服务器"Voucher"; 本地模式直接调用)。每个调用它的部分一个文件:
-    /// LocalVoucher.VchTemplate.cs(003 凭证模板), LocalVoucher.Finance.cs(接口方案及财务软件数据库);
-    /// 本文件: 数据访问方式与业务数据中心(DATACENTER)
+    /// LocalVoucher.VchTemplate.cs(003 凭证模板), LocalVoucher.Finance.cs(接口方案及财务软件数据库),
+    /// LocalVoucher.DataImport.cs(财务数据导入), LocalVoucher.DataOutput.cs(基础数据导出), LocalVoucher.Report.cs(财务对账),
+    /// LocalVoucher.VoucherMake.cs(001 凭证生成); 本文件: 数据访问方式与业务数据中心(DATACENTER)
     /// </summary>
     public partial class LocalVoucher
     {
