@@ -104,12 +104,7 @@ namespace Romens.Common.Win.Controls
 
         public object GetCellText(int row, string column)
         {
-            if (row < 0 || row >= grid.Rows.Count)
-                return null;
-            DataRowView item = grid.Rows[row].DataBoundItem as DataRowView;
-            if (item == null || !item.Row.Table.Columns.Contains(column))
-                return null;
-            return item.Row[column];
+            return view.GetRowCellValue(row, column);
         }
 
         public object GetCellText(string column)
