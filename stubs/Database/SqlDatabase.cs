@@ -220,7 +220,7 @@ namespace DatabaseServer
 
         /// <summary>
         /// 凭证生成's SQL in both dialects: its temporary tables (SELECT ... INTO t FROM, "if exists(... sysobjects Where
-        /// name='t') Drop Table t", Oracle's user_tables, ROWNUM&lt;0), FROM dual, and isnull(c,' ')&lt;&gt;' ', where SQL
+        /// name='t') Drop Table t", Oracle's user_tables, ROWNUM&lt;0), FROM dual (also 财务数据导入's), and isnull(c,' ')&lt;&gt;' ', where SQL
         /// Server and Oracle take '' as ' ' (blank padded; '' is NULL in Oracle).
         /// </summary>
         private static string VoucherMake(string sql)
