@@ -50,7 +50,7 @@ namespace Romens.Common.Win
 
         public LookupRow Row { get; private set; }
 
-        private void Pick()
+        protected virtual void Pick()
         {
             DataRowView item = grid.CurrentRow == null ? null : grid.CurrentRow.DataBoundItem as DataRowView;
             if (item == null)
