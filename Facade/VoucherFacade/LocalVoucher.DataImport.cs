@@ -106,9 +106,17 @@ namespace ERP.Facade.VoucherFacade
         }
 
         /// <summary>
-        /// U8+ OpenAPI 的调用: CONNSTRING "AppKey=..;AppSecret=..;FromAccount=..;ToAccount=..;URL=.." 的 URL 加方法名, 其余为参数
+        /// U8+ OpenAPI 的调用
         /// </summary>
         private static DataTable U8PlusService(string connStr, string method)
+        {
+            return Service(U8PlusUrl(connStr, method));
+        }
+
+        /// <summary>
+        /// U8+ OpenAPI 的地址: CONNSTRING "AppKey=..;AppSecret=..;FromAccount=..;ToAccount=..;URL=.." 的 URL 加方法名, 其余为参数
+        /// </summary>
+        private static string U8PlusUrl(string connStr, string method)
         {
             string url = "";
             string query = "";
@@ -124,7 +132,7 @@ namespace ERP.Facade.VoucherFacade
                 else
                     query += (query.Length == 0 ? "?" : "&") + key + "=" + Uri.EscapeDataString(value);
             }
-            return Service(url.TrimEnd('/') + "/" + method + query);
+            return url.TrimEnd('/') + "/" + method + query;
         }
 
         /// <summary>
@@ -132,13 +140,23 @@ namespace ERP.Facade.VoucherFacade
         /// </summary>
         private static DataTable Service(string url)
         {
-            string xml;
+            DataTable table = new DataTable();
+            table.ReadXml(new StringReader(CallService(url, null)));
+            return table;
+        }
+
+        /// <summary>
+        /// 服务的回答(body 为 null 时 GET, 否则 POST body); 服务报错时抛出 InvalidOperationException(它的错误信息),
+        /// 连不上时抛出 WebException
+        /// </summary>
+        private static string CallService(string url, string body)
+        {
             using (WebClient web = new WebClient())
             {
                 web.Encoding = Encoding.UTF8;
                 try
                 {
-                    xml = web.DownloadString(url);
+                    return body == null ? web.DownloadString(url) : web.UploadString(url, body);
                 }
                 catch (WebException err)
                 {
@@ -148,9 +166,6 @@ namespace ERP.Facade.VoucherFacade
                         throw new InvalidOperationException(reader.ReadToEnd());
                 }
             }
-            DataTable table = new DataTable();
-            table.ReadXml(new StringReader(xml));
-            return table;
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Net;
-using System.Text;
 
 namespace ERP.Facade.VoucherFacade
 {
@@ -69,8 +68,7 @@ namespace ERP.Facade.VoucherFacade
         /// </summary>
         public string U8PlusBaseDataOut(Hashtable ht)
         {
-            return BaseDataOut(ConnStrValue(ht["ConnStr"], "URL") + "/ImportBaseData?to_account=" + Uri.EscapeDataString(ConnStrValue(ht["ConnStr"], "ToAccount"))
-                + "&type=" + ht["BaseDataType"], ht, (IEnumerable)ht["data"]);
+            return BaseDataOut(U8PlusUrl(Convert.ToString(ht["ConnStr"]), "ImportBaseData") + "&type=" + ht["BaseDataType"], ht, (IEnumerable)ht["data"]);
         }
 
         /// <summary>
@@ -95,20 +93,17 @@ namespace ERP.Facade.VoucherFacade
                 return "";
             StringWriter xml = new StringWriter();
             items.WriteXml(xml, XmlWriteMode.WriteSchema);
-            using (WebClient client = new WebClient())
+            try
             {
-                client.Encoding = Encoding.UTF8;
-                try
-                {
-                    client.UploadString(url, xml.ToString());
-                }
-                catch (WebException err)
-                {
-                    if (err.Response == null)
-                        return err.Message;
-                    using (StreamReader reader = new StreamReader(err.Response.GetResponseStream()))
-                        return reader.ReadToEnd();
-                }
+                CallService(url, xml.ToString());
+            }
+            catch (WebException err)
+            {
+                return err.Message;
+            }
+            catch (InvalidOperationException err)
+            {
+                return err.Message;
             }
             return Erp.ExecSQLList(exports);
         }
