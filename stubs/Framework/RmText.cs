@@ -3,7 +3,6 @@
 // DataSelectDefine names for it: GUID is the row's SelectGuid column (else its first), Value its second column.
 using System;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using Romens.RCP.NET;
 
@@ -19,36 +18,32 @@ namespace Romens.Common.Win.Controls
         None, Form
     }
 
-    public class RmText : ControlBase
+    public class RmText : RmCaptionBox
     {
-        private readonly Label label = new Label();
-        private readonly TextBox box = new TextBox();
+        private readonly TextBox box;
         private readonly Button btnSelect = new Button();
         private string dataSelectType;
 
-        public RmText()
+        public RmText() : this(new TextBox())
         {
-            label.Dock = DockStyle.Left;
-            label.TextAlign = ContentAlignment.MiddleLeft;
-            box.Dock = DockStyle.Fill;
+        }
+
+        private RmText(TextBox box) : base(box)
+        {
+            this.box = box;
             btnSelect.Name = "btnSelect";
             btnSelect.Text = "...";
             btnSelect.Width = 24;
             btnSelect.Dock = DockStyle.Right;
             btnSelect.Visible = false;
             btnSelect.Click += new EventHandler(btnSelect_Click);
-            Controls.Add(box);
             Controls.Add(btnSelect);
-            Controls.Add(label);
             Height = box.PreferredHeight;
         }
 
-        public string AimField { get; set; }
         public string AttachInfo { get; set; }
         public string AttachWhere { get; set; }
         public string Code { get; set; }
-        public string DefaultValue { get; set; }
-        public string FieldName { get; set; }
         public string GUID { get; set; }
         public string HelpCodeName { get; set; }
         public string HideCols { get; set; }
@@ -58,17 +53,14 @@ namespace Romens.Common.Win.Controls
         public string OriValue { get; set; }
         public string QuoteColumns { get; set; }
         public string QuoteValues { get; set; }
-        public string Relation { get; set; }
         public string SelectCode { get; set; }
         public string SelectGuid { get; set; }
         public string SelectName { get; set; }
         public string SelectOther { get; set; }
         public string SelectSQL { get; set; }
         public string SelectValueOther { get; set; }
-        public string UpdateReadOnly { get; set; }
         public string Upperlower { get; set; }
         public bool AutoTab { get; set; }
-        public bool IsMust { get; set; }
         public bool IsSpaceAllSelect { get; set; }
         public int MultiSelectStyle { get; set; }
         public emRefreshType RefreshType { get; set; }
@@ -82,24 +74,6 @@ namespace Romens.Common.Win.Controls
                 dataSelectType = value;
                 btnSelect.Visible = !string.IsNullOrEmpty(value);
             }
-        }
-
-        public string Caption
-        {
-            get { return label.Text; }
-            set { label.Text = value; }
-        }
-
-        public int CaptionWidth
-        {
-            get { return label.Width; }
-            set { label.Width = value; }
-        }
-
-        public bool TextBoxEnabled
-        {
-            get { return box.Enabled; }
-            set { box.Enabled = value; }
         }
 
         public int MaxLength
