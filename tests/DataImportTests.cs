@@ -175,7 +175,7 @@ namespace ERP.Finance.Tests
                 for (int i = 0; i < schemes.GetLength(0); i++)
                 {
                     Select(form, schemes[i, 0]);
-                    ClosingMessageBoxes(((Button)Find(form, "btnKM")).PerformClick);
+                    MessageBoxText(((Button)Find(form, "btnKM")).PerformClick);
                     Assert.Equal(schemes[i, 0] + ": " + schemes[i, 3], schemes[i, 0] + ": " + string.Join(", ", Rows(SqlDatabase.Erp.GetDataTable("SELECT a.CODE,a.PARENTGUID,a.ISDETAIL,a.DIRECTION,a.ACCOUNTTYPEGUID,a.ISCLASS1,a.ISCLASS2,a.CLASSCODE FROM Account_ORG a JOIN VOUCHERINTERFACESETTING s ON s.GUID=a.ORGGUID WHERE s.CODE='" + schemes[i, 0] + "' ORDER BY a.CODE"))));
                 }
             }
@@ -206,7 +206,7 @@ namespace ERP.Finance.Tests
             for (int i = 0; i < lists.GetLength(0); i++)
             {
                 Select(form, lists[i, 0]);
-                WithDialog<FrmHSXM>(() => ClosingMessageBoxes(((Button)Find(form, "btnHSXM")).PerformClick), dialog =>
+                WithDialog<FrmHSXM>(() => MessageBoxText(((Button)Find(form, "btnHSXM")).PerformClick), dialog =>
                 {
                     Assert.Equal(lists[i, 0] + ": " + lists[i, 1], lists[i, 0] + ": " + string.Join(",", Array.ConvertAll(Rows((System.Data.DataTable)((DataGridView)Find(dialog, "gridHsxm")).DataSource), row => row.Split('|')[0])));
                     ((Button)Find(dialog, "btnCancel")).PerformClick();
@@ -219,26 +219,6 @@ namespace ERP.Finance.Tests
         /// <summary>
         /// Runs the action, closing the message boxes (MessageBox.Show) it opens.
         /// </summary>
-        private static void ClosingMessageBoxes(Action action)
-        {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms)
-                {
-                    if (box.GetType().Name == "MessageBoxForm")
-                    {
-                        box.Close();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            action();
-            timer.Stop();
-        }
-
         private static void Select(Form form, string scheme)
         {
             ((ComboBox)Find(form, "cmbJKFA")).SelectedValue = SqlDatabase.Erp.GetValue("SELECT GUID FROM VOUCHERINTERFACESETTING WHERE CODE='" + scheme + "'");

@@ -38,23 +38,7 @@ namespace ERP.Finance.Tests
             Form form = Program.CreateForm("NC 基础数据导出");
             form.Show();
             ((ComboBox)Find(form, "cmbJKFA")).SelectedValue = "F0000000-0000-0000-0000-000000000004";
-            string reply = null;
-            Timer timer = new Timer();
-            timer.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms)
-                {
-                    if (box.Text == "系统提示")
-                    {
-                        reply = (string)Field(box, "msgbox_text");
-                        box.Close();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            ((Button)Find(form, "btnKH")).PerformClick();
-            timer.Stop();
+            string reply = MessageBoxText(((Button)Find(form, "btnKH")).PerformClick);
 
             Assert.Contains("successful=\"Y\"", reply);
             Assert.Equal(new[] { "01.001|华北医药公司", "01.003|恒安医药", "01.004|天元制药", "04|南方药业" },
@@ -136,16 +120,6 @@ namespace ERP.Finance.Tests
         /// <summary>
         /// The messages that the action shows (printed: ERP_UNATTENDED).
         /// </summary>
-        private static string Printed(Action action)
-        {
-            TextWriter console = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            action();
-            Console.SetOut(console);
-            return output.ToString();
-        }
-
         /// <summary>
         /// Selects those rows of the list (as with Ctrl+click) and clicks 导出.
         /// </summary>

@@ -171,27 +171,6 @@ namespace ERP.Finance.Tests
         }
 
         /// <summary>What the action's messages print (ERP_UNATTENDED).</summary>
-        private static string Printed(Action action)
-        {
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
-        }
-
-        private static ToolStripButton Button(Form form, string name)
-        {
-            return (ToolStripButton)Field(form, name);
-        }
-
         /// <summary>The report's rows as shown (filters applied).</summary>
         private static string[] Shown(Form form)
         {

@@ -79,6 +79,56 @@ namespace ERP.Finance.Tests
             timer.Stop();
         }
 
+        /// <summary>
+        /// Runs the action, closing each message box (MessageBox.Show) that it opens; the text of the last one.
+        /// </summary>
+        protected static string MessageBoxText(Action action)
+        {
+            string text = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    if (box.GetType().Name == "MessageBoxForm" && box.Visible)
+                    {
+                        text = Convert.ToString(Field(box, "msgbox_text"));
+                        box.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return text;
+        }
+
+        /// <summary>
+        /// What the action prints (the messages of ShowMessage with ERP_UNATTENDED=1).
+        /// </summary>
+        protected static string Printed(Action action)
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        protected static ToolStripButton Button(Form form, string name)
+        {
+            return (ToolStripButton)Field(form, name);
+        }
+
         protected static Control Find(Control form, string name)
         {
             return form.Controls.Find(name, true)[0];

@@ -322,11 +322,6 @@ namespace ERP.Finance.Tests
                 workbook.Write(stream);
         }
 
-        private static ToolStripButton Button(Form form, string name)
-        {
-            return (ToolStripButton)Field(form, name);
-        }
-
         private object Call(string method, object arg)
         {
             object result = net.DoPostBack("Voucher", PublicString.UserGuid, method, arg);

@@ -314,45 +314,10 @@ namespace ERP.Finance.Tests
         }
 
         /// <summary>The text of the message box (MessageBox.Show) that the action opens, answered with OK.</summary>
-        private static string MessageBoxText(Action action)
-        {
-            string text = null;
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms)
-                {
-                    if (box.GetType().Name == "MessageBoxForm" && box.Visible)
-                    {
-                        timer.Stop();
-                        text = Convert.ToString(Field(box, "msgbox_text"));
-                        box.Close();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            action();
-            timer.Stop();
-            return text;
-        }
-
         /// <summary>The last message the action shows (printed, as with ERP_UNATTENDED=1).</summary>
         private static string Message(Action action)
         {
-            System.IO.TextWriter output = Console.Out;
-            System.IO.StringWriter shown = new System.IO.StringWriter();
-            Console.SetOut(shown);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(output);
-            }
-            string[] lines = shown.ToString().Trim().Split('\n');
+            string[] lines = Printed(action).Trim().Split('\n');
             return lines[lines.Length - 1].Substring(lines[lines.Length - 1].IndexOf(']') + 2);
         }
 
