@@ -80,7 +80,7 @@ namespace ERP
         }
 
         /// <summary>
-        /// 宿主的部分: 建立模块窗口(按标题、类名或全名), 交给它服务地址、连接方式、参数和权限模块
+        /// 宿主的部分: 建立模块窗口(按标题、类名或全名), 交给它服务地址、连接方式、参数和权限模块; 没有标题的窗口用模块标题(如 ERP 的菜单)
         /// </summary>
         public static Romens.Common.Win.FormBase CreateForm(string name)
         {
@@ -94,6 +94,7 @@ namespace ERP
                 form.LinkType = PublicString.OperatorInfo.linkType;
                 form.FormParas = Modules[i, 2];
                 form.RightModelGuid = Modules[i, 3];
+                form.Text = form.Text == "" ? Modules[i, 0] : form.Text;
                 ItemLists.Hand(form);
                 return form;
             }

@@ -71,7 +71,7 @@ namespace ERP.Finance.Tests
             Export(Open("金蝶K3", "商品"), 0).Close();
             Form t3 = Export(Open("用友T3", "商品"), 0, 1);
             ((ComboBox)Find(t3, "cmbDataSelect")).SelectedItem = "已导出";
-            Assert.Equal("[] 导出成功！", Printed(() => Export(t3, 0, 1).Close()).Trim());
+            Assert.Equal("[基础数据导出] 导出成功！", Printed(() => Export(t3, 0, 1).Close()).Trim());
             Export(Open("金算盘", "客户"), 0, 1).Close();
             Export(Open("浪潮GS", "职员"), 2).Close();
             Export(Open("金蝶K3 Cloud", "部门"), 0).Close();

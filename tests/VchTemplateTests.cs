@@ -157,9 +157,11 @@ namespace ERP.Finance.Tests
         [Fact]
         public void TemplatesAreImportedFromExcelWithErrorsPerRow()
         {
+            string old = NewTemplate(2);
+            Call("SetDefaultTemplate", new Hashtable { { "fid", old }, { "fTypeid", "2" } });
             string file = Path.Combine(Path.GetTempPath(), "vch-" + Guid.NewGuid().ToString("N") + ".xlsx");
             Workbook(file,
-                new[] { "FID,FName,FType,FVOUCHERSETTINGGUID,FGroupID", "1,销售出库,2," + Scheme + ",PZZ01", "2,,2," + Scheme + ",", "3,销售收款,2," + Scheme + "," },
+                new[] { "FID,FName,FType,FVOUCHERSETTINGGUID,FGroupID,FDefault", "1,销售出库,2," + Scheme + ",PZZ01,1", "2,,2," + Scheme + ",,", "3,销售收款,2," + Scheme + ",," },
                 new[] { "FID,FEntryID,FDC,FAcctNumber,FBodyExp,FHeadExpDesc", "1,1,借,1122,价税合计,销售", "1,2,贷,6001,金额,销售", "3,1,借,9999,金额,收款" },
                 new[] { "FID,FEntryID,FAcctID,FVchID", "1,1,2,2" });
             frmMain form = Open();
@@ -177,8 +179,14 @@ namespace ERP.Finance.Tests
             TreeView tree = (TreeView)Field(form, "tvVchType");
             tree.SelectedNode = tree.Nodes[1];
             tree.SelectedNode = tree.Nodes[1].Nodes[0];
-            Assert.Equal(new[] { "销售出库" }, Texts(tree.SelectedNode.Nodes));
-            tree.SelectedNode = tree.SelectedNode.Nodes[0];
+            TreeNode sales = tree.SelectedNode;
+            Label label = (Label)Field(form, "lblDefaultTemplate");
+            Assert.Equal(new[] { "模板", "销售出库" }, Texts(sales.Nodes));
+            tree.SelectedNode = sales.Nodes[0];
+            Assert.Equal("", label.Text);
+            tree.SelectedNode = sales.Nodes[1];
+            Assert.Equal("默认模板", label.Text);
+            Assert.Equal("0 1", string.Join(" ", Column(Sql("SELECT FDefault FROM V_VchTemplate ORDER BY FID"))));
             DataGridView grid = (DataGridView)Field(form, "dgvMain");
             Assert.Equal(new object[] { "借", "1122 应收账款", "贷", "6001 主营业务收入" },
                 new[] { grid.Rows[0].Cells["方向"].Value, grid.Rows[0].Cells["科目"].Value, grid.Rows[1].Cells["方向"].Value, grid.Rows[1].Cells["科目"].Value });

@@ -401,6 +401,8 @@ namespace ERP.Facade.VoucherFacade
                     + (Cell(row, "IsVisible").Length == 0 ? "1" : SqlFlag(Cell(row, "IsVisible"))) + ", " + SqlFlag(Cell(row, "FDefault")) + ", "
                     + SqlText(Cell(row, "FBodyTable")) + ", " + SqlText(Cell(row, "FVOUCHERSETTINGGUID")) + ", " + SqlText(Cell(row, "FGroupID")) + ", "
                     + SqlFlag(Cell(row, "IsOperationDate")) + ")");
+                if (SqlFlag(Cell(row, "FDefault")) == "1")
+                    sqls.Add("UPDATE V_VchTemplate SET FDefault = 0 WHERE FType = " + SqlText(Cell(row, "FType")) + " AND FID <> " + fid);
                 foreach (DataRow entry in entries.Rows)
                 {
                     if (Cell(entry, "FID") != key)
