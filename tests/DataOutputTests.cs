@@ -86,6 +86,18 @@ namespace ERP.Finance.Tests
         }
 
         [Fact]
+        public void GoodsWithoutATaxRateReachT3T6AndU8()
+        {
+            SqlDatabase.Package("Data Source=" + Packages + "/yw.db").ExecSQL("UPDATE YW_KCK SET SL=NULL WHERE HH='H101'");
+            foreach (string scheme in new[] { "T3", "T6", "U8", "U8PLUS" })
+            {
+                SqlDatabase.Erp.ExecSQL("DELETE FROM ExportMateriel");
+                Export(Open(SqlDatabase.Erp.GetValue("SELECT NAME FROM VOUCHERINTERFACESETTING WHERE CODE='" + scheme + "'").ToString(), "商品"), 0).Close();
+                Assert.Equal(new[] { "1.11|布洛芬缓释胶囊|" }, Rows(Package(scheme, "SELECT cInvCode,cInvName,iTaxRate FROM Inventory WHERE cInvCode='1.11'")));
+            }
+        }
+
+        [Fact]
         public void NcGetsTheSelectedItemsAsXmlAndARefusalIsShown()
         {
             StartFinanceServer();

@@ -27,7 +27,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
         private static string SqlNumber(object value)
         {
-            return Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+            return Convert.ToString(value) == "" ? "null" : Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
 
         public string OutSupplier(System.Collections.Generic.List<System.Data.DataRow> rowList /*供应商列表*/)

@@ -145,7 +145,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                     obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", hash);
                     if (Convert.ToInt32(obj) == 0)
                         alSql.Add(string.Format("Insert Into Inventory (cInvCode,cInvName,cInvStd,iTaxRate,cInvCCode) " +
-                        "Values ('{0}','{1}','{2}',{3},'{4}')", SqlText(row["财务编码"]), SqlText(row["商品通用名称"]), SqlText(row["规格"]), SqlText(row["税率"]), SqlText(cinvCCode)));
+                        "Values ('{0}','{1}','{2}',{3},'{4}')", SqlText(row["财务编码"]), SqlText(row["商品通用名称"]), SqlText(row["规格"]), Convert.ToString(row["税率"]) == "" ? "null" : SqlText(row["税率"]), SqlText(cinvCCode)));
 
                     alSql1.Add("INSERT INTO ExportMateriel(TJBH,DWID,MC) VALUES('" + SqlText(row["货号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["商品通用名称"]) + "')");
                 }
