@@ -48,6 +48,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
+                            result = result + "\r\n" + facade.Error.Message;
                             continue;
                         }
                         if (obj == null || obj == DBNull.Value)
@@ -84,6 +85,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                         sql = "insert into t_supplier (fitemid,faddress,fbank,ftaxnum,fphone,ftypeid ) values (" + itemId.ToString() + ",'','','','',1)";
                         ar.Add(sql);
+                        dtBase.Rows.Add(code, rowList[i]["供应商名称"]);
                     }
                     else
                     {
@@ -157,6 +159,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
+                            result = result + "\r\n" + facade.Error.Message;
                             continue;
                         }
                         if (obj == null || obj == DBNull.Value)
@@ -193,6 +196,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                         sql = "insert into t_Organization (fitemid,faddress,fbank,ftaxnum,fphone,FName,FNumber,FParentID,FShortNumber)  values ({0},'','','','','{1}','{2}',{3},'{4}')";
                         ar.Add(string.Format(sql, itemId, name, code.Replace("'", "''"), parentId, lastCode.Replace("'", "''")));
+                        dtBase.Rows.Add(code, rowList[i]["客户名称"]);
                     }
                     else
                     {
@@ -265,6 +269,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         object obj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", ht);
                         if (facade.HasError)
                         {
+                            result = result + "\r\n" + facade.Error.Message;
                             continue;
                         }
                         if (obj == null || obj == DBNull.Value)
@@ -299,6 +304,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                         sql = "insert into t_ICitem (fitemid,fname,fmodel,FNumber,FParentID,FShortNumber,FDSManagerID,FForbbitBarcodeEdit,FAuxInMrpCal,FOrderDept)  values ({0},'{1}','{2}','{3}',{4},'{5}',0,1,0,0)";
                         ar.Add(string.Format(sql, itemId, name, rowList[i]["规格"].ToString().Replace("'", "''"), code.Replace("'", "''"), parentId, lastCode.Replace("'", "''")));
+                        dtBase.Rows.Add(code, rowList[i]["商品通用名称"]);
                     }
                     else
                     {
