@@ -44,6 +44,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             }
             ht["QueryInfo"] = sqls;
             string msg = Convert.ToString(facade.DoPostBack("Voucher", PublicString.UserGuid, "ExecCWSQLList", ht));
+            if (facade.HasError)
+                return facade.Error.Message;
             if (msg.Length == 0)
                 msg = Convert.ToString(facade.DoPostBack("Voucher", PublicString.UserGuid, "ExecCWJKSqlList", exports));
             return msg;
