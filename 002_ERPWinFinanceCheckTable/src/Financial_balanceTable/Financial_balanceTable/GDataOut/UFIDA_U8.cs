@@ -58,6 +58,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (allSql.Count > 0)
             {
                 string s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", args) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
                 if (s.Length == 0)
                 {
                     s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", allJkSql) as string;
@@ -101,6 +103,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (allSql.Count > 0)
             {
                 string s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", args) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
                 if (s.Length == 0)
                 {
                     s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", allJkSql) as string;
@@ -129,7 +133,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             string queryString = string.Empty;
             string ClassCode = string.Empty;
             //先获取U8商品类别最新的编码
-            queryString = "Select cInvCCode From InventoryClass Order By cInvCCode";
+            queryString = "Select cInvCCode From InventoryClass Order By cInvCCode Desc";
             args.Add("QueryInfo", queryString);
             object tmpobj = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", args);
             if (tmpobj == null)
@@ -154,6 +158,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (allSql.Count > 0)
             {
                 string s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWSQLList", args) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
                 if (s.Length == 0)
                 {
                     s = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", allJkSql) as string;

@@ -52,6 +52,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (alSql.Count > 0)
             {
                 string ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWSQLList", hash) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
 
                 if (ss.Length <= 0)
                 {
@@ -96,6 +98,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (alSql.Count > 0)
             {
                 string ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWSQLList", hash) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
 
                 if (ss.Length <= 0)
                 {
@@ -126,7 +130,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             string ssql = string.Empty;
             string cinvCCode = string.Empty;
 
-            ssql = "Select cInvCCode From InventoryClass Order By cInvCCode";
+            ssql = "Select cInvCCode From InventoryClass Order By cInvCCode Desc";
             hash["QueryInfo"] = ssql;
             object obj = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "GetCWValueInfo", hash);
 
@@ -156,6 +160,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             if (alSql.Count > 0)
             {
                 string ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWSQLList", hash) as string;
+                if (facade.HasError)
+                    return facade.Error.Message;
 
                 if (ss.Length <= 0)
                 {
