@@ -12,6 +12,7 @@ namespace ERP.Win.FinanceCheckTable
         private string facadeUrl = string.Empty;
         private Romens.RCP.NET.emLinkType linkType = Romens.RCP.NET.emLinkType.NetRemoting;
         private string connStr = string.Empty;
+        private string dbType = null;
         public string dbUser = string.Empty;
 
         public BaseData(string facadeUrl, Romens.RCP.NET.emLinkType linkType, string connStr)
@@ -27,6 +28,7 @@ namespace ERP.Win.FinanceCheckTable
             this.facadeUrl = facadeUrl;
             this.linkType = linkType;
             this.connStr = connStr;
+            this.dbType = dbType;
         }
 
         public enum FinanceType
@@ -176,6 +178,8 @@ namespace ERP.Win.FinanceCheckTable
                 default:
                     break;
             }
+            if (dataOut != null && dataOut.DataBaseType == null)
+                dataOut.DataBaseType = dbType;
             return dataOut;
         }
     }
