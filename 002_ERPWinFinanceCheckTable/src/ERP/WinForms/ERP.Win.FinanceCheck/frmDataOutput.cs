@@ -328,6 +328,7 @@ namespace ERP.Win.FinanceCheckTable
         private void SetFinanceType(int fType, DataRowView drv)
         {
             ft = BaseData.FinanceType.UFIDA_U8;
+            exportItem = "供应商,客户,商品";
             lab_dataSelect.Visible = false;
             cmbDataSelect.Visible = false;
             switch (fType)
@@ -491,6 +492,8 @@ namespace ERP.Win.FinanceCheckTable
             }
             catch (Exception)
             {
+                 if (objAccess.HasError)
+                     throw objAccess.Error;
                  newDt = dt.Clone();
             }
             return newDt;
