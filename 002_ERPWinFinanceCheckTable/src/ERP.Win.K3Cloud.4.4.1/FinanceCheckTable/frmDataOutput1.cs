@@ -227,6 +227,11 @@ namespace ERP.Win.FinanceCheckTable
             param["QueryInfo"] = sql;
             param["DataBaseType"] = "ORACLE";
             DataTable dtquerysql = net.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", param) as DataTable;
+            if (net.HasError)
+            {
+                this.ShowMessage(net.Error.Message);
+                return;
+            }
 
             if (dtquerysql.Rows.Count == 0)
             {
@@ -287,6 +292,11 @@ namespace ERP.Win.FinanceCheckTable
             param["QueryInfo"] = sql;
             param["DataBaseType"] = "ORACLE";
             DataTable dtquerysql = net.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", param) as DataTable;
+            if (net.HasError)
+            {
+                this.ShowMessage(net.Error.Message);
+                return;
+            }
 
             if (dtquerysql.Rows.Count == 0)
             {
@@ -347,6 +357,11 @@ namespace ERP.Win.FinanceCheckTable
             param["QueryInfo"] = sql;
             param["DataBaseType"] = "ORACLE";
             DataTable dtquerysql = net.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", param) as DataTable;
+            if (net.HasError)
+            {
+                this.ShowMessage(net.Error.Message);
+                return;
+            }
 
             if (dtquerysql.Rows.Count == 0)
             {
@@ -407,6 +422,11 @@ namespace ERP.Win.FinanceCheckTable
             param["QueryInfo"] = sql;
             param["DataBaseType"] = "ORACLE";
             DataTable dtquerysql = net.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", param) as DataTable;
+            if (net.HasError)
+            {
+                this.ShowMessage(net.Error.Message);
+                return;
+            }
 
             if (dtquerysql.Rows.Count == 0)
             {
@@ -469,7 +489,10 @@ namespace ERP.Win.FinanceCheckTable
 
             DataTable dtquerysql = net.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", param) as DataTable;
             if (net.HasError)
+            {
                 this.ShowMessage(net.Error.Message);
+                return;
+            }
 
             if (dtquerysql.Rows.Count == 0)
             {
