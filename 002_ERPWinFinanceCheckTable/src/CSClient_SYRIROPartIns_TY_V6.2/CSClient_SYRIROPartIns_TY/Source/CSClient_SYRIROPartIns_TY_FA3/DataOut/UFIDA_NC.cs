@@ -104,7 +104,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             doc.XmlResolver = null;
             doc.LoadXml(xmlData);
             System.Xml.XmlNode node = doc.SelectSingleNode("ufinterface");
-            if (node.Attributes["successful"].InnerText == "Y")
+            if (node?.Attributes["successful"]?.InnerText == "Y")
             {
                 result.Success = true;
             }
