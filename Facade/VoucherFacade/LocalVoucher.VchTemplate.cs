@@ -250,10 +250,13 @@ namespace ERP.Facade.VoucherFacade
         }
 
         /// <summary>
-        /// 保存分录顺序: UPDATE 语句; 返回""或错误信息
+        /// 保存分录顺序: 每条分录 {fid, fEntryID, orderIndex}; 返回""或错误信息
         /// </summary>
-        public string SaveSort(ArrayList sqls)
+        public string SaveSort(ArrayList entries)
         {
+            ArrayList sqls = new ArrayList();
+            foreach (Hashtable entry in entries)
+                sqls.Add("UPDATE V_VchTemplateEntry SET OrderIndex = " + SqlInt(entry["orderIndex"]) + " WHERE FID = " + SqlInt(entry["fid"]) + " AND FEntryID = " + SqlInt(entry["fEntryID"]));
             return Erp.ExecSQLList(sqls);
         }
 

@@ -94,6 +94,8 @@ namespace ERP.Win.VchTemplate
                 {
                     this.BoundDataSetToGrid();
                 }
+
+                frm.Dispose();
             }
             catch (System.Exception ex)
             {
@@ -1061,8 +1063,11 @@ namespace ERP.Win.VchTemplate
                         }
                         else
                         {
-                            array.Add("Update V_VchTemplateEntry Set OrderIndex = " + (i + 1).ToString()
-                            + " Where FID = '" + this.dsVchTemplate.Tables[0].Rows[i]["FID"] + "'" + " And  FEntryID = " + this.dsVchTemplate.Tables[0].Rows[i]["FEntryID"] + "");
+                            Hashtable entry = new Hashtable();
+                            entry.Add("fid", this.dsVchTemplate.Tables[0].Rows[i]["FID"]);
+                            entry.Add("fEntryID", this.dsVchTemplate.Tables[0].Rows[i]["FEntryID"]);
+                            entry.Add("orderIndex", i + 1);
+                            array.Add(entry);
                         }
                     }
 
@@ -1102,6 +1107,7 @@ namespace ERP.Win.VchTemplate
                 {
                 }
 
+                frm.Dispose();
                 this.RefreshVch();
             }
             catch (Exception ex)
