@@ -35,6 +35,18 @@ namespace ERP.Win.VchTemplate
             btnExit.Click += btnExit_Click;
             btnKMBM.Click += btnKMBM_Click;
             btnLBBM.Click += btnLBBM_Click;
+            rbGYS.CheckedChanged += rb_CheckedChanged;
+            rbKH.CheckedChanged += rb_CheckedChanged;
+            rbDep.CheckedChanged += rb_CheckedChanged;
+            rbEmp.CheckedChanged += rb_CheckedChanged;
+        }
+
+        /// <summary>
+        /// 换了项目类型: 清空表格, 直到检索出该类型的项目
+        /// </summary>
+        private void rb_CheckedChanged(object sender, EventArgs e)
+        {
+            browGrid1.BoundToDataTable(new DataTable());
         }
 
         private void frmG3DataTran_Load(object sender, EventArgs e)
