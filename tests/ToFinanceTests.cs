@@ -53,7 +53,37 @@ namespace ERP.Finance.Tests
             Assert.Equal("S002|02|2202|02", grid.GetCellText(1, "单位编码") + "|" + grid.GetCellText(1, "财务编码") + "|" + grid.GetCellText(1, "科目编码") + "|" + grid.GetCellText(1, "类别编码"));
             Assert.Equal(new[] { "S001||", "S002|02|2202" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CODE,FINANCECODE,APACCOUNTCODE FROM SUPPLIERS ORDER BY CODE")));
             Assert.Equal("02", SqlDatabase.Erp.GetValue("SELECT KM3 FROM GL_SUPER WHERE TJBH='S002'"));
+
+            ((RadioButton)Find(form, "rbDep")).Checked = true;
+            ((Button)Find(form, "btnCode")).PerformClick();
+            Assert.Equal(0, grid.RowCount());
             form.Close();
+        }
+
+        [Fact]
+        public void K3ExportReportsPackageFailures()
+        {
+            foreach (string button in new[] { "btnSelectTo", "btnFinance" })
+            {
+                frmToFinance form = (frmToFinance)Program.CreateForm("业务项目导出(K3 供应商)");
+                form.Show();
+                ((BrowGrid)Find(form, "browGrid1")).advGridView.SelectRow(1);
+                SqlDatabase package = SqlDatabase.Package(form.ConnStr);
+                package.ExecSQL("ALTER TABLE t_item RENAME TO t_item_old");
+                string printed = Printed(((Button)Find(form, button)).PerformClick);
+                package.ExecSQL("ALTER TABLE t_item_old RENAME TO t_item");
+
+                Assert.Contains("t_item", printed);
+                Assert.DoesNotContain("导出完毕", printed);
+                Assert.False(form.IsDisposed);
+                form.Close();
+            }
+
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'k3.db','k3x.db') WHERE CODE='K3'");
+            Form unlisted = Program.CreateForm("业务项目导出(K3 供应商)");
+            unlisted.Show();
+            Assert.Contains("不能导出", Printed(((Button)Find(unlisted, "btnFinance")).PerformClick));
+            unlisted.Close();
         }
 
         [Fact]

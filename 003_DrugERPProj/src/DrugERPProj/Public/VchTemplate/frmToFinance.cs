@@ -51,6 +51,11 @@ namespace ERP.Win.VchTemplate
 
         private void btnSelectTo_Click(object sender, EventArgs e)
         {
+            if (table == null)
+            {
+                ShowMessage("没有取到财务软件的项目, 不能导出!");
+                return;
+            }
             if (ShowMessage("确实要将选中数据导入至财务软件吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.Cancel) return;
 
             string strMsg = "";
@@ -139,6 +144,7 @@ namespace ERP.Win.VchTemplate
                                 objReturn = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWValueInfo", ht);
                                 if (na.HasError)
                                 {
+                                    strMsg = strMsg + "\r\n" + na.Error.Message;
                                     continue;
                                 }
                                 if (objReturn != null && objReturn != DBNull.Value)
@@ -164,7 +170,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt.Rows.Count > 0)
                                             {
                                                 fparentid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
-                                                fparentfullname = dt.Rows[0]["ffullname"].ToString();
+                                                fparentfullname = dt.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
 
                                             if (currentlevel > 0)
@@ -192,7 +198,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt1.Rows.Count > 0)
                                             {
                                                 fparentid1 = Convert.ToInt32(dt1.Rows[0]["fitemid"]);
-                                                fparentfullname1 = dt1.Rows[0]["ffullname"].ToString();
+                                                fparentfullname1 = dt1.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
                                             if (currentlevel > 0)
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",1,-1,'" +
@@ -225,7 +231,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt2.Rows.Count > 0)
                                             {
                                                 fparentid2 = Convert.ToInt32(dt2.Rows[0]["fitemid"]);
-                                                fparentfullname2 = dt2.Rows[0]["ffullname"].ToString();
+                                                fparentfullname2 = dt2.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
                                             if (currentlevel > 0)
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",4,-1,'" +
@@ -270,7 +276,7 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 0://往来单位
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString() + "'";
+                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
                                         if (table.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=8 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
@@ -290,7 +296,7 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 1://业务部门
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString() + "'";
+                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
                                         if (table.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=1 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
@@ -310,7 +316,7 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString() + "'";
+                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
 
                                         if (table.DefaultView.Count == 0)
                                         {
@@ -463,6 +469,10 @@ namespace ERP.Win.VchTemplate
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
                     string ssReturn21 = ssReturn11;
+                    if (ssReturn21.Length > 0)
+                    {
+                        strMsg = strMsg + "\r\n" + ssReturn21;
+                    }
 
                     break;
             }
@@ -568,6 +578,11 @@ namespace ERP.Win.VchTemplate
 
         private void btnFinance_Click(object sender, EventArgs e)
         {
+            if (table == null)
+            {
+                ShowMessage("没有取到财务软件的项目, 不能导出!");
+                return;
+            }
             if (ShowMessage("确实要将数据导入至财务软件吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.Cancel) return;
 
             string strMsg = "";
@@ -655,6 +670,7 @@ namespace ERP.Win.VchTemplate
                                 objReturn = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWValueInfo", ht);
                                 if (na.HasError)
                                 {
+                                    strMsg = strMsg + "\r\n" + na.Error.Message;
                                     continue;
                                 }
                                 if (objReturn != null && objReturn != DBNull.Value)
@@ -680,7 +696,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt.Rows.Count > 0)
                                             {
                                                 fparentid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
-                                                fparentfullname = dt.Rows[0]["ffullname"].ToString();
+                                                fparentfullname = dt.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
 
                                             if (currentlevel > 0)
@@ -708,7 +724,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt1.Rows.Count > 0)
                                             {
                                                 fparentid1 = Convert.ToInt32(dt1.Rows[0]["fitemid"]);
-                                                fparentfullname1 = dt1.Rows[0]["ffullname"].ToString();
+                                                fparentfullname1 = dt1.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
                                             if (currentlevel > 0)
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",1,-1,'" +
@@ -741,7 +757,7 @@ namespace ERP.Win.VchTemplate
                                             if (dt2.Rows.Count > 0)
                                             {
                                                 fparentid2 = Convert.ToInt32(dt2.Rows[0]["fitemid"]);
-                                                fparentfullname2 = dt2.Rows[0]["ffullname"].ToString();
+                                                fparentfullname2 = dt2.Rows[0]["ffullname"].ToString().Replace("'", "''");
                                             }
                                             if (currentlevel > 0)
                                                 strsql = "insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + (Convert.ToInt32(objReturn) + 1).ToString() + ",4,-1,'" +
@@ -786,7 +802,7 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString() + "'";
+                                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "'";
 
                                         if (table.DefaultView.Count == 0)
                                         {
@@ -935,6 +951,10 @@ namespace ERP.Win.VchTemplate
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
                     string ssReturn21 = ssReturn11;
+                    if (ssReturn21.Length > 0)
+                    {
+                        strMsg = strMsg + "\r\n" + ssReturn21;
+                    }
 
                     break;
             }
@@ -963,7 +983,7 @@ namespace ERP.Win.VchTemplate
             if (dt.Rows.Count > 0)
             {
                 fparentid = Convert.ToInt32(dt.Rows[0]["fitemid"]);
-                ffullname = dt.Rows[0]["ffullname"].ToString() + "_" + name;
+                ffullname = dt.Rows[0]["ffullname"].ToString().Replace("'", "''") + "_" + name;
             }
             list1.Add("insert into t_item (fitemid,fitemclassid,fexternid,fnumber,fparentid,flevel,fdetail,fname,ffullnumber,fshortnumber,ffullname)  values (" + fitemid.ToString() + "," + fitemclassid.ToString() + ",-1,'" +
                 code + "'," + fparentid.ToString() + "," + (GetStringCount(code, ".") + 1).ToString() + ",1,'" + name + "','" + code + "','" + GetLastCode(code) + "','" + ffullname + "')");
