@@ -31,6 +31,8 @@ namespace ERP
             NetAccesser na = new NetAccesser(form.FacadeURL, form.LinkType);
             DataTable scheme = (DataTable)na.DoPostBack("Voucher", PublicString.UserGuid, "GetVoucherSetting",
                 "SELECT FTYPE,CONNSTRING FROM VOUCHERINTERFACESETTING WHERE CODE='" + paras[0].Replace("'", "''") + "'");
+            if (scheme.Rows.Count == 0)
+                throw new ArgumentException("没有这个接口方案: " + paras[0]);
             string connStr = scheme.Rows[0]["CONNSTRING"].ToString();
             int financeType = Convert.ToInt32(scheme.Rows[0]["FTYPE"]);
             int itemType = Convert.ToInt32(paras[1]);
@@ -45,7 +47,10 @@ namespace ERP
                 return;
             }
             frmCode code = (frmCode)form;
-            DataRow item = items.Select("编号='" + paras[2].Replace("'", "''") + "'")[0];
+            DataRow[] found = items.Select("编号='" + paras[2].Replace("'", "''") + "'");
+            if (found.Length == 0)
+                throw new ArgumentException("没有这个项目: " + paras[2]);
+            DataRow item = found[0];
             code.ConnStr = connStr;
             code.FinanceType = financeType;
             code.InfoType = itemType;
