@@ -216,6 +216,41 @@ namespace ERP.Finance.Tests
             form.Close();
         }
 
+        [Fact]
+        public void NamesWithAnApostropheAndEmptyBankFlagsAreImported()
+        {
+            Exec("K3CLOUD", "UPDATE T_BD_VoucherGroup SET FName='Owner''s' WHERE FNumber='PRE002'", "UPDATE T_BD_Account SET FName='O''Hare工行' WHERE FNumber='100201'",
+                "UPDATE T_BD_FlexItemProperty SET FName='Owner''s项目' WHERE FNumber='FLX05'", "UPDATE T_CN_BankAcnt SET FName='O''Hare基本户'");
+            Exec("PS", "UPDATE ZWPZLX SET ZWPZLX_LXMC='Owner''s付款' WHERE ZWPZLX_LXBH='02'", "UPDATE ZWKMZD SET zwkmzd_kmmc='O''Hare工行' WHERE zwkmzd_kmbh='1002001'");
+            Exec("TPLUS", "UPDATE AA_Account SET isbank=NULL WHERE CODE='100201'");
+            Form form = Program.CreateForm("财务数据导入");
+            form.Show();
+            string printed = Printed(() =>
+            {
+                foreach (string scheme in new[] { "K3CLOUD", "PS", "TPLUS" })
+                {
+                    Select(form, scheme);
+                    ((Button)Find(form, "btnPZZ")).PerformClick();
+                    ((Button)Find(form, "btnKM")).PerformClick();
+                }
+            });
+            Assert.DoesNotContain("SQLite error", printed);
+            Assert.Equal(new[] { "K3CLOUD|PRE002|Owner's", "PS|02|Owner's付款" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT s.CODE,v.CODE,v.NAME FROM VOUCHERTYPE_ORG v JOIN VOUCHERINTERFACESETTING s ON s.GUID=v.ORGGUID WHERE v.NAME LIKE 'Owner%' ORDER BY s.CODE")));
+            Assert.Equal(new[] { "K3CLOUD|100201|O'Hare工行|1", "PS|1002001|O'Hare工行|1", "TPLUS|100201|工商银行|0" },
+                Rows(SqlDatabase.Erp.GetDataTable("SELECT s.CODE,a.CODE,a.NAME,a.ISBANKACCOUNT FROM Account_ORG a JOIN VOUCHERINTERFACESETTING s ON s.GUID=a.ORGGUID WHERE a.CODE IN ('100201','1002001') ORDER BY s.CODE")));
+            Assert.Equal(new[] { "1000|FLX05|Owner's项目", "1001|001|O'Hare基本户" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DataitemTypeGuid,Code,Name FROM dataitem WHERE Code IN ('FLX05','001') ORDER BY DataitemTypeGuid")));
+            form.Close();
+        }
+
+        /// <summary>
+        /// Runs the statements on the package database of the scheme with that CODE.
+        /// </summary>
+        private static void Exec(string scheme, params string[] sqls)
+        {
+            foreach (string sql in sqls)
+                SqlDatabase.Package(SqlDatabase.Erp.GetValue("SELECT CONNSTRING FROM VOUCHERINTERFACESETTING WHERE CODE='" + scheme + "'").ToString()).ExecSQL(sql);
+        }
+
         /// <summary>
         /// Runs the action, closing the message boxes (MessageBox.Show) it opens.
         /// </summary>

@@ -69,9 +69,9 @@ namespace ERP.Win.FinanceCheckTable
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     theSb = new StringBuilder();
-                    theSb.Append("'" + dt.Rows[i]["GUID"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["GUID"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["NAME"].ToString() + "'");
+                    theSb.Append("'" + dt.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["NAME"].ToString().Replace("'", "''") + "'");
                     arylstCmd.Add(theSql + "'" + drv["GUID"].ToString() + "'," + theSb.ToString() + ")");
                 }
                 string err;
@@ -129,6 +129,11 @@ namespace ERP.Win.FinanceCheckTable
                 dt = na.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTableInfo", theSqlParameters) as DataTable;
 
             }
+            if (na.HasError)
+            {
+                romensForm.ShowMessage(na.Error.Message);
+                return;
+            }
             //开始写入本地
             ArrayList arylstCmd = new ArrayList();
             arylstCmd.Add("DELETE FROM account_org WHERE ORGGUID='" + drv["GUID"].ToString() + "'");
@@ -139,17 +144,17 @@ namespace ERP.Win.FinanceCheckTable
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 theSb = new StringBuilder();
-                theSb.Append("'" + dt.Rows[i]["guid"].ToString() + "'");
-                theSb.Append(",'" + dt.Rows[i]["code"].ToString() + "'");
-                theSb.Append(",'" + dt.Rows[i]["name"].ToString() + "'");
-                theSb.Append(",'" + dt.Rows[i]["fullname"].ToString() + "'");
+                theSb.Append("'" + dt.Rows[i]["guid"].ToString().Replace("'", "''") + "'");
+                theSb.Append(",'" + dt.Rows[i]["code"].ToString().Replace("'", "''") + "'");
+                theSb.Append(",'" + dt.Rows[i]["name"].ToString().Replace("'", "''") + "'");
+                theSb.Append(",'" + dt.Rows[i]["fullname"].ToString().Replace("'", "''") + "'");
                 theSb.Append("," + dt.Rows[i]["isforbidden"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["flevel"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["isdetail"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["direction"].ToString() + "");
                 theSb.Append(",'" + dt.Rows[i]["accountnatureguid"].ToString() + "'");
                 theSb.Append("," + dt.Rows[i]["issupplier"].ToString() + "");
-                theSb.Append(",'" + dt.Rows[i]["accounttypeguid"].ToString() + "'");
+                theSb.Append(",'" + dt.Rows[i]["accounttypeguid"].ToString().Replace("'", "''") + "'");
                 theSb.Append("," + dt.Rows[i]["iscustomer"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["isdepartment"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["isemployee"].ToString() + "");
@@ -172,8 +177,8 @@ namespace ERP.Win.FinanceCheckTable
                 if (tempime.Length == 0) theSb.Append(",null"); else theSb.Append(",to_date('" + dt.Rows[i]["startdate"].ToString() + "','yyyy-MM-dd')");
 
                 theSb.Append("," + dt.Rows[i]["iscash"].ToString() + "");
-                theSb.Append(",'" + dt.Rows[i]["helpcode"].ToString() + "'");
-                theSb.Append(",'" + dt.Rows[i]["parentguid"].ToString() + "'");
+                theSb.Append(",'" + dt.Rows[i]["helpcode"].ToString().Replace("'", "''") + "'");
+                theSb.Append(",'" + dt.Rows[i]["parentguid"].ToString().Replace("'", "''") + "'");
                 theSb.Append("," + dt.Rows[i]["isclass3"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["isclass4"].ToString() + "");
                 theSb.Append("," + dt.Rows[i]["isclass5"].ToString() + "");
@@ -212,43 +217,43 @@ namespace ERP.Win.FinanceCheckTable
                         theSql = "";
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass1"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS1=1,classCODE1='" + dt.Rows[i]["ID"].ToString() + "',classname1='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS1=1,classCODE1='" + dt.Rows[i]["ID"].ToString() + "',classname1='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass2"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS2=1,classCODE2='" + dt.Rows[i]["ID"].ToString() + "',classname2='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS2=1,classCODE2='" + dt.Rows[i]["ID"].ToString() + "',classname2='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass3"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS3=1,classCODE3='" + dt.Rows[i]["ID"].ToString() + "',classname3='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS3=1,classCODE3='" + dt.Rows[i]["ID"].ToString() + "',classname3='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass4"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS4=1,classCODE4='" + dt.Rows[i]["ID"].ToString() + "',classname4='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS4=1,classCODE4='" + dt.Rows[i]["ID"].ToString() + "',classname4='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass5"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS5=1,classCODE5='" + dt.Rows[i]["ID"].ToString() + "',classname5='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS5=1,classCODE5='" + dt.Rows[i]["ID"].ToString() + "',classname5='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass6"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS6=1,classCODE6='" + dt.Rows[i]["ID"].ToString() + "',classname6='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS6=1,classCODE6='" + dt.Rows[i]["ID"].ToString() + "',classname6='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass7"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS7=1,classCODE7='" + dt.Rows[i]["ID"].ToString() + "',classname7='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS7=1,classCODE7='" + dt.Rows[i]["ID"].ToString() + "',classname7='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass8"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS8=1,classCODE8='" + dt.Rows[i]["ID"].ToString() + "',classname8='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS8=1,classCODE8='" + dt.Rows[i]["ID"].ToString() + "',classname8='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass9"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS9=1,classCODE9='" + dt.Rows[i]["ID"].ToString() + "',classname9='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS9=1,classCODE9='" + dt.Rows[i]["ID"].ToString() + "',classname9='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass10"].ToString().Trim())
                         {
-                            theSql = "UPDATE ACCOUNT_org SET ISCLASS10=1,classCODE10='" + dt.Rows[i]["ID"].ToString() + "',classname10='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString() + "' and orgguid='" + drv["Guid"].ToString() + "'";
+                            theSql = "UPDATE ACCOUNT_org SET ISCLASS10=1,classCODE10='" + dt.Rows[i]["ID"].ToString() + "',classname10='" + dt.Rows[i]["NAME"].ToString() + "' WHERE GUID='" + dt.Rows[i]["FACCOUNTID"].ToString().Replace("'", "''") + "' and orgguid='" + drv["Guid"].ToString() + "'";
                         }
                         arylstCmd.Add(theSql);
                     }

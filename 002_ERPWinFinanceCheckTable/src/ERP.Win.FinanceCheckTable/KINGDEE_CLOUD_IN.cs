@@ -70,9 +70,9 @@ namespace ERP.Win.FinanceCheckTable
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     theSb = new StringBuilder();
-                    theSb.Append("'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString() + "'");
+                    theSb.Append("'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "'");
                     arylstCmd.Add(theSql + "'" + drv["GUID"].ToString() + "'," + theSb.ToString() + ")");
                     arylstCmd.Add(theSql2 + theSb.ToString() + ")");
                 }
@@ -131,10 +131,10 @@ namespace ERP.Win.FinanceCheckTable
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     theSb = new StringBuilder();
-                    theSb.Append("'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString() + "'");
-                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString() + "'");
+                    theSb.Append("'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "'");
+                    theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "'");
                     theSb.Append(",0");//isforbidden
                     theSb.Append("," + dt.Rows[i]["FLevel"].ToString() + "");//flevel
                     theSb.Append(",0");//isdetail
@@ -163,15 +163,15 @@ namespace ERP.Win.FinanceCheckTable
                     theSb.Append(",null");//startdate
                     theSb.Append(",0");//iscash
                     theSb.Append(",''");//devreserveaccontguid
-                    theSb.Append(",'" + dt.Rows[i]["FParentID"].ToString() + "'");//parentguid
+                    theSb.Append(",'" + dt.Rows[i]["FParentID"].ToString().Replace("'", "''") + "'");//parentguid
                     theSb.Append(",0");//isclass3
                     theSb.Append(",0");//isclass4
                     theSb.Append(",0");//isclass5
                     theSb.Append("," + ((dt.Rows[i]["FISCASH"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["FISCASH"].ToString().ToUpper() == "1") ? "1" : "0"));//iscashaccount
                     theSb.Append("," + ((dt.Rows[i]["FISBANK"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["FISBANK"].ToString().ToUpper() == "1") ? "1" : "0"));//isbankaccount
 
-                    theSb.Append(",'" + dt.Rows[i]["FFlEXITEMPROPERTYNumber"].ToString() + "'");//classcode
-                    theSb.Append(",'" + dt.Rows[i]["FFlEXITEMPROPERTYName"].ToString() + "'");//classname
+                    theSb.Append(",'" + dt.Rows[i]["FFlEXITEMPROPERTYNumber"].ToString().Replace("'", "''") + "'");//classcode
+                    theSb.Append(",'" + dt.Rows[i]["FFlEXITEMPROPERTYName"].ToString().Replace("'", "''") + "'");//classname
 
                     arylstCmd.Add(theSql + "'" + drv["GUID"].ToString() + "'," + theSb.ToString() + ")");
                     //改为核算项目统一在此处理
@@ -201,10 +201,10 @@ namespace ERP.Win.FinanceCheckTable
                     {
                         theSb = new StringBuilder();
                         theSb.Append("'1000'");
-                        theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                        theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString() + "'");
-                        theSb.Append(",dbo.fun_getPY('" + dt.Rows[i]["FNAME"].ToString() + "')");
-                        theSb.Append(",'FDetailID__" + dt.Rows[i]["FFlexNumber"].ToString() + "'");
+                        theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                        theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "'");
+                        theSb.Append(",dbo.fun_getPY('" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "')");
+                        theSb.Append(",'FDetailID__" + dt.Rows[i]["FFlexNumber"].ToString().Replace("'", "''") + "'");
                         arylstCmd.Add(theSql + theSb.ToString() + ")");
                     }
                     err += na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
@@ -228,15 +228,15 @@ namespace ERP.Win.FinanceCheckTable
                     {
                         theSb = new StringBuilder();
                         theSb.Append("'1001'");
-                        theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString() + "'");
-                        theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString() + "'");
-                        theSb.Append(",dbo.fun_getPY('" + dt.Rows[i]["FNAME"].ToString() + "')");
+                        theSb.Append(",'" + dt.Rows[i]["FNumber"].ToString().Replace("'", "''") + "'");
+                        theSb.Append(",'" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "'");
+                        theSb.Append(",dbo.fun_getPY('" + dt.Rows[i]["FNAME"].ToString().Replace("'", "''") + "')");
                         arylstCmd.Add(theSql + theSb.ToString() + ")");
                     }
-                    na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
+                    err += na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
 
                 }
-                catch (Exception) { }
+                catch (Exception erp) { err += "银行账户获取失败!错误信息：" + erp.Message; }
 
                 if (err.Length > 0)
                 {

@@ -103,8 +103,8 @@ namespace ERP.Win.FinanceCheckTable
                 ssql.Append(",'" + SqlText(dt.Rows[i]["devreserveaccontguid"].ToString()) + "'");//devreserveaccontguid
                 ssql.Append(",'" + SqlText(dt.Rows[i]["helpcode"].ToString()) + "'");//helpcode
                 ssql.Append(",'" + SqlText(dt.Rows[i]["parentguid"].ToString()) + "'");//parentguid
-                ssql.Append("," + dt.Rows[i]["iscashaccount"].ToString() + "");//iscashaccount
-                ssql.Append("," + dt.Rows[i]["isbankaccount"].ToString() + "");//isbankaccount
+                ssql.Append("," + (dt.Rows[i]["iscashaccount"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["iscashaccount"].ToString().ToUpper() == "1" ? "1" : "0") + "");//iscashaccount
+                ssql.Append("," + (dt.Rows[i]["isbankaccount"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["isbankaccount"].ToString().ToUpper() == "1" ? "1" : "0") + "");//isbankaccount
                 ssql.Append("," + (dt.Rows[i]["isclass1"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["isclass1"].ToString().ToUpper() == "1" ? "1" : "0") + "");//isclass1
                 ssql.Append("," + (dt.Rows[i]["isclass2"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["isclass2"].ToString().ToUpper() == "1" ? "1" : "0") + "");//isclass2
                 ssql.Append("," + (dt.Rows[i]["isclass3"].ToString().ToUpper() == "TRUE" || dt.Rows[i]["isclass3"].ToString().ToUpper() == "1" ? "1" : "0") + "");//isclass3
