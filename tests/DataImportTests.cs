@@ -242,6 +242,40 @@ namespace ERP.Finance.Tests
             form.Close();
         }
 
+        [Fact]
+        public void FailingPackagesAreReportedAndKeepTheAccounts()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET CONNSTRING=REPLACE(CONNSTRING,'" + Packages + "/','" + Packages + "/none/') WHERE CODE IN ('BK','PS')");
+            SqlDatabase.Erp.ExecSQL("UPDATE VOUCHERINTERFACESETTING SET PATH1='" + Packages + "/none/kis.db' WHERE CODE='KIS'");
+            SqlDatabase.Erp.ExecSQL("INSERT INTO Account_ORG (ORGGUID,GUID,CODE,NAME) SELECT GUID,'9999','9999','旧科目' FROM VOUCHERINTERFACESETTING WHERE CODE IN ('BK','KIS','PS','LC','U8PLUS')");
+            SqlDatabase.Erp.ExecSQL("INSERT INTO account (GUID,CODE,NAME) VALUES ('9999','9999','旧科目')");
+            Exec("LC", "UPDATE ZWKMZD2026 SET zwkmzd_mx=NULL WHERE zwkmzd_kmbh='2202'");
+            Form form = Program.CreateForm("财务数据导入");
+            form.Show();
+            string printed = Printed(() =>
+            {
+                foreach (string scheme in new[] { "BK", "KIS", "PS", "LC", "", "LC", "U8PLUS" })
+                {
+                    if (scheme == "")
+                        SqlDatabase.Erp.ExecSQL("DELETE FROM t_SystemProfile WHERE FKey='FinanceCurrYear'");
+                    else
+                        Select(form, scheme);
+                    ((Button)Find(form, "btnKM")).PerformClick();
+                }
+                Select(form, "BK");
+                ((Button)Find(form, "btnPZZ")).PerformClick();
+            });
+            Assert.Equal(Cursors.Default, form.Cursor);
+            Assert.Equal(4, printed.Split(new[] { "Unable to open the database file" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("syntax error", printed);
+            Assert.Contains("no such table: ZWKMZD0", printed);
+            Assert.Contains("当前年度不能为空", printed);
+            Assert.DoesNotContain("导入成功", printed);
+            Assert.Equal(new[] { "BK", "KIS", "LC", "PS", "U8PLUS" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT s.CODE FROM Account_ORG a JOIN VOUCHERINTERFACESETTING s ON s.GUID=a.ORGGUID WHERE a.CODE='9999' ORDER BY s.CODE")));
+            Assert.Equal(new[] { "9999" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CODE FROM account")));
+            form.Close();
+        }
+
         /// <summary>
         /// Runs the statements on the package database of the scheme with that CODE.
         /// </summary>

@@ -42,7 +42,12 @@ namespace ERP.Win.FinanceCheckTable
             }
             else
                 dtsource = na.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", parms) as DataTable;
-
+            if (na.HasError)
+            {
+                ShowMessage(na.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
             ArrayList list = new ArrayList();
             list.Add("DELETE FROM VOUCHERTYPE_ORG WHERE ORGGUID='" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'");
             list.Add("DELETE FROM VOUCHERTYPE");
@@ -96,7 +101,12 @@ namespace ERP.Win.FinanceCheckTable
             }
             else
                 dtsource = na.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", parms) as DataTable;
-
+            if (na.HasError)
+            {
+                ShowMessage(na.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
             ArrayList list = new ArrayList();
             list.Add("DELETE FROM VOUCHERTYPE_ORG WHERE ORGGUID='" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'");
             list.Add("DELETE FROM VOUCHERTYPE");
@@ -306,6 +316,12 @@ namespace ERP.Win.FinanceCheckTable
             string sql = "select FCLASS1,FCLASS2,FCLASS3,FCLASS4,FCLASS5 FROM  voucherinterfacesetting WHERE GUID='" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'";
             NetAccesser naa = new NetAccesser(facadeURL, linkType);
             Hashtable dtt = naa.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetList", sql) as Hashtable;
+            if (naa.HasError)
+            {
+                ShowMessage(naa.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
             string FClass1 = "";
             string FClass2 = "";
             string FClass3 = "";

@@ -366,6 +366,7 @@ namespace ERP.Win.FinanceCheckTable
 			catch (System.Exception ex)
 			{
 				base.ShowMessage(ex.Message);
+				this.Cursor = Cursors.Default;
 			}
 		}
 

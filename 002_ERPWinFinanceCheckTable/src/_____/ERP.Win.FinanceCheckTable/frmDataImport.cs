@@ -67,12 +67,12 @@ namespace ERP.Win.FinanceCheckTable
                         local.GetEASAccount(htParam) :
                          netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetEASAccount", htParam) as DataTable;
 
-                MessageBox.Show(string.Format("获取科目到的条数：{0}", dtAct.Rows.Count));
-
                 if (netAccesser.HasError)
                 {
                     throw new IndexOutOfRangeException(netAccesser.Error.Message);
                 }
+
+                MessageBox.Show(string.Format("获取科目到的条数：{0}", dtAct.Rows.Count));
                 ArrayList arr = new ArrayList();
                 arr.Add("DELETE FROM account_org WHERE ORGGUID='" + SqlText(drv["GUID"]) + "'");
 
@@ -260,7 +260,12 @@ namespace ERP.Win.FinanceCheckTable
             dtAct = (blLocal == true) ?
                     local.GetCWTableInfo(htParam) :
                      netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
-
+            if (netAccesser.HasError)
+            {
+                ShowMessage(netAccesser.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
 
             DataView dvAcc = new DataView(dtAct);
             DataView dvU_Parent = new DataView(dtAct);

@@ -54,6 +54,12 @@ namespace ERP.Win.FinanceCheckTable
                 else
                     dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
             }
+            if (netAccesser.HasError)
+            {
+                ShowMessage(netAccesser.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
 
             DataView dvCode = new DataView(dt);
             DataView dvCodeDetail = new DataView(dt);
@@ -169,7 +175,7 @@ namespace ERP.Win.FinanceCheckTable
                 sqlist.Add(queryCmd + "'" + SqlEscape(drv["GUID"]) + "'," + sb.ToString() + ")");
 
             }
-            string Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString();
+            string Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString() ?? netAccesser.Error.Message;
             if (Msg.Length == 0)
             {
                 queryCmd = "Select T.FACCOUNTID,T.FNUMBER,T.FNAME,A.FDetailID,B.FNUMBER ID,B.FName AS NAME From t_ItemDetailV A INNER JOIN t_ItemClass B ON A.FItemClassID=B.FItemClassID  INNER JOIN T_ACCOUNT T ON A.FDETAILID=T.FDETAILID WHERE A.FDETAILID<>0 ORDER BY A.FITEMCLASSID";
@@ -244,7 +250,7 @@ namespace ERP.Win.FinanceCheckTable
                         sqlist.Add(AccountInsterSql);
                     }
 
-                    Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString();
+                    Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString() ?? netAccesser.Error.Message;
                     if (Msg.Length == 0)
                     {
                         ShowMessage("导入成功!");

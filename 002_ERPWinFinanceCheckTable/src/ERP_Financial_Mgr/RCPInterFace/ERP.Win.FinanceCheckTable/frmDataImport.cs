@@ -39,6 +39,12 @@ namespace ERP.Win.FinanceCheckTable
             ht["ConnStr"] = strConnStr;
             ht["QueryInfo"] = strSQL;
             DataTable dt = objAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetLCTableInfo", ht) as DataTable;
+            if (objAccesser.HasError)
+            {
+                ShowMessage(objAccesser.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
             ArrayList lst = new ArrayList();
             lst.Add("DELETE FROM account_org WHERE ORGGUID='" + EscapeSqlText(drv["GUID"].ToString()) + "'");
             strSQL = "Insert Into account_org (ORGGUID,guid,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isclass1,isclass2,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,helpcode,parentguid,isclass3,isclass4,isclass5,iscashaccount,isbankaccount) ";
@@ -184,6 +190,8 @@ namespace ERP.Win.FinanceCheckTable
                 }
 
             }
+            else
+                ShowMessage(strError);
             this.Cursor = Cursors.Default;
         }
 

@@ -332,6 +332,12 @@ namespace ERP.Win.FinanceCheckTable
                     "Voucher",
                     Romens.Common.PublicString.UserGuid
                     , "GetCWTableInfo", ht) as DataTable;
+            if (accesser.HasError)
+            {
+                this.ShowMessage(accesser.Error.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
             EscapeSqlText(DT);
 
             ArrayList strSqlList = new ArrayList();

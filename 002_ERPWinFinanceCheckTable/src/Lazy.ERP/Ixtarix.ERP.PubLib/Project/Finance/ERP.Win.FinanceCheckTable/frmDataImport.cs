@@ -104,7 +104,8 @@ namespace ERP.Win.FinanceCheckTable
                     sqllist.Add(strQueryinfo + strbuilder.ToString() + ")");
                 }
                 var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
-
+                if (msg.Length > 0)
+                    System.Windows.Forms.MessageBox.Show(msg);
             }
             catch (Exception)
             {
