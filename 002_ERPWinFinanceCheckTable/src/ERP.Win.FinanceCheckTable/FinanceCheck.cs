@@ -125,7 +125,9 @@ namespace ERP.Win.FinanceCheck
                                " LEFT JOIN (SELECT TJBH,SUM(SE) SE FROM YFFP WHERE  TO_DATE(to_char(CHALKDATE,'yyyy-MM-dd'),'yyyy-MM-dd') BETWEEN TO_DATE('" + txtStart.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') AND TO_DATE('" + txtEnd.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') GROUP BY TJBH)  " +
                                " T3 ON T1.FDWBH=T3.TJBH ";
 
-                    ds = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", ls_sql) as DataSet;
+                    DataSet result = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", ls_sql) as DataSet;
+                    if (result == null) throw new Exception(access.Error.Message);
+                    ds = result;
 
                     DataTable dt = ds.Tables[0];
                     dt.Columns.Add("标志");
@@ -211,6 +213,7 @@ namespace ERP.Win.FinanceCheck
                 ls_sql = "SELECT FKEY,FVALUE FROM T_SYSTEMPROFILE WHERE FKEY='FCurrYear' OR FKEY='FStartYear' OR FKEY='FCurrPeriod' OR FKEY='FStartPeriod'";
                 DataTable dataTable = new DataTable();
                 dataTable = this.access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", ls_sql) as DataTable;
+                if (dataTable == null) throw new Exception(this.access.Error.Message);
                 if (dataTable.Rows.Count > 0)
                 {
                     dataTable.DefaultView.RowFilter = "FKEY='FCurrYear'";

@@ -112,7 +112,9 @@ namespace ERP.Win.FinanceCheck
 
     +" FROM (SELECT FDWBH,SUM(FYE) FYE,SUM(FQCJE) FQCJE,SUM(FJFJE) FJFJE,SUM(FDFJE) FDFJE FROM CWYSYE WHERE FYEAR=" + yyear + " AND FPERIOD=" + yMonth + " GROUP BY FDWBH) T1 "
     +" INNER JOIN GL_custom T2 ON T1.FDWBH=T2.TJBH ";
-                    ds = access.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet",psql) as DataSet;
+                    DataSet result = access.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet",psql) as DataSet;
+                    if (result == null) throw new Exception(access.Error.Message);
+                    ds = result;
 
                     DataTable dt1 = ds.Tables[0];
                     dt1.Columns.Add("标志");
@@ -199,6 +201,7 @@ namespace ERP.Win.FinanceCheck
                 sql = "SELECT FKEY,FVALUE FROM T_SYSTEMPROFILE WHERE FKEY='FCurrYear' OR FKEY='FStartYear' OR FKEY='FCurrPeriod' OR FKEY='FStartPeriod'";
                 DataTable dtYear = new DataTable();
                 dtYear = access.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", sql) as DataTable;
+                if (dtYear == null) throw new Exception(access.Error.Message);
                 if (dtYear.Rows.Count > 0)
                 {
                     dtYear.DefaultView.RowFilter = "FKEY='FCurrYear'";

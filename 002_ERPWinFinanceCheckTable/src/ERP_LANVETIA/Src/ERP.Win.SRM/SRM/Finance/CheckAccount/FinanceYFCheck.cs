@@ -94,7 +94,9 @@ namespace ERP.Win.FinanceCheck
                     sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FQCJE,0) 期初余额,0.00 财务期初余额,NVL(T1.FJFJE,0) 借方金额,0.00 财务借方金额,NVL(T1.FDFJE,0) 贷方金额,0.00 财务贷方金额,NVL(T1.FYE,0) 期末余额,0.00 财务期末余额 "
                         + " FROM (SELECT FDWBH,SUM(FYE) FYE,SUM(FQCJE) FQCJE,SUM(FJFJE) FJFJE,SUM(FDFJE) FDFJE FROM CWYFYE WHERE FYEAR=" + fromyear + " AND FPERIOD=" + toperiod+ " GROUP BY FDWBH) T1 "
                         + " INNER JOIN GL_SUPER T2 ON T1.FDWBH=T2.TJBH ";
-                    ds = ws.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet", sql) as DataSet;
+                    DataSet result = ws.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet", sql) as DataSet;
+                    if (result == null) throw new Exception(ws.Error.Message);
+                    ds = result;
 
                     DataTable dtTB = ds.Tables[0];
                     dtTB.Columns.Add("标志");
@@ -190,6 +192,7 @@ namespace ERP.Win.FinanceCheck
                 sql = "SELECT FKEY,FVALUE FROM T_SYSTEMPROFILE WHERE FKEY='FCurrYear' OR FKEY='FStartYear' OR FKEY='FCurrPeriod' OR FKEY='FStartPeriod'";
                 DataTable dtTmp = new DataTable();
                 dtTmp = access.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", sql) as DataTable;
+                if (dtTmp == null) throw new Exception(access.Error.Message);
                 if (dtTmp.Rows.Count > 0)
                 {
                     dtTmp.DefaultView.RowFilter = "FKEY='FCurrYear'";
