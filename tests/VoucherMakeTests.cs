@@ -267,6 +267,28 @@ namespace ERP.Finance.Tests
                 new SystemKeyDeal("local", Romens.RCP.NET.emLinkType.LocalHost).DealString("$UserCode$ $FinanceCurrYear$年$FinanceCurrPeriod$期 $SysDate$"));
         }
 
+        [Fact]
+        public void AnApostropheInTheCustomersNameIsKeptInTheSummariesAndTheItemsHaveTheirClass()
+        {
+            Yw("UPDATE YW_XSCK SET DWMC='O''Neil诊所'");
+            Yw("UPDATE YW_SK SET DWMC='O''Neil诊所'");
+            frmVoucherMake form = Open("销售出库单");
+            WithDialog<frmMain>(() => WithDialog<frmNextAccountSelect>(() => Create(form, 0, 1), dlg => ((Button)Find(dlg, "btnOK")).PerformClick()),
+                viewer => viewer.Close());
+            form.Close();
+            form = Open("收款单");
+            Make(form, 0);
+            SqlDatabase.Erp.ExecSQL("DELETE FROM V_VchTemplateItem WHERE FID=4");
+            Yw("UPDATE YW_SK SET FVch=0");
+            ((ToolStripButton)Field(form, "toolRefresh")).PerformClick();
+            Make(form, 0);
+            Assert.Equal(new[] { "0001|李四|1|销售O'Neil诊所|3164|0|0", "0001|李四|2|销售收入XS001|0|2000|100", "0001|李四|3|销售收入XS002|0|800|40",
+                "0001|李四|4|销项税额|0|364|0", "0002|李四|1|收款SK001|2260|0|0", "0002|李四|2|收O'Neil诊所货款|0|2260|0",
+                "0003|李四|1|收款SK001|2260|0|0", "0003|李四|2|收O'Neil诊所货款|0|2260|0" }, Lines());
+            Assert.Equal(new[] { "K03|1" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DISTINCT CUSTOMERGUID, FAISID FROM VOUCHERITEM")));
+            form.Close();
+        }
+
         /// <summary>过滤 with the date preset, the voucher flag and a condition row (关系, 字段, 比较, 值) or none, then 确定.</summary>
         private static void Filter(frmVoucherMake form, string time, string auditing, object[] condition)
         {

@@ -646,44 +646,6 @@ namespace ERP.Win.VoucherMakeWin
             for (int i = 0; i < regObj.Rows.Count; i++)
             {
                 strFixedField = regObj.Rows[i]["FFixed"].ToString();
-                switch (regObj.Rows[i]["FVchID"].ToString())
-                {
-                    case "1":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem1, ref blFirst);
-                        break;
-                    case "2":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem2, ref blFirst);
-                        break;
-                    case "3":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem3, ref blFirst);
-                        break;
-                    case "4":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem4, ref blFirst);
-                        break;
-                    case "5":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem5, ref blFirst);
-                        break;
-                    case "6":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem6, ref blFirst);
-                        break;
-                    case "7":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem7, ref blFirst);
-                        break;
-                    case "8":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem8, ref blFirst);
-                        break;
-                    case "9":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem9, ref blFirst);
-                        break;
-                    case "10":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem10, ref blFirst);
-                        break;
-                    case "11":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem11, ref blFirst);
-                        break;
-
-                }
-
                 switch (regObj.Rows[i]["FAcctID"].ToString())
                 {
                     case "1":
@@ -818,6 +780,44 @@ namespace ERP.Win.VoucherMakeWin
                             AuxItem11.AisName = "";
                         }
                         break;
+                }
+
+                switch (regObj.Rows[i]["FVchID"].ToString())
+                {
+                    case "1":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem1, ref blFirst);
+                        break;
+                    case "2":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem2, ref blFirst);
+                        break;
+                    case "3":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem3, ref blFirst);
+                        break;
+                    case "4":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem4, ref blFirst);
+                        break;
+                    case "5":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem5, ref blFirst);
+                        break;
+                    case "6":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem6, ref blFirst);
+                        break;
+                    case "7":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem7, ref blFirst);
+                        break;
+                    case "8":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem8, ref blFirst);
+                        break;
+                    case "9":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem9, ref blFirst);
+                        break;
+                    case "10":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem10, ref blFirst);
+                        break;
+                    case "11":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem11, ref blFirst);
+                        break;
+
                 }
             }
             return blFirst;

@@ -484,7 +484,7 @@ namespace ERP.Win.VoucherMakeWin
                 string strBillDate = dtBillSum.Columns.Contains("票据日期") ? Convert.ToDateTime(dtBillSum.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
 
                 strSQLTemp = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CurrencyGuid,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE,AcceptanceBillCode,AcceptanceBillDate) Values("
-                    + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + strTemp + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + strCurrencyGuid + "','" + dblSumJe + "','" + strExchangeRate + "','" + strUnitGuid + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"
+                    + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + SqlEscape(strTemp) + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + SqlEscape(strCurrencyGuid) + "','" + dblSumJe + "','" + SqlEscape(strExchangeRate) + "','" + SqlEscape(strUnitGuid) + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"
                    + "'" + (blDC ? 0 : dblSumJe) + "','" + (blDC ? dblSumJe : 0) + "'," + (this.dteBill.Length == 0 ? "null" : "'" + this.dteBill + "'") + ",'" + SqlEscape(strBillNo) + "','" + strBillDate + "')";
 
                 arySQL.Add(strSQLTemp);

@@ -145,9 +145,9 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         sqlString = "INSERT INTO VOUCHERITEM(GUID,VOUCHERGUID,VOUCHERDETAILGUID,ACCOUNTGUID,DEPARTMENTGUID,SUPPLIERGUID,CUSTOMERGUID,EMPLOYEEGUID,MATERIELGUID,ITEMGUID,CURRENCYGUID,DIRECTION,QUANTITY,UNITPRICE,AMOUNT,RATE,MeasureUnit,CURRENCYAMOUNT,OPTDATE,OPTNO,OPTMAN,BILLNO,OPTCHECK,SETTLETYPEGUID,SETTLENO,BANKCHECK,ITEMNO,ACCOUNTCLASS1,ACCOUNTCLASS2,ACCOUNTCLASS3,ACCOUNTCLASS4,ACCOUNTCLASS5,CASHFLOWGUID,FAISID,FAISID1,FAISID2,FAISID3,FAISID4,FAISID5,FAISID6,FAISID7,FAISID8,FAISID9,FAISID10,FAISID11,ACCOUNTCLASSNAME1,ACCOUNTCLASSNAME2,ACCOUNTCLASSNAME3,ACCOUNTCLASSNAME4,ACCOUNTCLASSNAME5,ACCOUNTCLASSNAME6,ACCOUNTCLASSNAME7,ACCOUNTCLASSNAME8,ACCOUNTCLASSNAME9,ACCOUNTCLASSNAME10) VALUES(" + strvchguid + ",'"
                         + voucherGuid + "','" + strGuid + "','" + strAccount + "','" + strDeptID + "','" + strSuperID + "','"
-                        + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode + "'," + (blDC ? 1 : 0)
-                        + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate + "','"
-                        + unitCode + "'," + dblForSumJe + "," + dtebill
+                        + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode.Replace("'", "''") + "'," + (blDC ? 1 : 0)
+                        + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate.Replace("'", "''") + "','"
+                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + dtebill
                         + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "',NULL,NULL," + cunt + ",'"
                         + strItemID1 + "','" + strItemID2 + "','" + strItemID3 + "','" + strItemID4 + "','" + strItemID5 + "','" + strCashFlow + "','"
                         + aisid + "','" + AuxItem1.AisID + "','" + AuxItem2.AisID + "','" + AuxItem3.AisID + "','" + AuxItem4.AisID + "','" + AuxItem5.AisID + "','" + AuxItem6.AisID + "','" + AuxItem7.AisID + "','" + AuxItem8.AisID + "','" + AuxItem9.AisID + "','" + AuxItem10.AisID + "','" + AuxItem11.AisID + "','" +
@@ -187,9 +187,9 @@ namespace ERP.Win.VoucherMakeWin
                 sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount "
                    + ",Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid"
                    + ",PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,SETTLETYPEGUID,OPTDATE,AcceptanceBillCode,AcceptanceBillDate)"
-                   + " Values('" + strGuid + "','" + voucherGuid + "','" + intEntryID + "','" + strBrief + "','" + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode + "','" + dblHzJe + "','" + ex_rate + "','" + unitCode + "',0,0,'"
+                   + " Values('" + strGuid + "','" + voucherGuid + "','" + intEntryID + "','" + strBrief.Replace("'", "''") + "','" + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode.Replace("'", "''") + "','" + dblHzJe + "','" + ex_rate.Replace("'", "''") + "','" + unitCode.Replace("'", "''") + "',0,0,'"
                    + strItemID1 + "','" + strItemID2 + "','" + strSuperID + "','" + strCustID + "','" + strDeptID + "','" + strEmpID + "','" + strMaterielID + "'"
-                   + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','" + strBillSettle + "'," + dtebill + ",'" + paperNo + "','" + paperDate + "')";
+                   + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','" + strBillSettle + "'," + dtebill + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
             }
 
             arySQL.Add(sqlString);
@@ -351,11 +351,11 @@ namespace ERP.Win.VoucherMakeWin
                         string paperDate = (dtBillSum.Columns.Contains("票据日期") ? Convert.ToDateTime(sl["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
                         sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,SETTLETYPEGUID,OPTDATE,AcceptanceBillCode,AcceptanceBillDate)"
                         + " Values('" + strGuid + "','" + voucherGuid + "','"
-                        + intEntryID + "','" + strBrief + "','"
-                        + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode + "','" + dblHzJe + "','" + ex_rate + "','" + unitCode + "'," + dblSL + "," + dblPrice + ",'"
+                        + intEntryID + "','" + strBrief.Replace("'", "''") + "','"
+                        + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode.Replace("'", "''") + "','" + dblHzJe + "','" + ex_rate.Replace("'", "''") + "','" + unitCode.Replace("'", "''") + "'," + dblSL + "," + dblPrice + ",'"
                         + strItemID1 + "','" + strItemID2 + "','" + strSuperID + "','" + strCustID + "','" + strDeptID + "','" + strEmpID + "','" + strMaterielID + "'"
                         + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','"
-                        + strBillSettle + "'," + dtebill + ",'" + paperNo + "','" + paperDate + "')";
+                        + strBillSettle + "'," + dtebill + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
                         arySQL.Add(sqlString);
                         intEntryID = intEntryID + 1;
                     }
@@ -365,9 +365,9 @@ namespace ERP.Win.VoucherMakeWin
                         sqlString = "INSERT INTO VOUCHERITEM(GUID,VOUCHERGUID,VOUCHERDETAILGUID,ACCOUNTGUID,DEPARTMENTGUID,SUPPLIERGUID,CUSTOMERGUID,EMPLOYEEGUID,MATERIELGUID,ITEMGUID,CURRENCYGUID,DIRECTION,QUANTITY,UNITPRICE,AMOUNT,RATE,MeasureUnit,CURRENCYAMOUNT,OPTDATE,OPTNO,OPTMAN,BILLNO,OPTCHECK,SETTLETYPEGUID,SETTLENO,BANKCHECK,ITEMNO,ACCOUNTCLASS1,ACCOUNTCLASS2,ACCOUNTCLASS3,ACCOUNTCLASS4,ACCOUNTCLASS5,CASHFLOWGUID,FAISID,FAISID1,FAISID2,FAISID3,FAISID4,FAISID5,FAISID6,FAISID7,FAISID8,FAISID9,FAISID10,FAISID11,ACCOUNTCLASSNAME1,ACCOUNTCLASSNAME2,ACCOUNTCLASSNAME3,ACCOUNTCLASSNAME4,ACCOUNTCLASSNAME5,ACCOUNTCLASSNAME6,ACCOUNTCLASSNAME7,ACCOUNTCLASSNAME8,ACCOUNTCLASSNAME9,ACCOUNTCLASSNAME10) VALUES(" + strvchguid + ",'"
                         + voucherGuid + "','"
                         + strGuid + "','" + strAccount + "','" + strDeptID + "','" + strSuperID + "','"
-                        + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode + "'," + (blDC ? 1 : 0)
-                        + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate + "','"
-                        + unitCode + "'," + dblForSumJe + "," + dtebill + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + cunt
+                        + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode.Replace("'", "''") + "'," + (blDC ? 1 : 0)
+                        + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate.Replace("'", "''") + "','"
+                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + dtebill + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + cunt
                         + ",'" + strItemID1 + "','" + strItemID2 + "','" + strItemID3 + "','" + strItemID4 + "','"
                         + strItemID5 + "','" + strCashFlow + "','" + aisid + "','" + AuxItem1.AisID + "','" + AuxItem2.AisID + "','" + AuxItem3.AisID + "','" + AuxItem4.AisID + "','" + AuxItem5.AisID + "','" + AuxItem6.AisID + "','" + AuxItem7.AisID + "','" + AuxItem8.AisID + "','" + AuxItem9.AisID + "','" + AuxItem10.AisID + "','" + AuxItem11.AisID + "','" + AuxItem1.AisName + "','" + AuxItem2.AisName + "','" + AuxItem3.AisName + "','" + AuxItem4.AisName + "','" + AuxItem5.AisName + "','" + AuxItem6.AisName + "','" + AuxItem7.AisName + "','" + AuxItem8.AisName + "','" + AuxItem9.AisName + "','" + AuxItem10.AisName + "')";
                         arySQL.Add(sqlString);
