@@ -289,6 +289,29 @@ namespace ERP.Finance.Tests
             form.Close();
         }
 
+        [Fact]
+        public void TheBillsNumberAndDateGoToTheLinesAndABillWithoutADateIsMadeToo()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE V_Vch SET FSelect=FSelect||',DJBH 票据号,RQ 票据日期' WHERE FID=3");
+            Yw("INSERT INTO YW_SK VALUES ('SK002', NULL, '01', 'K03', '第三医院', '李四', 1000, '01', 0)");
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET FManyEntryKey='票据日期' WHERE FID=4 AND FEntryID=2");
+            foreach (string multi in new[] { "1", "0" })
+            {
+                SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET IsMultiItem=" + multi + " WHERE FID=4 AND FEntryID=2");
+                Yw("UPDATE YW_SK SET FVch=0");
+                ((ToolStripButton)Field(form, "toolRefresh")).PerformClick();
+                Make(form, 0, 1);
+            }
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            Assert.Equal(new[] { "0001|1|2260|SK001|" + today, "0001|2|1000|SK002|", "0001|3|3260||", "0002|1|2260|SK001|" + today, "0002|2|1000|SK002|",
+                "0002|3|3260||", "0003|1|2260|SK001|" + today, "0003|2|1000|SK002|", "0003|3|1000||", "0003|4|2260||" + today },
+                Rows(SqlDatabase.Erp.GetDataTable("SELECT substr(v.BILLNO, 7), d.DETAILNO, d.DEBITAMOUNT + d.CREDITAMOUNT, d.ACCEPTANCEBILLCODE, d.ACCEPTANCEBILLDATE "
+                + "FROM Voucher v JOIN VoucherDetail d ON d.VOUCHERGUID=v.GUID ORDER BY v.BILLNO, d.DETAILNO")));
+            form.Close();
+        }
+
         /// <summary>过滤 with the date preset, the voucher flag and a condition row (关系, 字段, 比较, 值) or none, then 确定.</summary>
         private static void Filter(frmVoucherMake form, string time, string auditing, object[] condition)
         {

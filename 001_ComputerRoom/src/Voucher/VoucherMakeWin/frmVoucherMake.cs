@@ -183,7 +183,7 @@ namespace ERP.Win.VoucherMakeWin
                             intDebitOrCredit = blFDC ? 1 : 0;
 
                             string strBillNo = (dtRule.Columns.Contains("票据号") ? dtRule.Rows[i]["票据号"].ToString() : string.Empty);
-                            string strBillDate = (dtRule.Columns.Contains("票据日期") ? Convert.ToDateTime(dtRule.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty);
+                            string strBillDate = (dtRule.Columns.Contains("票据日期") && dtRule.Rows[i]["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtRule.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty);
 
                             if (PublicString.OperatorInfo.DBType.ToString().ToUpper() == "ORACLE")
                             {

@@ -481,7 +481,7 @@ namespace ERP.Win.VoucherMakeWin
                 }
 
                 string strBillNo = dtBillSum.Columns.Contains("票据号") ? dtBillSum.Rows[i]["票据号"].ToString() : string.Empty;
-                string strBillDate = dtBillSum.Columns.Contains("票据日期") ? Convert.ToDateTime(dtBillSum.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
+                string strBillDate = dtBillSum.Columns.Contains("票据日期") && dtBillSum.Rows[i]["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtBillSum.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
 
                 strSQLTemp = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CurrencyGuid,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE,AcceptanceBillCode,AcceptanceBillDate) Values("
                     + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + SqlEscape(strTemp) + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + SqlEscape(strCurrencyGuid) + "','" + dblSumJe + "','" + SqlEscape(strExchangeRate) + "','" + SqlEscape(strUnitGuid) + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"

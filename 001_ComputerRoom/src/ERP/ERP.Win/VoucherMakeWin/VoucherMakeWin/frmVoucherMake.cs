@@ -63,6 +63,17 @@ namespace ERP.Win.VoucherMakeWin
                 }
             }
 
+            //票据号、票据日期(单据上有时)
+            DataTable dtBill = (blBillBody ? browGridDetail : browGrid).DataGrid.DataSource as DataTable;
+            if (dtBill != null && dtBill.Columns.Contains("票据号"))
+            {
+                strField += strField.Length == 0 ? "票据号" : ",票据号";
+            }
+            if (dtBill != null && dtBill.Columns.Contains("票据日期"))
+            {
+                strField += strField.Length == 0 ? "票据日期" : ",票据日期";
+            }
+
             DataSet dsTemp = new DataSet();
             DataTable dtTemp;
             if (strField.Length > 0)
@@ -143,7 +154,7 @@ namespace ERP.Win.VoucherMakeWin
                 string bjh, dd;
 
                 bjh = (dtTemp.Columns.Contains("票据号")) ? dtTemp.Rows[j]["票据号"].ToString() : string.Empty;
-                dd = (dtTemp.Columns.Contains("票据日期")) ? Convert.ToDateTime(dtTemp.Rows[j]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
+                dd = (dtTemp.Columns.Contains("票据日期") && dtTemp.Rows[j]["票据日期"] != DBNull.Value) ? Convert.ToDateTime(dtTemp.Rows[j]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
 
                 strSQL = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CurrencyGuid,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE,AcceptanceBillCode,AcceptanceBillDate) Values(" + strNewGuid + ",'" + voucherGuid + "','" + intEntryID.ToString() + "','" + EscapeSql(strExp) + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + EscapeSql(strBB) + "','" + dblSumJe + "','" + EscapeSql(strHL) + "','" + EscapeSql(strDWJLnull) + "'," + dblSL + "," + dblPrice + ",'" + strItemID1 + "','" + strItemID2 + "','" + strSuperID + "','" + strCustID + "','" + strDeptID + "','" + strEmpID + "','" + strMaterielID + "','','',null,'" + (blDC ? 0 : dblSumJe) + "','" + (blDC ? dblSumJe : 0) + "'," + strOraDate + ",'" + EscapeSql(bjh) + "','" + dd + "')";
 

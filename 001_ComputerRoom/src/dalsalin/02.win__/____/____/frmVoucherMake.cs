@@ -182,7 +182,7 @@ namespace ERP.Win.VoucherMakeWin
                 unitCode = dtVchTempRow["计量单位"].ToString();
             }
             string paperNo = dtVchTempRow.Table.Columns.Contains("票据号") ? dtVchTempRow["票据号"].ToString() : String.Empty;
-            string paperDate = (dtVchTempRow.Table.Columns.Contains("票据日期") ? Convert.ToDateTime(dtVchTempRow["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
+            string paperDate = (dtVchTempRow.Table.Columns.Contains("票据日期") && dtVchTempRow["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtVchTempRow["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
             {
                 sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount "
                    + ",Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid"
@@ -348,7 +348,7 @@ namespace ERP.Win.VoucherMakeWin
                         }
 
                         string paperNo = dtBillSum.Columns.Contains("票据号") ? sl["票据号"].ToString() : String.Empty;
-                        string paperDate = (dtBillSum.Columns.Contains("票据日期") ? Convert.ToDateTime(sl["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
+                        string paperDate = (dtBillSum.Columns.Contains("票据日期") && sl["票据日期"] != DBNull.Value ? Convert.ToDateTime(sl["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
                         sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,SETTLETYPEGUID,OPTDATE,AcceptanceBillCode,AcceptanceBillDate)"
                         + " Values('" + strGuid + "','" + voucherGuid + "','"
                         + intEntryID + "','" + strBrief.Replace("'", "''") + "','"

@@ -101,10 +101,11 @@ namespace ERP.Win.VoucherMakeWin
             StringBuilder str = new StringBuilder();
             for (int i = 0; i < strColArray.Length; i++)
             {
+                string value = row[strColArray[i]] == DBNull.Value ? " Is Null" : "='" + row[strColArray[i]].ToString().Replace("'", "''") + "'";
                 if (i==0)
-                    str.Append(strColArray[i] + "='" + row[strColArray[i]].ToString().Replace("'", "''") + "'");
+                    str.Append(strColArray[i] + value);
                 else
-                    str.Append(" And " + strColArray[i] + "='" + row[strColArray[i]].ToString().Replace("'", "''") + "'");
+                    str.Append(" And " + strColArray[i] + value);
             }
 
             return str.ToString();
@@ -300,7 +301,7 @@ namespace ERP.Win.VoucherMakeWin
                 }
 
                 string chequeNumber = IsContainColumn(dtBillSumRows[0].Table, "票据号") ? dtBillSumRows[0]["票据号"].ToString() : string.Empty;  //票据号
-                string chequeDate = IsContainColumn(dtBillSumRows[0].Table, "票据日期") ? Convert.ToDateTime(dtBillSumRows[0]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;  //票据日期
+                string chequeDate = IsContainColumn(dtBillSumRows[0].Table, "票据日期") && dtBillSumRows[0]["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtBillSumRows[0]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;  //票据日期
 
                 DataTable dtFixedField = htTable["Table"] as DataTable;  //固定字段的表
                 string summary = string.Empty;  //摘要
