@@ -143,6 +143,7 @@ namespace ERP.Finance.Tests
         [Fact]
         public void SplitTemplateMakesOneBalancedVoucherPerKeyNumberedInTurn()
         {
+            SqlDatabase.Erp.ExecSQL("UPDATE BillNumber SET BillNo='记账凭证'");
             frmVoucherMake form = Open("采购入库单");
             ((ComboBox)Field(form, "cmbModel")).SelectedIndex = 1;
             WithDialog<frmMain>(() => Make(form, 0, 1), viewer => viewer.Close());

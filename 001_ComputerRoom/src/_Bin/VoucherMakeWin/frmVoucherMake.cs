@@ -268,6 +268,10 @@ namespace ERP.Win.VoucherMakeWin
             }
 
             this.voucherNum = this.GetMaxBillNo("编号", "3001080");
+            if (this.voucherNum.Length == 0)
+            {
+                return "取凭证编号失败!";
+            }
             this.voucherGuid = Guid.NewGuid().ToString();
 
             string strOrgCode = string.Format("select OrgCode from VoucherInterfaceSetting Where Guid = '{0}'", SqlEscape(this.voucherSettingGuid));
@@ -316,7 +320,7 @@ namespace ERP.Win.VoucherMakeWin
                 {
                     if (strNumberName.Length > 0)
                     {
-                        string strSql = "Select * From BillNumber Where BillNo='" + SqlEscape(strNumberName) + "'";
+                        string strSql = "Select * From BillNumber Where BillGuid='" + SqlEscape(strNumberName) + "'";
                         objSystem = new NetAccesser(facadeURL, linkType);
                         DataTable tbl = objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", strSql) as DataTable;
                         if (tbl.Rows.Count > 0)
