@@ -34,6 +34,8 @@ namespace ERP.Finance.Tests
             ComboBox templates = (ComboBox)Field(form, "cmbModel");
             Assert.Equal("采购入库凭证", templates.Text);
             Assert.Equal(2, templates.Items.Count);
+            SqlDatabase.Erp.ExecSQL("DELETE FROM V_Vch WHERE FID=1");
+            Assert.Equal("", Printed(((ToolStripButton)Field(form, "toolRefresh")).PerformClick));
             form.Close();
         }
 
@@ -310,6 +312,18 @@ namespace ERP.Finance.Tests
                 "0002|3|3260||", "0003|1|2260|SK001|" + today, "0003|2|1000|SK002|", "0003|3|1000||", "0003|4|2260||" + today },
                 Rows(SqlDatabase.Erp.GetDataTable("SELECT substr(v.BILLNO, 7), d.DETAILNO, d.DEBITAMOUNT + d.CREDITAMOUNT, d.ACCEPTANCEBILLCODE, d.ACCEPTANCEBILLDATE "
                 + "FROM Voucher v JOIN VoucherDetail d ON d.VOUCHERGUID=v.GUID ORDER BY v.BILLNO, d.DETAILNO")));
+            form.Close();
+        }
+
+        [Fact]
+        public void BillTypeGroupedByItsOrderMakesItsVoucherFromTheGroups()
+        {
+            Yw("INSERT INTO YW_SK VALUES ('SK002', date('now'), '01', 'K04', '人民药房', '李四', 1000, '01', 0)");
+            SqlDatabase.Erp.ExecSQL("UPDATE V_Vch SET FSelect='Max(DJBH) 单据编号,KHBH 客户,Max(DWMC) 单位名称,Max(JBR) 经办人,Sum(JE) 金额,Max(KMBM) 科目编码2,Max(FVch) 是否已作凭证', "
+                + "FOrder='Group By KHBH', FGUID='KHBH', FGUIDALIAS='客户' WHERE FID=3");
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            Assert.Equal(new[] { "K03|KM112201|2260", "K04|KM112201|1000" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CUSTOMERGUID, ACCOUNTGUID, AMOUNT FROM VOUCHERITEM ORDER BY AMOUNT DESC")));
             form.Close();
         }
 

@@ -173,6 +173,10 @@ namespace ERP.Win.VoucherMakeWin
                 isPeriod = true;
                 string strSql = @"select A.FVchID,a.FFixed from V_VchTemplateItem a inner join V_VchTemplateEntry B on a.fid = b.fid and a.FEntryID = b.FEntryID "
                     + "where A.FID = '" + (VoucherTempleteId ?? "").Replace("'", "''") + "' and IsNull(a.FFixed,'')<>'' and ltrim(a.FFixed) like '{%' order by B.OrderIndex,A.FEntryID,a.FID ";
+                if (PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
+                {
+                    strSql = strSql.Replace("IsNull(a.FFixed,'')<>''", "a.FFixed is not null");
+                }
                 DataTable dtVchFixedDefine = netClient.DoPostBack("RCP", PublicString.UserGuid,
                     "GetDataTable", strSql) as DataTable;
                 string dataSelectType = string.Empty;

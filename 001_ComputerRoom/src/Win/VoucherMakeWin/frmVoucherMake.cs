@@ -36,6 +36,7 @@ namespace ERP.Win.VoucherMakeWin
             try
             {
                 ds =objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", strSQL) as DataSet;
+                strSQL = "";
                 
                 ReplaceDataSourceByKey(ds);
 

@@ -188,6 +188,10 @@ namespace ERP.Win.VoucherMakeWin
                                         if (isShowVoucher)
                                         {
                                             string openStr = "Select IsNull(FValue,'') From t_SystemProfile Where FKey = 'OpenK3Voucher'";
+                                            if (PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
+                                            {
+                                                openStr = "Select NVL(FValue,'') From t_SystemProfile Where FKey = 'OpenK3Voucher'";
+                                            }
                                             Object openK3Voucher = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetValue", openStr);
                                             if (openK3Voucher != null && openK3Voucher.ToString() == "1")
                                             {
@@ -258,6 +262,10 @@ namespace ERP.Win.VoucherMakeWin
                                 if (isShowVoucher)
                                 {
                                     string openStr = "Select IsNull(FValue,'') From t_SystemProfile Where FKey = 'OpenK3Voucher'";
+                                    if (PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
+                                    {
+                                        openStr = "Select NVL(FValue,'') From t_SystemProfile Where FKey = 'OpenK3Voucher'";
+                                    }
                                     Object openK3Voucher = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetValue", openStr);
                                     if (openK3Voucher != null && openK3Voucher.ToString() == "1")
                                     {
@@ -529,6 +537,8 @@ namespace ERP.Win.VoucherMakeWin
                     ArrayList arrWhereMX = new ArrayList();
                     //主表SQL语句
                     strFilter = "Insert Into " + tmpTable + " Select " + strSelect + " From " + strTable + " Where 1=1 [选择条件] ";
+                    if (strOrder.Trim().ToUpper().StartsWith("GROUP"))
+                        strFilter = strFilter + " " + strOrder;
 
                     //子表SQL语句
                     if (blChild)
