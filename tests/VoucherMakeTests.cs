@@ -327,6 +327,36 @@ namespace ERP.Finance.Tests
             form.Close();
         }
 
+        [Fact]
+        public void FixedItemsTakeTheirLastPickWhenTheFirstConfirmWasRefused()
+        {
+            SqlDatabase.Erp.ExecSQLList(new System.Collections.ArrayList { "INSERT INTO DataSelectDefine(DataSelectType, NAME, TABLENAME) VALUES ('职员', '职员', 'GL_RYK')",
+                "INSERT INTO V_VchTemplateItem(FID, FEntryID, FAcctID, FVchID, FFixed, FAISID) VALUES (1, 3, 4, 4, '{职员}', '3')" });
+            frmVoucherMake form = Open("采购入库单");
+            ((BrowGrid)Field(form, "browGrid")).DataGrid.Rows[0].Selected = true;
+            WithDialog<frmMain>(() => WithDialog<frmCreateSelect>(((ToolStripButton)Field(form, "toolCreate")).PerformClick, dlg =>
+            {
+                ((RmDateTime)Field(dlg, "txtVoucherDate")).Value = new DateTime(2026, 12, 15);
+                Pick(dlg, "部门", 1);
+                Assert.Equal("职员不允许为空！", Message(((Button)Field(dlg, "btnOK")).PerformClick));
+                Pick(dlg, "部门", 2);
+                Pick(dlg, "职员", 0);
+                ((Button)Field(dlg, "btnOK")).PerformClick();
+            }), viewer => viewer.Close());
+            Assert.Equal(new[] { "03|E01" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DEPARTMENTGUID, EMPLOYEEGUID FROM VOUCHERITEM")));
+            form.Close();
+        }
+
+        /// <summary>In frmCreateSelect, picks the row of the fixed item's lookup.</summary>
+        private static void Pick(frmCreateSelect dlg, string item, int row)
+        {
+            WithDialog<Romens.Common.Win.frmLookup>(((Button)Find(dlg.Controls.Find(item, true)[0], "btnSelect")).PerformClick, lookup =>
+            {
+                ((DataGridView)Find(lookup, "grid")).CurrentCell = ((DataGridView)Find(lookup, "grid")).Rows[row].Cells[0];
+                ((Button)Find(lookup, "btnOK")).PerformClick();
+            });
+        }
+
         /// <summary>过滤 with the date preset, the voucher flag and a condition row (关系, 字段, 比较, 值) or none, then 确定.</summary>
         private static void Filter(frmVoucherMake form, string time, string auditing, object[] condition)
         {

@@ -588,10 +588,7 @@ namespace ERP.Win.VoucherMakeWin
                             return;
                         }
 
-                        if (!this.FixedFieldTable.ContainsKey(ctrlRmText.Name))
-                        {
-                            this.FixedFieldTable.Add(ctrlRmText.Name, ctrlRmText.GUID);
-                        }
+                        this.FixedFieldTable[ctrlRmText.Name] = ctrlRmText.GUID;
                     }
                 }
             }
