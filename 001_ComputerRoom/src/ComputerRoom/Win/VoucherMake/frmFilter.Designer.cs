@@ -272,7 +272,7 @@ namespace ERP.Win.VoucherMakeWin
             // 
             // btnAdd
             // 
-            this.btnAdd.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnAdd.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnAdd.Location = new System.Drawing.Point(423, 6);
             this.btnAdd.Name = "btnAdd";
             this.btnAdd.Size = new System.Drawing.Size(87, 28);
@@ -325,7 +325,7 @@ namespace ERP.Win.VoucherMakeWin
             // 
             // btnAll3
             // 
-            this.btnAll3.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnAll3.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnAll3.Location = new System.Drawing.Point(423, 165);
             this.btnAll3.Name = "btnAll3";
             this.btnAll3.Size = new System.Drawing.Size(87, 28);

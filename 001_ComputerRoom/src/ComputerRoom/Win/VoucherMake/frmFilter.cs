@@ -236,7 +236,7 @@ namespace ERP.Win.VoucherMakeWin
             try
             {
                 string sSchemeName = "";
-                if (lstScheme.Items.Count > 0)
+                if (lstScheme.SelectedItems.Count > 0)
                 {
                     if (lstScheme.SelectedItems[0].Text == "默认方案")
                     {
