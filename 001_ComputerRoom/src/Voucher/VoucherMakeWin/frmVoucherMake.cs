@@ -349,6 +349,7 @@ namespace ERP.Win.VoucherMakeWin
                     catch (Exception erp)
                     {
                         ShowMessage(erp.Message);
+                        return erp.Message;
                     }
                     #endregion
                 }
@@ -408,13 +409,13 @@ namespace ERP.Win.VoucherMakeWin
                 strSQL = "";
                 if (attachMX)
                 {
-                    strSQL = "Select Count(*) FAttachCount From " + tmpTableMX + " Group By "
-                        + attrField;
+                    strSQL = "Select Count(*) FAttachCount FROM (SELECT " + attrField + " FROM " + tmpTableMX + " Group By "
+                        + attrField + ") T ";
                 }
                 else
                 {
-                    strSQL = "Select Count(*) FAttachCount From " + tmpTable + " Group By "
-                        + attrField;
+                    strSQL = "Select Count(*) FAttachCount FROM (SELECT " + attrField + " FROM " + tmpTable + " Group By "
+                        + attrField + ") T ";
                 }
                 htVoucher = new Hashtable();
                 htVoucher["DataCenterID"] = dataCenterID;

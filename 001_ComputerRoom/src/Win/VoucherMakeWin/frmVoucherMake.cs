@@ -231,8 +231,9 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         browGrid.BoundToDataSet(dsInfo, "dsInfo");
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ShowMessage(ex.Message);
                     }
 
                     string[] strCW = columnWidth.Split(new char[] { ',' });

@@ -126,6 +126,8 @@ namespace ERP.Win.VoucherMakeWin
             for (int i = 0; i < dtCombCol.Rows.Count; i++)
             {
                 DataRow row = dtTemp.NewRow();
+                foreach (string col in strColArray)
+                    row[col] = dtCombCol.Rows[i][col];
                 string strCondition=GetCondition(dtCombCol.Rows[i], strColArray);
                 decimal decHZ = Convert.ToDecimal(dtBillSum.Compute("sum(HZ)", strCondition).ToString());
                 decimal decForHZ = Convert.ToDecimal(dtBillSum.Compute("sum(ForHZ)", strCondition).ToString());

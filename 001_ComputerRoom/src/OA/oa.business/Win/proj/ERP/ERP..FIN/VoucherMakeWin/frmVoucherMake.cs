@@ -730,6 +730,10 @@ namespace ERP.Win.VoucherMakeWin
                     }
 
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch (Exception ex)
             {
