@@ -34,6 +34,8 @@ namespace ERP.Finance.Tests
             ComboBox templates = (ComboBox)Field(form, "cmbModel");
             Assert.Equal("采购入库凭证", templates.Text);
             Assert.Equal(2, templates.Items.Count);
+            SqlDatabase.Erp.ExecSQL("DELETE FROM V_Vch WHERE FID=1");
+            Assert.Equal("", Printed(((ToolStripButton)Field(form, "toolRefresh")).PerformClick));
             form.Close();
         }
 
@@ -143,6 +145,7 @@ namespace ERP.Finance.Tests
         [Fact]
         public void SplitTemplateMakesOneBalancedVoucherPerKeyNumberedInTurn()
         {
+            SqlDatabase.Erp.ExecSQL("UPDATE BillNumber SET BillNo='记账凭证'");
             frmVoucherMake form = Open("采购入库单");
             ((ComboBox)Field(form, "cmbModel")).SelectedIndex = 1;
             WithDialog<frmMain>(() => Make(form, 0, 1), viewer => viewer.Close());
@@ -265,6 +268,93 @@ namespace ERP.Finance.Tests
             PublicString.OperatorInfo.userCode = "admin";
             Assert.Equal("admin 2026年12期 " + DateTime.Today.ToString("yyyy-MM-dd"),
                 new SystemKeyDeal("local", Romens.RCP.NET.emLinkType.LocalHost).DealString("$UserCode$ $FinanceCurrYear$年$FinanceCurrPeriod$期 $SysDate$"));
+        }
+
+        [Fact]
+        public void AnApostropheInTheCustomersNameIsKeptInTheSummariesAndTheItemsHaveTheirClass()
+        {
+            Yw("UPDATE YW_XSCK SET DWMC='O''Neil诊所'");
+            Yw("UPDATE YW_SK SET DWMC='O''Neil诊所'");
+            frmVoucherMake form = Open("销售出库单");
+            WithDialog<frmMain>(() => WithDialog<frmNextAccountSelect>(() => Create(form, 0, 1), dlg => ((Button)Find(dlg, "btnOK")).PerformClick()),
+                viewer => viewer.Close());
+            form.Close();
+            form = Open("收款单");
+            Make(form, 0);
+            SqlDatabase.Erp.ExecSQL("DELETE FROM V_VchTemplateItem WHERE FID=4");
+            Yw("UPDATE YW_SK SET FVch=0");
+            ((ToolStripButton)Field(form, "toolRefresh")).PerformClick();
+            Make(form, 0);
+            Assert.Equal(new[] { "0001|李四|1|销售O'Neil诊所|3164|0|0", "0001|李四|2|销售收入XS001|0|2000|100", "0001|李四|3|销售收入XS002|0|800|40",
+                "0001|李四|4|销项税额|0|364|0", "0002|李四|1|收款SK001|2260|0|0", "0002|李四|2|收O'Neil诊所货款|0|2260|0",
+                "0003|李四|1|收款SK001|2260|0|0", "0003|李四|2|收O'Neil诊所货款|0|2260|0" }, Lines());
+            Assert.Equal(new[] { "K03|1" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DISTINCT CUSTOMERGUID, FAISID FROM VOUCHERITEM")));
+            form.Close();
+        }
+
+        [Fact]
+        public void TheBillsNumberAndDateGoToTheLinesAndABillWithoutADateIsMadeToo()
+        {
+            SqlDatabase.Erp.ExecSQL("UPDATE V_Vch SET FSelect=FSelect||',DJBH 票据号,RQ 票据日期' WHERE FID=3");
+            Yw("INSERT INTO YW_SK VALUES ('SK002', NULL, '01', 'K03', '第三医院', '李四', 1000, '01', 0)");
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET FManyEntryKey='票据日期' WHERE FID=4 AND FEntryID=2");
+            foreach (string multi in new[] { "1", "0" })
+            {
+                SqlDatabase.Erp.ExecSQL("UPDATE V_VchTemplateEntry SET IsMultiItem=" + multi + " WHERE FID=4 AND FEntryID=2");
+                Yw("UPDATE YW_SK SET FVch=0");
+                ((ToolStripButton)Field(form, "toolRefresh")).PerformClick();
+                Make(form, 0, 1);
+            }
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            Assert.Equal(new[] { "0001|1|2260|SK001|" + today, "0001|2|1000|SK002|", "0001|3|3260||", "0002|1|2260|SK001|" + today, "0002|2|1000|SK002|",
+                "0002|3|3260||", "0003|1|2260|SK001|" + today, "0003|2|1000|SK002|", "0003|3|1000||", "0003|4|2260||" + today },
+                Rows(SqlDatabase.Erp.GetDataTable("SELECT substr(v.BILLNO, 7), d.DETAILNO, d.DEBITAMOUNT + d.CREDITAMOUNT, d.ACCEPTANCEBILLCODE, d.ACCEPTANCEBILLDATE "
+                + "FROM Voucher v JOIN VoucherDetail d ON d.VOUCHERGUID=v.GUID ORDER BY v.BILLNO, d.DETAILNO")));
+            form.Close();
+        }
+
+        [Fact]
+        public void BillTypeGroupedByItsOrderMakesItsVoucherFromTheGroups()
+        {
+            Yw("INSERT INTO YW_SK VALUES ('SK002', date('now'), '01', 'K04', '人民药房', '李四', 1000, '01', 0)");
+            SqlDatabase.Erp.ExecSQL("UPDATE V_Vch SET FSelect='Max(DJBH) 单据编号,KHBH 客户,Max(DWMC) 单位名称,Max(JBR) 经办人,Sum(JE) 金额,Max(KMBM) 科目编码2,Max(FVch) 是否已作凭证', "
+                + "FOrder='Group By KHBH', FGUID='KHBH', FGUIDALIAS='客户' WHERE FID=3");
+            frmVoucherMake form = Open("收款单");
+            Make(form, 0, 1);
+            Assert.Equal(new[] { "K03|KM112201|2260", "K04|KM112201|1000" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT CUSTOMERGUID, ACCOUNTGUID, AMOUNT FROM VOUCHERITEM ORDER BY AMOUNT DESC")));
+            form.Close();
+        }
+
+        [Fact]
+        public void FixedItemsTakeTheirLastPickWhenTheFirstConfirmWasRefused()
+        {
+            SqlDatabase.Erp.ExecSQLList(new System.Collections.ArrayList { "INSERT INTO DataSelectDefine(DataSelectType, NAME, TABLENAME) VALUES ('职员', '职员', 'GL_RYK')",
+                "INSERT INTO V_VchTemplateItem(FID, FEntryID, FAcctID, FVchID, FFixed, FAISID) VALUES (1, 3, 4, 4, '{职员}', '3')" });
+            frmVoucherMake form = Open("采购入库单");
+            ((BrowGrid)Field(form, "browGrid")).DataGrid.Rows[0].Selected = true;
+            WithDialog<frmMain>(() => WithDialog<frmCreateSelect>(((ToolStripButton)Field(form, "toolCreate")).PerformClick, dlg =>
+            {
+                ((RmDateTime)Field(dlg, "txtVoucherDate")).Value = new DateTime(2026, 12, 15);
+                Pick(dlg, "部门", 1);
+                Assert.Equal("职员不允许为空！", Message(((Button)Field(dlg, "btnOK")).PerformClick));
+                Pick(dlg, "部门", 2);
+                Pick(dlg, "职员", 0);
+                ((Button)Field(dlg, "btnOK")).PerformClick();
+            }), viewer => viewer.Close());
+            Assert.Equal(new[] { "03|E01" }, Rows(SqlDatabase.Erp.GetDataTable("SELECT DEPARTMENTGUID, EMPLOYEEGUID FROM VOUCHERITEM")));
+            form.Close();
+        }
+
+        /// <summary>In frmCreateSelect, picks the row of the fixed item's lookup.</summary>
+        private static void Pick(frmCreateSelect dlg, string item, int row)
+        {
+            WithDialog<Romens.Common.Win.frmLookup>(((Button)Find(dlg.Controls.Find(item, true)[0], "btnSelect")).PerformClick, lookup =>
+            {
+                ((DataGridView)Find(lookup, "grid")).CurrentCell = ((DataGridView)Find(lookup, "grid")).Rows[row].Cells[0];
+                ((Button)Find(lookup, "btnOK")).PerformClick();
+            });
         }
 
         /// <summary>过滤 with the date preset, the voucher flag and a condition row (关系, 字段, 比较, 值) or none, then 确定.</summary>

@@ -183,7 +183,7 @@ namespace ERP.Win.VoucherMakeWin
                             intDebitOrCredit = blFDC ? 1 : 0;
 
                             string strBillNo = (dtRule.Columns.Contains("票据号") ? dtRule.Rows[i]["票据号"].ToString() : string.Empty);
-                            string strBillDate = (dtRule.Columns.Contains("票据日期") ? Convert.ToDateTime(dtRule.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty);
+                            string strBillDate = (dtRule.Columns.Contains("票据日期") && dtRule.Rows[i]["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtRule.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty);
 
                             if (PublicString.OperatorInfo.DBType.ToString().ToUpper() == "ORACLE")
                             {
@@ -349,6 +349,7 @@ namespace ERP.Win.VoucherMakeWin
                     catch (Exception erp)
                     {
                         ShowMessage(erp.Message);
+                        return erp.Message;
                     }
                     #endregion
                 }
@@ -408,13 +409,13 @@ namespace ERP.Win.VoucherMakeWin
                 strSQL = "";
                 if (attachMX)
                 {
-                    strSQL = "Select Count(*) FAttachCount From " + tmpTableMX + " Group By "
-                        + attrField;
+                    strSQL = "Select Count(*) FAttachCount FROM (SELECT " + attrField + " FROM " + tmpTableMX + " Group By "
+                        + attrField + ") T ";
                 }
                 else
                 {
-                    strSQL = "Select Count(*) FAttachCount From " + tmpTable + " Group By "
-                        + attrField;
+                    strSQL = "Select Count(*) FAttachCount FROM (SELECT " + attrField + " FROM " + tmpTable + " Group By "
+                        + attrField + ") T ";
                 }
                 htVoucher = new Hashtable();
                 htVoucher["DataCenterID"] = dataCenterID;
@@ -646,44 +647,6 @@ namespace ERP.Win.VoucherMakeWin
             for (int i = 0; i < regObj.Rows.Count; i++)
             {
                 strFixedField = regObj.Rows[i]["FFixed"].ToString();
-                switch (regObj.Rows[i]["FVchID"].ToString())
-                {
-                    case "1":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem1, ref blFirst);
-                        break;
-                    case "2":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem2, ref blFirst);
-                        break;
-                    case "3":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem3, ref blFirst);
-                        break;
-                    case "4":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem4, ref blFirst);
-                        break;
-                    case "5":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem5, ref blFirst);
-                        break;
-                    case "6":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem6, ref blFirst);
-                        break;
-                    case "7":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem7, ref blFirst);
-                        break;
-                    case "8":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem8, ref blFirst);
-                        break;
-                    case "9":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem9, ref blFirst);
-                        break;
-                    case "10":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem10, ref blFirst);
-                        break;
-                    case "11":
-                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem11, ref blFirst);
-                        break;
-
-                }
-
                 switch (regObj.Rows[i]["FAcctID"].ToString())
                 {
                     case "1":
@@ -818,6 +781,44 @@ namespace ERP.Win.VoucherMakeWin
                             AuxItem11.AisName = "";
                         }
                         break;
+                }
+
+                switch (regObj.Rows[i]["FVchID"].ToString())
+                {
+                    case "1":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem1, ref blFirst);
+                        break;
+                    case "2":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem2, ref blFirst);
+                        break;
+                    case "3":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem3, ref blFirst);
+                        break;
+                    case "4":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem4, ref blFirst);
+                        break;
+                    case "5":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem5, ref blFirst);
+                        break;
+                    case "6":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem6, ref blFirst);
+                        break;
+                    case "7":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem7, ref blFirst);
+                        break;
+                    case "8":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem8, ref blFirst);
+                        break;
+                    case "9":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem9, ref blFirst);
+                        break;
+                    case "10":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem10, ref blFirst);
+                        break;
+                    case "11":
+                        SetObjValue(strFixedField, int.Parse(regObj.Rows[i]["FVchID"].ToString()), ref AuxItem11, ref blFirst);
+                        break;
+
                 }
             }
             return blFirst;

@@ -36,6 +36,7 @@ namespace ERP.Win.VoucherMakeWin
             try
             {
                 ds =objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", strSQL) as DataSet;
+                strSQL = "";
                 
                 ReplaceDataSourceByKey(ds);
 
@@ -230,8 +231,9 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         browGrid.BoundToDataSet(dsInfo, "dsInfo");
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ShowMessage(ex.Message);
                     }
 
                     string[] strCW = columnWidth.Split(new char[] { ',' });

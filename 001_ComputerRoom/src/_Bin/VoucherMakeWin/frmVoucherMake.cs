@@ -268,6 +268,10 @@ namespace ERP.Win.VoucherMakeWin
             }
 
             this.voucherNum = this.GetMaxBillNo("编号", "3001080");
+            if (this.voucherNum.Length == 0)
+            {
+                return "取凭证编号失败!";
+            }
             this.voucherGuid = Guid.NewGuid().ToString();
 
             string strOrgCode = string.Format("select OrgCode from VoucherInterfaceSetting Where Guid = '{0}'", SqlEscape(this.voucherSettingGuid));
@@ -316,7 +320,7 @@ namespace ERP.Win.VoucherMakeWin
                 {
                     if (strNumberName.Length > 0)
                     {
-                        string strSql = "Select * From BillNumber Where BillNo='" + SqlEscape(strNumberName) + "'";
+                        string strSql = "Select * From BillNumber Where BillGuid='" + SqlEscape(strNumberName) + "'";
                         objSystem = new NetAccesser(facadeURL, linkType);
                         DataTable tbl = objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", strSql) as DataTable;
                         if (tbl.Rows.Count > 0)
@@ -481,10 +485,10 @@ namespace ERP.Win.VoucherMakeWin
                 }
 
                 string strBillNo = dtBillSum.Columns.Contains("票据号") ? dtBillSum.Rows[i]["票据号"].ToString() : string.Empty;
-                string strBillDate = dtBillSum.Columns.Contains("票据日期") ? Convert.ToDateTime(dtBillSum.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
+                string strBillDate = dtBillSum.Columns.Contains("票据日期") && dtBillSum.Rows[i]["票据日期"] != DBNull.Value ? Convert.ToDateTime(dtBillSum.Rows[i]["票据日期"]).ToString("yyyy-MM-dd") : string.Empty;
 
                 strSQLTemp = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CurrencyGuid,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE,AcceptanceBillCode,AcceptanceBillDate) Values("
-                    + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + strTemp + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + strCurrencyGuid + "','" + dblSumJe + "','" + strExchangeRate + "','" + strUnitGuid + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"
+                    + "'" + strID + "','" + this.voucherGuid + "','" + intEntryID + "','" + SqlEscape(strTemp) + "','" + strAccountGuid + "','" + (blDC ? 1 : 0) + "','" + dblForSumJe + "','" + SqlEscape(strCurrencyGuid) + "','" + dblSumJe + "','" + SqlEscape(strExchangeRate) + "','" + SqlEscape(strUnitGuid) + "'," + dblSL + "," + dblPrice + ",'" + this.strItemID1 + "','" + this.strItemID2 + "','','','','','','','',null,"
                    + "'" + (blDC ? 0 : dblSumJe) + "','" + (blDC ? dblSumJe : 0) + "'," + (this.dteBill.Length == 0 ? "null" : "'" + this.dteBill + "'") + ",'" + SqlEscape(strBillNo) + "','" + strBillDate + "')";
 
                 arySQL.Add(strSQLTemp);
