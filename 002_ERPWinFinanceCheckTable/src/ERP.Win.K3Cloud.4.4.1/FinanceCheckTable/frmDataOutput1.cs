@@ -57,6 +57,9 @@ namespace ERP.Win.FinanceCheckTable
 
         void frmLCImport_Load(object sender, EventArgs e)
         {
+            if (cboEmportItem.Items.Count > 0)
+                cboEmportItem.SelectedIndex = 0;
+
             NetAccesser net = new NetAccesser(facadeURL, linkType);
             object dd = net.DoPostBack("Voucher", PublicString.UserGuid, "GetVoucherSetting", "");
 
@@ -96,9 +99,6 @@ namespace ERP.Win.FinanceCheckTable
 
             if (cmbYW.Items.Count > 0)
                 cmbYW.SelectedIndex = 0;
-
-            if (cboEmportItem.Items.Count > 0)
-                cboEmportItem.SelectedIndex = 0;
         }
         #region "导出凭证左边NC"
         private void btnPZZ_Click(object sender, EventArgs e)

@@ -210,9 +210,9 @@ namespace ERP.Win.FinanceCheckTable
                 this.Cursor = Cursors.Default;
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw new IndexOutOfRangeException(ex.Message);
+                throw;
             }
         }
         /// <summary>

@@ -100,6 +100,11 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         {
             XmlResult result = new XmlResult();
             result.Success = false;
+            if (xmlData == null)
+            {
+                result.Description = "读取返回结果失败";
+                return result;
+            }
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.XmlResolver = null;
             doc.LoadXml(xmlData);
