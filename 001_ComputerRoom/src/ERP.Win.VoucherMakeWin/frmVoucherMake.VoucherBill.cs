@@ -22,67 +22,67 @@ namespace ERP.Win.VoucherMakeWin
         /// </summary>
         private string CreateVoucherBill(string fieldName, string fieldValue, string jbr)
         {
-            string acctID=String.Empty;             //账户id抬头科目
+            string strGroupGuid=String.Empty;       //凭证字ID
             string FAcctID = String.Empty;          //账户id，科目id
             string FAcctNumber = String.Empty;      //记账凭证的科目编码
             bool blNext = false;            //是否展末级科目
-            bool blMultiIterm = false;      //是否拆分多条记录
+            bool blMultiItem = false;      //是否拆分多条记录
             string strAcctSrc = "";         //币种原币
-            string SQLZhaiYao;
-            string SQLZhaiYaoDesc;          //指定表的摘要
-            string DZN_FAcctName;             //定制账户的名称
-            string strAcctSrc_Alias;       //账户原币
+            string strSQL;
+            string strBrief;          //指定表的摘要
+            string strQuantityText;         //数量公式
+            string strForText;              //原币金额公式
             int Seq=1;                   //分录号
-            int Seq_BalanceRowGUID=1;
+            int intAttachCount=1;           //附件数
             int intDebitOrCredit=0;          //0:借方 1:贷方
             bool blFDC;                  //借贷方标志 true-贷方，false-借方
             bool billBody;
             string MeasureUnit;          //计量单位
-            int icount = 1;
-            double dbBodyAmountD=0;              //系统产生借方贷方本币合计
-            double dbBodyAmountC=0;              //系统产生贷方贷方本币合计
-            double dbBodyAmountD_CuX = 0;        //经核算员调整借方贷方本币合计
-            double dbBodyAmountC_CuX = 0;        //经核算员调整贷方贷方本币合计
-            double dbBodyAmountD_OCuX=0;         //系统产生原币借方本币合计
-            double dbBodyAmountC_OCuX=0;         //系统产生原币贷方本币合计
+            int intAutoEntryID = 1;
+            double dblJfje=0;              //系统产生借方本币合计
+            double dblDfje=0;              //系统产生贷方本币合计
+            double dblJfsl = 0;            //借方数量合计
+            double dblDfsl = 0;            //贷方数量合计
+            double dblForJfje=0;           //系统产生借方原币合计
+            double dblForDfje=0;           //系统产生贷方原币合计
 
-            double dbBodyAmountD_Cux = 0;        //经核算员调整借方本币合计
-            double dbBodyAmountC_Cux = 0;        //经核算员调整贷方本币合计
+            double dblSumJe = 0;           //本币金额
+            double dblForSumJe = 0;        //原币金额
 
             double MeasureNum=0;         //计量单位数量
             double MeasureUnitPrice=0;   //计量单位单价
-            string strExpTemp="";
+            string strText="";
             System.Data.DataSet ds=new DataSet();
             ArrayList alVoucher=new ArrayList();
             ArrayList alSQLList = new ArrayList();
             try
             {
-                InitInfo(ref Seq_BalanceRowGUID, ref acctID, ref Seq,
+                InitInfo(ref intAttachCount, ref strGroupGuid, ref Seq,
                     fieldName, fieldValue);
-                SQLZhaiYao = "Select * From V_VchTemplateEntry"
+                strSQL = "Select * From V_VchTemplateEntry"
                     + " Where FID='" + QuoteValue(voucherModeType) + "'"
                     + " Order By ORDERINDEX,FEntryID";
                 ds = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetDataSet",
-                                          SQLZhaiYao) as DataSet;
+                                          strSQL) as DataSet;
                 int RowNum=ds.Tables[0].Rows.Count;
                 if( RowNum > 0)
                 {
                     #region 生成一张记账凭证的分录
                     FENTRYID = 0;
                     string strMsg = CreateVoucherHead(ref alSQLList, ref alVoucher,
-                        Seq_BalanceRowGUID,
-                        acctID,
+                        intAttachCount,
+                        strGroupGuid,
                         fieldName, fieldValue, jbr);
                     if (strMsg.Length > 0)
                     {
                         return strMsg;
                     }
-                    dbBodyAmountD = 0;
-                    dbBodyAmountC = 0;
-                    dbBodyAmountC_CuX = 0;
-                    dbBodyAmountD_CuX = 0;
-                    dbBodyAmountD_OCuX = 0;
-                    dbBodyAmountC_OCuX = 0;
+                    dblJfje = 0;
+                    dblDfje = 0;
+                    dblDfsl = 0;
+                    dblJfsl = 0;
+                    dblForJfje = 0;
+                    dblForDfje = 0;
 
                     DataTable dtRule = ds.Tables[0];
                     for (int i = 0; i < dtRule.Rows.Count; i++)
@@ -100,11 +100,11 @@ namespace ERP.Win.VoucherMakeWin
 
                         if (dtRule.Rows[i]["IsMultiItem"].ToString().ToUpper() == "TRUE" || dtRule.Rows[i]["IsMultiItem"].ToString().ToUpper() == "1")
                         {
-                            blMultiIterm = true;
+                            blMultiItem = true;
                         }
                         else
                         {
-                            blMultiIterm = false;
+                            blMultiItem = false;
                         }
 
                         blFDC = Convert.ToBoolean(dtRule.Rows[i]["FDC"]);
@@ -128,10 +128,10 @@ namespace ERP.Win.VoucherMakeWin
                         strDeptID = "";
                         strEmpID = "";
 
-                        strExpTemp = dtRule.Rows[i]["FBodyExp"].ToString();
-                        strAcctSrc_Alias = dtRule.Rows[i]["FForBodyExp"].ToString();
-                        DZN_FAcctName = dtRule.Rows[i]["FBodyExpDesc"].ToString();
-                        SQLZhaiYaoDesc = dtRule.Rows[i]["FHeadExpDesc"].ToString();
+                        strText = dtRule.Rows[i]["FBodyExp"].ToString();
+                        strForText = dtRule.Rows[i]["FForBodyExp"].ToString();
+                        strQuantityText = dtRule.Rows[i]["FBodyExpDesc"].ToString();
+                        strBrief = dtRule.Rows[i]["FHeadExpDesc"].ToString();
 
                         if (dtRule.Rows[i]["FAcctTable"].ToString().Length > 0)
                         {
@@ -164,22 +164,22 @@ namespace ERP.Win.VoucherMakeWin
                             DataTable dtbill = new DataTable();
                             if (fieldName.Length > 0)
                             {
-                                SQLZhaiYao = "Select * From " + tmpTable + " Where " + fieldName + "='"
+                                strSQL = "Select * From " + tmpTable + " Where " + fieldName + "='"
                                     + QuoteValue(fieldValue) + "'";
                             }
                             else
                             {
-                                SQLZhaiYao = "Select * From " + tmpTable;
+                                strSQL = "Select * From " + tmpTable;
                             }
                             htVoucher = new Hashtable();
                             htVoucher["DataCenterID"] = dataCenterID;
-                            htVoucher["SQL"] = SQLZhaiYao;
+                            htVoucher["SQL"] = strSQL;
                             dtbill = objSystem.DoPostBack("Voucher", PublicString.UserGuid,
                                                           "GetDataTable", htVoucher) as DataTable;
-                            SQLZhaiYaoDesc = GetBrief(SQLZhaiYaoDesc, fieldName, fieldValue, dtbill);
-                            dbBodyAmountD_Cux = 0;
-                            dbBodyAmountC_Cux = 0;
-                            icount = Seq;
+                            strBrief = GetBrief(strBrief, fieldName, fieldValue, dtbill);
+                            dblSumJe = 0;
+                            dblForSumJe = 0;
+                            intAutoEntryID = Seq;
                             intDebitOrCredit = blFDC ? 1 : 0;
 
                             string strBillNo = (dtRule.Columns.Contains("票据号") ? dtRule.Rows[i]["票据号"].ToString() : string.Empty);
@@ -189,50 +189,50 @@ namespace ERP.Win.VoucherMakeWin
                             {
                                 if (dteBill.Trim().Length > 0)
                                 {
-                                    SQLZhaiYao = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE) Values(sys_guid(),'"
-                                        + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(SQLZhaiYaoDesc) + "','"
-                                        + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dbBodyAmountC_Cux.ToString() + "','"
-                                        + dbBodyAmountD_Cux.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
-                                        + (blFDC ? "0" : dbBodyAmountD_Cux.ToString()) + "','"
-                                        + (blFDC ? dbBodyAmountD_Cux.ToString() : "0")
+                                    strSQL = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE) Values(sys_guid(),'"
+                                        + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(strBrief) + "','"
+                                        + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dblForSumJe.ToString() + "','"
+                                        + dblSumJe.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
+                                        + (blFDC ? "0" : dblSumJe.ToString()) + "','"
+                                        + (blFDC ? dblSumJe.ToString() : "0")
                                         + "',to_date('" + QuoteValue(dteBill) + "','yyyy-MM-dd'))";
                                 }
                                 else
                                 {
-                                    SQLZhaiYao = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE) Values(sys_guid(),'"
-                                        + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(SQLZhaiYaoDesc) + "','"
-                                        + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dbBodyAmountC_Cux.ToString() + "','"
-                                        + dbBodyAmountD_Cux.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
-                                        + (blFDC ? "0" : dbBodyAmountD_Cux.ToString()) + "','"
-                                        + (blFDC ? dbBodyAmountD_Cux.ToString() : "0")
+                                    strSQL = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,OPTDATE) Values(sys_guid(),'"
+                                        + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(strBrief) + "','"
+                                        + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dblForSumJe.ToString() + "','"
+                                        + dblSumJe.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
+                                        + (blFDC ? "0" : dblSumJe.ToString()) + "','"
+                                        + (blFDC ? dblSumJe.ToString() : "0")
                                         + "',null)";
                                 }
                             }
                             else
                             {
-                                SQLZhaiYao = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,AcceptanceBillCode,AcceptanceBillDate) Values(newid(),'"
-                                    + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(SQLZhaiYaoDesc) + "','"
-                                    + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dbBodyAmountC_Cux.ToString() + "','"
-                                    + dbBodyAmountD_Cux.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
-                                    + (blFDC ? "0" : dbBodyAmountD_Cux.ToString()) + "','"
-                                    + (blFDC ? dbBodyAmountD_Cux.ToString() : "0")
+                                strSQL = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,AcceptanceBillCode,AcceptanceBillDate) Values(newid(),'"
+                                    + QuoteValue(voucherGuid) + "','" + Seq.ToString() + "','" + QuoteValue(strBrief) + "','"
+                                    + QuoteValue(FAcctID) + "','" + (blFDC ? "1" : "0") + "','" + dblForSumJe.ToString() + "','"
+                                    + dblSumJe.ToString() + "',1,'',0,0,'','','','','','','','',null,'"
+                                    + (blFDC ? "0" : dblSumJe.ToString()) + "','"
+                                    + (blFDC ? dblSumJe.ToString() : "0")
                                     + "','" + QuoteValue(strBillNo) + "','" + strBillDate + "')";
                             }
-                            alVoucher.Add(SQLZhaiYao);
+                            alVoucher.Add(strSQL);
 
                             Seq += 1;
                         }
                         else
                         {
-                            CreateVoucherDetail(dtRule.Rows[i], billBody, DZN_FAcctName, strExpTemp, strAcctSrc_Alias,
-                                fieldName, fieldValue, blNext, blMultiIterm,
+                            CreateVoucherDetail(dtRule.Rows[i], billBody, strQuantityText, strText, strForText,
+                                fieldName, fieldValue, blNext, blMultiItem,
                                 FAcctID, FAcctNumber,
-                                SQLZhaiYaoDesc,
-                                dbBodyAmountD_Cux, MeasureNum, MeasureUnitPrice,
+                                strBrief,
+                                dblSumJe, MeasureNum, MeasureUnitPrice,
                                 ref Seq,
-                                blFDC, ref alVoucher, ref dbBodyAmountD, dbBodyAmountD_CuX,
-                                ref dbBodyAmountC, dbBodyAmountC_CuX,
-                                strAcctSrc, ref dbBodyAmountD_OCuX, ref dbBodyAmountC_OCuX, ref dbBodyAmountC_Cux);
+                                blFDC, ref alVoucher, ref dblJfje, dblJfsl,
+                                ref dblDfje, dblDfsl,
+                                strAcctSrc, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
                         }
                     }
 
@@ -256,23 +256,23 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         if (intDebitOrCredit == 0)      //如果在借方自动算贷方
                         {
-                            SQLZhaiYao = "Update VoucherDetail Set Amount ="
-                                         + System.Convert.ToString(dbBodyAmountD - dbBodyAmountC)
-                                         + ",CurrencyAmount=" + System.Convert.ToString(dbBodyAmountD_OCuX - dbBodyAmountC_OCuX)
-                                         + ",DebitAmount=" + System.Convert.ToString(dbBodyAmountD - dbBodyAmountC)
+                            strSQL = "Update VoucherDetail Set Amount ="
+                                         + System.Convert.ToString(dblJfje - dblDfje)
+                                         + ",CurrencyAmount=" + System.Convert.ToString(dblForJfje - dblForDfje)
+                                         + ",DebitAmount=" + System.Convert.ToString(dblJfje - dblDfje)
                                          + ",CreditAmount=0 Where VoucherGuid='" + QuoteValue(voucherGuid)
-                                         + "' And DetailNo='" + icount + "'";
+                                         + "' And DetailNo='" + intAutoEntryID + "'";
                         }
                         else
                         {
-                            SQLZhaiYao = "Update VoucherDetail Set Amount ="
-                                         + System.Convert.ToString(dbBodyAmountC - dbBodyAmountD)
-                                         + ",CurrencyAmount=" + System.Convert.ToString(dbBodyAmountC_OCuX - dbBodyAmountD_OCuX)
+                            strSQL = "Update VoucherDetail Set Amount ="
+                                         + System.Convert.ToString(dblDfje - dblJfje)
+                                         + ",CurrencyAmount=" + System.Convert.ToString(dblForDfje - dblForJfje)
                                          + ",DebitAmount=0,CreditAmount="
-                                         + System.Convert.ToString(dbBodyAmountC - dbBodyAmountD) + " Where VoucherGuid='" + QuoteValue(voucherGuid)
-                                         + "' And DetailNo='" + icount + "'";
+                                         + System.Convert.ToString(dblDfje - dblJfje) + " Where VoucherGuid='" + QuoteValue(voucherGuid)
+                                         + "' And DetailNo='" + intAutoEntryID + "'";
                         }
-                        alVoucher.Add(SQLZhaiYao);
+                        alVoucher.Add(strSQL);
                     }
                     #endregion
 
@@ -592,19 +592,19 @@ namespace ERP.Win.VoucherMakeWin
                 return strVal;
             }
             DataSet dz = new DataSet();
-            string SQLZhaiYao = "";
+            string strSQL = "";
             if (FieldName.Length == 0)
             {
-                SQLZhaiYao = "Select " + SelectFieldName + " From " + tmpTable;
+                strSQL = "Select " + SelectFieldName + " From " + tmpTable;
             }
             else
             {
-                SQLZhaiYao = "Select " + SelectFieldName + " From " + tmpTable + " Where " + FieldName + "='"
+                strSQL = "Select " + SelectFieldName + " From " + tmpTable + " Where " + FieldName + "='"
                        + QuoteValue(FieldValue) + "'";
             }
             htVoucher = new Hashtable();
             htVoucher["DataCenterID"] = dataCenterID;
-            htVoucher["SQL"] = SQLZhaiYao;
+            htVoucher["SQL"] = strSQL;
 
             dz = objSystem.DoPostBack("Voucher", PublicString.UserGuid,
                     "GetDataSet", htVoucher) as DataSet;
