@@ -156,7 +156,7 @@ namespace ERP.Win.VoucherMakeWin
             string voucherGuid = htTable["VoucherGuid"] as string;
             string accountID = dtVchTempRow["FAcctID"].ToString();
             int FEntryID = Convert.ToInt32(dtVchTempRow["FENTRYID"]);
-            bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
+            bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1";
 
             string manyEntryKey = dtVchTempRow["FManyEntryKey"].ToString();  //主分录取值字段
             htTable["Summary"] = dtVchTempRow["FHeadExpDesc"].ToString();
@@ -267,9 +267,9 @@ namespace ERP.Win.VoucherMakeWin
 
                 ArrayList arrList = new ArrayList();
                 int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
-                bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
+                bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1";
 
-                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
+                bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE";  //取值字段
 
 
                 string sql = string.Empty;
@@ -331,7 +331,7 @@ namespace ERP.Win.VoucherMakeWin
                 }
 
                 double dCurrAmount = HZ;
-                double dQuantity = SLHZ == 0 ? 0 : Math.Round(dCurrAmount / SLHZ, 6);  //单价
+                double dUnitPrice = SLHZ == 0 ? 0 : Math.Round(dCurrAmount / SLHZ, 6);  //单价
 
                 sql = "Insert Into VoucherDetail(Guid,"
                         + "VoucherGuid," + "DetailNo," + "Remark,"
@@ -354,7 +354,7 @@ namespace ERP.Win.VoucherMakeWin
                         + SqlText(rate) + "','"
                         + SqlText(unitCode) + "'," //单位，可以读取目标源字段
                         + SLHZ + "," //SLHZ字段在源数据表中是可选的，如果在源数据表中存在，则使用其值。
-                        + dQuantity + "," //计算得到
+                        + dUnitPrice + "," //计算得到
                         + "'','','','',''," //ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid
                         + "'','','','',null,'" //EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate
                         + (FDC ? 0 : HZ) + "','" //DebitAmount
@@ -376,10 +376,10 @@ namespace ERP.Win.VoucherMakeWin
         {
             ArrayList arrList = new ArrayList();
 
-            bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1" ? true : false;
+            bool hasNextAccount = dtVchTempRow["HasNextAccount"].ToString() == "1";
             int FID = Convert.ToInt32(dtVchTempRow["FID"]);
             int FEntryID = Convert.ToInt32(dtVchTempRow["FEntryID"]);
-            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE" ? true : false;  //取值字段
+            bool FDC = dtVchTempRow["FDC"].ToString().ToUpper() == "1" || dtVchTempRow["FDC"].ToString().ToUpper() == "TRUE";  //取值字段
             AccountItemDeal accItemDeal = new AccountItemDeal(facadeUrl, linkType);
             int Seq = 1;
             string sql = string.Empty;
@@ -387,14 +387,14 @@ namespace ERP.Win.VoucherMakeWin
             string assOrASS = "";  //辅助核算、AssistantAccTypeCode项目
             string assOrASSVaue = "";  //辅助核算、AssistantAccTypeCode项目值
             string lcode = "";  //往来Lcode项目
-            string scode = "null";  //收付码
+            string strDate = "null";  //操作日期
             if (PublicString.OperatorInfo.DBType.ToString().ToUpper() == "ORACLE")  //oracle数据库
             {
-                scode = "to_date('" + SqlText(htTable["StrDate"].ToString()) + "','yyyy-MM-dd')";
+                strDate = "to_date('" + SqlText(htTable["StrDate"].ToString()) + "','yyyy-MM-dd')";
             }
             else  //sqlserver数据库
             {
-                scode = "'" + SqlText(htTable["StrDate"].ToString()) + "'";
+                strDate = "'" + SqlText(htTable["StrDate"].ToString()) + "'";
             }
             foreach (DataRow dr in dtBillSumRows)
             {
@@ -428,17 +428,17 @@ namespace ERP.Win.VoucherMakeWin
                 }
 
                 string optNo = string.Empty;   //单据号
-                double HZ = Convert.ToDouble(Convert.ToDouble(dr["HZ"]));  //合计
-                double SLHZ = IsContainColumn(dr.Table, "SLHZ") ? Convert.ToDouble(Convert.ToDouble(dr["SLHZ"])) : 0;  //数量合计  可能不存在此列，默认为0，这里是为了写成标准
-                double dQuantity = SLHZ == 0 ? 0 : Math.Round(HZ / SLHZ, 6);//单价
+                double HZ = Convert.ToDouble(dr["HZ"]);  //合计
+                double SLHZ = IsContainColumn(dr.Table, "SLHZ") ? Convert.ToDouble(dr["SLHZ"]) : 0;  //数量合计  可能不存在此列，默认为0，这里是为了写成标准
+                double dUnitPrice = SLHZ == 0 ? 0 : Math.Round(HZ / SLHZ, 6);//单价
 
                 sql = "INSERT INTO VOUCHERITEM(GUID,VOUCHERGUID,VOUCHERDETAILGUID,ACCOUNTGUID,DEPARTMENTGUID,SUPPLIERGUID,CUSTOMERGUID,EMPLOYEEGUID,MATERIELGUID,ITEMGUID,CURRENCYGUID,DIRECTION,QUANTITY,UNITPRICE,AMOUNT,RATE,MeasureUnit,CURRENCYAMOUNT,OPTDATE,OPTNO,OPTMAN,BILLNO,OPTCHECK,SETTLETYPEGUID,SETTLENO,BANKCHECK,ITEMNO,ACCOUNTCLASS1,ACCOUNTCLASS2,ACCOUNTCLASS3,ACCOUNTCLASS4,ACCOUNTCLASS5,CASHFLOWGUID,FAISID,FAISID1,FAISID2,FAISID3,FAISID4,FAISID5,FAISID6,FAISID7,FAISID8,FAISID9,FAISID10,FAISID11,ACCOUNTCLASSNAME1,ACCOUNTCLASSNAME2,ACCOUNTCLASSNAME3,ACCOUNTCLASSNAME4,ACCOUNTCLASSNAME5,ACCOUNTCLASSNAME6,ACCOUNTCLASSNAME7,ACCOUNTCLASSNAME8,ACCOUNTCLASSNAME9,ACCOUNTCLASSNAME10)" +
                       " VALUES(" + itemGuid + ",'" + SqlText(voucherGuid) + "','" + SqlText(detailGuid) + "','" + SqlText(accountID) + "'," +
                                   "'" + SqlText(accountItemList[2].ItemValue) + "'," + "'" + SqlText(accountItemList[0].ItemValue) + "',"
                                   + "'" + SqlText(accountItemList[1].ItemValue) + "'," + "'" + SqlText(accountItemList[3].ItemValue) + "'," + "'" + SqlText(accountItemList[4].ItemValue) + "','" +
                                   "','" + SqlText(currencyGuid) + "'," + (FDC ? 1 : 0) + ","  //fdc为true则为1，为false则为0
-                                  + SLHZ + "," + dQuantity
-                                  + ",'" + HZ + "','" + SqlText(rate) + "','" + SqlText(unitCode) + "'," + HZ + "," + scode + ",NULL,NULL,NULL,NULL,'" + SqlText(optNo) + "','',NULL," + Seq + ",'"
+                                  + SLHZ + "," + dUnitPrice
+                                  + ",'" + HZ + "','" + SqlText(rate) + "','" + SqlText(unitCode) + "'," + HZ + "," + strDate + ",NULL,NULL,NULL,NULL,'" + SqlText(optNo) + "','',NULL," + Seq + ",'"
                                   + SqlText(accountItemList[5].ItemValue) + "','" + SqlText(accountItemList[6].ItemValue) + "','" + SqlText(accountItemList[7].ItemValue) + "','" + SqlText(accountItemList[8].ItemValue) + "','"
                                   + SqlText(accountItemList[9].ItemValue) + "','" + SqlText(assOrASS) + "','" + SqlText(lcode) + "','" + SqlText(accountItemList[0].FaisidValue) + "','" + SqlText(accountItemList[1].FaisidValue) + "','"
                                   + SqlText(accountItemList[2].FaisidValue) + "','" + SqlText(accountItemList[3].FaisidValue) + "','" + SqlText(accountItemList[4].FaisidValue) + "','" + SqlText(accountItemList[5].FaisidValue) + "','"
