@@ -13,9 +13,9 @@ namespace ERP.Win.VoucherMakeWin
     /// </summary>
     internal static class K3Voucher
     {
-        private static Type objK3Login = ProgIDType("k3login.clslogin");
-        private static object k3LoginInstance = objK3Login == null ? null : Activator.CreateInstance(objK3Login);
-        private static bool CheckLogin = false;
+        private static Type k3LoginType = ProgIDType("k3login.clslogin");
+        private static object k3LoginInstance = k3LoginType == null ? null : Activator.CreateInstance(k3LoginType);
+        private static bool loggedIn = false;
 
         /// <summary>
         /// 注册的 COM 类; 没有安装 K3 客户端(或此平台没有 COM)时为 null
@@ -35,31 +35,31 @@ namespace ERP.Win.VoucherMakeWin
 
         public static bool ShowK3Voucher(string voucherGuid)
         {
-            bool boo = false;
+            bool shown = false;
 
-            if (objK3Login != null)
+            if (k3LoginType != null)
             {
-                if (CheckLogin == false)
+                if (loggedIn == false)
                 {
-                    CheckLogin = (bool)(objK3Login.InvokeMember("CheckLogin", BindingFlags.InvokeMethod, null, k3LoginInstance, null));
+                    loggedIn = (bool)k3LoginType.InvokeMember("CheckLogin", BindingFlags.InvokeMethod, null, k3LoginInstance, null);
                 }
 
-                if (CheckLogin == true)
+                if (loggedIn == true)
                 {
-                    Type objk3 = Type.GetTypeFromProgID("Mvedit.MVoucherEdit");
-                    if (objk3 != null)
+                    Type voucherEditType = Type.GetTypeFromProgID("Mvedit.MVoucherEdit");
+                    if (voucherEditType != null)
                     {
-                        object obj = Activator.CreateInstance(objk3);
+                        object voucherEdit = Activator.CreateInstance(voucherEditType);
 
-                        object[] obj1 = new object[2];
-                        obj1[0] = 2;
-                        obj1[1] = voucherGuid;
-                        objk3.InvokeMember("LoadVoucher", BindingFlags.InvokeMethod, null, obj, obj1);
-                        boo = true;
+                        object[] args = new object[2];
+                        args[0] = 2;
+                        args[1] = voucherGuid;
+                        voucherEditType.InvokeMember("LoadVoucher", BindingFlags.InvokeMethod, null, voucherEdit, args);
+                        shown = true;
                     }
                 }
             }
-            return boo;
+            return shown;
         }
 
         public static void Export(string facadeURL, emLinkType linkType, string voucherGuid)
