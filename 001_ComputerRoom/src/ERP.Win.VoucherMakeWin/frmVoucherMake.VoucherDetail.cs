@@ -26,9 +26,9 @@ namespace ERP.Win.VoucherMakeWin
 			{
 				strAccountNumber = strAccountNumber.Replace("'", "''");
 			}
-			DataSet dataSet = new DataSet();
-			DataSet dataSet2 = new DataSet();
-			bool flag = false;
+			DataSet dsItem = new DataSet();
+			DataSet dsBillSum = new DataSet();
+			bool blAllFixed = false;
 			this.AuxItem1.Item = 0;
 			this.AuxItem2.Item = 0;
 			this.AuxItem3.Item = 0;
@@ -73,45 +73,45 @@ namespace ERP.Win.VoucherMakeWin
 			this.AuxItem9.AisName = "";
 			this.AuxItem10.AisName = "";
 			this.AuxItem11.AisName = "";
-			string text = "Select * From V_VchTemplateItem Where FID='" + this.voucherModeType + "' And FEntryID='" + dtVchTempRow["FEntryID"].ToString() + "'";
-			dataSet = ((this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", text) as DataSet));
-			flag = true;
+			string strSQL = "Select * From V_VchTemplateItem Where FID='" + this.voucherModeType + "' And FEntryID='" + dtVchTempRow["FEntryID"].ToString() + "'";
+			dsItem = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataSet", strSQL) as DataSet;
+			blAllFixed = true;
 			this.strSelect = "";
 			this.strGroupBy = "";
-			string text2 = "";
+			string strField = "";
 			if (blBillBody)
 			{
 				if (this.bbTableMX == "1")
 				{
-					text2 += ((text2.Length == 0) ? "币别" : ",币别");
+					strField += strField.Length == 0 ? "币别" : ",币别";
 				}
 				if (this.hlTableMX == "1")
 				{
-					text2 += ((text2.Length == 0) ? "汇率" : ",汇率");
+					strField += strField.Length == 0 ? "汇率" : ",汇率";
 				}
 				if (this.jldwTableMX == "1")
 				{
-					text2 += ((text2.Length == 0) ? "计量单位" : ",计量单位");
+					strField += strField.Length == 0 ? "计量单位" : ",计量单位";
 				}
 			}
 			else
 			{
 				if (this.bbTable == "1")
 				{
-					text2 += ((text2.Length == 0) ? "币别" : ",币别");
+					strField += strField.Length == 0 ? "币别" : ",币别";
 				}
 				if (this.hlTable == "1")
 				{
-					text2 += ((text2.Length == 0) ? "汇率" : ",汇率");
+					strField += strField.Length == 0 ? "汇率" : ",汇率";
 				}
 				if (this.jldwTable == "1")
 				{
-					text2 += ((text2.Length == 0) ? "计量单位" : ",计量单位");
+					strField += strField.Length == 0 ? "计量单位" : ",计量单位";
 				}
 			}
-			if (dataSet.Tables[0].Rows.Count > 0)
+			if (dsItem.Tables[0].Rows.Count > 0)
 			{
-				flag = this.CreateObjSelect(dataSet.Tables[0]);
+				blAllFixed = this.CreateObjSelect(dsItem.Tables[0]);
 				if (this.strManyGroupBy.Length > 0)
 				{
 					if (this.strGroupBy.Length == 0)
@@ -131,53 +131,53 @@ namespace ERP.Win.VoucherMakeWin
 						this.strSelect = this.strSelect + "," + this.strManyGroupBy;
 					}
 				}
-				if (flag)
+				if (blAllFixed)
 				{
-					string text3 = "";
+					string strSlHz = "";
 					if (this.strManyGroupBy.Length > 0)
 					{
 						if (strQuantityText.Length > 0)
 						{
-							text3 = ",SUM(" + strQuantityText + ") As SlHz";
+							strSlHz = ",SUM(" + strQuantityText + ") As SlHz";
 						}
 						if (hasNextAccount)
 						{
-							DataTable dataTable = this.browGrid.DataGrid.DataSource as DataTable;
-							if (dataTable.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
+							DataTable dtGrid = this.browGrid.DataGrid.DataSource as DataTable;
+							if (dtGrid.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
 							{
-								text2 = text2 + ((text2.Length == 0) ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
+								strField = strField + (strField.Length == 0 ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
 							}
 						}
-						if (text2.Length > 0)
+						if (strField.Length > 0)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select ",
                                 this.strSelect,
 								",",
-								text2,
+								strField,
 								",SUM(",
 								strForText,
 								") As ForHz,SUM(",
 								strText,
 								") As Hz",
-								text3,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
                                 " Group By ",
                                 this.strGroupBy,
                                 ",",
-								text2,
+								strField,
 								" Order By ",
 								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
 								",",
-								text2
+								strField
 							});
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select ",
 								this.strSelect,
@@ -186,7 +186,7 @@ namespace ERP.Win.VoucherMakeWin
 								") As ForHz,SUM(",
 								strText,
 								") As Hz",
-								text3,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -205,45 +205,45 @@ namespace ERP.Win.VoucherMakeWin
 						}
 						if (strQuantityText.Length > 0)
 						{
-							text3 = ",SUM(" + strQuantityText + ") As SlHz";
+							strSlHz = ",SUM(" + strQuantityText + ") As SlHz";
 						}
 						if (hasNextAccount)
 						{
-							DataTable dataTable2 = this.browGrid.DataGrid.DataSource as DataTable;
-							if (dataTable2.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
+							DataTable dtGrid = this.browGrid.DataGrid.DataSource as DataTable;
+							if (dtGrid.Columns.Contains("科目编码" + this.FENTRYID.ToString()))
 							{
-								text2 = text2 + ((text2.Length == 0) ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
+								strField = strField + (strField.Length == 0 ? "" : ",") + "科目编码" + this.FENTRYID.ToString();
 							}
 						}
-						if (text2.Length > 0)
+						if (strField.Length > 0)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select ",
-								text2,
+								strField,
 								",SUM(",
 								strForText,
 								") As ForHz,SUM(",
 								strText,
 								") As Hz",
-								text3,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
 								" GROUP BY ",
-								text2
+								strField
 							});
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select SUM(",
 								strForText,
 								") As ForHz,SUM(",
 								strText,
 								") As Hz",
-								text3,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : "")
@@ -253,20 +253,20 @@ namespace ERP.Win.VoucherMakeWin
 				}
 				else
 				{
-					string text4 = string.Empty;
+					string strSlHz = string.Empty;
 					if (strQuantityText.Length > 0)
 					{
-						text4 = text4 + ",SUM(" + strQuantityText + ") As SlHz";
+						strSlHz = strSlHz + ",SUM(" + strQuantityText + ") As SlHz";
 					}
 					if (hasNextAccount)
 					{
 						if (this.dataCenterType.ToUpper() == "ORACLE")
 						{
-							if (text2.Length > 0)
+							if (strField.Length > 0)
 							{
 								if (strAccountGuid != strAccountNumber)
 								{
-									text = string.Concat(new string[]
+									strSQL = string.Concat(new string[]
 									{
 										"Select '",
 										strAccountNumber,
@@ -277,13 +277,13 @@ namespace ERP.Win.VoucherMakeWin
 										",",
 										this.strSelect,
 										",",
-										text2,
+										strField,
 										",SUM(",
 										strForText,
 										") As ForHz,SUM(",
 										strText,
 										") As Hz ",
-										text4,
+										strSlHz,
 										" From ",
 										(blBillBody ? this.tmpTableMX : this.tmpTable),
 										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -294,16 +294,16 @@ namespace ERP.Win.VoucherMakeWin
 										"),",
 										this.strGroupBy,
 										",",
-										text2,
+										strField,
 										" ORDER By ",
 										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
 										",",
-										text2
+										strField
 									});
 								}
 								else
 								{
-									text = string.Concat(new string[]
+									strSQL = string.Concat(new string[]
 									{
 										"Select '",
 										strAccountGuid,
@@ -314,13 +314,13 @@ namespace ERP.Win.VoucherMakeWin
 										",",
 										this.strSelect,
 										",",
-										text2,
+										strField,
 										",SUM(",
 										strForText,
 										") As ForHz,SUM(",
 										strText,
 										") As Hz ",
-										text4,
+										strSlHz,
 										" From ",
 										(blBillBody ? this.tmpTableMX : this.tmpTable),
 										((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -331,17 +331,17 @@ namespace ERP.Win.VoucherMakeWin
 										"),",
 										this.strGroupBy,
 										",",
-										text2,
+										strField,
 										" ORDER By ",
 										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
 										",",
-										text2
+										strField
 									});
 								}
 							}
 							else if (strAccountGuid != strAccountNumber)
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountNumber,
@@ -356,7 +356,7 @@ namespace ERP.Win.VoucherMakeWin
 									") As ForHz,SUM(",
 									strText,
 									") As Hz ",
-									text4,
+									strSlHz,
 									" From ",
 									(blBillBody ? this.tmpTableMX : this.tmpTable),
 									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -372,7 +372,7 @@ namespace ERP.Win.VoucherMakeWin
 							}
 							else
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountGuid,
@@ -387,7 +387,7 @@ namespace ERP.Win.VoucherMakeWin
 									") As ForHz,SUM(",
 									strText,
 									") As Hz ",
-									text4,
+									strSlHz,
 									" From ",
 									(blBillBody ? this.tmpTableMX : this.tmpTable),
 									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -402,11 +402,11 @@ namespace ERP.Win.VoucherMakeWin
 								});
 							}
 						}
-						else if (text2.Length > 0)
+						else if (strField.Length > 0)
 						{
 							if (strAccountGuid != strAccountNumber)
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountNumber,
@@ -417,13 +417,13 @@ namespace ERP.Win.VoucherMakeWin
 									",",
 									this.strSelect,
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
 									strText,
 									") As Hz ",
-									text4,
+									strSlHz,
 									" From ",
 									(blBillBody ? this.tmpTableMX : this.tmpTable),
 									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -434,16 +434,16 @@ namespace ERP.Win.VoucherMakeWin
 									" as varchar(30)),",
 									this.strGroupBy,
 									",",
-									text2,
+									strField,
 									" ORDER By ",
 									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
 									",",
-									text2
+									strField
 								});
 							}
 							else
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountGuid,
@@ -454,13 +454,13 @@ namespace ERP.Win.VoucherMakeWin
 									",",
 									this.strSelect,
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
 									strText,
 									") As Hz ",
-									text4,
+									strSlHz,
 									" From ",
 									(blBillBody ? this.tmpTableMX : this.tmpTable),
 									((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -471,17 +471,17 @@ namespace ERP.Win.VoucherMakeWin
 									" as varchar(30)),",
 									this.strGroupBy,
 									",",
-									text2,
+									strField,
 									" ORDER By ",
 									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
 									",",
-									text2
+									strField
 								});
 							}
 						}
 						else if (strAccountGuid != strAccountNumber)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountNumber,
@@ -496,7 +496,7 @@ namespace ERP.Win.VoucherMakeWin
 								") As ForHz,SUM(",
 								strText,
 								") As Hz ",
-								text4,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -512,7 +512,7 @@ namespace ERP.Win.VoucherMakeWin
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountGuid,
@@ -527,7 +527,7 @@ namespace ERP.Win.VoucherMakeWin
 								") As ForHz,SUM(",
 								strText,
 								") As Hz ",
-								text4,
+								strSlHz,
 								" From ",
 								(blBillBody ? this.tmpTableMX : this.tmpTable),
 								((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -542,36 +542,36 @@ namespace ERP.Win.VoucherMakeWin
 							});
 						}
 					}
-					else if (text2.Length > 0)
+					else if (strField.Length > 0)
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select ",
 							this.strSelect,
 							",",
-							text2,
+							strField,
 							",SUM(",
 							strForText,
 							") As ForHz,SUM(",
 							strText,
 							") As Hz ",
-							text4,
+							strSlHz,
 							" From ",
 							(blBillBody ? this.tmpTableMX : this.tmpTable),
 							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
 							" Group By ",
 							this.strGroupBy,
 							",",
-							text2,
+							strField,
 							" ORDER By ",
 							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
 							",",
-							text2
+							strField
 						});
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select ",
 							this.strSelect,
@@ -580,7 +580,7 @@ namespace ERP.Win.VoucherMakeWin
 							") As ForHz,SUM(",
 							strText,
 							") As Hz ",
-							text4,
+							strSlHz,
 							" From ",
 							(blBillBody ? this.tmpTableMX : this.tmpTable),
 							((fieldName.Length > 0) ? (" Where " + fieldName + " ='" + sqlFieldValue + "'") : ""),
@@ -593,20 +593,20 @@ namespace ERP.Win.VoucherMakeWin
 				}
 				this.htVoucher = new Hashtable();
 				this.htVoucher["DataCenterID"] = this.dataCenterID;
-				this.htVoucher["SQL"] = text;
-				dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
-				DataTable dataTable3 = dataSet2.Tables[0];
-				if (dataTable3.Rows.Count > 0)
+				this.htVoucher["SQL"] = strSQL;
+				dsBillSum = this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet;
+				DataTable dtBillSum = dsBillSum.Tables[0];
+				if (dtBillSum.Rows.Count > 0)
 				{
 					if (hasNextAccount && strAccountGuid != strAccountNumber)
 					{
-						for (int i = 0; i < dataTable3.Rows.Count; i++)
+						for (int i = 0; i < dtBillSum.Rows.Count; i++)
 						{
-							if (dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+							if (dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 							{
-								string text5 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
-								dataTable3.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text5;
-								dataTable3.Rows[i].EndEdit();
+								string codeGuid = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+								dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] = codeGuid;
+								dtBillSum.Rows[i].EndEdit();
 							}
 						}
 					}
@@ -614,35 +614,35 @@ namespace ERP.Win.VoucherMakeWin
 					{
 						if (hasNextAccount)
 						{
-							this.CreateBillSumInfo0(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+							this.CreateBillSumInfo0(dtVchTempRow, dtBillSum, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
 						}
 						else
 						{
-							this.CreateBillSumInfo1(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+							this.CreateBillSumInfo1(dtVchTempRow, dtBillSum, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
 						}
 					}
 					else
 					{
-						this.CreateBillSumInfo(dtVchTempRow, dataTable3, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+						this.CreateBillSumInfo(dtVchTempRow, dtBillSum, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, strBillSettle, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
 					}
 				}
 			}
 			else
 			{
-				DataTable dataTable2 = new DataTable();
+				DataTable dtBill = new DataTable();
 				if (fieldName.Length > 0)
 				{
-					text = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable) + " Where " + fieldName + "='" + sqlFieldValue + "'";
+					strSQL = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable) + " Where " + fieldName + "='" + sqlFieldValue + "'";
 				}
 				else
 				{
-					text = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable);
+					strSQL = "Select * From " + (blBillBody ? this.tmpTableMX : this.tmpTable);
 				}
 				this.htVoucher = new Hashtable();
 				this.htVoucher["DataCenterID"] = this.dataCenterID;
-				this.htVoucher["SQL"] = text;
-				dataTable2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", this.htVoucher) as DataTable);
-				string brief = this.GetBrief(orgExp, fieldName, fieldValue, dataTable2);
+				this.htVoucher["SQL"] = strSQL;
+				dtBill = this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataTable", this.htVoucher) as DataTable;
+				string brief = this.GetBrief(orgExp, fieldName, fieldValue, dtBill);
 				if (this.strManyGroupBy.Length > 0)
 				{
 					if (this.strGroupBy.Length == 0)
@@ -663,14 +663,14 @@ namespace ERP.Win.VoucherMakeWin
 					}
 					if (strQuantityText.Length > 0 && !hasNextAccount)
 					{
-						if (text2.Length > 0)
+						if (strField.Length > 0)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select ",
 								this.strSelect,
 								",",
-								text2,
+								strField,
 								",SUM(",
 								strForText,
 								") As ForHz,SUM(",
@@ -683,16 +683,16 @@ namespace ERP.Win.VoucherMakeWin
 								" Group By ",
 								this.strGroupBy,
 								",",
-								text2,
+								strField,
 								" ORDER By ",
 								(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
 								",",
-								text2
+								strField
 							});
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select ",
 								this.strSelect,
@@ -716,11 +716,11 @@ namespace ERP.Win.VoucherMakeWin
 					{
 						if (this.dataCenterType.ToUpper() == "ORACLE")
 						{
-							if (text2.Length > 0)
+							if (strField.Length > 0)
 							{
 								if (strAccountGuid != strAccountNumber)
 								{
-									text = string.Concat(new string[]
+									strSQL = string.Concat(new string[]
 									{
 										"Select '",
 										strAccountNumber,
@@ -731,7 +731,7 @@ namespace ERP.Win.VoucherMakeWin
 										",",
 										this.strSelect,
 										",",
-										text2,
+										strField,
 										",SUM(",
 										strForText,
 										") As ForHz,SUM(",
@@ -746,16 +746,16 @@ namespace ERP.Win.VoucherMakeWin
 										"),",
 										this.strGroupBy,
 										",",
-										text2,
+										strField,
 										" ORDER By ",
 										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
 										",",
-										text2
+										strField
 									});
 								}
 								else
 								{
-									text = string.Concat(new string[]
+									strSQL = string.Concat(new string[]
 									{
 										"Select '",
 										strAccountGuid,
@@ -766,7 +766,7 @@ namespace ERP.Win.VoucherMakeWin
 										",",
 										this.strSelect,
 										",",
-										text2,
+										strField,
 										",SUM(",
 										strForText,
 										") As ForHz,SUM(",
@@ -781,17 +781,17 @@ namespace ERP.Win.VoucherMakeWin
 										"),",
 										this.strGroupBy,
 										",",
-										text2,
+										strField,
 										" ORDER By ",
 										(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' || to_char(科目编码" + this.FENTRYID.ToString() + ")," + this.strGroupBy) : this.strManyGroupBy,
 										",",
-										text2
+										strField
 									});
 								}
 							}
 							else if (strAccountGuid != strAccountNumber)
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountNumber,
@@ -820,7 +820,7 @@ namespace ERP.Win.VoucherMakeWin
 							}
 							else
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountGuid,
@@ -848,11 +848,11 @@ namespace ERP.Win.VoucherMakeWin
 								});
 							}
 						}
-						else if (text2.Length > 0)
+						else if (strField.Length > 0)
 						{
 							if (strAccountGuid != strAccountNumber)
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountNumber,
@@ -863,7 +863,7 @@ namespace ERP.Win.VoucherMakeWin
 									",",
 									this.strSelect,
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
@@ -878,16 +878,16 @@ namespace ERP.Win.VoucherMakeWin
 									" as varchar(30)),",
 									this.strGroupBy,
 									",",
-									text2,
+									strField,
 									" ORDER By ",
 									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountNumber + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
 									",",
-									text2
+									strField
 								});
 							}
 							else
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountGuid,
@@ -898,7 +898,7 @@ namespace ERP.Win.VoucherMakeWin
 									",",
 									this.strSelect,
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
@@ -913,17 +913,17 @@ namespace ERP.Win.VoucherMakeWin
 									" as varchar(30)),",
 									this.strGroupBy,
 									",",
-									text2,
+									strField,
 									" ORDER By ",
 									(this.strManyGroupBy.Trim().Length <= 0) ? ("'" + strAccountGuid + "' + cast(科目编码" + this.FENTRYID.ToString() + " as varchar(30))," + this.strGroupBy) : this.strManyGroupBy,
 									",",
-									text2
+									strField
 								});
 							}
 						}
 						else if (strAccountGuid != strAccountNumber)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountNumber,
@@ -952,7 +952,7 @@ namespace ERP.Win.VoucherMakeWin
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountGuid,
@@ -980,14 +980,14 @@ namespace ERP.Win.VoucherMakeWin
 							});
 						}
 					}
-					else if (text2.Length > 0)
+					else if (strField.Length > 0)
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select ",
 							this.strSelect,
 							",",
-							text2,
+							strField,
 							",SUM(",
 							strForText,
 							") As ForHz,SUM(",
@@ -998,16 +998,16 @@ namespace ERP.Win.VoucherMakeWin
 							" Group By ",
 							this.strGroupBy,
 							",",
-							text2,
+							strField,
 							" ORDER By ",
 							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy,
 							",",
-							text2
+							strField
 						});
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select ",
 							this.strSelect,
@@ -1024,38 +1024,38 @@ namespace ERP.Win.VoucherMakeWin
 							(this.strManyGroupBy.Trim().Length > 0) ? this.strManyGroupBy : this.strGroupBy
 						});
 					}
-					text = strQuantityText.Length > 0 ? text.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : text;
+					strSQL = strQuantityText.Length > 0 ? strSQL.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : strSQL;
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
-					this.htVoucher["SQL"] = text;
-					dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
-					DataTable dataTable4 = dataSet2.Tables[0];
-					if (dataTable4.Rows.Count > 0)
+					this.htVoucher["SQL"] = strSQL;
+					dsBillSum = this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet;
+					DataTable dtBillSum = dsBillSum.Tables[0];
+					if (dtBillSum.Rows.Count > 0)
 					{
 						if (hasNextAccount && strAccountGuid != strAccountNumber)
 						{
-							for (int i = 0; i < dataTable4.Rows.Count; i++)
+							for (int i = 0; i < dtBillSum.Rows.Count; i++)
 							{
-								if (dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+								if (dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 								{
-									string text6 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
-									dataTable4.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text6;
-									dataTable4.Rows[i].EndEdit();
+									string codeGuid = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] = codeGuid;
+									dtBillSum.Rows[i].EndEdit();
 								}
 							}
 						}
-						this.CreateBillSumInfo2(dtVchTempRow, dataTable4, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+						this.CreateBillSumInfo2(dtVchTempRow, dtBillSum, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
 					}
 				}
 				else if (hasNextAccount)
 				{
 					if (this.dataCenterType.ToUpper() == "ORACLE")
 					{
-						if (text2.Length > 0)
+						if (strField.Length > 0)
 						{
 							if (strAccountGuid != strAccountNumber)
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountNumber,
@@ -1064,7 +1064,7 @@ namespace ERP.Win.VoucherMakeWin
 									") As 科目编码",
 									this.FENTRYID.ToString(),
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
@@ -1077,18 +1077,18 @@ namespace ERP.Win.VoucherMakeWin
 									"' || to_char(科目编码",
 									this.FENTRYID.ToString(),
 									"),",
-									text2,
+									strField,
 									" ORDER By '",
 									strAccountNumber,
 									"' || to_char(科目编码",
 									this.FENTRYID.ToString(),
 									"),",
-									text2
+									strField
 								});
 							}
 							else
 							{
-								text = string.Concat(new string[]
+								strSQL = string.Concat(new string[]
 								{
 									"Select '",
 									strAccountGuid,
@@ -1097,7 +1097,7 @@ namespace ERP.Win.VoucherMakeWin
 									") As 科目编码",
 									this.FENTRYID.ToString(),
 									",",
-									text2,
+									strField,
 									",SUM(",
 									strForText,
 									") As ForHz,SUM(",
@@ -1110,19 +1110,19 @@ namespace ERP.Win.VoucherMakeWin
 									"' || to_char(科目编码",
 									this.FENTRYID.ToString(),
 									"),",
-									text2,
+									strField,
 									" ORDER By '",
 									strAccountGuid,
 									"' || to_char(科目编码",
 									this.FENTRYID.ToString(),
 									"),",
-									text2
+									strField
 								});
 							}
 						}
 						else if (strAccountGuid != strAccountNumber)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountNumber,
@@ -1150,7 +1150,7 @@ namespace ERP.Win.VoucherMakeWin
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountGuid,
@@ -1177,11 +1177,11 @@ namespace ERP.Win.VoucherMakeWin
 							});
 						}
 					}
-					else if (text2.Length > 0)
+					else if (strField.Length > 0)
 					{
 						if (strAccountGuid != strAccountNumber)
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountNumber,
@@ -1190,7 +1190,7 @@ namespace ERP.Win.VoucherMakeWin
 								" as varchar(20)) As 科目编码",
 								this.FENTRYID.ToString(),
 								",",
-								text2,
+								strField,
 								",SUM(",
 								strForText,
 								") As ForHz,SUM(",
@@ -1203,18 +1203,18 @@ namespace ERP.Win.VoucherMakeWin
 								"' + cast(科目编码",
 								this.FENTRYID.ToString(),
 								" as varchar(20)),",
-								text2,
+								strField,
 								" ORDER By '",
 								strAccountNumber,
 								"' + cast(科目编码",
 								this.FENTRYID.ToString(),
 								" as varchar(20)),",
-								text2
+								strField
 							});
 						}
 						else
 						{
-							text = string.Concat(new string[]
+							strSQL = string.Concat(new string[]
 							{
 								"Select '",
 								strAccountGuid,
@@ -1223,7 +1223,7 @@ namespace ERP.Win.VoucherMakeWin
 								" as varchar(20)) As 科目编码",
 								this.FENTRYID.ToString(),
 								",",
-								text2,
+								strField,
 								",SUM(",
 								strForText,
 								") As ForHz,SUM(",
@@ -1236,19 +1236,19 @@ namespace ERP.Win.VoucherMakeWin
 								"' + cast(科目编码",
 								this.FENTRYID.ToString(),
 								" as varchar(20)),",
-								text2,
+								strField,
 								" ORDER By '",
 								strAccountGuid,
 								"' + cast(科目编码",
 								this.FENTRYID.ToString(),
 								" as varchar(20)),",
-								text2
+								strField
 							});
 						}
 					}
 					else if (strAccountGuid != strAccountNumber)
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select '",
 							strAccountNumber,
@@ -1276,7 +1276,7 @@ namespace ERP.Win.VoucherMakeWin
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						strSQL = string.Concat(new string[]
 						{
 							"Select '",
 							strAccountGuid,
@@ -1302,27 +1302,27 @@ namespace ERP.Win.VoucherMakeWin
 							" as varchar(20))"
 						});
 					}
-					text = strQuantityText.Length > 0 ? text.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : text;
+					strSQL = strQuantityText.Length > 0 ? strSQL.Replace(") As Hz From ", ") As Hz,SUM(" + strQuantityText + ") As SlHz From ") : strSQL;
 					this.htVoucher = new Hashtable();
 					this.htVoucher["DataCenterID"] = this.dataCenterID;
-					this.htVoucher["SQL"] = text;
-					dataSet2 = (this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet);
-					DataTable dataTable5 = dataSet2.Tables[0];
-					if (dataTable5.Rows.Count > 0)
+					this.htVoucher["SQL"] = strSQL;
+					dsBillSum = this.objSystem.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataSet", this.htVoucher) as DataSet;
+					DataTable dtBillSum = dsBillSum.Tables[0];
+					if (dtBillSum.Rows.Count > 0)
 					{
 						if (hasNextAccount && strAccountGuid != strAccountNumber)
 						{
-							for (int i = 0; i < dataTable5.Rows.Count; i++)
+							for (int i = 0; i < dtBillSum.Rows.Count; i++)
 							{
-								if (dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
+								if (dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != null && dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] != DBNull.Value)
 								{
-									string text7 = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
-									dataTable5.Rows[i]["科目编码" + this.FENTRYID.ToString()] = text7;
-									dataTable5.Rows[i].EndEdit();
+									string codeGuid = this.objSystem.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "select GUID from Account_ORG where Code='" + dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()].ToString().Replace("'", "''") + "'").ToString();
+									dtBillSum.Rows[i]["科目编码" + this.FENTRYID.ToString()] = codeGuid;
+									dtBillSum.Rows[i].EndEdit();
 								}
 							}
 						}
-						this.CreateBillSumInfo2(dtVchTempRow, dataTable5, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
+						this.CreateBillSumInfo2(dtVchTempRow, dtBillSum, orgExp, fieldName, fieldValue, dblSumJe, strQuantityText, dblSL, dblPrice, hasNextAccount, ref intEntryID, blDC, accountGuid, ref arySQL, ref dblJfje, dblJfsl, ref dblDfje, dblDfsl, blBillBody, ref dblForJfje, ref dblForDfje, ref dblForSumJe);
 					}
 				}
 				else
