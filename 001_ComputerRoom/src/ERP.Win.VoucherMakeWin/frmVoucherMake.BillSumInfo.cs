@@ -18,7 +18,7 @@ namespace ERP.Win.VoucherMakeWin
             string strAccount = strAccountGuid;
             double dblHzJe = 0;
             double dblForHzJe = 0;
-            int cunt = 0;
+            int itemNo = 0;
             DataTable dtSourceTable = new DataTable();
             string strWhere = "";
             if (fieldName.Length > 0)
@@ -31,13 +31,13 @@ namespace ERP.Win.VoucherMakeWin
             htVoucher["SQL"] = sqlString;
             dtSourceTable = objSystem.DoPostBack("Voucher", PublicString.UserGuid, "GetDataTable", htVoucher) as System.Data.DataTable;
             string aisid = "";
-            string dtebill = "null";
+            string strOptDate = "null";
             string strvchguid = "newid()";
             if (dataCenterType.ToUpper() == "ORACLE")
             {
                 if (dteBill.Trim().Length > 0)
                 {
-                    dtebill = "to_date('" + dteBill + "','yyyy-MM-dd')";
+                    strOptDate = "to_date('" + dteBill + "','yyyy-MM-dd')";
                 }
                 strvchguid = "sys_guid()";
             }
@@ -45,7 +45,7 @@ namespace ERP.Win.VoucherMakeWin
             {
                 if (dteBill.Trim().Length > 0)
                 {
-                    dtebill = "'" + dteBill + "'";
+                    strOptDate = "'" + dteBill + "'";
                 }
             }
             string strCurrencyCode = "";
@@ -87,22 +87,22 @@ namespace ERP.Win.VoucherMakeWin
                             aisid = "";
                         }
                     }
-                    var l = new ArrayList();
+                    var aryField = new ArrayList();
                     strBrief = orgExp;
-                    var sArray2 = strBrief.Split('[');
-                    foreach (var s2 in sArray2)
+                    var parts = strBrief.Split('[');
+                    foreach (var part in parts)
                     {
-                        var b = s2.Split(']');
-                        if (b.Length > 1)
+                        var keys = part.Split(']');
+                        if (keys.Length > 1)
                         {
-                            l.Add(b[0]);
+                            aryField.Add(keys[0]);
                         }
                     }
-                    for (int j = 0; j < l.Count; j++)//遍历匹配表头表体字段
+                    for (int j = 0; j < aryField.Count; j++)//遍历匹配表头表体字段
                     {
-                        if (dtBillSum.Columns.Contains(l[j].ToString()))
+                        if (dtBillSum.Columns.Contains(aryField[j].ToString()))
                         {
-                            strBrief = strBrief.Replace("[" + l[j] + "]", dtBillSum.Rows[i][l[j].ToString()].ToString());
+                            strBrief = strBrief.Replace("[" + aryField[j] + "]", dtBillSum.Rows[i][aryField[j].ToString()].ToString());
                         }
                     }
                     strBrief = GetBrief(strBrief, fieldName, fieldValue, dtSourceTable);
@@ -140,15 +140,15 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         unitCode = dtBillSum.Rows[i]["计量单位"].ToString();
                     }
-                    cunt++;
+                    itemNo++;
                     if (dblSumJe != 0)
                     {
                         sqlString = "INSERT INTO VOUCHERITEM(GUID,VOUCHERGUID,VOUCHERDETAILGUID,ACCOUNTGUID,DEPARTMENTGUID,SUPPLIERGUID,CUSTOMERGUID,EMPLOYEEGUID,MATERIELGUID,ITEMGUID,CURRENCYGUID,DIRECTION,QUANTITY,UNITPRICE,AMOUNT,RATE,MeasureUnit,CURRENCYAMOUNT,OPTDATE,OPTNO,OPTMAN,BILLNO,OPTCHECK,SETTLETYPEGUID,SETTLENO,BANKCHECK,ITEMNO,ACCOUNTCLASS1,ACCOUNTCLASS2,ACCOUNTCLASS3,ACCOUNTCLASS4,ACCOUNTCLASS5,CASHFLOWGUID,FAISID,FAISID1,FAISID2,FAISID3,FAISID4,FAISID5,FAISID6,FAISID7,FAISID8,FAISID9,FAISID10,FAISID11,ACCOUNTCLASSNAME1,ACCOUNTCLASSNAME2,ACCOUNTCLASSNAME3,ACCOUNTCLASSNAME4,ACCOUNTCLASSNAME5,ACCOUNTCLASSNAME6,ACCOUNTCLASSNAME7,ACCOUNTCLASSNAME8,ACCOUNTCLASSNAME9,ACCOUNTCLASSNAME10) VALUES(" + strvchguid + ",'"
                         + voucherGuid + "','" + strGuid + "','" + strAccount + "','" + strDeptID + "','" + strSuperID + "','"
                         + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode.Replace("'", "''") + "'," + (blDC ? 1 : 0)
                         + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate.Replace("'", "''") + "','"
-                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + dtebill
-                        + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "',NULL,NULL," + cunt + ",'"
+                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + strOptDate
+                        + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "',NULL,NULL," + itemNo + ",'"
                         + strItemID1 + "','" + strItemID2 + "','" + strItemID3 + "','" + strItemID4 + "','" + strItemID5 + "','" + strCashFlow + "','"
                         + aisid + "','" + AuxItem1.AisID + "','" + AuxItem2.AisID + "','" + AuxItem3.AisID + "','" + AuxItem4.AisID + "','" + AuxItem5.AisID + "','" + AuxItem6.AisID + "','" + AuxItem7.AisID + "','" + AuxItem8.AisID + "','" + AuxItem9.AisID + "','" + AuxItem10.AisID + "','" + AuxItem11.AisID + "','" +
                         AuxItem1.AisName + "','" + AuxItem2.AisName + "','" + AuxItem3.AisName + "','" + AuxItem4.AisName + "','" + AuxItem5.AisName + "','" + AuxItem6.AisName + "','" + AuxItem7.AisName + "','" + AuxItem8.AisName + "','" + AuxItem9.AisName + "','" + AuxItem10.AisName + "')";
@@ -189,7 +189,7 @@ namespace ERP.Win.VoucherMakeWin
                    + ",PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,SETTLETYPEGUID,OPTDATE,AcceptanceBillCode,AcceptanceBillDate)"
                    + " Values('" + strGuid + "','" + voucherGuid + "','" + intEntryID + "','" + strBrief.Replace("'", "''") + "','" + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode.Replace("'", "''") + "','" + dblHzJe + "','" + ex_rate.Replace("'", "''") + "','" + unitCode.Replace("'", "''") + "',0,0,'"
                    + strItemID1 + "','" + strItemID2 + "','" + strSuperID + "','" + strCustID + "','" + strDeptID + "','" + strEmpID + "','" + strMaterielID + "'"
-                   + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','" + strBillSettle + "'," + dtebill + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
+                   + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','" + strBillSettle + "'," + strOptDate + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
             }
 
             arySQL.Add(sqlString);
@@ -204,7 +204,7 @@ namespace ERP.Win.VoucherMakeWin
 
             string strGuid = System.Guid.NewGuid().ToString();
 
-            int cunt = 0;
+            int itemNo = 0;
             double dblHzJe = 0;
             double dblForHzJe = 0;
             dtBillSum.DefaultView.Sort = "科目编码" + FENTRYID.ToString();
@@ -221,13 +221,13 @@ namespace ERP.Win.VoucherMakeWin
             htVoucher["SQL"] = sqlString;
             dtSourceTable = objSystem.DoPostBack("Voucher", PublicString.UserGuid, "GetDataTable", htVoucher) as System.Data.DataTable;
             string aisid = "";
-            string dtebill = "null";
+            string strOptDate = "null";
             string strvchguid = "newid()";
             if (PublicString.OperatorInfo.DBType.ToString().ToUpper() == "ORACLE")
             {
                 if (dteBill.Trim().Length > 0)
                 {
-                    dtebill = "to_date('" + dteBill + "','yyyy-MM-dd')";
+                    strOptDate = "to_date('" + dteBill + "','yyyy-MM-dd')";
                 }
                 strvchguid = "sys_guid()";
             }
@@ -235,7 +235,7 @@ namespace ERP.Win.VoucherMakeWin
             {
                 if (dteBill.Trim().Length > 0)
                 {
-                    dtebill = "'" + dteBill + "'";
+                    strOptDate = "'" + dteBill + "'";
                 }
             }
             for (int i = 0; i < dtBillSum.DefaultView.Count; i++)
@@ -275,35 +275,35 @@ namespace ERP.Win.VoucherMakeWin
                             aisid = "";
                         }
                     }
-                    var sl = dtBillSum.DefaultView[i].Row;
+                    var drBillSum = dtBillSum.DefaultView[i].Row;
 
-                    var l = new ArrayList();
+                    var aryField = new ArrayList();
                     strBrief = orgExp;
-                    var sArray2 = strBrief.Split('[');
-                    foreach (var s2 in sArray2)
+                    var parts = strBrief.Split('[');
+                    foreach (var part in parts)
                     {
-                        var b = s2.Split(']');
-                        if (b.Length > 1)
+                        var keys = part.Split(']');
+                        if (keys.Length > 1)
                         {
-                            l.Add(b[0]);
+                            aryField.Add(keys[0]);
                         }
                     }
-                    for (int j = 0; j < l.Count; j++)//遍历匹配表头表体字段
+                    for (int j = 0; j < aryField.Count; j++)//遍历匹配表头表体字段
                     {
-                        if (dtBillSum.Columns.Contains(l[j].ToString()))
+                        if (dtBillSum.Columns.Contains(aryField[j].ToString()))
                         {
-                            strBrief = strBrief.Replace("[" + l[j] + "]", sl[l[j].ToString()].ToString());
+                            strBrief = strBrief.Replace("[" + aryField[j] + "]", drBillSum[aryField[j].ToString()].ToString());
                         }
                     }
 
                     strBrief = GetBrief(strBrief, fieldName, fieldValue, dtSourceTable);
-                    strAccount = hasNextAccount ? sl["科目编码" + FENTRYID.ToString()].ToString() : strAccountGuid;
-                    GetObj(sl, Convert.ToInt32(dtVchTempRow["FEntryID"]));
-                    dblSumJe = Convert.ToDouble(sl["HZ"]);
-                    dblForSumJe = Convert.ToDouble(sl["ForHZ"]);
+                    strAccount = hasNextAccount ? drBillSum["科目编码" + FENTRYID.ToString()].ToString() : strAccountGuid;
+                    GetObj(drBillSum, Convert.ToInt32(dtVchTempRow["FEntryID"]));
+                    dblSumJe = Convert.ToDouble(drBillSum["HZ"]);
+                    dblForSumJe = Convert.ToDouble(drBillSum["ForHZ"]);
                     if (strQuantityText.Length > 0)
                     {
-                        dblSL = Convert.ToDouble(sl["SlHZ"]);
+                        dblSL = Convert.ToDouble(drBillSum["SlHZ"]);
                     }
                     else
                     {
@@ -330,36 +330,36 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         unitCode = dtBillSum.DefaultView[i]["计量单位"].ToString();
                     }
-                    if (oldKm != sl["科目编码" + FENTRYID.ToString()].ToString())//科目相等的情况处理
+                    if (oldKm != drBillSum["科目编码" + FENTRYID.ToString()].ToString())//科目相等的情况处理
                     {
-                        oldKm = sl["科目编码" + FENTRYID.ToString()].ToString();
+                        oldKm = drBillSum["科目编码" + FENTRYID.ToString()].ToString();
 
                         strGuid = System.Guid.NewGuid().ToString();
 
-                        cunt = 0;
+                        itemNo = 0;
                         dblHzJe = 0;
                         dblForHzJe = 0;
-                        var v = new DataView(dtBillSum);
-                        v.RowFilter = "科目编码" + FENTRYID.ToString() + "='" + oldKm + "'";
-                        for (var p = 0; p < v.Count; p++)
+                        var dvAccount = new DataView(dtBillSum);
+                        dvAccount.RowFilter = "科目编码" + FENTRYID.ToString() + "='" + oldKm + "'";
+                        for (var p = 0; p < dvAccount.Count; p++)
                         {
-                            dblHzJe = dblHzJe + (Convert.ToDouble(v[p]["HZ"].ToString()));
-                            dblForHzJe = dblForHzJe + (Convert.ToDouble(v[p]["ForHZ"].ToString()));
+                            dblHzJe = dblHzJe + Convert.ToDouble(dvAccount[p]["HZ"].ToString());
+                            dblForHzJe = dblForHzJe + Convert.ToDouble(dvAccount[p]["ForHZ"].ToString());
                         }
 
-                        string paperNo = dtBillSum.Columns.Contains("票据号") ? sl["票据号"].ToString() : String.Empty;
-                        string paperDate = (dtBillSum.Columns.Contains("票据日期") && sl["票据日期"] != DBNull.Value ? Convert.ToDateTime(sl["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
+                        string paperNo = dtBillSum.Columns.Contains("票据号") ? drBillSum["票据号"].ToString() : String.Empty;
+                        string paperDate = (dtBillSum.Columns.Contains("票据日期") && drBillSum["票据日期"] != DBNull.Value ? Convert.ToDateTime(drBillSum["票据日期"]).ToString("yyyy-MM-dd") : String.Empty);
                         sqlString = "Insert Into VoucherDetail(Guid,VoucherGuid,DetailNo,Remark,AccountGuid,Direction,CurrencyAmount,CURRENCYGUID,Amount,Rate,MeasureUnit,Quantity,UnitPrice,ClassGuid1,ClassGuid2,SupplierGuid,CustomerGuid,DepartmentGuid,EmployeeGuid,MaterielGuid,PaymentMethodGuid,CheckNumber,CheckDate,DebitAmount,CreditAmount,SETTLETYPEGUID,OPTDATE,AcceptanceBillCode,AcceptanceBillDate)"
                         + " Values('" + strGuid + "','" + voucherGuid + "','"
                         + intEntryID + "','" + strBrief.Replace("'", "''") + "','"
                         + strAccount + "','" + (blDC ? 1 : 0) + "','" + dblForHzJe + "','" + strCurrencyCode.Replace("'", "''") + "','" + dblHzJe + "','" + ex_rate.Replace("'", "''") + "','" + unitCode.Replace("'", "''") + "'," + dblSL + "," + dblPrice + ",'"
                         + strItemID1 + "','" + strItemID2 + "','" + strSuperID + "','" + strCustID + "','" + strDeptID + "','" + strEmpID + "','" + strMaterielID + "'"
                         + ",'','',null,'" + (blDC ? 0 : dblHzJe) + "','" + (blDC ? dblHzJe : 0) + "','"
-                        + strBillSettle + "'," + dtebill + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
+                        + strBillSettle + "'," + strOptDate + ",'" + paperNo.Replace("'", "''") + "','" + paperDate + "')";
                         arySQL.Add(sqlString);
                         intEntryID = intEntryID + 1;
                     }
-                    cunt += 1;
+                    itemNo += 1;
                     if (dblSumJe != 0)
                     {
                         sqlString = "INSERT INTO VOUCHERITEM(GUID,VOUCHERGUID,VOUCHERDETAILGUID,ACCOUNTGUID,DEPARTMENTGUID,SUPPLIERGUID,CUSTOMERGUID,EMPLOYEEGUID,MATERIELGUID,ITEMGUID,CURRENCYGUID,DIRECTION,QUANTITY,UNITPRICE,AMOUNT,RATE,MeasureUnit,CURRENCYAMOUNT,OPTDATE,OPTNO,OPTMAN,BILLNO,OPTCHECK,SETTLETYPEGUID,SETTLENO,BANKCHECK,ITEMNO,ACCOUNTCLASS1,ACCOUNTCLASS2,ACCOUNTCLASS3,ACCOUNTCLASS4,ACCOUNTCLASS5,CASHFLOWGUID,FAISID,FAISID1,FAISID2,FAISID3,FAISID4,FAISID5,FAISID6,FAISID7,FAISID8,FAISID9,FAISID10,FAISID11,ACCOUNTCLASSNAME1,ACCOUNTCLASSNAME2,ACCOUNTCLASSNAME3,ACCOUNTCLASSNAME4,ACCOUNTCLASSNAME5,ACCOUNTCLASSNAME6,ACCOUNTCLASSNAME7,ACCOUNTCLASSNAME8,ACCOUNTCLASSNAME9,ACCOUNTCLASSNAME10) VALUES(" + strvchguid + ",'"
@@ -367,7 +367,7 @@ namespace ERP.Win.VoucherMakeWin
                         + strGuid + "','" + strAccount + "','" + strDeptID + "','" + strSuperID + "','"
                         + strCustID + "','" + strEmpID + "','" + strMaterielID + "','','" + strCurrencyCode.Replace("'", "''") + "'," + (blDC ? 1 : 0)
                         + "," + dblSL + "," + dblPrice + ",'" + dblSumJe + "','" + ex_rate.Replace("'", "''") + "','"
-                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + dtebill + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + cunt
+                        + unitCode.Replace("'", "''") + "'," + dblForSumJe + "," + strOptDate + ",NULL,NULL,NULL,NULL,'" + strBillSettle + "','',NULL," + itemNo
                         + ",'" + strItemID1 + "','" + strItemID2 + "','" + strItemID3 + "','" + strItemID4 + "','"
                         + strItemID5 + "','" + strCashFlow + "','" + aisid + "','" + AuxItem1.AisID + "','" + AuxItem2.AisID + "','" + AuxItem3.AisID + "','" + AuxItem4.AisID + "','" + AuxItem5.AisID + "','" + AuxItem6.AisID + "','" + AuxItem7.AisID + "','" + AuxItem8.AisID + "','" + AuxItem9.AisID + "','" + AuxItem10.AisID + "','" + AuxItem11.AisID + "','" + AuxItem1.AisName + "','" + AuxItem2.AisName + "','" + AuxItem3.AisName + "','" + AuxItem4.AisName + "','" + AuxItem5.AisName + "','" + AuxItem6.AisName + "','" + AuxItem7.AisName + "','" + AuxItem8.AisName + "','" + AuxItem9.AisName + "','" + AuxItem10.AisName + "')";
                         arySQL.Add(sqlString);
