@@ -63,7 +63,7 @@ namespace ERP.Finance.Tests
             DateTime monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
             WithDialog<frmFilter>(((ToolStripButton)Field(form, "toolFilter")).PerformClick, dlg =>
             {
-                ComboBox time = (ComboBox)Field(dlg, "txtTime");
+                ComboBox time = (ComboBox)Field(dlg, "cboTime");
                 RmDateTime start = (RmDateTime)Field(dlg, "txtStartDate");
                 RmDateTime end = (RmDateTime)Field(dlg, "txtEndDate");
                 time.SelectedItem = "本周";
@@ -85,7 +85,7 @@ namespace ERP.Finance.Tests
             Filter(form, "当天", "未做凭证", null);
             WithDialog<frmFilter>(((ToolStripButton)Field(form, "toolFilter")).PerformClick, dlg =>
             {
-                ((ComboBox)Field(dlg, "txtTime")).SelectedItem = "全部";
+                ((ComboBox)Field(dlg, "cboTime")).SelectedItem = "全部";
                 WithDialog<frmSchemeName>(((ToolStripButton)Field(dlg, "btnSave")).PerformClick, name =>
                 {
                     Find(name, "txtSchemeName").Text = "全部单据";
@@ -103,14 +103,14 @@ namespace ERP.Finance.Tests
             {
                 ListView schemes = (ListView)Field(dlg, "lstScheme");
                 Assert.Equal(new[] { "默认方案", "全部单据" }, Schemes(dlg));
-                Assert.Equal("当天", ((ComboBox)Field(dlg, "txtTime")).Text);
+                Assert.Equal("当天", ((ComboBox)Field(dlg, "cboTime")).Text);
                 schemes.Items[1].Selected = true;
-                Assert.Equal("全部", ((ComboBox)Field(dlg, "txtTime")).Text);
-                ((ComboBox)Field(dlg, "txtAuditing")).SelectedItem = "已做凭证";
+                Assert.Equal("全部", ((ComboBox)Field(dlg, "cboTime")).Text);
+                ((ComboBox)Field(dlg, "cboAuditing")).SelectedItem = "已做凭证";
                 ((ToolStripButton)Field(dlg, "btnSave")).PerformClick();
                 schemes.Items[0].Selected = true;
                 schemes.Items[1].Selected = true;
-                Assert.Equal("已做凭证", ((ComboBox)Field(dlg, "txtAuditing")).Text);
+                Assert.Equal("已做凭证", ((ComboBox)Field(dlg, "cboAuditing")).Text);
                 ((ToolStripButton)Field(dlg, "btnDele")).PerformClick();
                 Assert.Equal(new[] { "默认方案" }, Schemes(dlg));
                 dlg.Close();
@@ -362,8 +362,8 @@ namespace ERP.Finance.Tests
         {
             WithDialog<frmFilter>(((ToolStripButton)Field(form, "toolFilter")).PerformClick, dlg =>
             {
-                ((ComboBox)Field(dlg, "txtTime")).SelectedItem = time;
-                ((ComboBox)Field(dlg, "txtAuditing")).SelectedItem = auditing;
+                ((ComboBox)Field(dlg, "cboTime")).SelectedItem = time;
+                ((ComboBox)Field(dlg, "cboAuditing")).SelectedItem = auditing;
                 DataGridView conditions = (DataGridView)((WinFilter)Field(dlg, "winFilter1")).Controls[0];
                 conditions.Rows.Clear();
                 if (condition != null)

@@ -21,9 +21,9 @@ namespace ERP.Win.VoucherMakeWin
             this.pageCondition = new System.Windows.Forms.TabPage();
             this.txtEndDate = new Romens.Common.Win.Controls.RmDateTime();
             this.txtStartDate = new Romens.Common.Win.Controls.RmDateTime();
-            this.txtAuditing = new System.Windows.Forms.ComboBox();
+            this.cboAuditing = new System.Windows.Forms.ComboBox();
             this.lblAuditing = new System.Windows.Forms.Label();
-            this.txtTime = new System.Windows.Forms.ComboBox();
+            this.cboTime = new System.Windows.Forms.ComboBox();
             this.lblTime = new System.Windows.Forms.Label();
             this.winFilter1 = new Romens.Common.Win.Controls.WinFilter();
             this.pageOrder = new System.Windows.Forms.TabPage();
@@ -44,7 +44,7 @@ namespace ERP.Win.VoucherMakeWin
             this.gridShowHidden_Sheet1 = new FarPoint.Win.Spread.SheetView();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblScheme = new System.Windows.Forms.Label();
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.btnSave = new System.Windows.Forms.ToolStripButton();
             this.btnDele = new System.Windows.Forms.ToolStripButton();
@@ -77,9 +77,9 @@ namespace ERP.Win.VoucherMakeWin
             // 
             this.pageCondition.Controls.Add(this.txtEndDate);
             this.pageCondition.Controls.Add(this.txtStartDate);
-            this.pageCondition.Controls.Add(this.txtAuditing);
+            this.pageCondition.Controls.Add(this.cboAuditing);
             this.pageCondition.Controls.Add(this.lblAuditing);
-            this.pageCondition.Controls.Add(this.txtTime);
+            this.pageCondition.Controls.Add(this.cboTime);
             this.pageCondition.Controls.Add(this.lblTime);
             this.pageCondition.Controls.Add(this.winFilter1);
             this.pageCondition.Location = new System.Drawing.Point(4, 21);
@@ -128,19 +128,19 @@ namespace ERP.Win.VoucherMakeWin
             this.txtStartDate.Value = new System.DateTime(2007, 6, 22, 22, 39, 33, 312);
             this.txtStartDate.Visible = false;
             // 
-            // txtAuditing
+            // cboAuditing
             // 
-            this.txtAuditing.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.txtAuditing.FormattingEnabled = true;
-            this.txtAuditing.Items.AddRange(new object[] {
+            this.cboAuditing.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cboAuditing.FormattingEnabled = true;
+            this.cboAuditing.Items.AddRange(new object[] {
             "未做凭证",
             "已做凭证",
             "全部"});
-            this.txtAuditing.Location = new System.Drawing.Point(374, 288);
-            this.txtAuditing.Name = "txtAuditing";
-            this.txtAuditing.Size = new System.Drawing.Size(127, 20);
-            this.txtAuditing.TabIndex = 4;
-            this.txtAuditing.Visible = false;
+            this.cboAuditing.Location = new System.Drawing.Point(374, 288);
+            this.cboAuditing.Name = "cboAuditing";
+            this.cboAuditing.Size = new System.Drawing.Size(127, 20);
+            this.cboAuditing.TabIndex = 4;
+            this.cboAuditing.Visible = false;
             // 
             // lblAuditing
             // 
@@ -152,22 +152,22 @@ namespace ERP.Win.VoucherMakeWin
             this.lblAuditing.Text = "凭证标志:";
             this.lblAuditing.Visible = false;
             // 
-            // txtTime
+            // cboTime
             // 
-            this.txtTime.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.txtTime.FormattingEnabled = true;
-            this.txtTime.Items.AddRange(new object[] {
+            this.cboTime.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cboTime.FormattingEnabled = true;
+            this.cboTime.Items.AddRange(new object[] {
             "自定义",
             "当天",
             "本周",
             "上周",
             "本月",
             "全部"});
-            this.txtTime.Location = new System.Drawing.Point(89, 288);
-            this.txtTime.Name = "txtTime";
-            this.txtTime.Size = new System.Drawing.Size(127, 20);
-            this.txtTime.TabIndex = 2;
-            this.txtTime.Visible = false;
+            this.cboTime.Location = new System.Drawing.Point(89, 288);
+            this.cboTime.Name = "cboTime";
+            this.cboTime.Size = new System.Drawing.Size(127, 20);
+            this.cboTime.TabIndex = 2;
+            this.cboTime.Visible = false;
             // 
             // lblTime
             // 
@@ -406,14 +406,14 @@ namespace ERP.Win.VoucherMakeWin
             this.btnCancel.Text = "取消(&C)";
             this.btnCancel.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // lblScheme
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(8, 11);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(35, 12);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "方案:";
+            this.lblScheme.AutoSize = true;
+            this.lblScheme.Location = new System.Drawing.Point(8, 11);
+            this.lblScheme.Name = "lblScheme";
+            this.lblScheme.Size = new System.Drawing.Size(35, 12);
+            this.lblScheme.TabIndex = 3;
+            this.lblScheme.Text = "方案:";
             // 
             // toolStrip
             // 
@@ -483,7 +483,7 @@ namespace ERP.Win.VoucherMakeWin
             this.ClientSize = new System.Drawing.Size(632, 430);
             this.Controls.Add(this.lstScheme);
             this.Controls.Add(this.toolStrip);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblScheme);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.tabFilter);
@@ -495,7 +495,7 @@ namespace ERP.Win.VoucherMakeWin
             this.Controls.SetChildIndex(this.tabFilter, 0);
             this.Controls.SetChildIndex(this.btnOK, 0);
             this.Controls.SetChildIndex(this.btnCancel, 0);
-            this.Controls.SetChildIndex(this.label1, 0);
+            this.Controls.SetChildIndex(this.lblScheme, 0);
             this.Controls.SetChildIndex(this.toolStrip, 0);
             this.Controls.SetChildIndex(this.lstScheme, 0);
             this.tabFilter.ResumeLayout(false);
@@ -518,9 +518,9 @@ namespace ERP.Win.VoucherMakeWin
         private System.Windows.Forms.TabPage pageOrder;
         private System.Windows.Forms.TabPage pageGridSet;
         private Romens.Common.Win.Controls.WinFilter winFilter1;
-        private System.Windows.Forms.ComboBox txtTime;
+        private System.Windows.Forms.ComboBox cboTime;
         private System.Windows.Forms.Label lblTime;
-        private System.Windows.Forms.ComboBox txtAuditing;
+        private System.Windows.Forms.ComboBox cboAuditing;
         private System.Windows.Forms.Label lblAuditing;
         private FarPoint.Win.Spread.FpSpread spreadOrder;
         private FarPoint.Win.Spread.SheetView spreadOrder_Sheet1;
@@ -540,7 +540,7 @@ namespace ERP.Win.VoucherMakeWin
         private System.Windows.Forms.Button btnCancel;
         private Romens.Common.Win.Controls.RmDateTime txtEndDate;
         private Romens.Common.Win.Controls.RmDateTime txtStartDate;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblScheme;
         private System.Windows.Forms.ToolStrip toolStrip;
         private System.Windows.Forms.ToolStripButton btnSave;
         private System.Windows.Forms.ToolStripButton btnDele;

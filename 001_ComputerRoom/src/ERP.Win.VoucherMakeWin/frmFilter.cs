@@ -112,7 +112,7 @@ namespace ERP.Win.VoucherMakeWin
             {
                 try
                 {
-                    txtTime.SelectedIndexChanged += new EventHandler(txtTime_SelectedIndexChanged);
+                    cboTime.SelectedIndexChanged += new EventHandler(cboTime_SelectedIndexChanged);
 
                     //根据DataSource 设置各控件标题每个label,textbox支持多个,用[ ]分开，每个[ ]中使用","分开
                     //其他格式：[时间,InputTime][单号,BillCode]
@@ -131,18 +131,18 @@ namespace ERP.Win.VoucherMakeWin
                             {
                                 case "时间":
                                     {
-                                        txtTime.Visible = true;
+                                        cboTime.Visible = true;
                                         lblTime.Visible = true;
                                         txtStartDate.Visible = true;
                                         txtEndDate.Visible = true;
-                                        txtTime.Tag = sValue;
+                                        cboTime.Tag = sValue;
                                         break;
                                     }
                                 case "凭证":
                                     {
-                                        txtAuditing.Visible = true;
+                                        cboAuditing.Visible = true;
                                         lblAuditing.Visible = true;
-                                        txtAuditing.Tag = sValue;
+                                        cboAuditing.Tag = sValue;
                                         break;
                                     }
                             }
@@ -160,8 +160,8 @@ namespace ERP.Win.VoucherMakeWin
 
                     winFilter1.SetColumns();
 
-                    txtTime.SelectedIndex = 1;
-                    txtAuditing.SelectedIndex = 0;
+                    cboTime.SelectedIndex = 1;
+                    cboAuditing.SelectedIndex = 0;
 
                     this.btnOK.Click += new EventHandler(btnOK_Click);
                     this.btnCancel.Click += new EventHandler(btnCancel_Click);
@@ -299,10 +299,10 @@ namespace ERP.Win.VoucherMakeWin
             }
         }
 
-        void txtTime_SelectedIndexChanged(object sender, EventArgs e)
+        void cboTime_SelectedIndexChanged(object sender, EventArgs e)
         {
             DateTime dtStartTime, dtEndTime;
-            switch (txtTime.Text)
+            switch (cboTime.Text)
             {
                 case "自定义":
                     {
@@ -491,9 +491,9 @@ namespace ERP.Win.VoucherMakeWin
                 string sTmp = "";
 
                 //获取时间过滤条件
-                if (txtTime.Visible)
+                if (cboTime.Visible)
                 {
-                    switch (txtTime.Text)
+                    switch (cboTime.Text)
                     {
                         case "":
                         case "全部":
@@ -506,22 +506,22 @@ namespace ERP.Win.VoucherMakeWin
                                 {
                                     if (BaseTableNameAlias.Length > 0)
                                     {
-                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
+                                        sTmp = "(" + BaseTableNameAlias + "." + cboTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
                                     }
                                     else
                                     {
-                                        sTmp = "(" + txtTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
+                                        sTmp = "(" + cboTime.Tag + " Between to_date('" + txtStartDate.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') And to_date('" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59','yyyy-MM-dd hh24:mi:ss')";
                                     }
                                 }
                                 else
                                 {
                                     if (BaseTableNameAlias.Length > 0)
                                     {
-                                        sTmp = "(" + BaseTableNameAlias + "." + txtTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
+                                        sTmp = "(" + BaseTableNameAlias + "." + cboTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
                                     }
                                     else
                                     {
-                                        sTmp = "(" + txtTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
+                                        sTmp = "(" + cboTime.Tag + " Between '" + txtStartDate.Value.ToString("yyyy-MM-dd") + "' And '" + txtEndDate.Value.ToString("yyyy-MM-dd") + " 23:59:59' ";
                                     }
                                 }
                                 break;
@@ -529,9 +529,9 @@ namespace ERP.Win.VoucherMakeWin
                     }
                 }
 
-                if (txtAuditing.Visible)
+                if (cboAuditing.Visible)
                 {
-                    switch (txtAuditing.Text)
+                    switch (cboAuditing.Text)
                     {
                         case "未做凭证":
                             {
@@ -541,22 +541,22 @@ namespace ERP.Win.VoucherMakeWin
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = sTmp + " And NVL(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = sTmp + " And NVL(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                         else
                                         {
-                                            sTmp = sTmp + " And NVL(" + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = sTmp + " And NVL(" + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                     }
                                     else
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = " (NVL(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = " (NVL(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                         else
                                         {
-                                            sTmp = " (NVL(" + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = " (NVL(" + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                     }
                                 }
@@ -566,22 +566,22 @@ namespace ERP.Win.VoucherMakeWin
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = sTmp + " And isnull(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = sTmp + " And isnull(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                         else
                                         {
-                                            sTmp = sTmp + " And isnull(" + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = sTmp + " And isnull(" + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                     }
                                     else
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = " (isnull(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = " (isnull(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                         else
                                         {
-                                            sTmp = " (isnull(" + txtAuditing.Tag + ",0) = 0 ";
+                                            sTmp = " (isnull(" + cboAuditing.Tag + ",0) = 0 ";
                                         }
                                     }
                                 }
@@ -596,22 +596,22 @@ namespace ERP.Win.VoucherMakeWin
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = sTmp + " And NVL(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = sTmp + " And NVL(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                         else
                                         {
-                                            sTmp = sTmp + " And NVL(" + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = sTmp + " And NVL(" + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                     }
                                     else
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = " (NVL(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = " (NVL(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                         else
                                         {
-                                            sTmp = " (NVL(" + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = " (NVL(" + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                     }
                                 }
@@ -621,22 +621,22 @@ namespace ERP.Win.VoucherMakeWin
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = sTmp + " And isnull(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = sTmp + " And isnull(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                         else
                                         {
-                                            sTmp = sTmp + " And isnull(" + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = sTmp + " And isnull(" + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                     }
                                     else
                                     {
                                         if (BaseTableNameAlias.Length > 0)
                                         {
-                                            sTmp = " (isnull(" + BaseTableNameAlias + "." + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = " (isnull(" + BaseTableNameAlias + "." + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                         else
                                         {
-                                            sTmp = " (isnull(" + txtAuditing.Tag + ",0) = 1 ";
+                                            sTmp = " (isnull(" + cboAuditing.Tag + ",0) = 1 ";
                                         }
                                     }
                                 }
@@ -753,12 +753,12 @@ namespace ERP.Win.VoucherMakeWin
                     {
                         case "cboTime":
                             {
-                                txtTime.Text = dsScheme.Tables["FilterSchemeDetail"].Rows[i]["FValue"].ToString();
+                                cboTime.Text = dsScheme.Tables["FilterSchemeDetail"].Rows[i]["FValue"].ToString();
                                 break;
                             }
                         case "cboAuditing":
                             {
-                                txtAuditing.Text = dsScheme.Tables["FilterSchemeDetail"].Rows[i]["FValue"].ToString();
+                                cboAuditing.Text = dsScheme.Tables["FilterSchemeDetail"].Rows[i]["FValue"].ToString();
                                 break;
                             }
                         case "cboStartDate":
@@ -860,19 +860,19 @@ namespace ERP.Win.VoucherMakeWin
                 sqlList.Add(sqlCommand);
 
                 //时间
-                if (txtTime.Visible)
+                if (cboTime.Visible)
                 {
                     sqlCommand = "";
                     sqlCommand = "Insert Into FilterSchemeDetail (Guid,FilterSchemeGuid,FKey,FValue) ";
-                    sqlCommand = sqlCommand + "Values('" + Guid.NewGuid().ToString() + "','" + schemeGuid + "','cboTime','" + QuoteSql(txtTime.Text) + "')";
+                    sqlCommand = sqlCommand + "Values('" + Guid.NewGuid().ToString() + "','" + schemeGuid + "','cboTime','" + QuoteSql(cboTime.Text) + "')";
                     sqlList.Add(sqlCommand);
                 }
 
-                if (txtAuditing.Visible)
+                if (cboAuditing.Visible)
                 {
                     sqlCommand = "";
                     sqlCommand = "Insert Into FilterSchemeDetail (Guid,FilterSchemeGuid,FKey,FValue) ";
-                    sqlCommand = sqlCommand + "Values('" + Guid.NewGuid().ToString() + "','" + schemeGuid + "','cboAuditing','" + QuoteSql(txtAuditing.Text) + "')";
+                    sqlCommand = sqlCommand + "Values('" + Guid.NewGuid().ToString() + "','" + schemeGuid + "','cboAuditing','" + QuoteSql(cboAuditing.Text) + "')";
                     sqlList.Add(sqlCommand);
                 }
                 if (txtStartDate.Visible)
