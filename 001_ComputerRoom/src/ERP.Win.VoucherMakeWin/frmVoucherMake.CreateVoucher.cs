@@ -358,18 +358,18 @@ namespace ERP.Win.VoucherMakeWin
                 tb = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetList", sql) as Hashtable;
                 if (tb.Count > 0)
                 {
-                    SystemKeyDeal objSystem1 = new SystemKeyDeal(facadeURL, linkType);
-                    DataTable tbKeyTable = objSystem1.GetKeyTable();
+                    SystemKeyDeal keyDeal = new SystemKeyDeal(facadeURL, linkType);
+                    DataTable tbKeyTable = keyDeal.GetKeyTable();
                     //这里要替换的是具体前置窗体的过滤字段的值!
 
                     dataCenterID = tb["FDATACENTERGUID"].ToString();
 
                     //{1:isFilter;}(or) AccountBook.FormID='$FormID$$'(and) and {2:isCancel;} {3:isAuditor;} {4:isMaker;}
-                    tb["FSELECT"] = objSystem1.ReplaceKeyString(tb["FSELECT"].ToString(), tbKeyTable);
-                    tb["FTABLE"] = objSystem1.ReplaceKeyString(tb["FTABLE"].ToString(), tbKeyTable);
-                    tb["FSELECTMX"] = objSystem1.ReplaceKeyString(tb["FSELECTMX"].ToString(), tbKeyTable);
-                    tb["FTABLEMX"] = objSystem1.ReplaceKeyString(tb["FTABLEMX"].ToString(), tbKeyTable);
-                    tb["FWHEREMX"] = objSystem1.ReplaceKeyString(tb["FWHEREMX"].ToString(), tbKeyTable);
+                    tb["FSELECT"] = keyDeal.ReplaceKeyString(tb["FSELECT"].ToString(), tbKeyTable);
+                    tb["FTABLE"] = keyDeal.ReplaceKeyString(tb["FTABLE"].ToString(), tbKeyTable);
+                    tb["FSELECTMX"] = keyDeal.ReplaceKeyString(tb["FSELECTMX"].ToString(), tbKeyTable);
+                    tb["FTABLEMX"] = keyDeal.ReplaceKeyString(tb["FTABLEMX"].ToString(), tbKeyTable);
+                    tb["FWHEREMX"] = keyDeal.ReplaceKeyString(tb["FWHEREMX"].ToString(), tbKeyTable);
 
                     strSelect = tb["FSELECT"].ToString();
                     strTable = tb["FTABLE"].ToString();

@@ -389,13 +389,13 @@ namespace ERP.Win.VoucherMakeWin
             DataTable tbl = new DataTable();
 
             //当有附件附加过滤条件时
-            string strTemp1 = "";
+            string strWhere = "";
             if (fieldName.Length > 0)
             {
-                strTemp1 = " Where " + fieldName + "='" + SqlEscape(fieldValue) + "'";
+                strWhere = " Where " + fieldName + "='" + SqlEscape(fieldValue) + "'";
             }
 
-            strSQLTemp = "Select * From " + (blBillBody ? tmpTableMX : tmpTable) + strTemp1;
+            strSQLTemp = "Select * From " + (blBillBody ? tmpTableMX : tmpTable) + strWhere;
 
             this.htVoucher = new Hashtable();
             this.htVoucher["DataCenterID"] = this.dataCenterID;

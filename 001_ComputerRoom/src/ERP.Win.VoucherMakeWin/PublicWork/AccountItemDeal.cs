@@ -45,24 +45,24 @@ namespace ERP.Win.VoucherMakeWin
             DataTable dtTemp = accesser.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", strSql) as DataTable;
             foreach (DataRow dr in dtTemp.Rows)
             {
-                int index = Convert.ToInt32(dr["FVchID"]) - 1;
-                int index1 = Convert.ToInt32(dr["FAcctID"]) - 1;
+                int vchIndex = Convert.ToInt32(dr["FVchID"]) - 1;
+                int acctIndex = Convert.ToInt32(dr["FAcctID"]) - 1;
                 if (!string.IsNullOrEmpty(dr["FFixed"].ToString()))
                 {
-                    allAccountItem[index1].ItemValue = dr["FFixed"].ToString();
+                    allAccountItem[acctIndex].ItemValue = dr["FFixed"].ToString();
                 }
                 else
                 {
-                    if (!dtBillSumRow.Table.Columns.Contains(allAccountItem[index].ItemName))
+                    if (!dtBillSumRow.Table.Columns.Contains(allAccountItem[vchIndex].ItemName))
                     {
-                        throw new Exception("未找到列" + allAccountItem[index].ItemName);
+                        throw new Exception("未找到列" + allAccountItem[vchIndex].ItemName);
                     }
 
-                    allAccountItem[index1].ItemValue = dtBillSumRow[allAccountItem[index].ItemName].ToString();
+                    allAccountItem[acctIndex].ItemValue = dtBillSumRow[allAccountItem[vchIndex].ItemName].ToString();
                 }
 
-                allAccountItem[index1].AccountClassValue = allAccountItem[index1].ItemCode;
-                allAccountItem[index1].FaisidValue = allAccountItem[index1].ItemCode;
+                allAccountItem[acctIndex].AccountClassValue = allAccountItem[acctIndex].ItemCode;
+                allAccountItem[acctIndex].FaisidValue = allAccountItem[acctIndex].ItemCode;
             }
 
             return allAccountItem;
