@@ -570,9 +570,7 @@ namespace ERP.Win.VoucherMakeWin
                 return;
             }
             intAttach = Convert.ToInt16(this.txtAttach.Value);
-            DateTime dteBillTemp = this.txtDate.Value;
             dteBill = this.txtDate.Value.ToString("yyyy-MM-dd");
-            DateTime dteVoucherTemp = this.txtVoucherDate.Value;
             voucherDate = this.txtVoucherDate.Value.ToString("yyyy-MM-dd");
             if (pnlControl.Controls.Count > 0)
             {

@@ -465,8 +465,7 @@ namespace ERP.Win.VoucherMakeWin
                     dblPrice = Math.Round(dblSumJe / dblSL, 6);
                 }
 
-                Guid IDGuid = Guid.NewGuid();
-                strID = IDGuid.ToString();
+                strID = Guid.NewGuid().ToString();
 
                 string strCurrencyGuid = "";
                 string strExchangeRate = "1";
