@@ -25,7 +25,7 @@ namespace ERP.Finance.Tests
         public void BillTypeShowsItsBillsDetailLinesAndTemplates()
         {
             frmVoucherMake form = Open("采购入库单");
-            Assert.Equal(new[] { "采购", "销售", "资金" }, ((TreeView)Field(form, "treeView1")).Nodes.Cast<TreeNode>().Select(node => node.Text));
+            Assert.Equal(new[] { "采购", "销售", "资金" }, ((TreeView)Field(form, "treeBillType")).Nodes.Cast<TreeNode>().Select(node => node.Text));
             BrowGrid grid = (BrowGrid)Field(form, "browGrid");
             Assert.Equal(new[] { "CG001|同仁药材|1130|0", "CG002|同仁药材|565|0" }, Bills(grid));
             Assert.Equal(new[] { "CG001|H001|100", "CG001|H003|50" }, Lines((BrowGrid)Field(form, "browGridDetail")));
@@ -437,7 +437,7 @@ namespace ERP.Finance.Tests
         {
             frmVoucherMake form = (frmVoucherMake)Program.CreateForm("凭证生成");
             form.Show();
-            TreeView tree = (TreeView)Field(form, "treeView1");
+            TreeView tree = (TreeView)Field(form, "treeBillType");
             foreach (TreeNode type in tree.Nodes)
             {
                 foreach (TreeNode node in type.Nodes)

@@ -79,7 +79,7 @@ namespace ERP.Win.VoucherMakeWin
                 //2013.1.8 增加了帐套选择（就是上面的下一科目选择）  
                 if (!CreateTempTable(blDetailMX, parentString))
                 {
-                    toolTip1.Text = "临时表生成失败...";
+                    toolStatus.Text = "临时表生成失败...";
                     return;
                 }
 
@@ -108,7 +108,7 @@ namespace ERP.Win.VoucherMakeWin
                         return;
                     }
 
-                    toolTip1.Text = "正在生成凭证...";
+                    toolStatus.Text = "正在生成凭证...";
                     try
                     {
                         //1.取出中凭证模版中的表体
@@ -184,7 +184,7 @@ namespace ERP.Win.VoucherMakeWin
                                             ShowMessage(objRetValue.ToString());
                                         }
 
-                                        toolTip1.Text = "凭证生成成功!";
+                                        toolStatus.Text = "凭证生成成功!";
                                         if (isShowVoucher)
                                         {
                                             string openStr = "Select IsNull(FValue,'') From t_SystemProfile Where FKey = 'OpenK3Voucher'";
@@ -211,7 +211,7 @@ namespace ERP.Win.VoucherMakeWin
                                     }
                                     else
                                     {
-                                        toolTip1.Text = "生成凭证失败!";
+                                        toolStatus.Text = "生成凭证失败!";
                                         ShowMessage("生成凭证失败!" + strRetValue);
                                         return;
                                     }
@@ -249,7 +249,7 @@ namespace ERP.Win.VoucherMakeWin
                             if (strRetValue.Length == 0)
                             {
                                 FillClassVoucherBill("", "");
-                                toolTip1.Text = "凭证生成成功!";
+                                toolStatus.Text = "凭证生成成功!";
                                 htVoucher.Clear();
                                 htVoucher.Add("VoucherGuid", voucherGuid);
                                 htVoucher.Add("TemplateGuid", voucherModeType);
@@ -285,7 +285,7 @@ namespace ERP.Win.VoucherMakeWin
                             }
                             else
                             {
-                                toolTip1.Text = "生成凭证失败!";
+                                toolStatus.Text = "生成凭证失败!";
                                 ShowMessage("生成凭证失败!" + strRetValue);
                                 return;
                             }
@@ -296,7 +296,7 @@ namespace ERP.Win.VoucherMakeWin
                         ShowMessage(ex.Message);
                     }
 
-                    SetGridData(treeView1.SelectedNode, filterWhere, false);
+                    SetGridData(treeBillType.SelectedNode, filterWhere, false);
                 }
             }
             catch (Exception ex)
@@ -352,7 +352,7 @@ namespace ERP.Win.VoucherMakeWin
             {
                 sql = "Select IsNull(FSelect,'') FSELECT,IsNull(FTable,'') FTABLE,IsNull(FSelectMX,'') FSELECTMX,IsNull(FTableMX,'') FTABLEMX,IsNull(FWhereMX,'') FWHEREMX,IsNull(FOrder,'') FORDER,IsNull(FOrderMX,'') FORDERMX,isnull(FCHECKFIELDS,'') FCHECKFIELDS,isnull(FDETAILCHECKFIELDS,'') FDETAILCHECKFIELDS,FDATACENTERGUID From V_Vch Where FID='" + voucherType + "'";
             }
-            toolTip1.Text = "正在生成临时表...";
+            toolStatus.Text = "正在生成临时表...";
             try
             {
                 tb = objSystem.DoPostBack("RCP", PublicString.UserGuid, "GetList", sql) as Hashtable;
@@ -560,8 +560,8 @@ namespace ERP.Win.VoucherMakeWin
                             if (strCheckArr[m].Trim().Length > 0 && browGrid.advGridView.Columns.ColumnByFieldName(strCheckArr[m]) != null
                                 && browGrid.advGridView.GetRowCellValue(gridRow[i], strCheckArr[m]).ToString().Trim().Length == 0)
                             {
-                                toolTip1.Text = "临时表生成失败...[有" + strCheckArr[m] + "]没有对应记录，不能生成凭证!";
-                                ShowMessage(toolTip1.Text);
+                                toolStatus.Text = "临时表生成失败...[有" + strCheckArr[m] + "]没有对应记录，不能生成凭证!";
+                                ShowMessage(toolStatus.Text);
                                 return false;
                             }
                         }
@@ -579,8 +579,8 @@ namespace ERP.Win.VoucherMakeWin
                                         if (browGridDetail.advGridView.Columns.ColumnByFieldName(arrDetailField[j]) != null
                                             && browGridDetail.advGridView.GetRowCellValue(k, arrDetailField[j]).ToString().Trim().Length == 0)
                                         {
-                                            toolTip1.Text = "临时表生成失败...[子表有" + arrDetailField[j] + "]没有对应记录，不能生成凭证!";
-                                            ShowMessage(toolTip1.Text);
+                                            toolStatus.Text = "临时表生成失败...[子表有" + arrDetailField[j] + "]没有对应记录，不能生成凭证!";
+                                            ShowMessage(toolStatus.Text);
                                             return false;
                                         }
                                     }
@@ -744,7 +744,7 @@ namespace ERP.Win.VoucherMakeWin
             {
                 this.Cursor = Cursors.Default;
             }
-            toolTip1.Text = "临时表生成完毕...";
+            toolStatus.Text = "临时表生成完毕...";
             toolProcess.Visible = false;
             return true;
         }

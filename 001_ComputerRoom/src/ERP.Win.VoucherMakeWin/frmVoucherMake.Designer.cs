@@ -85,7 +85,7 @@ namespace ERP.Win.VoucherMakeWin
         {
             InitializeComponent();
             this.Load += new EventHandler(frmVoucherMake_Load);
-            this.treeView1.AfterSelect += new TreeViewEventHandler(treeView1_AfterSelect);
+            this.treeBillType.AfterSelect += new TreeViewEventHandler(treeBillType_AfterSelect);
             this.browGrid.DataGrid.CurrentCellChanged += new EventHandler(browGrid_CurrentCellChanged);
             this.toolFilter.Click += new EventHandler(toolFilter_Click);
             this.toolRefresh.Click += new EventHandler(toolRefresh_Click);
@@ -96,7 +96,7 @@ namespace ERP.Win.VoucherMakeWin
         /// <summary>
         /// 选中单据类型: 显示其单据
         /// </summary>
-        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private void treeBillType_AfterSelect(object sender, TreeViewEventArgs e)
         {
             if (e.Node.Parent != null)
             {
@@ -126,7 +126,7 @@ namespace ERP.Win.VoucherMakeWin
         /// </summary>
         private void toolFilter_Click(object sender, EventArgs e)
         {
-            if (treeView1.SelectedNode == null || treeView1.SelectedNode.Parent == null)
+            if (treeBillType.SelectedNode == null || treeBillType.SelectedNode.Parent == null)
             {
                 return;
             }
@@ -142,16 +142,16 @@ namespace ERP.Win.VoucherMakeWin
             {
                 filterWhere = frm.FilterValue;
                 voucherInfo = frm.AuditingStatus;
-                SetGridData(treeView1.SelectedNode, filterWhere, false);
+                SetGridData(treeBillType.SelectedNode, filterWhere, false);
             }
             frm.Dispose();
         }
 
         private void toolRefresh_Click(object sender, EventArgs e)
         {
-            if (treeView1.SelectedNode != null && treeView1.SelectedNode.Parent != null)
+            if (treeBillType.SelectedNode != null && treeBillType.SelectedNode.Parent != null)
             {
-                SetGridData(treeView1.SelectedNode, filterWhere, false);
+                SetGridData(treeBillType.SelectedNode, filterWhere, false);
             }
         }
 
@@ -184,13 +184,13 @@ namespace ERP.Win.VoucherMakeWin
             this.pnlModel = new Panel();
             this.lblModel = new Label();
             this.cmbModel = new ComboBox();
-            this.splitContainer1 = new SplitContainer();
-            this.treeView1 = new TreeView();
-            this.splitContainer2 = new SplitContainer();
+            this.splitMain = new SplitContainer();
+            this.treeBillType = new TreeView();
+            this.splitBill = new SplitContainer();
             this.browGrid = new BrowGrid();
             this.browGridDetail = new BrowGrid();
             this.statusStrip = new StatusStrip();
-            this.toolTip1 = new ToolStripStatusLabel();
+            this.toolStatus = new ToolStripStatusLabel();
             this.toolProcess = new ToolStripProgressBar();
             // 
             // toolStrip
@@ -219,24 +219,24 @@ namespace ERP.Win.VoucherMakeWin
             this.cmbModel.Location = new System.Drawing.Point(80, 4);
             this.cmbModel.Width = 260;
             // 
-            // splitContainer1: 单据类型 | 单据
+            // splitMain: 单据类型 | 单据
             // 
-            this.splitContainer1.Dock = DockStyle.Fill;
-            this.splitContainer1.Size = new System.Drawing.Size(900, 520);
-            this.splitContainer1.FixedPanel = FixedPanel.Panel1;
-            this.splitContainer1.SplitterDistance = 180;
-            this.splitContainer1.Panel1.Controls.Add(this.treeView1);
-            this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
-            this.treeView1.Name = "treeView1";
-            this.treeView1.Dock = DockStyle.Fill;
-            this.treeView1.HideSelection = false;
+            this.splitMain.Dock = DockStyle.Fill;
+            this.splitMain.Size = new System.Drawing.Size(900, 520);
+            this.splitMain.FixedPanel = FixedPanel.Panel1;
+            this.splitMain.SplitterDistance = 180;
+            this.splitMain.Panel1.Controls.Add(this.treeBillType);
+            this.splitMain.Panel2.Controls.Add(this.splitBill);
+            this.treeBillType.Name = "treeBillType";
+            this.treeBillType.Dock = DockStyle.Fill;
+            this.treeBillType.HideSelection = false;
             // 
-            // splitContainer2: 主表 / 明细
+            // splitBill: 主表 / 明细
             // 
-            this.splitContainer2.Dock = DockStyle.Fill;
-            this.splitContainer2.Orientation = Orientation.Horizontal;
-            this.splitContainer2.Panel1.Controls.Add(this.browGrid);
-            this.splitContainer2.Panel2.Controls.Add(this.browGridDetail);
+            this.splitBill.Dock = DockStyle.Fill;
+            this.splitBill.Orientation = Orientation.Horizontal;
+            this.splitBill.Panel1.Controls.Add(this.browGrid);
+            this.splitBill.Panel2.Controls.Add(this.browGridDetail);
             this.browGrid.Name = "browGrid";
             this.browGrid.Dock = DockStyle.Fill;
             this.browGridDetail.Name = "browGridDetail";
@@ -244,16 +244,16 @@ namespace ERP.Win.VoucherMakeWin
             // 
             // statusStrip
             // 
-            this.statusStrip.Items.AddRange(new ToolStripItem[] { this.toolTip1, this.toolProcess });
-            this.toolTip1.Name = "toolTip1";
-            this.toolTip1.Text = "";
+            this.statusStrip.Items.AddRange(new ToolStripItem[] { this.toolStatus, this.toolProcess });
+            this.toolStatus.Name = "toolStatus";
+            this.toolStatus.Text = "";
             this.toolProcess.Name = "toolProcess";
             this.toolProcess.Visible = false;
             // 
             // frmVoucherMake
             // 
             this.ClientSize = new System.Drawing.Size(900, 600);
-            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.splitMain);
             this.Controls.Add(this.pnlModel);
             this.Controls.Add(this.toolStrip);
             this.Controls.Add(this.statusStrip);
@@ -269,13 +269,13 @@ namespace ERP.Win.VoucherMakeWin
         private Panel pnlModel;
         private Label lblModel;
         private ComboBox cmbModel;
-        private SplitContainer splitContainer1;
-        private TreeView treeView1;
-        private SplitContainer splitContainer2;
+        private SplitContainer splitMain;
+        private TreeView treeBillType;
+        private SplitContainer splitBill;
         private BrowGrid browGrid;
         private BrowGrid browGridDetail;
         private StatusStrip statusStrip;
-        private ToolStripStatusLabel toolTip1;
+        private ToolStripStatusLabel toolStatus;
         private ToolStripProgressBar toolProcess;
     }
 }

@@ -63,13 +63,13 @@ namespace ERP.Win.VoucherMakeWin
                         parentString = strDetailMXKey;
                         strChild = ds.Tables[0].Rows[0]["FWhereMX"].ToString();
                         childString = strChild;
-                        splitContainer2.SplitterDistance = this.Height / 2;
+                        splitBill.SplitterDistance = this.Height / 2;
                         browGrid.Visible = true;
                         browGridDetail.Visible = true;
                     }
                     else
                     {
-                        splitContainer2.SplitterDistance = this.Height;
+                        splitBill.SplitterDistance = this.Height;
                         browGrid.Visible = true;
                         browGridDetail.Visible = false;
                     }
@@ -423,7 +423,7 @@ namespace ERP.Win.VoucherMakeWin
                     myNode.Name = dsTemp.Tables[0].Rows[i]["FType"].ToString();
                     myNode.Text = dsTemp.Tables[0].Rows[i]["FTypeName"].ToString();
                     AddChildNodes(myNode);
-                    treeView1.Nodes.Add(myNode);
+                    treeBillType.Nodes.Add(myNode);
                 }
             }
             
@@ -501,10 +501,10 @@ namespace ERP.Win.VoucherMakeWin
                         else
                         {
                             FixedFieldTable = frm.FixedFieldTable;
-                            toolTip1.Text = "";
+                            toolStatus.Text = "";
                             CreateVoucher();
                         }
-                        if (toolTip1.Text == "凭证生成成功!" && !result)
+                        if (toolStatus.Text == "凭证生成成功!" && !result)
                         {
                             ShowMessage("生成凭证成功!");
                         }
