@@ -389,13 +389,13 @@ namespace ERP.Win.VoucherMakeWin
             DataTable tbl = new DataTable();
 
             //当有附件附加过滤条件时
-            string strTemp1 = "";
+            string strWhere = "";
             if (fieldName.Length > 0)
             {
-                strTemp1 = " Where " + fieldName + "='" + SqlEscape(fieldValue) + "'";
+                strWhere = " Where " + fieldName + "='" + SqlEscape(fieldValue) + "'";
             }
 
-            strSQLTemp = "Select * From " + (blBillBody ? tmpTableMX : tmpTable) + strTemp1;
+            strSQLTemp = "Select * From " + (blBillBody ? tmpTableMX : tmpTable) + strWhere;
 
             this.htVoucher = new Hashtable();
             this.htVoucher["DataCenterID"] = this.dataCenterID;
@@ -465,8 +465,7 @@ namespace ERP.Win.VoucherMakeWin
                     dblPrice = Math.Round(dblSumJe / dblSL, 6);
                 }
 
-                Guid IDGuid = Guid.NewGuid();
-                strID = IDGuid.ToString();
+                strID = Guid.NewGuid().ToString();
 
                 string strCurrencyGuid = "";
                 string strExchangeRate = "1";
