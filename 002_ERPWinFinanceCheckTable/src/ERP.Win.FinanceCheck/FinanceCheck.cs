@@ -36,7 +36,6 @@ namespace ERP.Win.FinanceCheck
         private NetAccesser access = null;
         private bool blExec = false;
         public FinanceCheck()
-            : base()
         {
             InitializeComponent();
 
@@ -91,8 +90,8 @@ namespace ERP.Win.FinanceCheck
                         return;
                     }
 
-                    string strPeriod = txtFromYear.Value.ToString();
-                    string strBfyear = txtToPeriod.Value.ToString();
+                    string strYear = txtFromYear.Value.ToString();
+                    string strPeriod = txtToPeriod.Value.ToString();
 
                     object define = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWFZYS1TAX'");
                     if (define == null) throw new Exception(access.HasError ? access.Error.Message : "没有定义查询 LCZWFZYS1TAX");
@@ -110,16 +109,16 @@ namespace ERP.Win.FinanceCheck
 
                     Hashtable param = new Hashtable();
                     param["ConnStr"] = sConn;
-                    param["FYear"] = strPeriod;
-                    param["FPeriod"] = strBfyear.Length == 2 ? strBfyear : "0" + strBfyear;
+                    param["FYear"] = strYear;
+                    param["FPeriod"] = strPeriod.Length == 2 ? strPeriod : "0" + strPeriod;
                     param["DWBH"] = strDWBH;
                     param["QueryInfo"] = ls_sql;
 
-                    DataTable tmp = access.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTaxInfo", param) as DataTable;
-                    if (tmp == null) throw new Exception(access.Error.Message);
+                    DataTable dtFinance = access.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTaxInfo", param) as DataTable;
+                    if (dtFinance == null) throw new Exception(access.Error.Message);
                     ls_sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FTAXYE,0) 业务余额,NVL(T3.SE,0) 变动发票额,NVL(T1.FTAXYE,0)-NVL(T3.SE,0) 期末余额,0.00 财务余额 " +
-                               " FROM (SELECT FDWBH,SUM(FTAXYE) FTAXYE FROM CWYFYE WHERE FYEAR=" + strPeriod + "" +
-                               " AND FPERIOD=" + strBfyear + " " +
+                               " FROM (SELECT FDWBH,SUM(FTAXYE) FTAXYE FROM CWYFYE WHERE FYEAR=" + strYear + "" +
+                               " AND FPERIOD=" + strPeriod + " " +
                                " GROUP BY FDWBH) T1 " +
                                " INNER JOIN GL_SUPER T2 ON T1.FDWBH=T2.TJBH" +
                                " LEFT JOIN (SELECT TJBH,SUM(SE) SE FROM YFFP WHERE  TO_DATE(to_char(CHALKDATE,'yyyy-MM-dd'),'yyyy-MM-dd') BETWEEN TO_DATE('" + txtStart.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') AND TO_DATE('" + txtEnd.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') GROUP BY TJBH)  " +
@@ -131,16 +130,16 @@ namespace ERP.Win.FinanceCheck
 
                     DataTable dt = ds.Tables[0];
                     dt.Columns.Add("标志");
-                    for (int i = 0; i < tmp.Rows.Count; i++)
+                    for (int i = 0; i < dtFinance.Rows.Count; i++)
                     {
-                        dt.DefaultView.RowFilter = "财务代码='" + tmp.Rows[i]["DWBH"].ToString().Replace("'", "''") + "'";
+                        dt.DefaultView.RowFilter = "财务代码='" + dtFinance.Rows[i]["DWBH"].ToString().Replace("'", "''") + "'";
                         if (dt.DefaultView.Count > 0)
                         {
                             for (int j = 0; j < dt.DefaultView.Count; j++)
                             {
                                 if (j == 0 && (dt.DefaultView[j]["标志"] == null || dt.DefaultView[j]["标志"] == DBNull.Value || dt.DefaultView[j]["标志"].ToString() != "1"))
                                 {
-                                    dt.DefaultView[j]["财务余额"] = tmp.Rows[i]["FTAXYE"];
+                                    dt.DefaultView[j]["财务余额"] = dtFinance.Rows[i]["FTAXYE"];
                                     dt.DefaultView[j]["标志"] = "1";
                                     dt.DefaultView[j].EndEdit();
                                 }
@@ -156,9 +155,9 @@ namespace ERP.Win.FinanceCheck
                         {
                             DataRow r = dt.NewRow();
                             r["供应商代码"] = "";
-                            r["财务代码"] = tmp.Rows[i]["DWBH"].ToString();
+                            r["财务代码"] = dtFinance.Rows[i]["DWBH"].ToString();
                             r["供应商名称"] = "";
-                            r["财务余额"] = tmp.Rows[i]["FTAXYE"];
+                            r["财务余额"] = dtFinance.Rows[i]["FTAXYE"];
                             r["标志"] = "1";
                             r.EndEdit();
                             dt.Rows.Add(r);

@@ -46,18 +46,18 @@ namespace ERP.Win.FinanceCheck
                 {
                     this.Cursor = Cursors.WaitCursor;
                     blExec = true;
-                    string jkfa = "";
+                    string orgCode = "";
                     string connstr = "";
                     NetAccesser ws = new NetAccesser(facadeURL, linkType);
                     if (cmbJKFA.SelectedValue != null)
                     {
                         DataRowView drv = cmbJKFA.SelectedItem as DataRowView;
-                        jkfa = drv["OrgCode"].ToString();
+                        orgCode = drv["OrgCode"].ToString();
                         connstr = drv["ConnString"].ToString();
                     }
                     else
                     {
-                        jkfa = "";
+                        orgCode = "";
                         connstr = "";
                         this.Cursor = Cursors.Default;
                         blExec = false;
@@ -85,7 +85,7 @@ namespace ERP.Win.FinanceCheck
                     hash["ConnStr"] = connstr;
                     hash["FYear"] = fromyear;
                     hash["FPeriod"] = toperiod.Length == 2 ? toperiod : "0" + toperiod;
-                    hash["DWBH"] = jkfa;
+                    hash["DWBH"] = orgCode;
                     hash["QueryInfo"] = sql;
 
                     DataTable dtFY = ws.DoPostBack("Voucher", PublicString.UserGuid, "GetLCTaxInfo", hash) as DataTable;

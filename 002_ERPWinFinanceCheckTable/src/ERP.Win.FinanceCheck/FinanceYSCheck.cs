@@ -18,7 +18,6 @@ namespace ERP.Win.FinanceCheck
         Romens.RCP.NET.NetAccesser access = null;
 
         public FinanceYSCheck()
-            : base()
         {
             InitializeComponent();
             this.btnQuery.Click += btnQuery_Click;

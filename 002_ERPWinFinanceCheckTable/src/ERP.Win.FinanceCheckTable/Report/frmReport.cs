@@ -217,7 +217,7 @@ namespace ERP.Win.FinanceCheckTable
         {
             access = new NetAccesser(facadeURL, linkType);
 
-            accString = GetRightValueString(rightModelGuid); ;
+            accString = GetRightValueString(rightModelGuid);
             //报表参数窗口
             switch (formParas.ToUpper())
             {
