@@ -16,27 +16,27 @@ namespace ERP.Win.FinanceCheckTable
         private void InitializeComponent()
         {
             this.pnlMain = new System.Windows.Forms.Panel();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.pnlGrid = new System.Windows.Forms.Panel();
             this.browGrid1 = new Romens.Common.Win.Controls.BrowGrid();
             this.pnlTitle = new System.Windows.Forms.Panel();
             this.lab_dataSelect = new System.Windows.Forms.Label();
             this.cmbDataSelect = new System.Windows.Forms.ComboBox();
             this.cmbYW = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblYW = new System.Windows.Forms.Label();
+            this.lblJKFA = new System.Windows.Forms.Label();
             this.cmbJKFA = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblExportItem = new System.Windows.Forms.Label();
             this.cboEmportItem = new System.Windows.Forms.ComboBox();
             this.btnExit = new System.Windows.Forms.Button();
             this.btnExport = new System.Windows.Forms.Button();
             this.pnlMain.SuspendLayout();
-            this.panel1.SuspendLayout();
+            this.pnlGrid.SuspendLayout();
             this.pnlTitle.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlMain
             // 
-            this.pnlMain.Controls.Add(this.panel1);
+            this.pnlMain.Controls.Add(this.pnlGrid);
             this.pnlMain.Controls.Add(this.pnlTitle);
             this.pnlMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlMain.Location = new System.Drawing.Point(0, 0);
@@ -44,14 +44,14 @@ namespace ERP.Win.FinanceCheckTable
             this.pnlMain.Size = new System.Drawing.Size(1034, 630);
             this.pnlMain.TabIndex = 0;
             // 
-            // panel1
+            // pnlGrid
             // 
-            this.panel1.Controls.Add(this.browGrid1);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panel1.Location = new System.Drawing.Point(0, 66);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(1034, 564);
-            this.panel1.TabIndex = 10;
+            this.pnlGrid.Controls.Add(this.browGrid1);
+            this.pnlGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlGrid.Location = new System.Drawing.Point(0, 66);
+            this.pnlGrid.Name = "pnlGrid";
+            this.pnlGrid.Size = new System.Drawing.Size(1034, 564);
+            this.pnlGrid.TabIndex = 10;
             // 
             // browGrid1
             // 
@@ -80,10 +80,10 @@ namespace ERP.Win.FinanceCheckTable
             this.pnlTitle.Controls.Add(this.lab_dataSelect);
             this.pnlTitle.Controls.Add(this.cmbDataSelect);
             this.pnlTitle.Controls.Add(this.cmbYW);
-            this.pnlTitle.Controls.Add(this.label1);
-            this.pnlTitle.Controls.Add(this.label3);
+            this.pnlTitle.Controls.Add(this.lblYW);
+            this.pnlTitle.Controls.Add(this.lblJKFA);
             this.pnlTitle.Controls.Add(this.cmbJKFA);
-            this.pnlTitle.Controls.Add(this.label2);
+            this.pnlTitle.Controls.Add(this.lblExportItem);
             this.pnlTitle.Controls.Add(this.cboEmportItem);
             this.pnlTitle.Controls.Add(this.btnExit);
             this.pnlTitle.Controls.Add(this.btnExport);
@@ -122,23 +122,23 @@ namespace ERP.Win.FinanceCheckTable
             this.cmbYW.Size = new System.Drawing.Size(147, 20);
             this.cmbYW.TabIndex = 23;
             // 
-            // label1
+            // lblYW
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(17, 36);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(101, 12);
-            this.label1.TabIndex = 24;
-            this.label1.Text = "业务数据源选择：";
+            this.lblYW.AutoSize = true;
+            this.lblYW.Location = new System.Drawing.Point(17, 36);
+            this.lblYW.Name = "lblYW";
+            this.lblYW.Size = new System.Drawing.Size(101, 12);
+            this.lblYW.TabIndex = 24;
+            this.lblYW.Text = "业务数据源选择：";
             // 
-            // label3
+            // lblJKFA
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(17, 10);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(113, 12);
-            this.label3.TabIndex = 22;
-            this.label3.Text = "凭证接口方案选择：";
+            this.lblJKFA.AutoSize = true;
+            this.lblJKFA.Location = new System.Drawing.Point(17, 10);
+            this.lblJKFA.Name = "lblJKFA";
+            this.lblJKFA.Size = new System.Drawing.Size(113, 12);
+            this.lblJKFA.TabIndex = 22;
+            this.lblJKFA.Text = "凭证接口方案选择：";
             // 
             // cmbJKFA
             // 
@@ -149,14 +149,14 @@ namespace ERP.Win.FinanceCheckTable
             this.cmbJKFA.Size = new System.Drawing.Size(147, 20);
             this.cmbJKFA.TabIndex = 21;
             // 
-            // label2
+            // lblExportItem
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(290, 10);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(65, 12);
-            this.label2.TabIndex = 20;
-            this.label2.Text = "导出选项：";
+            this.lblExportItem.AutoSize = true;
+            this.lblExportItem.Location = new System.Drawing.Point(290, 10);
+            this.lblExportItem.Name = "lblExportItem";
+            this.lblExportItem.Size = new System.Drawing.Size(65, 12);
+            this.lblExportItem.TabIndex = 20;
+            this.lblExportItem.Text = "导出选项：";
             // 
             // cboEmportItem
             // 
@@ -201,22 +201,22 @@ namespace ERP.Win.FinanceCheckTable
             this.Name = "frmDataOutput";
             this.Text = "";
             this.pnlMain.ResumeLayout(false);
-            this.panel1.ResumeLayout(false);
+            this.pnlGrid.ResumeLayout(false);
             this.pnlTitle.ResumeLayout(false);
             this.pnlTitle.PerformLayout();
             this.ResumeLayout(false);
         }
 
         private System.Windows.Forms.Panel pnlMain;
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel pnlGrid;
         private System.Windows.Forms.Panel pnlTitle;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lblExportItem;
         private System.Windows.Forms.ComboBox cboEmportItem;
         private System.Windows.Forms.Button btnExit;
         private System.Windows.Forms.Button btnExport;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblYW;
         private System.Windows.Forms.ComboBox cmbYW;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lblJKFA;
         private System.Windows.Forms.ComboBox cmbJKFA;
         private Romens.Common.Win.Controls.BrowGrid browGrid1;
         private System.Windows.Forms.Label lab_dataSelect;

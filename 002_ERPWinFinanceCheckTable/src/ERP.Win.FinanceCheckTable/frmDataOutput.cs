@@ -31,7 +31,7 @@ namespace ERP.Win.FinanceCheckTable
         public frmDataOutput()
         {
             InitializeComponent();
-            this.Load += new EventHandler(frmDataOutPut_Load);
+            this.Load += new EventHandler(frmDataOutput_Load);
             this.btnExport.Click += new EventHandler(btnExport_Click);
             this.cboEmportItem.SelectedIndexChanged += new EventHandler(cboEmportItem_SelectedIndexChanged);
             this.cmbJKFA.SelectedIndexChanged += new EventHandler(cmbJKFA_SelectedIndexChanged);
@@ -176,7 +176,6 @@ namespace ERP.Win.FinanceCheckTable
                 if (drv != null)
                 {
                     Hashtable ht = new Hashtable();
-                    ht = new Hashtable();
                     ht[@"DataCenterID"] = drv["GUID"];
                     ht[@"SQL"] = dataQuerySql;
                     DataTable dt = objAccess.DoPostBack("Voucher", PublicString.UserGuid, "GetDataTable", ht) as DataTable;
@@ -205,10 +204,10 @@ namespace ERP.Win.FinanceCheckTable
             try
             {
                 Cursor = Cursors.WaitCursor;
-                string sz1= bd.Out(ft, bdt, GetDataRowList());
-                if (sz1.Length > 0)
+                string msg = bd.Out(ft, bdt, GetDataRowList());
+                if (msg.Length > 0)
                 {
-                    this.ShowMessage(sz1);
+                    this.ShowMessage(msg);
                 }
                 else
                 {
@@ -247,7 +246,7 @@ namespace ERP.Win.FinanceCheckTable
             return list;
         }
 
-        private void frmDataOutPut_Load(object sender, EventArgs e)
+        private void frmDataOutput_Load(object sender, EventArgs e)
         {
             try
             {
