@@ -38,7 +38,7 @@ namespace ERP.Finance.Tests
             Form form = Program.CreateForm("NC 基础数据导出");
             form.Show();
             ((ComboBox)Find(form, "cmbJKFA")).SelectedValue = "F0000000-0000-0000-0000-000000000004";
-            string reply = MessageBoxText(((Button)Find(form, "btnKH")).PerformClick);
+            string reply = MessageBoxText(((Button)Find(form, "btnExport")).PerformClick);
 
             Assert.Contains("successful=\"Y\"", reply);
             Assert.Equal(new[] { "01.001|华北医药公司", "01.003|恒安医药", "01.004|天元制药", "04|南方药业" },

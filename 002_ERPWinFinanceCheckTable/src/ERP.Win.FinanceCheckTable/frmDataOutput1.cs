@@ -17,15 +17,15 @@ namespace ERP.Win.FinanceCheckTable
 {
     public class frmDataOutput1 : FormBase
     {
-        private Button btnKH;
-        private Label label3;
+        private Button btnExport;
+        private Label lblJKFA;
         private ComboBox cmbJKFA;
         private Button btnExit;
         private GroupBox groupBox1;
-        private Label label1;
+        private Label lblYW;
         private ComboBox cmbYW;
         private ComboBox cboEmportItem;
-        private Label label2;
+        private Label lblExportItem;
 
         private bool blLocal = false;
 
@@ -45,7 +45,7 @@ namespace ERP.Win.FinanceCheckTable
             // Windows 窗体设计器支持所必需的
             //
             InitializeComponent();
-            btnKH.Click += new EventHandler(btnKM_Click);
+            btnExport.Click += new EventHandler(btnExport_Click);
             this.Load += new EventHandler(frmLCImport_Load);
             btnExit.Click += new EventHandler(btnExit_Click);
         }
@@ -61,15 +61,15 @@ namespace ERP.Win.FinanceCheckTable
                 cboEmportItem.SelectedIndex = 0;
 
             NetAccesser net = new NetAccesser(facadeURL, linkType);
-            object dd = net.DoPostBack("Voucher", PublicString.UserGuid, "GetVoucherSetting", "");
+            object result = net.DoPostBack("Voucher", PublicString.UserGuid, "GetVoucherSetting", "");
 
             if (net.HasError)
                 this.ShowMessage(net.Error.Message);
 
-            if (dd == null || dd == DBNull.Value)
+            if (result == null || result == DBNull.Value)
                 return;
 
-            this.voucherSet = dd as DataTable;
+            this.voucherSet = result as DataTable;
 
             cmbJKFA.DisplayMember = "NAME";
             cmbJKFA.ValueMember = "GUID";
@@ -84,14 +84,14 @@ namespace ERP.Win.FinanceCheckTable
             else
                 blLocal = false;
 
-            dd = net.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", "SELECT CODE 代码,NAME 名称,CONNSTRING,DATATYPE FROM DATACENTER ORDER BY CODE");
+            result = net.DoPostBack("RCP", PublicString.UserGuid, "GetDataTable", "SELECT CODE 代码,NAME 名称,CONNSTRING,DATATYPE FROM DATACENTER ORDER BY CODE");
             if (net.HasError)
                 this.ShowMessage(net.Error.Message);
 
-            if (dd == null || dd == DBNull.Value)
+            if (result == null || result == DBNull.Value)
                 return;
 
-            this.dtDataCenter = dd as DataTable;
+            this.dtDataCenter = result as DataTable;
 
             cmbYW.DisplayMember = "名称";
             cmbYW.ValueMember = "代码";
@@ -135,7 +135,7 @@ namespace ERP.Win.FinanceCheckTable
 
         }
 
-        private void btnKM_Click(object sender, EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             try
             {
@@ -249,12 +249,12 @@ namespace ERP.Win.FinanceCheckTable
             ds.Tables.Add(dt3);
 
             DataSetToXML pxml = new DataSetToXML();
-            string sxml = pxml.CreateEmployeeXML(ds, Path2);
+            string fileName = pxml.CreateEmployeeXML(ds, Path2);
             this.Cursor = Cursors.Default;
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
-                XmlDocument xmlDoc = PostXMLFile(sxml, fileUrl);
+                XmlDocument xmlDoc = PostXMLFile(fileName, fileUrl);
             }
 
         }
@@ -314,12 +314,12 @@ namespace ERP.Win.FinanceCheckTable
             ds.Tables.Add(dt3);
 
             DataSetToXML pxml = new DataSetToXML();
-            string sxml = pxml.CreateDepartmentXML(ds, Path2);
+            string fileName = pxml.CreateDepartmentXML(ds, Path2);
             this.Cursor = Cursors.Default;
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
-                XmlDocument xmlDoc = PostXMLFile(sxml, fileUrl);
+                XmlDocument xmlDoc = PostXMLFile(fileName, fileUrl);
             }
 
         }
@@ -379,12 +379,12 @@ namespace ERP.Win.FinanceCheckTable
             ds.Tables.Add(dt3);
 
             DataSetToXML pxml = new DataSetToXML();
-            string sxml = pxml.CreateSupBalItemXML(ds, Path2);
+            string fileName = pxml.CreateSupBalItemXML(ds, Path2);
             this.Cursor = Cursors.Default;
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
-                XmlDocument xmlDoc = PostXMLFile(sxml, fileUrl);
+                XmlDocument xmlDoc = PostXMLFile(fileName, fileUrl);
             }
 
         }
@@ -444,12 +444,12 @@ namespace ERP.Win.FinanceCheckTable
             ds.Tables.Add(dt3);
 
             DataSetToXML pxml = new DataSetToXML();
-            string sxml = pxml.CreateCustomerXML(ds, Path2);
+            string fileName = pxml.CreateCustomerXML(ds, Path2);
             this.Cursor = Cursors.Default;
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
-                XmlDocument xmlDoc = PostXMLFile(sxml, fileUrl);
+                XmlDocument xmlDoc = PostXMLFile(fileName, fileUrl);
             }
 
         }
@@ -510,12 +510,12 @@ namespace ERP.Win.FinanceCheckTable
             ds.Tables.Add(dt3);
 
             DataSetToXML pxml = new DataSetToXML();
-            string sxml = pxml.CreateSupplierXML(ds, Path2);
+            string fileName = pxml.CreateSupplierXML(ds, Path2);
             this.Cursor = Cursors.Default;
             if (Path1.Trim().Length > 0)
             {
                 string fileUrl = Path1.Replace("[组织机构]", OrgCode);
-                XmlDocument xmlDoc = PostXMLFile(sxml, fileUrl);
+                XmlDocument xmlDoc = PostXMLFile(fileName, fileUrl);
             }
 
         }
@@ -596,35 +596,35 @@ namespace ERP.Win.FinanceCheckTable
         /// </summary>
         private void InitializeComponent()
         {
-            this.btnKH = new System.Windows.Forms.Button();
-            this.label3 = new System.Windows.Forms.Label();
+            this.btnExport = new System.Windows.Forms.Button();
+            this.lblJKFA = new System.Windows.Forms.Label();
             this.cmbJKFA = new System.Windows.Forms.ComboBox();
             this.btnExit = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblYW = new System.Windows.Forms.Label();
             this.cmbYW = new System.Windows.Forms.ComboBox();
             this.cboEmportItem = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblExportItem = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // btnKH
+            // btnExport
             // 
-            this.btnKH.Location = new System.Drawing.Point(220, 103);
-            this.btnKH.Name = "btnKH";
-            this.btnKH.Size = new System.Drawing.Size(87, 30);
-            this.btnKH.TabIndex = 3;
-            this.btnKH.Text = "导出";
-            this.btnKH.UseVisualStyleBackColor = true;
-            this.btnKH.Click += new System.EventHandler(this.btnKH_Click);
+            this.btnExport.Location = new System.Drawing.Point(220, 103);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Size = new System.Drawing.Size(87, 30);
+            this.btnExport.TabIndex = 3;
+            this.btnExport.Text = "导出";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.btnKH_Click);
             // 
-            // label3
+            // lblJKFA
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(12, 25);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(107, 12);
-            this.label3.TabIndex = 9;
-            this.label3.Text = "凭证接口方案选择:";
+            this.lblJKFA.AutoSize = true;
+            this.lblJKFA.Location = new System.Drawing.Point(12, 25);
+            this.lblJKFA.Name = "lblJKFA";
+            this.lblJKFA.Size = new System.Drawing.Size(107, 12);
+            this.lblJKFA.TabIndex = 9;
+            this.lblJKFA.Text = "凭证接口方案选择:";
             // 
             // cmbJKFA
             // 
@@ -652,14 +652,14 @@ namespace ERP.Win.FinanceCheckTable
             this.groupBox1.TabIndex = 11;
             this.groupBox1.TabStop = false;
             // 
-            // label1
+            // lblYW
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 56);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(95, 12);
-            this.label1.TabIndex = 14;
-            this.label1.Text = "业务数据源选择:";
+            this.lblYW.AutoSize = true;
+            this.lblYW.Location = new System.Drawing.Point(12, 56);
+            this.lblYW.Name = "lblYW";
+            this.lblYW.Size = new System.Drawing.Size(95, 12);
+            this.lblYW.TabIndex = 14;
+            this.lblYW.Text = "业务数据源选择:";
             // 
             // cmbYW
             // 
@@ -685,29 +685,29 @@ namespace ERP.Win.FinanceCheckTable
             this.cboEmportItem.Size = new System.Drawing.Size(121, 20);
             this.cboEmportItem.TabIndex = 15;
             // 
-            // label2
+            // lblExportItem
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(21, 111);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(65, 12);
-            this.label2.TabIndex = 16;
-            this.label2.Text = "导出选项：";
+            this.lblExportItem.AutoSize = true;
+            this.lblExportItem.Location = new System.Drawing.Point(21, 111);
+            this.lblExportItem.Name = "lblExportItem";
+            this.lblExportItem.Size = new System.Drawing.Size(65, 12);
+            this.lblExportItem.TabIndex = 16;
+            this.lblExportItem.Text = "导出选项：";
             // 
             // frmDataOutput1
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(466, 155);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblExportItem);
             this.Controls.Add(this.cboEmportItem);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblYW);
             this.Controls.Add(this.cmbYW);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.btnExit);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.lblJKFA);
             this.Controls.Add(this.cmbJKFA);
-            this.Controls.Add(this.btnKH);
+            this.Controls.Add(this.btnExport);
             this.Margin = new System.Windows.Forms.Padding(4);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
