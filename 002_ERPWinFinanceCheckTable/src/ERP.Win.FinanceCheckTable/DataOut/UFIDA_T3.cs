@@ -26,7 +26,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         public string OutSupplier(List<DataRow> rowList)
         {
             ArrayList alSql = new ArrayList();
-            ArrayList alSql1 = new ArrayList();
+            ArrayList alExportSql = new ArrayList();
             Hashtable hash = new Hashtable();
             hash.Add("ConnStr", ConnStr);
             hash.Add("DataBaseType", DataBaseType);
@@ -34,7 +34,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
             string ssql = "SELECT TJBH FROM ExportSupplier";
 
-            DataTable _ExpToCW = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecQuery", ssql) as DataTable;
+            DataTable dtExported = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecQuery", ssql) as DataTable;
 
             foreach (DataRow row in rowList)
             {
@@ -44,7 +44,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 {
                     alSql.Add(string.Format("insert into Vendor (cVenCode,cVenName,cVenAbbName,cDCCode,cVenAddress) values ('{0}','{1}','{2}',null,'{3}')", SqlText(row["财务编码"]), SqlText(row["供应商名称"]), SqlText(row["供应商名称"]), SqlText(row["地址"])));
                 }
-                alSql1.Add("INSERT INTO ExportSupplier(TJBH,DWID,MC) VALUES('" + SqlText(row["供应商编号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["供应商名称"]) + "')");
+                alExportSql.Add("INSERT INTO ExportSupplier(TJBH,DWID,MC) VALUES('" + SqlText(row["供应商编号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["供应商名称"]) + "')");
             }
 
             hash["QueryInfo"] = alSql;
@@ -57,16 +57,16 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                 if (ss.Length <= 0)
                 {
-                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return ss;
             }
             else
             {
-                if (alSql1.Count > 0)
+                if (alExportSql.Count > 0)
                 {
-                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return string.Empty;
@@ -76,7 +76,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         public string OutCustomer(List<DataRow> rowList)
         {
             ArrayList alSql = new ArrayList();
-            ArrayList alSql1 = new ArrayList();
+            ArrayList alExportSql = new ArrayList();
             Hashtable hash = new Hashtable();
             hash.Add("ConnStr", ConnStr);
             hash.Add("DataBaseType", DataBaseType);
@@ -90,7 +90,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                 {
                     alSql.Add(string.Format("insert into Customer (cCusCode,cCusName,cCusAbbName,cCCCode,cCusAddress) values ('{0}','{1}','{2}',null,'{3}')", SqlText(row["财务编码"]), SqlText(row["客户名称"]), SqlText(row["客户名称"]), SqlText(row["地址"])));
                 }
-                alSql1.Add("INSERT INTO ExportCustomer(TJBH,DWID,MC) VALUES('" + SqlText(row["客户编号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["客户名称"]) + "')");
+                alExportSql.Add("INSERT INTO ExportCustomer(TJBH,DWID,MC) VALUES('" + SqlText(row["客户编号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["客户名称"]) + "')");
             }
 
             hash["QueryInfo"] = alSql;
@@ -103,16 +103,16 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                 if (ss.Length <= 0)
                 {
-                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return ss;
             }
             else
             {
-                if (alSql1.Count > 0)
+                if (alExportSql.Count > 0)
                 {
-                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return string.Empty;
@@ -122,7 +122,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
         public string OutMateriel(List<DataRow> rowList)
         {
             ArrayList alSql = new ArrayList();
-            ArrayList alSql1 = new ArrayList();
+            ArrayList alExportSql = new ArrayList();
             Hashtable hash = new Hashtable();
             hash.Add("ConnStr", ConnStr);
             hash.Add("DataBaseType", DataBaseType);
@@ -151,7 +151,7 @@ namespace ERP.Win.FinanceCheckTable.DataOut
                         alSql.Add(string.Format("Insert Into Inventory (cInvCode,cInvName,cInvStd,iTaxRate,cInvCCode) " +
                         "Values ('{0}','{1}','{2}',{3},'{4}')", SqlText(row["财务编码"]), SqlText(row["商品通用名称"]), SqlText(row["规格"]), Convert.ToString(row["税率"]) == "" ? "null" : SqlText(row["税率"]), SqlText(cinvCCode)));
 
-                    alSql1.Add("INSERT INTO ExportMateriel(TJBH,DWID,MC) VALUES('" + SqlText(row["货号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["商品通用名称"]) + "')");
+                    alExportSql.Add("INSERT INTO ExportMateriel(TJBH,DWID,MC) VALUES('" + SqlText(row["货号"]) + "','" + SqlText(row["财务编码"]) + "','" + SqlText(row["商品通用名称"]) + "')");
                 }
             }
 
@@ -165,16 +165,16 @@ namespace ERP.Win.FinanceCheckTable.DataOut
 
                 if (ss.Length <= 0)
                 {
-                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    ss = facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return ss;
             }
             else
             {
-                if (alSql1.Count > 0)
+                if (alExportSql.Count > 0)
                 {
-                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alSql1) as string;
+                    return facade.DoPostBack("Voucher",Romens.Common.PublicString.UserGuid, "ExecCWJKSqlList", alExportSql) as string;
                 }
 
                 return string.Empty;

@@ -47,8 +47,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             foreach (DataRow row in rowList)
             {
                 args["QueryInfo"] = string.Format("select count(*) num From Vendor where cVenCode = '{0}' or cVenAbbName='{1}'", SqlText(row["财务编码"]), SqlText(row["供应商名称"]));
-                object vendor = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", args);
-                if (Convert.ToInt32(vendor) == 0)
+                object count = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", args);
+                if (Convert.ToInt32(count) == 0)
                 {
                     allSql.Add(string.Format("insert into Vendor (cVenCode,cVenName,cVenAbbName,cDCCode,cVenAddress) values ('{0}','{1}','{2}',null,'{3}')", SqlText(row["财务编码"]), SqlText(row["供应商名称"]), SqlText(row["供应商名称"]), SqlText(row["地址"])));
                 }
@@ -92,8 +92,8 @@ namespace ERP.Win.FinanceCheckTable.DataOut
             foreach (DataRow row in rowList)
             {
                 args["QueryInfo"] = string.Format("select count(*) num From Customer where cCusCode = '{0}' or cCusAbbName='{1}'", SqlText(row["财务编码"]), SqlText(row["客户名称"]));
-                object vendor = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", args);
-                if (Convert.ToInt32(vendor) == 0)
+                object count = facade.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetCWValueInfo", args);
+                if (Convert.ToInt32(count) == 0)
                 {
                     allSql.Add(string.Format("insert into Customer (cCusCode,cCusName,cCusAbbName,cCCCode,cCusAddress) values ('{0}','{1}','{2}',null,'{3}')", SqlText(row["财务编码"]), SqlText(row["客户名称"]), SqlText(row["客户名称"]), SqlText(row["地址"])));
                 }
