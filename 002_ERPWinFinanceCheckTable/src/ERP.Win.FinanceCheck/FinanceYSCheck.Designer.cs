@@ -32,14 +32,14 @@ namespace ERP.Win.FinanceCheck
             this.btnAdjust = new System.Windows.Forms.Button();
             this.btnQuery = new System.Windows.Forms.Button();
             this.txtSP = new Romens.Common.Win.Controls.RmText();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblToPeriod = new System.Windows.Forms.Label();
             this.txtToPeriod = new System.Windows.Forms.NumericUpDown();
             this.label2 = new System.Windows.Forms.Label();
             this.txtFromPeriod = new System.Windows.Forms.NumericUpDown();
             this.label1 = new System.Windows.Forms.Label();
             this.txtFromYear = new System.Windows.Forms.NumericUpDown();
             this.lblFromYear = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
+            this.lblJKFA = new System.Windows.Forms.Label();
             this.cmbJKFA = new System.Windows.Forms.ComboBox();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtToPeriod)).BeginInit();
@@ -49,12 +49,12 @@ namespace ERP.Win.FinanceCheck
             // 
             // panel1
             // 
-            this.panel1.Controls.Add(this.label4);
+            this.panel1.Controls.Add(this.lblJKFA);
             this.panel1.Controls.Add(this.cmbJKFA);
             this.panel1.Controls.Add(this.btnAdjust);
             this.panel1.Controls.Add(this.btnQuery);
             this.panel1.Controls.Add(this.txtSP);
-            this.panel1.Controls.Add(this.label3);
+            this.panel1.Controls.Add(this.lblToPeriod);
             this.panel1.Controls.Add(this.txtToPeriod);
             this.panel1.Controls.Add(this.label2);
             this.panel1.Controls.Add(this.txtFromPeriod);
@@ -135,14 +135,14 @@ namespace ERP.Win.FinanceCheck
             this.txtSP.Value = "";
             this.txtSP.Visible = false;
             // 
-            // label3
+            // lblToPeriod
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(379, 8);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(17, 12);
-            this.label3.TabIndex = 6;
-            this.label3.Text = "月";
+            this.lblToPeriod.AutoSize = true;
+            this.lblToPeriod.Location = new System.Drawing.Point(379, 8);
+            this.lblToPeriod.Name = "lblToPeriod";
+            this.lblToPeriod.Size = new System.Drawing.Size(17, 12);
+            this.lblToPeriod.TabIndex = 6;
+            this.lblToPeriod.Text = "月";
             // 
             // txtToPeriod
             // 
@@ -240,14 +240,14 @@ namespace ERP.Win.FinanceCheck
             this.lblFromYear.TabIndex = 0;
             this.lblFromYear.Text = "年";
             // 
-            // label4
+            // lblJKFA
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(10, 9);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(59, 12);
-            this.label4.TabIndex = 13;
-            this.label4.Text = "接口方案:";
+            this.lblJKFA.AutoSize = true;
+            this.lblJKFA.Location = new System.Drawing.Point(10, 9);
+            this.lblJKFA.Name = "lblJKFA";
+            this.lblJKFA.Size = new System.Drawing.Size(59, 12);
+            this.lblJKFA.TabIndex = 13;
+            this.lblJKFA.Text = "接口方案:";
             // 
             // cmbJKFA
             // 
@@ -279,7 +279,7 @@ namespace ERP.Win.FinanceCheck
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button btnQuery;
         private Romens.Common.Win.Controls.RmText txtSP;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lblToPeriod;
         private System.Windows.Forms.NumericUpDown txtToPeriod;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.NumericUpDown txtFromPeriod;
@@ -287,7 +287,7 @@ namespace ERP.Win.FinanceCheck
         private System.Windows.Forms.Label lblFromYear;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Button btnAdjust;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label lblJKFA;
         private System.Windows.Forms.ComboBox cmbJKFA;
     }
 }
