@@ -14,7 +14,7 @@ namespace ERP.Win.FinanceCheck
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button btnQuery;
         private Romens.Common.Win.Controls.RmText txtSP;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lblToPeriod;
         private System.Windows.Forms.NumericUpDown txtToPeriod;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.NumericUpDown txtFromPeriod;
@@ -24,7 +24,7 @@ namespace ERP.Win.FinanceCheck
         private Romens.Common.Win.Controls.RmDateTime txtEnd;
         private Romens.Common.Win.Controls.RmDateTime txtStart;
         private System.Windows.Forms.Button btnAdjust;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label lblJKFA;
         private System.Windows.Forms.ComboBox cmbJKFA;
         private System.ComponentModel.IContainer components = null;
 
@@ -36,7 +36,6 @@ namespace ERP.Win.FinanceCheck
         private NetAccesser access = null;
         private bool blExec = false;
         public FinanceCheck()
-            : base()
         {
             InitializeComponent();
 
@@ -91,8 +90,8 @@ namespace ERP.Win.FinanceCheck
                         return;
                     }
 
-                    string strPeriod = txtFromYear.Value.ToString();
-                    string strBfyear = txtToPeriod.Value.ToString();
+                    string strYear = txtFromYear.Value.ToString();
+                    string strPeriod = txtToPeriod.Value.ToString();
 
                     object define = access.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", "Select SELECTSQL From DATAQUERYDEFINE Where GUID='LCZWFZYS1TAX'");
                     if (define == null) throw new Exception(access.HasError ? access.Error.Message : "没有定义查询 LCZWFZYS1TAX");
@@ -110,16 +109,16 @@ namespace ERP.Win.FinanceCheck
 
                     Hashtable param = new Hashtable();
                     param["ConnStr"] = sConn;
-                    param["FYear"] = strPeriod;
-                    param["FPeriod"] = strBfyear.Length == 2 ? strBfyear : "0" + strBfyear;
+                    param["FYear"] = strYear;
+                    param["FPeriod"] = strPeriod.Length == 2 ? strPeriod : "0" + strPeriod;
                     param["DWBH"] = strDWBH;
                     param["QueryInfo"] = ls_sql;
 
-                    DataTable tmp = access.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTaxInfo", param) as DataTable;
-                    if (tmp == null) throw new Exception(access.Error.Message);
+                    DataTable dtFinance = access.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetLCTaxInfo", param) as DataTable;
+                    if (dtFinance == null) throw new Exception(access.Error.Message);
                     ls_sql = "SELECT T1.FDWBH 供应商代码,T2.KM2 财务代码,T2.MC 供应商名称,NVL(T1.FTAXYE,0) 业务余额,NVL(T3.SE,0) 变动发票额,NVL(T1.FTAXYE,0)-NVL(T3.SE,0) 期末余额,0.00 财务余额 " +
-                               " FROM (SELECT FDWBH,SUM(FTAXYE) FTAXYE FROM CWYFYE WHERE FYEAR=" + strPeriod + "" +
-                               " AND FPERIOD=" + strBfyear + " " +
+                               " FROM (SELECT FDWBH,SUM(FTAXYE) FTAXYE FROM CWYFYE WHERE FYEAR=" + strYear + "" +
+                               " AND FPERIOD=" + strPeriod + " " +
                                " GROUP BY FDWBH) T1 " +
                                " INNER JOIN GL_SUPER T2 ON T1.FDWBH=T2.TJBH" +
                                " LEFT JOIN (SELECT TJBH,SUM(SE) SE FROM YFFP WHERE  TO_DATE(to_char(CHALKDATE,'yyyy-MM-dd'),'yyyy-MM-dd') BETWEEN TO_DATE('" + txtStart.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') AND TO_DATE('" + txtEnd.Value.ToString("yyyy-MM-dd") + "','yyyy-MM-dd') GROUP BY TJBH)  " +
@@ -131,16 +130,16 @@ namespace ERP.Win.FinanceCheck
 
                     DataTable dt = ds.Tables[0];
                     dt.Columns.Add("标志");
-                    for (int i = 0; i < tmp.Rows.Count; i++)
+                    for (int i = 0; i < dtFinance.Rows.Count; i++)
                     {
-                        dt.DefaultView.RowFilter = "财务代码='" + tmp.Rows[i]["DWBH"].ToString().Replace("'", "''") + "'";
+                        dt.DefaultView.RowFilter = "财务代码='" + dtFinance.Rows[i]["DWBH"].ToString().Replace("'", "''") + "'";
                         if (dt.DefaultView.Count > 0)
                         {
                             for (int j = 0; j < dt.DefaultView.Count; j++)
                             {
                                 if (j == 0 && (dt.DefaultView[j]["标志"] == null || dt.DefaultView[j]["标志"] == DBNull.Value || dt.DefaultView[j]["标志"].ToString() != "1"))
                                 {
-                                    dt.DefaultView[j]["财务余额"] = tmp.Rows[i]["FTAXYE"];
+                                    dt.DefaultView[j]["财务余额"] = dtFinance.Rows[i]["FTAXYE"];
                                     dt.DefaultView[j]["标志"] = "1";
                                     dt.DefaultView[j].EndEdit();
                                 }
@@ -156,9 +155,9 @@ namespace ERP.Win.FinanceCheck
                         {
                             DataRow r = dt.NewRow();
                             r["供应商代码"] = "";
-                            r["财务代码"] = tmp.Rows[i]["DWBH"].ToString();
+                            r["财务代码"] = dtFinance.Rows[i]["DWBH"].ToString();
                             r["供应商名称"] = "";
-                            r["财务余额"] = tmp.Rows[i]["FTAXYE"];
+                            r["财务余额"] = dtFinance.Rows[i]["FTAXYE"];
                             r["标志"] = "1";
                             r.EndEdit();
                             dt.Rows.Add(r);
@@ -258,14 +257,14 @@ namespace ERP.Win.FinanceCheck
             this.txtStart = new Romens.Common.Win.Controls.RmDateTime();
             this.btnQuery = new System.Windows.Forms.Button();
             this.txtSP = new Romens.Common.Win.Controls.RmText();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblToPeriod = new System.Windows.Forms.Label();
             this.txtToPeriod = new System.Windows.Forms.NumericUpDown();
             this.label2 = new System.Windows.Forms.Label();
             this.txtFromPeriod = new System.Windows.Forms.NumericUpDown();
             this.label1 = new System.Windows.Forms.Label();
             this.txtFromYear = new System.Windows.Forms.NumericUpDown();
             this.lblFromYear = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
+            this.lblJKFA = new System.Windows.Forms.Label();
             this.cmbJKFA = new System.Windows.Forms.ComboBox();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtToPeriod)).BeginInit();
@@ -275,14 +274,14 @@ namespace ERP.Win.FinanceCheck
             // 
             // panel1
             // 
-            this.panel1.Controls.Add(this.label4);
+            this.panel1.Controls.Add(this.lblJKFA);
             this.panel1.Controls.Add(this.cmbJKFA);
             this.panel1.Controls.Add(this.btnAdjust);
             this.panel1.Controls.Add(this.txtEnd);
             this.panel1.Controls.Add(this.txtStart);
             this.panel1.Controls.Add(this.btnQuery);
             this.panel1.Controls.Add(this.txtSP);
-            this.panel1.Controls.Add(this.label3);
+            this.panel1.Controls.Add(this.lblToPeriod);
             this.panel1.Controls.Add(this.txtToPeriod);
             this.panel1.Controls.Add(this.label2);
             this.panel1.Controls.Add(this.txtFromPeriod);
@@ -411,14 +410,14 @@ namespace ERP.Win.FinanceCheck
             this.txtSP.Value = "";
             this.txtSP.Visible = false;
             // 
-            // label3
+            // lblToPeriod
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(376, 11);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(17, 12);
-            this.label3.TabIndex = 6;
-            this.label3.Text = "月";
+            this.lblToPeriod.AutoSize = true;
+            this.lblToPeriod.Location = new System.Drawing.Point(376, 11);
+            this.lblToPeriod.Name = "lblToPeriod";
+            this.lblToPeriod.Size = new System.Drawing.Size(17, 12);
+            this.lblToPeriod.TabIndex = 6;
+            this.lblToPeriod.Text = "月";
             // 
             // txtToPeriod
             // 
@@ -516,14 +515,14 @@ namespace ERP.Win.FinanceCheck
             this.lblFromYear.TabIndex = 0;
             this.lblFromYear.Text = "年";
             // 
-            // label4
+            // lblJKFA
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(8, 10);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(59, 12);
-            this.label4.TabIndex = 15;
-            this.label4.Text = "接口方案:";
+            this.lblJKFA.AutoSize = true;
+            this.lblJKFA.Location = new System.Drawing.Point(8, 10);
+            this.lblJKFA.Name = "lblJKFA";
+            this.lblJKFA.Size = new System.Drawing.Size(59, 12);
+            this.lblJKFA.TabIndex = 15;
+            this.lblJKFA.Text = "接口方案:";
             // 
             // cmbJKFA
             // 
