@@ -577,8 +577,8 @@ namespace ERP.Win.VchTemplate
                             testvalue.IsOperationDate = (dtinfo.Rows[0]["IsOperationDate"].ToString() == "1" || dtinfo.Rows[0]["IsOperationDate"].ToString().ToLower() == "true") ? true : false;
                         }
                         //旧的
-                        testvalue.aa = testvalue.VoucherSettingGuid;
-                        testvalue.bb = testvalue.GroupGuid;
+                        testvalue.OldVoucherSettingGuid = testvalue.VoucherSettingGuid;
+                        testvalue.OldGroupGuid = testvalue.GroupGuid;
 
                         if (testvalue.ShowDialog() == DialogResult.OK)
                         {

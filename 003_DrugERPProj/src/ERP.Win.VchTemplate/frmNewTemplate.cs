@@ -110,7 +110,7 @@ namespace ERP.Win.VchTemplate
                 for (int i = 0; i < cmbJKFA.Items.Count; i++)
                 {
                     DataRow row = (cmbJKFA.Items[i] as DataRowView).Row;
-                    if (row[cmbJKFA.ValueMember].ToString() == aa)
+                    if (row[cmbJKFA.ValueMember].ToString() == OldVoucherSettingGuid)
                     {
                         this.cmbJKFA.SelectedIndex = i;
                         break;
@@ -121,7 +121,7 @@ namespace ERP.Win.VchTemplate
                 for (int i = 0; i < cboVchKey.Items.Count; i++)
                 {
                     DataRow row = (cboVchKey.Items[i] as DataRowView).Row;
-                    if (row[cboVchKey.ValueMember].ToString() == bb)
+                    if (row[cboVchKey.ValueMember].ToString() == OldGroupGuid)
                     {
                         this.cboVchKey.SelectedIndex = i;
                         break;
@@ -220,7 +220,7 @@ namespace ERP.Win.VchTemplate
         /// </summary>
         public bool IsOperationDate { get; set; }
 
-        public string aa { get; set; }
-        public string bb { get; set; }
+        public string OldVoucherSettingGuid { get; set; }
+        public string OldGroupGuid { get; set; }
     }
 }
