@@ -162,7 +162,7 @@ namespace ERP.Win.VchTemplate
         {
             if (this.RightCheck("默认"))
             {
-                this.Defult();
+                this.SetDefault();
             }
         }
 
@@ -479,20 +479,20 @@ namespace ERP.Win.VchTemplate
         /// </summary> 
         private void New()
         {
-            frmNewTemplate testvalue = new frmNewTemplate();
-            testvalue.FacadeURL = this.facadeURL;
-            testvalue.LinkType = this.linkType;
-            testvalue.ButtonStatus = ButtonTypeEnum.New;
-            if (testvalue.ShowDialog() == DialogResult.OK)
+            frmNewTemplate frm = new frmNewTemplate();
+            frm.FacadeURL = this.facadeURL;
+            frm.LinkType = this.linkType;
+            frm.ButtonStatus = ButtonTypeEnum.New;
+            if (frm.ShowDialog() == DialogResult.OK)
             {
                 Hashtable tt = new Hashtable();
                 tt.Add("vchTypeID", this.tvVchType.SelectedNode.Tag.ToString());
-                tt.Add("fGroupID", testvalue.GroupGuid); //凭证字Guid
-                tt.Add("vchTemplateName", testvalue.TemplateName); ;//凭证模板名称
-                tt.Add("vchTemplateMany", testvalue.TemplateMany);//多张凭证关键字
-                tt.Add("voucherSettingGuid", testvalue.VoucherSettingGuid);                   //凭证对应的类型
-                tt.Add("IsVisible", testvalue.IsVisible ? "1" : "0");                   //是否隐藏
-                tt.Add("IsOperationDate", testvalue.IsOperationDate ? "1" : "0");//是否经营日期
+                tt.Add("fGroupID", frm.GroupGuid); //凭证字Guid
+                tt.Add("vchTemplateName", frm.TemplateName);//凭证模板名称
+                tt.Add("vchTemplateMany", frm.TemplateMany);//多张凭证关键字
+                tt.Add("voucherSettingGuid", frm.VoucherSettingGuid);                   //凭证对应的类型
+                tt.Add("IsVisible", frm.IsVisible ? "1" : "0");                   //是否隐藏
+                tt.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");//是否经营日期
                 this.vchTemplateBll.DoPostBack(
                    "Voucher",
                    PublicString.UserGuid,
@@ -521,7 +521,7 @@ namespace ERP.Win.VchTemplate
                 }
             }
 
-            ((Component)testvalue).Dispose();
+            frm.Dispose();
         }
 
         /// <summary>
@@ -535,18 +535,18 @@ namespace ERP.Win.VchTemplate
                 {
                     if ((this.tvVchType.SelectedNode != null) && (this.tvVchType.SelectedNode.Level == 2))
                     {
-                        frmNewTemplate testvalue = new frmNewTemplate();
-                        testvalue.FacadeURL = this.facadeURL;
-                        testvalue.LinkType = this.linkType;
+                        frmNewTemplate frm = new frmNewTemplate();
+                        frm.FacadeURL = this.facadeURL;
+                        frm.LinkType = this.linkType;
                         if (this.tvVchType.SelectedNode.Text.Contains("(隐藏)"))
                         {
-                            testvalue.TemplateName = this.tvVchType.SelectedNode.Text.Replace("(隐藏)", "");
+                            frm.TemplateName = this.tvVchType.SelectedNode.Text.Replace("(隐藏)", "");
                         }
                         else
                         {
-                            testvalue.TemplateName = this.tvVchType.SelectedNode.Text;
+                            frm.TemplateName = this.tvVchType.SelectedNode.Text;
                         }
-                        testvalue.ButtonStatus = ButtonTypeEnum.Modify;
+                        frm.ButtonStatus = ButtonTypeEnum.Modify;
 
 
                         //重新赋值
@@ -570,40 +570,40 @@ namespace ERP.Win.VchTemplate
                         strSql) as DataTable;
                         if (dtinfo != null && dtinfo.Rows.Count > 0)
                         {
-                            testvalue.TemplateMany = dtinfo.Rows[0]["FBodyTable"].ToString();
-                            testvalue.VoucherSettingGuid = dtinfo.Rows[0]["FVOUCHERSETTINGGUID"].ToString();
-                            testvalue.GroupGuid = dtinfo.Rows[0]["FGroupID"].ToString();
-                            testvalue.IsVisible = (dtinfo.Rows[0]["IsVisible"].ToString() == "1" || dtinfo.Rows[0]["IsVisible"].ToString().ToLower() == "true") ? true : false;
-                            testvalue.IsOperationDate = (dtinfo.Rows[0]["IsOperationDate"].ToString() == "1" || dtinfo.Rows[0]["IsOperationDate"].ToString().ToLower() == "true") ? true : false;
+                            frm.TemplateMany = dtinfo.Rows[0]["FBodyTable"].ToString();
+                            frm.VoucherSettingGuid = dtinfo.Rows[0]["FVOUCHERSETTINGGUID"].ToString();
+                            frm.GroupGuid = dtinfo.Rows[0]["FGroupID"].ToString();
+                            frm.IsVisible = (dtinfo.Rows[0]["IsVisible"].ToString() == "1" || dtinfo.Rows[0]["IsVisible"].ToString().ToLower() == "true");
+                            frm.IsOperationDate = (dtinfo.Rows[0]["IsOperationDate"].ToString() == "1" || dtinfo.Rows[0]["IsOperationDate"].ToString().ToLower() == "true");
                         }
                         //旧的
-                        testvalue.OldVoucherSettingGuid = testvalue.VoucherSettingGuid;
-                        testvalue.OldGroupGuid = testvalue.GroupGuid;
+                        frm.OldVoucherSettingGuid = frm.VoucherSettingGuid;
+                        frm.OldGroupGuid = frm.GroupGuid;
 
-                        if (testvalue.ShowDialog() == DialogResult.OK)
+                        if (frm.ShowDialog() == DialogResult.OK)
                         {
                             Hashtable tt = new Hashtable();
                             tt.Add("vchTemplateGuid", this.tvVchType.SelectedNode.Tag.ToString());
-                            tt.Add("vchTemplateName", testvalue.TemplateName);
-                            tt.Add("vchTemplateMany", testvalue.TemplateMany);
-                            tt.Add("voucherSettingGuid", testvalue.VoucherSettingGuid);
-                            tt.Add("IsVisible", testvalue.IsVisible ? "1" : "0");
-                            tt.Add("IsOperationDate", testvalue.IsOperationDate ? "1" : "0");
-                            tt.Add("voucherKey", testvalue.GroupGuid);
+                            tt.Add("vchTemplateName", frm.TemplateName);
+                            tt.Add("vchTemplateMany", frm.TemplateMany);
+                            tt.Add("voucherSettingGuid", frm.VoucherSettingGuid);
+                            tt.Add("IsVisible", frm.IsVisible ? "1" : "0");
+                            tt.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");
+                            tt.Add("voucherKey", frm.GroupGuid);
 
                             this.vchTemplateBll.DoPostBack(
                              "Voucher",
                               PublicString.UserGuid,
                              "UpdateVchTemplateName",
                               tt);
-                            this.tvVchType.SelectedNode.Text = testvalue.TemplateName;
-                            if (!testvalue.IsVisible)
+                            this.tvVchType.SelectedNode.Text = frm.TemplateName;
+                            if (!frm.IsVisible)
                             {
-                                this.tvVchType.SelectedNode.Text = testvalue.TemplateName + "(隐藏)";
+                                this.tvVchType.SelectedNode.Text = frm.TemplateName + "(隐藏)";
                             }
                         }
 
-                        ((Component)testvalue).Dispose();
+                        frm.Dispose();
                     }
                 }
                 else
@@ -668,7 +668,7 @@ namespace ERP.Win.VchTemplate
             }
         }
 
-        private void Defult()
+        private void SetDefault()
         {
             if ((this.tvVchType.SelectedNode != null) && (this.tvVchType.SelectedNode.Level == 2))
             {
@@ -847,10 +847,10 @@ namespace ERP.Win.VchTemplate
             {
                 int rowIndex = this.dgvMain.CurrentRow.Index;//selectIndex
 
-                frmTemplateSetting testValue = new frmTemplateSetting();
-                testValue.FacadeURL = this.facadeURL;
-                testValue.LinkType = this.linkType;
-                testValue.VCHGUID = this.tvVchType.SelectedNode.Tag.ToString();
+                frmTemplateSetting frm = new frmTemplateSetting();
+                frm.FacadeURL = this.facadeURL;
+                frm.LinkType = this.linkType;
+                frm.VCHGUID = this.tvVchType.SelectedNode.Tag.ToString();
 
                 object objSelectGUID = this.vchTemplateBll.DoPostBack(
                         "RCP",
@@ -858,20 +858,20 @@ namespace ERP.Win.VchTemplate
                         "GetValue",
                         "select FVOUCHERSETTINGGUID from V_VchTemplate where fid='" + this.tvVchType.SelectedNode.Tag.ToString().Replace("'", "''") + "'");
                 if (objSelectGUID != null && objSelectGUID != DBNull.Value)
-                    testValue.VoucherSettingGuid = objSelectGUID.ToString();
+                    frm.VoucherSettingGuid = objSelectGUID.ToString();
 
-                testValue.TranInfo = this.GetVchTemplateTranInfo();
+                frm.TranInfo = this.GetVchTemplateTranInfo();
 
                 if (this.dgvMain.CurrentRow.Index != (this.dgvMain.RowCount - 1))
                 {
-                    testValue.ButtonStatus = ButtonTypeEnum.View;
+                    frm.ButtonStatus = ButtonTypeEnum.View;
                 }
                 else
                 {
-                    testValue.ButtonStatus = ButtonTypeEnum.New;
+                    frm.ButtonStatus = ButtonTypeEnum.New;
                 }
 
-                if (testValue.ShowDialog() == DialogResult.OK)
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     this.BoundDataSetToGrid();
                     if (this.dgvMain.RowCount > 0)
@@ -881,7 +881,7 @@ namespace ERP.Win.VchTemplate
                     }
                 }
 
-                ((Component)testValue).Dispose();
+                frm.Dispose();
             }
         }
 
@@ -987,16 +987,16 @@ namespace ERP.Win.VchTemplate
 
         private void ShowFrmVchSetting()
         {
-            frmVchSetting testValue = new frmVchSetting();
-            testValue.FacadeURL = this.facadeURL;
+            frmVchSetting frm = new frmVchSetting();
+            frm.FacadeURL = this.facadeURL;
 
-            testValue.LinkType = this.linkType;
+            frm.LinkType = this.linkType;
 
-            if (testValue.ShowDialog() == DialogResult.OK)
+            if (frm.ShowDialog() == DialogResult.OK)
             {
             }
 
-            ((Component)testValue).Dispose();
+            frm.Dispose();
         }
 
         //上移
