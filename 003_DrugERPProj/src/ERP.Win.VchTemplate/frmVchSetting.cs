@@ -63,16 +63,16 @@ namespace ERP.Win.VchTemplate
                 string errResult = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "UpdateVchOrderIndex", ht) as string;
                 if (errResult.Length > 0)
                 {
-                    base.ShowMessage(errResult);
+                    ShowMessage(errResult);
                 }
                 else
                 {
-                    base.ShowMessage("保存成功！");
+                    ShowMessage("保存成功！");
                 }
             }
             catch (Exception err)
             {
-                base.ShowMessage(err.Message);
+                ShowMessage(err.Message);
             }
         }
 
@@ -80,14 +80,14 @@ namespace ERP.Win.VchTemplate
         {
             try
             {
-                int[] SelSowIndexs = browGrid.SelectedRows();
+                int[] selectedRows = browGrid.SelectedRows();
 
-                if (SelSowIndexs.Length == 0)
+                if (selectedRows.Length == 0)
                 {
                     return;
                 }
 
-                int rowIndex = SelSowIndexs[0];
+                int rowIndex = selectedRows[0];
 
                 if (rowIndex == browGrid.RowCount() - 1)
                 {
@@ -108,7 +108,7 @@ namespace ERP.Win.VchTemplate
             }
             catch (Exception err)
             {
-                base.ShowMessage(err.Message);
+                ShowMessage(err.Message);
             }
         }
 
@@ -116,14 +116,14 @@ namespace ERP.Win.VchTemplate
         {
             try
             {
-                int[] SelSowIndexs = browGrid.SelectedRows();
+                int[] selectedRows = browGrid.SelectedRows();
 
-                if (SelSowIndexs.Length == 0)
+                if (selectedRows.Length == 0)
                 {
                     return;
                 }
 
-                int rowIndex = SelSowIndexs[0];
+                int rowIndex = selectedRows[0];
 
                 if (rowIndex == 0)
                 {
@@ -144,7 +144,7 @@ namespace ERP.Win.VchTemplate
             }
             catch (Exception err)
             {
-                base.ShowMessage(err.Message);
+                ShowMessage(err.Message);
             }
         }
 
@@ -227,10 +227,9 @@ namespace ERP.Win.VchTemplate
                 return;
             }
 
-            if (base.ShowMessage("要将当前选中记录复制成新记录吗？", emMessageButton.btnYesNo, emMessageType.mtQuestion) == emMessageResult.IDYES)
+            if (ShowMessage("要将当前选中记录复制成新记录吗？", emMessageButton.btnYesNo, emMessageType.mtQuestion) == emMessageResult.IDYES)
             {
-                Hashtable htData = new Hashtable();
-                htData = GetVch(browGrid.advGridView.GetSelectedRows()[0]);
+                Hashtable htData = GetVch(browGrid.advGridView.GetSelectedRows()[0]);
 
                 NetAccesser netAccesser = new NetAccesser(facadeURL, linkType);
                 htData.Add("vch", htData.Clone());
@@ -238,11 +237,11 @@ namespace ERP.Win.VchTemplate
                 string errResult = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "UpdateVch", htData).ToString();
                 if (errResult.Length > 0)
                 {
-                    base.ShowMessage(errResult);
+                    ShowMessage(errResult);
                 }
                 else
                 {
-                    base.ShowMessage("复制成功！");
+                    ShowMessage("复制成功！");
                     Init();
                 }
             }
@@ -259,8 +258,7 @@ namespace ERP.Win.VchTemplate
                 return;
             }
 
-            Hashtable htVch = new Hashtable();
-            htVch = GetVch(browGrid.advGridView.GetSelectedRows()[0]);
+            Hashtable htVch = GetVch(browGrid.advGridView.GetSelectedRows()[0]);
 
             frmNewVchSetting frmModify = new frmNewVchSetting();
             frmModify.FacadeURL = facadeURL;
@@ -335,14 +333,14 @@ namespace ERP.Win.VchTemplate
 
         private void Del()
         {
-            int[] SelSowIndexs = browGrid.advGridView.GetSelectedRows();
-            if (SelSowIndexs.Length != 0 && SelSowIndexs[0] >= 0)
+            int[] selectedRows = browGrid.advGridView.GetSelectedRows();
+            if (selectedRows.Length != 0 && selectedRows[0] >= 0)
             {
-                if (base.ShowMessage("确认要删除选择记录?", emMessageButton.btnYesNo, emMessageType.mtQuestion) == emMessageResult.IDYES)
+                if (ShowMessage("确认要删除选择记录?", emMessageButton.btnYesNo, emMessageType.mtQuestion) == emMessageResult.IDYES)
                 {
-                    for (int i = 0; i < SelSowIndexs.Length; i++)
+                    for (int i = 0; i < selectedRows.Length; i++)
                     {
-                        string currRowID = browGrid.GetCellText(SelSowIndexs[i], "FID").ToString();
+                        string currRowID = browGrid.GetCellText(selectedRows[i], "FID").ToString();
                         vchTemplateBll.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "DelVch", currRowID);
                     }
                 }
@@ -352,7 +350,7 @@ namespace ERP.Win.VchTemplate
 
         private void Exit()
         {
-            base.Close();
+            Close();
         }
 
         #region Windows 窗体设计器生成的代码
