@@ -112,7 +112,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -126,7 +125,6 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn.Length > 0)
                     {
-                        string strErr = ssReturn;
                         strMsg = strMsg + "\r\n" + ssReturn;
                     }
                     break;
@@ -256,14 +254,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -347,14 +343,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -447,7 +441,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -462,16 +455,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn2.Length > 0)
                     {
-                        string strErr = ssReturn2;
                         strMsg = strMsg + "\r\n" + ssReturn2;
                     }
 
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
-                    string ssReturn21 = ssReturn11;
-                    if (ssReturn21.Length > 0)
+                    if (ssReturn11.Length > 0)
                     {
-                        strMsg = strMsg + "\r\n" + ssReturn21;
+                        strMsg = strMsg + "\r\n" + ssReturn11;
                     }
 
                     break;
@@ -638,7 +629,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -652,7 +642,6 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn.Length > 0)
                     {
-                        string strErr = ssReturn;
                         strMsg = strMsg + "\r\n" + ssReturn;
                     }
                     break;
@@ -782,14 +771,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -833,14 +820,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -929,7 +914,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -944,16 +928,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn2.Length > 0)
                     {
-                        string strErr = ssReturn2;
                         strMsg = strMsg + "\r\n" + ssReturn2;
                     }
 
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
-                    string ssReturn21 = ssReturn11;
-                    if (ssReturn21.Length > 0)
+                    if (ssReturn11.Length > 0)
                     {
-                        strMsg = strMsg + "\r\n" + ssReturn21;
+                        strMsg = strMsg + "\r\n" + ssReturn11;
                     }
 
                     break;
