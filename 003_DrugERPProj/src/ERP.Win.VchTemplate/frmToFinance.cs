@@ -36,7 +36,7 @@ namespace ERP.Win.VchTemplate
         int financeType = 0;
         int itemType = 0;
         DataTable dtYW = new DataTable();
-        DataTable table = new DataTable();
+        DataTable dtCW = new DataTable();
 
         public frmToFinance()
         {
@@ -51,7 +51,7 @@ namespace ERP.Win.VchTemplate
 
         private void btnSelectTo_Click(object sender, EventArgs e)
         {
-            if (table == null)
+            if (dtCW == null)
             {
                 ShowMessage("没有取到财务软件的项目, 不能导出!");
                 return;
@@ -74,8 +74,8 @@ namespace ERP.Win.VchTemplate
 
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             if (factresult.Contains(browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString()))
                                 continue;
@@ -131,8 +131,8 @@ namespace ERP.Win.VchTemplate
                 case 2://用友通
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             try
                             {
@@ -272,8 +272,8 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 0://往来单位
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
-                                        if (table.DefaultView.Count == 0)
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=8 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -292,8 +292,8 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 1://业务部门
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
-                                        if (table.DefaultView.Count == 0)
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=1 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -312,9 +312,9 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
 
-                                        if (table.DefaultView.Count == 0)
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -360,8 +360,8 @@ namespace ERP.Win.VchTemplate
                     ArrayList factresult1 = new ArrayList();
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             if (factresult1.Contains(browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString()))
                                 continue;
@@ -474,7 +474,7 @@ namespace ERP.Win.VchTemplate
             {
                 ShowMessage("导出完毕!");
             }
-            table.DefaultView.RowFilter = "";
+            dtCW.DefaultView.RowFilter = "";
             InitData();
         }
 
@@ -546,7 +546,7 @@ namespace ERP.Win.VchTemplate
             {
                 ht["DataBaseType"] = "ORACLE";
             }
-            table = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+            dtCW = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
             if (na.HasError)
             {
                 ShowMessage(na.Error.Message);
@@ -558,7 +558,7 @@ namespace ERP.Win.VchTemplate
             browGrid1.advGridView.BestFitColumns();
 
             browGrid2.advGridView.Columns.Clear();
-            browGrid2.BoundToDataTable(this.table);
+            browGrid2.BoundToDataTable(this.dtCW);
             browGrid2.advGridView.BestFitColumns();
         }
 
@@ -569,7 +569,7 @@ namespace ERP.Win.VchTemplate
 
         private void btnFinance_Click(object sender, EventArgs e)
         {
-            if (table == null)
+            if (dtCW == null)
             {
                 ShowMessage("没有取到财务软件的项目, 不能导出!");
                 return;
@@ -591,8 +591,8 @@ namespace ERP.Win.VchTemplate
 
                     for (int i = 0; i < dtYW.Rows.Count; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             if (factresult.Contains(dtYW.Rows[i]["财务编码"].ToString()))
                                 continue;
@@ -648,8 +648,8 @@ namespace ERP.Win.VchTemplate
                 case 2://用友通
                     for (int i = 0; i < dtYW.Rows.Count; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             try
                             {
@@ -789,9 +789,9 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "'";
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "'";
 
-                                        if (table.DefaultView.Count == 0)
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -839,8 +839,8 @@ namespace ERP.Win.VchTemplate
                     {//往来单位
                         if ((dtYW.Rows[i]["财务编码"] == null || dtYW.Rows[i]["财务编码"] == DBNull.Value) || (dtYW.Rows[i]["财务编码"].ToString().Trim().Length == 0))
                             continue;
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             if (factresult1.Contains(dtYW.Rows[i]["财务编码"].ToString()))
                                 continue;
@@ -948,7 +948,7 @@ namespace ERP.Win.VchTemplate
                 ShowMessage("导出完毕!");
                 Close();
             }
-            table.DefaultView.RowFilter = "";
+            dtCW.DefaultView.RowFilter = "";
         }
 
         /// <summary>
