@@ -26,7 +26,6 @@ namespace ERP.Win.VchTemplate
         private System.ComponentModel.IContainer components = null;
 
         public frmG3DataTran()
-            : base()
         {
             this.InitializeComponent();
             this.Load += frmG3DataTran_Load;
@@ -133,9 +132,8 @@ namespace ERP.Win.VchTemplate
             {
                 sql = "Select CODE 职员编码,FINANCECODE 财务编码,NAME 职员名称 FROM EMPLOYEES ORDER BY CODE";
             }
-            DataTable dt = new DataTable();
             NetAccesser na = new NetAccesser(this.facadeURL, linkType);
-            dt = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", sql) as DataTable;
+            DataTable dt = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", sql) as DataTable;
             browGrid1.advGridView.Columns.Clear();
             this.browGrid1.BoundToDataTable(dt);
             browGrid1.advGridView.BestFitColumns();
