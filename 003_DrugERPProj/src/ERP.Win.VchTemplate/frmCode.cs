@@ -87,10 +87,9 @@ namespace ERP.Win.VchTemplate
         void btnOK_Click(object sender, EventArgs e)
         {   
             wldwCode = txtCode.Text;
-            NetAccesser netAccesser = null;
             ArrayList aList = UpdateSQLList();
 
-            netAccesser = new NetAccesser(this.FacadeURL, this.LinkType);
+            NetAccesser netAccesser = new NetAccesser(this.FacadeURL, this.LinkType);
 
             string strErr = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", aList).ToString();
             if (strErr.Length > 0)
