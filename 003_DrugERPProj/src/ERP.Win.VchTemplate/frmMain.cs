@@ -485,19 +485,19 @@ namespace ERP.Win.VchTemplate
             frm.ButtonStatus = ButtonTypeEnum.New;
             if (frm.ShowDialog() == DialogResult.OK)
             {
-                Hashtable tt = new Hashtable();
-                tt.Add("vchTypeID", this.tvVchType.SelectedNode.Tag.ToString());
-                tt.Add("fGroupID", frm.GroupGuid); //凭证字Guid
-                tt.Add("vchTemplateName", frm.TemplateName);//凭证模板名称
-                tt.Add("vchTemplateMany", frm.TemplateMany);//多张凭证关键字
-                tt.Add("voucherSettingGuid", frm.VoucherSettingGuid);                   //凭证对应的类型
-                tt.Add("IsVisible", frm.IsVisible ? "1" : "0");                   //是否隐藏
-                tt.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");//是否经营日期
+                Hashtable ht = new Hashtable();
+                ht.Add("vchTypeID", this.tvVchType.SelectedNode.Tag.ToString());
+                ht.Add("fGroupID", frm.GroupGuid); //凭证字Guid
+                ht.Add("vchTemplateName", frm.TemplateName);//凭证模板名称
+                ht.Add("vchTemplateMany", frm.TemplateMany);//多张凭证关键字
+                ht.Add("voucherSettingGuid", frm.VoucherSettingGuid);                   //凭证对应的类型
+                ht.Add("IsVisible", frm.IsVisible ? "1" : "0");                   //是否隐藏
+                ht.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");//是否经营日期
                 this.vchTemplateBll.DoPostBack(
                    "Voucher",
                    PublicString.UserGuid,
                    "InsertVchTemplate",
-                   tt);
+                   ht);
 
 
                 DataSet ds = this.vchTemplateBll.DoPostBack(
@@ -582,20 +582,20 @@ namespace ERP.Win.VchTemplate
 
                         if (frm.ShowDialog() == DialogResult.OK)
                         {
-                            Hashtable tt = new Hashtable();
-                            tt.Add("vchTemplateGuid", this.tvVchType.SelectedNode.Tag.ToString());
-                            tt.Add("vchTemplateName", frm.TemplateName);
-                            tt.Add("vchTemplateMany", frm.TemplateMany);
-                            tt.Add("voucherSettingGuid", frm.VoucherSettingGuid);
-                            tt.Add("IsVisible", frm.IsVisible ? "1" : "0");
-                            tt.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");
-                            tt.Add("voucherKey", frm.GroupGuid);
+                            Hashtable ht = new Hashtable();
+                            ht.Add("vchTemplateGuid", this.tvVchType.SelectedNode.Tag.ToString());
+                            ht.Add("vchTemplateName", frm.TemplateName);
+                            ht.Add("vchTemplateMany", frm.TemplateMany);
+                            ht.Add("voucherSettingGuid", frm.VoucherSettingGuid);
+                            ht.Add("IsVisible", frm.IsVisible ? "1" : "0");
+                            ht.Add("IsOperationDate", frm.IsOperationDate ? "1" : "0");
+                            ht.Add("voucherKey", frm.GroupGuid);
 
                             this.vchTemplateBll.DoPostBack(
                              "Voucher",
                               PublicString.UserGuid,
                              "UpdateVchTemplateName",
-                              tt);
+                              ht);
                             this.tvVchType.SelectedNode.Text = frm.TemplateName;
                             if (!frm.IsVisible)
                             {
