@@ -36,7 +36,7 @@ namespace ERP.Win.VchTemplate
         int financeType = 0;
         int itemType = 0;
         DataTable dtYW = new DataTable();
-        DataTable table = new DataTable();
+        DataTable dtCW = new DataTable();
 
         public frmToFinance()
         {
@@ -51,7 +51,7 @@ namespace ERP.Win.VchTemplate
 
         private void btnSelectTo_Click(object sender, EventArgs e)
         {
-            if (table == null)
+            if (dtCW == null)
             {
                 ShowMessage("没有取到财务软件的项目, 不能导出!");
                 return;
@@ -74,8 +74,8 @@ namespace ERP.Win.VchTemplate
 
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             if (factresult.Contains(browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString()))
                                 continue;
@@ -112,7 +112,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -126,15 +125,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn.Length > 0)
                     {
-                        string strErr = ssReturn;
                         strMsg = strMsg + "\r\n" + ssReturn;
                     }
                     break;
                 case 2://用友通
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             try
                             {
@@ -256,14 +254,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -276,8 +272,8 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 0://往来单位
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
-                                        if (table.DefaultView.Count == 0)
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=8 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -296,8 +292,8 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 1://业务部门
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
-                                        if (table.DefaultView.Count == 0)
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 单位名称='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=1 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -316,9 +312,9 @@ namespace ERP.Win.VchTemplate
                                         }
                                         break;
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "' And 品名='" + browGrid1.GetCellText(RowsIndex[i], "名称").ToString().Replace("'", "''") + "'";
 
-                                        if (table.DefaultView.Count == 0)
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -347,14 +343,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -366,8 +360,8 @@ namespace ERP.Win.VchTemplate
                     ArrayList factresult1 = new ArrayList();
                     for (int i = 0; i < RowsIndex.Length; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString().Trim().Length > 0)
                         {
                             if (factresult1.Contains(browGrid1.GetCellText(RowsIndex[i], "财务编码").ToString()))
                                 continue;
@@ -447,7 +441,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -462,16 +455,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn2.Length > 0)
                     {
-                        string strErr = ssReturn2;
                         strMsg = strMsg + "\r\n" + ssReturn2;
                     }
 
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
-                    string ssReturn21 = ssReturn11;
-                    if (ssReturn21.Length > 0)
+                    if (ssReturn11.Length > 0)
                     {
-                        strMsg = strMsg + "\r\n" + ssReturn21;
+                        strMsg = strMsg + "\r\n" + ssReturn11;
                     }
 
                     break;
@@ -483,7 +474,7 @@ namespace ERP.Win.VchTemplate
             {
                 ShowMessage("导出完毕!");
             }
-            table.DefaultView.RowFilter = "";
+            dtCW.DefaultView.RowFilter = "";
             InitData();
         }
 
@@ -555,7 +546,7 @@ namespace ERP.Win.VchTemplate
             {
                 ht["DataBaseType"] = "ORACLE";
             }
-            table = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
+            dtCW = na.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
             if (na.HasError)
             {
                 ShowMessage(na.Error.Message);
@@ -567,7 +558,7 @@ namespace ERP.Win.VchTemplate
             browGrid1.advGridView.BestFitColumns();
 
             browGrid2.advGridView.Columns.Clear();
-            browGrid2.BoundToDataTable(this.table);
+            browGrid2.BoundToDataTable(this.dtCW);
             browGrid2.advGridView.BestFitColumns();
         }
 
@@ -578,7 +569,7 @@ namespace ERP.Win.VchTemplate
 
         private void btnFinance_Click(object sender, EventArgs e)
         {
-            if (table == null)
+            if (dtCW == null)
             {
                 ShowMessage("没有取到财务软件的项目, 不能导出!");
                 return;
@@ -600,8 +591,8 @@ namespace ERP.Win.VchTemplate
 
                     for (int i = 0; i < dtYW.Rows.Count; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             if (factresult.Contains(dtYW.Rows[i]["财务编码"].ToString()))
                                 continue;
@@ -638,7 +629,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -652,15 +642,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn.Length > 0)
                     {
-                        string strErr = ssReturn;
                         strMsg = strMsg + "\r\n" + ssReturn;
                     }
                     break;
                 case 2://用友通
                     for (int i = 0; i < dtYW.Rows.Count; i++)
                     {//往来单位
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             try
                             {
@@ -782,14 +771,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -802,9 +789,9 @@ namespace ERP.Win.VchTemplate
                                 switch (itemType)
                                 {
                                     case 4://物料
-                                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "'";
+                                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "' And 品名='" + dtYW.Rows[i]["名称"].ToString().Replace("'", "''") + "'";
 
-                                        if (table.DefaultView.Count == 0)
+                                        if (dtCW.DefaultView.Count == 0)
                                         {
                                             strsql = "Select fitemid,ffullname from t_item where fitemclassid=4 and fnumber='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
                                             ht["ConnStr"] = this.connStr;
@@ -833,14 +820,12 @@ namespace ERP.Win.VchTemplate
 
                                     if (ssReturn1.Length > 0)
                                     {
-                                        string strErr = ssReturn1;
                                         strMsg = strMsg + "\r\n" + ssReturn1;
                                     }
                                 }
                             }
                             catch (Exception ex1)
                             {
-                                string strErr = ex1.Message;
                                 strMsg = strMsg + "\r\n" + ex1.Message;
                             }
                         }
@@ -854,8 +839,8 @@ namespace ERP.Win.VchTemplate
                     {//往来单位
                         if ((dtYW.Rows[i]["财务编码"] == null || dtYW.Rows[i]["财务编码"] == DBNull.Value) || (dtYW.Rows[i]["财务编码"].ToString().Trim().Length == 0))
                             continue;
-                        table.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
-                        if ((table.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
+                        dtCW.DefaultView.RowFilter = "财务编码='" + dtYW.Rows[i]["财务编码"].ToString() + "'";
+                        if ((dtCW.DefaultView.Count == 0) && dtYW.Rows[i]["财务编码"].ToString().Trim().Length > 0)
                         {
                             if (factresult1.Contains(dtYW.Rows[i]["财务编码"].ToString()))
                                 continue;
@@ -929,7 +914,6 @@ namespace ERP.Win.VchTemplate
                             }
                             catch (Exception ex)
                             {
-                                string strErr = ex.Message;
                                 strMsg = strMsg + "\r\n" + ex.Message;
                             }
                         }
@@ -944,16 +928,14 @@ namespace ERP.Win.VchTemplate
 
                     if (ssReturn2.Length > 0)
                     {
-                        string strErr = ssReturn2;
                         strMsg = strMsg + "\r\n" + ssReturn2;
                     }
 
                     string ssReturn11 = na.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", list3).ToString();
 
-                    string ssReturn21 = ssReturn11;
-                    if (ssReturn21.Length > 0)
+                    if (ssReturn11.Length > 0)
                     {
-                        strMsg = strMsg + "\r\n" + ssReturn21;
+                        strMsg = strMsg + "\r\n" + ssReturn11;
                     }
 
                     break;
@@ -966,7 +948,7 @@ namespace ERP.Win.VchTemplate
                 ShowMessage("导出完毕!");
                 Close();
             }
-            table.DefaultView.RowFilter = "";
+            dtCW.DefaultView.RowFilter = "";
         }
 
         /// <summary>
