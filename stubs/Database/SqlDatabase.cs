@@ -215,7 +215,7 @@ namespace DatabaseServer
             Match top = Regex.Match(sql, @"^\s*select\s+(distinct\s+)?top\s+(\d+)\s+", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + top.Groups[1].Value + sql.Substring(top.Length) + " LIMIT " + top.Groups[2].Value;
-            return VoucherMake(sql);
+            return VoucherMakeSql(sql);
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace DatabaseServer
         /// name='t') Drop Table t", Oracle's user_tables, ROWNUM&lt;0), FROM dual (also 财务数据导入's), and isnull(c,' ')&lt;&gt;' ', where SQL
         /// Server and Oracle take '' as ' ' (blank padded; '' is NULL in Oracle).
         /// </summary>
-        private static string VoucherMake(string sql)
+        private static string VoucherMakeSql(string sql)
         {
             sql = Regex.Replace(sql, @"\b(?:ifnull|nvl)\s*\(\s*([\w.]+)\s*,\s*' '\s*\)\s*<>\s*' '", "trim(ifnull($1,'')) <> ''", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"^\s*SELECT\s+([\s\S]*?)\s+INTO\s+(\w+)\s+FROM\s", "CREATE TABLE $2 AS SELECT $1 FROM ", RegexOptions.IgnoreCase);
