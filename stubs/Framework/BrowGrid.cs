@@ -1,5 +1,5 @@
 // Stand-in for the Romens framework's data grid (Romens.Common.Win.Controls.BrowGrid, a DevExpress grid in the
-// original) on a WinForms DataGridView: DataGrid is the grid control, advGridView the view with the members the
+// framework) on a WinForms DataGridView: DataGrid is the grid control, advGridView the view with the members the
 // project calls. Row numbers are those of the rows as shown; the user selects one row or several (Ctrl/Shift),
 // which SelectedRows gives. Columns whose ExtendedProperties name Summary=SUM
 // are summed in the line below the grid.
@@ -125,7 +125,7 @@ namespace Romens.Common.Win.Controls
         }
     }
 
-    /// <summary>The grid view (DevExpress GridView in the original) over the DataGridView.</summary>
+    /// <summary>The grid view (DevExpress GridView in the framework) over the DataGridView.</summary>
     public class GridView
     {
         private readonly DataGridView grid;
@@ -201,7 +201,7 @@ namespace Romens.Common.Win.Controls
         }
     }
 
-    /// <summary>The view's columns (GridColumn in the original): by position or by field name.</summary>
+    /// <summary>The view's columns (GridColumn in the framework): by position or by field name.</summary>
     public class GridColumnCollection
     {
         private readonly DataGridView grid;
