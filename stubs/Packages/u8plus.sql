@@ -6,8 +6,8 @@ CREATE TABLE dsign (I_ID INTEGER, ISIGNSEQ INTEGER PRIMARY KEY, CSIGN VARCHAR(8)
 INSERT INTO dsign VALUES (1, 1, '记', '记账凭证');
 INSERT INTO dsign VALUES (2, 2, '收', '收款凭证');
 INSERT INTO dsign VALUES (3, 3, '付', '付款凭证');
--- 科目 (code: 级次 igrade, 末级 bend, 方向 bproperty 1 借, 类型 cclass_engl; 辅助核算 bcus 客户, bsup 供应商, bdept 部门,; iyear 年度
--- bperson 职员, bitem 项目 (大类 cass_item), bcDefineN 自定义项N); 自定义项 (Userdef), 项目大类 (FITEM)
+-- 科目 (code: 级次 igrade, 末级 bend, 方向 bproperty 1 借, 类型 cclass_engl; 辅助核算 bcus 客户, bsup 供应商, bdept 部门,
+-- bperson 职员, bitem 项目 (大类 cass_item), bcDefineN 自定义项N; iyear 年度); 自定义项 (Userdef), 项目大类 (FITEM)
 CREATE TABLE code (i_id INTEGER PRIMARY KEY, iyear INTEGER, ccode VARCHAR(40), ccode_name VARCHAR(100), ccode_engl VARCHAR(100), cclass VARCHAR(10),
     cclass_engl VARCHAR(10), cclassany VARCHAR(10), cclassany_engl VARCHAR(10), igrade INTEGER, bproperty INTEGER, cbook_type VARCHAR(10),
     cbook_type_engl VARCHAR(10), chelp VARCHAR(20), cexch_name VARCHAR(20), cmeasure VARCHAR(20), bperson INTEGER, bcus INTEGER,
