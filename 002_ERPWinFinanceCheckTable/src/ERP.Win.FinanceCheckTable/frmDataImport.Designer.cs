@@ -12,10 +12,10 @@ namespace ERP.Win.FinanceCheckTable
         {
             this.btnPZZ = new System.Windows.Forms.Button();
             this.btnKM = new System.Windows.Forms.Button();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblJKFA = new System.Windows.Forms.Label();
             this.cmbJKFA = new System.Windows.Forms.ComboBox();
             this.btnExit = new System.Windows.Forms.Button();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.grpSeparator = new System.Windows.Forms.GroupBox();
             this.btnHSXM = new System.Windows.Forms.Button();
             this.btnCurrenty = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -40,15 +40,15 @@ namespace ERP.Win.FinanceCheckTable
             this.btnKM.Text = "科目导入";
             this.btnKM.UseVisualStyleBackColor = true;
             // 
-            // label3
+            // lblJKFA
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(18, 38);
-            this.label3.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(161, 18);
-            this.label3.TabIndex = 9;
-            this.label3.Text = "凭证接口方案选择:";
+            this.lblJKFA.AutoSize = true;
+            this.lblJKFA.Location = new System.Drawing.Point(18, 38);
+            this.lblJKFA.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.lblJKFA.Name = "lblJKFA";
+            this.lblJKFA.Size = new System.Drawing.Size(161, 18);
+            this.lblJKFA.TabIndex = 9;
+            this.lblJKFA.Text = "凭证接口方案选择:";
             // 
             // cmbJKFA
             // 
@@ -70,15 +70,15 @@ namespace ERP.Win.FinanceCheckTable
             this.btnExit.Text = "退出";
             this.btnExit.UseVisualStyleBackColor = true;
             // 
-            // groupBox1
+            // grpSeparator
             // 
-            this.groupBox1.Location = new System.Drawing.Point(-2, 84);
-            this.groupBox1.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Padding = new System.Windows.Forms.Padding(4, 4, 4, 4);
-            this.groupBox1.Size = new System.Drawing.Size(706, 12);
-            this.groupBox1.TabIndex = 11;
-            this.groupBox1.TabStop = false;
+            this.grpSeparator.Location = new System.Drawing.Point(-2, 84);
+            this.grpSeparator.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
+            this.grpSeparator.Name = "grpSeparator";
+            this.grpSeparator.Padding = new System.Windows.Forms.Padding(4, 4, 4, 4);
+            this.grpSeparator.Size = new System.Drawing.Size(706, 12);
+            this.grpSeparator.TabIndex = 11;
+            this.grpSeparator.TabStop = false;
             // 
             // btnHSXM
             // 
@@ -108,9 +108,9 @@ namespace ERP.Win.FinanceCheckTable
             this.ClientSize = new System.Drawing.Size(693, 184);
             this.Controls.Add(this.btnCurrenty);
             this.Controls.Add(this.btnHSXM);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.grpSeparator);
             this.Controls.Add(this.btnExit);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.lblJKFA);
             this.Controls.Add(this.cmbJKFA);
             this.Controls.Add(this.btnKM);
             this.Controls.Add(this.btnPZZ);

@@ -14,13 +14,13 @@ namespace ERP.Win.FinanceCheckTable
 
 		private System.Windows.Forms.Button btnKM;
 
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label lblJKFA;
 
 		private System.Windows.Forms.ComboBox cmbJKFA;
 
 		private System.Windows.Forms.Button btnExit;
 
-		private System.Windows.Forms.GroupBox groupBox1;
+		private System.Windows.Forms.GroupBox grpSeparator;
 
 		private System.Windows.Forms.Button btnHSXM;
 
@@ -45,7 +45,7 @@ namespace ERP.Win.FinanceCheckTable
 			this.InitializeComponent();
 			this.btnKM.Click += new System.EventHandler(this.btnKM_Click);
 			this.btnPZZ.Click += new System.EventHandler(this.btnPZZ_Click);
-			base.Load += new System.EventHandler(this.frmLCImport_Load);
+			base.Load += new System.EventHandler(this.frmDataImport_Load);
 			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 			this.btnHSXM.Click += new System.EventHandler(this.btnHSXM_Click);
 			this.btnCurrenty.Click += new System.EventHandler(this.btnCurrenty_Click);
@@ -67,22 +67,20 @@ namespace ERP.Win.FinanceCheckTable
 
 		private void btnCurrenty_Click(object sender, System.EventArgs e)
 		{
-			string text = "";
+			string fType = "";
 			DataRowView dataRowView;
 			if (this.cmbJKFA.SelectedValue != null)
 			{
 				dataRowView = this.cmbJKFA.SelectedItem as DataRowView;
-				text = dataRowView["FTYPE"].ToString();
+				fType = dataRowView["FTYPE"].ToString();
 			}
 			else
 			{
-				text = "";
 				return;
 			}
-			string text2 = text;
-			if (text2 != null)
+			if (fType != null)
 			{
-				switch (text2)
+				switch (fType)
 				{
 				case "1":
 				case "3":
@@ -105,20 +103,18 @@ namespace ERP.Win.FinanceCheckTable
 		private void btnHSXM_Click(object sender, System.EventArgs e)
 		{
 			DataTable dataTable = new DataTable();
-			string text = "";
+			string fType = "";
 			DataRowView dataRowView;
 			if (this.cmbJKFA.SelectedValue != null)
 			{
 				dataRowView = this.cmbJKFA.SelectedItem as DataRowView;
-				text = dataRowView["FTYPE"].ToString();
+				fType = dataRowView["FTYPE"].ToString();
 			}
 			else
 			{
-				text = "";
 				return;
 			}
-			string text2 = text;
-			switch (text2)
+			switch (fType)
 			{
 			case "10":
 				dataTable = this.TTHSXMList(dataRowView);
@@ -152,8 +148,8 @@ namespace ERP.Win.FinanceCheckTable
 				break;
 			case "12":
 			{
-				KINGDEE_CLOUD_IN kINGDEE_CLOUD_IN = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
-				dataTable = kINGDEE_CLOUD_IN.HSXMList(dataRowView);
+				KINGDEE_CLOUD_IN kingdeeCloud = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
+				dataTable = kingdeeCloud.HSXMList(dataRowView);
 				break;
 			}
 			case "13":
@@ -167,8 +163,8 @@ namespace ERP.Win.FinanceCheckTable
 				break;
 			case "16":
 			{
-				string text3 = dataRowView["ConnString"].ToString().ToUpper();
-				if (text3.ToUpper().Contains("APPKEY") && text3.ToUpper().Contains("APPSECRET") && text3.ToUpper().Contains("FROMACCOUNT") && text3.ToUpper().Contains("TOACCOUNT") && text3.ToUpper().Contains("URL"))
+				string connStr = dataRowView["ConnString"].ToString().ToUpper();
+				if (connStr.ToUpper().Contains("APPKEY") && connStr.ToUpper().Contains("APPSECRET") && connStr.ToUpper().Contains("FROMACCOUNT") && connStr.ToUpper().Contains("TOACCOUNT") && connStr.ToUpper().Contains("URL"))
 				{
 					dataTable = this.U8PlusHSXMList(dataRowView);
 				}
@@ -202,7 +198,7 @@ namespace ERP.Win.FinanceCheckTable
 			base.Close();
 		}
 
-		private void frmLCImport_Load(object sender, System.EventArgs e)
+		private void frmDataImport_Load(object sender, System.EventArgs e)
 		{
 			Romens.RCP.NET.NetAccesser netAccesser = new Romens.RCP.NET.NetAccesser(this.facadeURL, this.linkType);
 			this.voucherSet = this.GetVoucherSet();
@@ -214,8 +210,8 @@ namespace ERP.Win.FinanceCheckTable
 					this.DBUser = (string.IsNullOrEmpty(this.voucherSet.Rows[0]["DBUSER"].ToString()) ? string.Empty : (this.voucherSet.Rows[0]["DBUSER"].ToString() + "."));
 				}
 			}
-			string text = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode") as string;
-			if (text == "1")
+			string accessMode = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode") as string;
+			if (accessMode == "1")
 			{
 				this.blLocal = true;
 			}
@@ -248,19 +244,17 @@ namespace ERP.Win.FinanceCheckTable
 
 		private void ControlButtonDisplay()
 		{
-			string text = "";
+			string fType = "";
 			if (this.cmbJKFA.SelectedValue != null)
 			{
 				DataRowView dataRowView = this.cmbJKFA.SelectedItem as DataRowView;
-				text = dataRowView["FTYPE"].ToString();
+				fType = dataRowView["FTYPE"].ToString();
 			}
 			else
 			{
-				text = "";
 				return;
 			}
-			string text2 = text;
-			switch (text2)
+			switch (fType)
 			{
 			case "12":
 				this.btnPZZ.Visible = true;
@@ -279,22 +273,20 @@ namespace ERP.Win.FinanceCheckTable
 		{
 			try
 			{
-				string text = "";
+				string fType = "";
 				DataRowView dataRowView;
 				if (this.cmbJKFA.SelectedValue != null)
 				{
 					dataRowView = this.cmbJKFA.SelectedItem as DataRowView;
-					text = dataRowView["FTYPE"].ToString();
+					fType = dataRowView["FTYPE"].ToString();
 				}
 				else
 				{
-					text = "";
 					return;
 				}
-				string text2 = text;
-				if (text2 != null)
+				if (fType != null)
 				{
-					switch (text2)
+					switch (fType)
 					{
 					case "1":
 						this.ImportEASPZZ(dataRowView);
@@ -334,11 +326,11 @@ namespace ERP.Win.FinanceCheckTable
 					}
 					case "12":
 					{
-						KINGDEE_CLOUD_IN kINGDEE_CLOUD_IN = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
-						kINGDEE_CLOUD_IN.BlLocal = this.blLocal;
-						kINGDEE_CLOUD_IN.DBUser = this.DBUser;
-						kINGDEE_CLOUD_IN.LocalFacade = this.local;
-						kINGDEE_CLOUD_IN.ImportPZZ(dataRowView);
+						KINGDEE_CLOUD_IN kingdeeCloud = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
+						kingdeeCloud.BlLocal = this.blLocal;
+						kingdeeCloud.DBUser = this.DBUser;
+						kingdeeCloud.LocalFacade = this.local;
+						kingdeeCloud.ImportPZZ(dataRowView);
 						break;
 					}
 					case "14":
@@ -349,8 +341,8 @@ namespace ERP.Win.FinanceCheckTable
 						break;
 					case "16":
 					{
-						string text3 = dataRowView["ConnString"].ToString().ToUpper();
-						if (text3.ToUpper().Contains("APPKEY") && text3.ToUpper().Contains("APPSECRET") && text3.ToUpper().Contains("FROMACCOUNT") && text3.ToUpper().Contains("TOACCOUNT") && text3.ToUpper().Contains("URL"))
+						string connStr = dataRowView["ConnString"].ToString().ToUpper();
+						if (connStr.ToUpper().Contains("APPKEY") && connStr.ToUpper().Contains("APPSECRET") && connStr.ToUpper().Contains("FROMACCOUNT") && connStr.ToUpper().Contains("TOACCOUNT") && connStr.ToUpper().Contains("URL"))
 						{
 							this.ImportU8PlusPZZ(dataRowView);
 						}
@@ -374,23 +366,22 @@ namespace ERP.Win.FinanceCheckTable
 		{
 			try
 			{
-				string text = "";
+				string fType = "";
 				this.Cursor = Cursors.WaitCursor;
 				DataRowView dataRowView;
 				if (this.cmbJKFA.SelectedValue != null)
 				{
 					dataRowView = this.cmbJKFA.SelectedItem as DataRowView;
-					text = dataRowView["FTYPE"].ToString();
+					fType = dataRowView["FTYPE"].ToString();
 				}
 				else
 				{
 					this.Cursor = Cursors.Default;
 					return;
 				}
-				string text2 = text;
-				if (text2 != null)
+				if (fType != null)
 				{
-					switch (text2)
+					switch (fType)
 					{
 					case "10":
 						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
@@ -451,20 +442,20 @@ namespace ERP.Win.FinanceCheckTable
 					}
 					case "12":
 					{
-						KINGDEE_CLOUD_IN kINGDEE_CLOUD_IN = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
-						kINGDEE_CLOUD_IN.BlLocal = this.blLocal;
-						kINGDEE_CLOUD_IN.DBUser = this.DBUser;
-						kINGDEE_CLOUD_IN.LocalFacade = this.local;
-						kINGDEE_CLOUD_IN.ImportAccount(dataRowView);
+						KINGDEE_CLOUD_IN kingdeeCloud = new KINGDEE_CLOUD_IN(this.facadeURL, this.linkType);
+						kingdeeCloud.BlLocal = this.blLocal;
+						kingdeeCloud.DBUser = this.DBUser;
+						kingdeeCloud.LocalFacade = this.local;
+						kingdeeCloud.ImportAccount(dataRowView);
 						break;
 					}
 					case "13":
 					{
-						SAP sAP = new SAP(this.facadeURL, this.linkType);
-						sAP.BlLocal = this.blLocal;
-						sAP.DBUser = this.DBUser;
-						sAP.LocalFacade = this.local;
-						sAP.ImportBasicData(dataRowView);
+						SAP sap = new SAP(this.facadeURL, this.linkType);
+						sap.BlLocal = this.blLocal;
+						sap.DBUser = this.DBUser;
+						sap.LocalFacade = this.local;
+						sap.ImportBasicData(dataRowView);
 						break;
 					}
 					case "14":
@@ -481,10 +472,10 @@ namespace ERP.Win.FinanceCheckTable
 						break;
 					case "16":
 					{
-						string text3 = dataRowView["ConnString"].ToString().ToUpper();
+						string connStr = dataRowView["ConnString"].ToString().ToUpper();
 						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
-							if (text3.ToUpper().Contains("APPKEY") && text3.ToUpper().Contains("APPSECRET") && text3.ToUpper().Contains("FROMACCOUNT") && text3.ToUpper().Contains("TOACCOUNT") && text3.ToUpper().Contains("URL"))
+							if (connStr.ToUpper().Contains("APPKEY") && connStr.ToUpper().Contains("APPSECRET") && connStr.ToUpper().Contains("FROMACCOUNT") && connStr.ToUpper().Contains("TOACCOUNT") && connStr.ToUpper().Contains("URL"))
 							{
 								this.ImportU8PlusAccount(dataRowView);
 							}
@@ -519,11 +510,10 @@ namespace ERP.Win.FinanceCheckTable
 			try
 			{
 				Romens.RCP.NET.NetAccesser netAccesser = new Romens.RCP.NET.NetAccesser(this.facadeURL, this.linkType);
-				string text = "";
-				text = drv["Guid"].ToString();
-				string text2 = drv["ConnString"].ToString();
-				string text3 = "SELECT CODE,NAME FROM VOUCHERTYPE_ORG WHERE ORGGUID='" + text.Replace("'", "''") + "'";
-				DataTable dataTable = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", text3) as DataTable;
+				string orgGuid = drv["Guid"].ToString();
+				string connStr = drv["ConnString"].ToString();
+				string sql = "SELECT CODE,NAME FROM VOUCHERTYPE_ORG WHERE ORGGUID='" + orgGuid.Replace("'", "''") + "'";
+				DataTable dataTable = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetDataTable", sql) as DataTable;
 				ArrayList arrayList = new ArrayList();
 				foreach (DataRow dataRow in dataTable.Rows)
 				{
@@ -535,8 +525,8 @@ namespace ERP.Win.FinanceCheckTable
 				{
 					ArrayList arrayList2 = new ArrayList();
 					arrayList2.Add("DELETE FROM VOUCHERTYPE_org WHERE ORGGUID='" + drv["GUID"].ToString().Replace("'", "''") + "'");
-					text3 = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
-					text3 += " values (";
+					sql = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
+					sql += " values (";
 					StringBuilder stringBuilder = new StringBuilder();
 					for (int i = 0; i < arrayList.Count; i++)
 					{
@@ -545,16 +535,16 @@ namespace ERP.Win.FinanceCheckTable
 						stringBuilder.Append("'" + code + "'");
 						stringBuilder.Append(",'" + code + "'");
 						stringBuilder.Append(",'" + code + "'");
-						arrayList2.Add(text3 + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + stringBuilder.ToString() + ")");
+						arrayList2.Add(sql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + stringBuilder.ToString() + ")");
 					}
-					string text4 = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList2).ToString();
-					if (text4.Length == 0)
+					string result = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList2).ToString();
+					if (result.Length == 0)
 					{
 						base.ShowMessage("导入成功!");
 					}
 					else
 					{
-						base.ShowMessage(text4);
+						base.ShowMessage(result);
 					}
 				}
 				frmEASPZZ.Dispose();
@@ -569,36 +559,26 @@ namespace ERP.Win.FinanceCheckTable
 		{
 			Romens.RCP.NET.NetAccesser netAccesser = new Romens.RCP.NET.NetAccesser(this.facadeURL, this.linkType);
 			this.Cursor = Cursors.WaitCursor;
-			string text = "";
-			text = drv["OrgCode"].ToString();
-			string text2 = drv["ConnString"].ToString();
-			string text3 = "";
+			string orgCode = drv["OrgCode"].ToString();
+			string connStr = drv["ConnString"].ToString();
+			string sql = "";
 			if (Romens.Common.PublicString.OperatorInfo.DBType.ToUpper() == "ORACLE")
 			{
-				text3 = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+				sql = "Select NVL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
 			}
 			else
 			{
-				text3 = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
+				sql = "Select ISNULL(FValue,'') KeyValue From t_SystemProfile Where FKey='FinanceCurrYear'";
 			}
-			object obj = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", text3);
-			if (obj == null || obj == DBNull.Value)
+			object objYear = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "GetValue", sql);
+			if (objYear == null || objYear == DBNull.Value)
 			{
-				obj = "0";
+				objYear = "0";
 			}
-			text3 = string.Concat(new string[]
-			{
-				"SELECT ZWPZLX_LXBH GUID,ZWPZLX_LXBH CODE,ZWPZLX_LXMC NAME,ZWPZLX_PZZ FROM ",
-				this.DBUser,
-				"ZWPZLX",
-				(obj != null) ? obj.ToString() : null,
-				" WHERE ZWPZLX_DWBH='",
-				text.Replace("'", "''"),
-				"' ORDER BY ZWPZLX_LXBH"
-			});
+			sql = "SELECT ZWPZLX_LXBH GUID,ZWPZLX_LXBH CODE,ZWPZLX_LXMC NAME,ZWPZLX_PZZ FROM " + this.DBUser + "ZWPZLX" + objYear + " WHERE ZWPZLX_DWBH='" + orgCode.Replace("'", "''") + "' ORDER BY ZWPZLX_LXBH";
 			Hashtable hashtable = new Hashtable();
-			hashtable["ConnStr"] = text2;
-			hashtable["QueryInfo"] = text3;
+			hashtable["ConnStr"] = connStr;
+			hashtable["QueryInfo"] = sql;
 			DataTable dataTable = new DataTable();
 			if (this.blLocal)
 			{
@@ -616,8 +596,8 @@ namespace ERP.Win.FinanceCheckTable
 			{
 				ArrayList arrayList = new ArrayList();
 				arrayList.Add("DELETE FROM VOUCHERTYPE_org WHERE ORGGUID='" + drv["GUID"].ToString().Replace("'", "''") + "'");
-				text3 = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
-				text3 += " values (";
+				sql = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
+				sql += " values (";
 				StringBuilder stringBuilder = new StringBuilder();
 				for (int i = 0; i < dataTable.Rows.Count; i++)
 				{
@@ -625,16 +605,16 @@ namespace ERP.Win.FinanceCheckTable
 					stringBuilder.Append("'" + dataTable.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
 					stringBuilder.Append(",'" + dataTable.Rows[i]["ZWPZLX_PZZ"].ToString().Replace("'", "''") + "'");
 					stringBuilder.Append(",'" + dataTable.Rows[i]["NAME"].ToString().Replace("'", "''") + "'");
-					arrayList.Add(text3 + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + stringBuilder.ToString() + ")");
+					arrayList.Add(sql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + stringBuilder.ToString() + ")");
 				}
-				string text4 = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList).ToString();
-				if (text4.Length == 0)
+				string result = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList).ToString();
+				if (result.Length == 0)
 				{
 					base.ShowMessage("导入成功!");
 				}
 				else
 				{
-					base.ShowMessage(text4);
+					base.ShowMessage(result);
 				}
 			}
 			this.Cursor = Cursors.Default;
