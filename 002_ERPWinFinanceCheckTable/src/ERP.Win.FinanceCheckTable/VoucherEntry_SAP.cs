@@ -72,7 +72,6 @@ namespace ERP.Win.FinanceCheckTable
         public void ImportBasicData(DataRowView drv)
         {
             NetAccesser access = new NetAccesser(facadeURL, linkType);
-            Hashtable ht1 = new Hashtable();
             bool boolMode = false; //是否是本地化模式
             string strdatabasemode = access.DoPostBack("Voucher", PublicString.UserGuid, "GetDataAccessMode", "DataAccessMode") as string;
             if (strdatabasemode == "1") boolMode = true; else boolMode = false;

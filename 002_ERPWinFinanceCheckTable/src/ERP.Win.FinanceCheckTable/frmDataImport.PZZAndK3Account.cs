@@ -66,7 +66,7 @@ namespace ERP.Win.FinanceCheckTable
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");
             }
-            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
             if (resultstr.Length == 0)
                 ShowMessage("导入成功!");
             else
@@ -125,7 +125,7 @@ namespace ERP.Win.FinanceCheckTable
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");
             }
-            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
             if (resultstr.Length == 0)
                 ShowMessage("导入成功!");
             else
@@ -182,7 +182,7 @@ namespace ERP.Win.FinanceCheckTable
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");
             }
-            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
             if (resultstr.Length == 0)
                 ShowMessage("导入成功!");
             else
@@ -235,7 +235,7 @@ namespace ERP.Win.FinanceCheckTable
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");
             }
-            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
             if (resultstr.Length == 0)
                 ShowMessage("导入成功!");
             else
@@ -296,7 +296,7 @@ namespace ERP.Win.FinanceCheckTable
                 list.Add(sql2 + sb.ToString() + ")");
                 list.Add(sql + "'" + EscapeSqlLiteral(drv["GUID"].ToString()) + "'," + sb.ToString() + ")");
             }
-            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+            string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
             if (resultstr.Length == 0)
                 ShowMessage("导入成功!");
             else
@@ -433,7 +433,7 @@ namespace ERP.Win.FinanceCheckTable
                     list.Add(sql2 + sb.ToString() + ")");
                     list.Add(sql + "'" + EscapeSqlLiteral(drv["guid"].ToString()) + "'," + sb.ToString() + ")");
                 }
-                string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+                string resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
                 if (resultstr.Length == 0)
                 {
                     sql = "Select T.FACCOUNTID,T.FNUMBER,T.FNAME,A.FDetailID,B.FNUMBER ID,B.FName AS NAME From t_ItemDetailV A INNER JOIN t_ItemClass B ON A.FItemClassID=B.FItemClassID  INNER JOIN T_ACCOUNT T ON A.FDETAILID=T.FDETAILID WHERE A.FDETAILID<>0 ORDER BY A.FITEMCLASSID";
@@ -514,7 +514,7 @@ namespace ERP.Win.FinanceCheckTable
                                 list.Add(sql2);
                             }
                         }
-                        resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list as ArrayList).ToString();
+                        resultstr = na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", list).ToString();
                         if (resultstr.Length == 0)
                         {
                             ShowMessage("导入成功!");

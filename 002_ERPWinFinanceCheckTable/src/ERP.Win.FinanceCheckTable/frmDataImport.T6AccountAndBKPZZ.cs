@@ -150,7 +150,7 @@ namespace ERP.Win.FinanceCheckTable
             string strResult = accesser.DoPostBack(
                  "RCP",
                  Romens.Common.PublicString.UserGuid
-                , "ExecSQLList", (ArrayList)strSqlList).ToString();
+                , "ExecSQLList", strSqlList).ToString();
 
             DataTable dtInfo = new DataTable();
             if (strResult.Length == 0)
@@ -293,7 +293,7 @@ namespace ERP.Win.FinanceCheckTable
                 strResult = accesser.DoPostBack(
                      "RCP",
                      Romens.Common.PublicString.UserGuid
-                    , "ExecSQLList", (ArrayList)strSqlList).ToString();
+                    , "ExecSQLList", strSqlList).ToString();
                 if (strResult.Length == 0)
                 {
                     this.ShowMessage("导入成功!");
@@ -364,7 +364,7 @@ namespace ERP.Win.FinanceCheckTable
             string strResult = accesser.DoPostBack(
                  "RCP",
                  Romens.Common.PublicString.UserGuid
-                , "ExecSQLList", (ArrayList)strSqlList).ToString();
+                , "ExecSQLList", strSqlList).ToString();
             if (strResult.Length == 0)
                 this.ShowMessage("导入成功!");
             else

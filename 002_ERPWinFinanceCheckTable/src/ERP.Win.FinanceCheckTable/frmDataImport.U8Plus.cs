@@ -256,7 +256,6 @@ namespace ERP.Win.FinanceCheckTable
                 strbuilder.Append(",0");
                 strbuilder.Append(",0");
                 DataTable HSTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetHSDt", drv["GUID"].ToString()) as DataTable;
-                string[] strArr = new string[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10" };
                 for (int j = 1; j <= 10; j++)
                 {
                     if (HSTable.Rows[0]["FCLASS" + j.ToString()].ToString().Contains("供应商"))
@@ -429,7 +428,6 @@ namespace ERP.Win.FinanceCheckTable
                 sqllist.Add(strQueryinfo1111 + strbuilder.ToString() + ")");
                 sqllist.Add(strQueryinfo + "'" + EscapeSql(drv["GUID"].ToString()) + "'," + strbuilder.ToString() + ")");
             }
-            string fitstr = string.Join(";\n\r", sqllist.ToArray());
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
             if (msg.Length == 0)
             {
