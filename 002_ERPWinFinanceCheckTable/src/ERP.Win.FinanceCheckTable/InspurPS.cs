@@ -34,8 +34,8 @@ namespace ERP.Win.FinanceCheckTable
         {
             NetAccesser na = new NetAccesser(facadeURL, linkType);
 
-            string theOrgGuid = "";
-            theOrgGuid = drv["OrgCode"].ToString();
+            string theOrgCode = "";
+            theOrgCode = drv["OrgCode"].ToString();
             string ConnString = drv["ConnString"].ToString();
 
             //查询ZY2005 所有凭证
@@ -101,8 +101,8 @@ namespace ERP.Win.FinanceCheckTable
             if (drv == null) return;
 
 
-            string theOrgGuid = "";
-            theOrgGuid = drv["OrgCode"].ToString();
+            string theOrgCode = "";
+            theOrgCode = drv["OrgCode"].ToString();
             string ConnString = drv["ConnString"].ToString();
 
             //查询ZY2005 所有科目
@@ -172,9 +172,9 @@ namespace ERP.Win.FinanceCheckTable
                 theSb.Append("," + dt.Rows[i]["isprofitloss"].ToString() + "");
                 theSb.Append(",'" + dt.Rows[i]["profitlossaccountguid"].ToString() + "'");
                 theSb.Append("," + dt.Rows[i]["lossdirection"].ToString() + "");
-                string tempime = "";
-                if (dt.Rows[i]["startdate"] == null || dt.Rows[i]["startdate"] == DBNull.Value) tempime = ""; else tempime = dt.Rows[i]["startdate"].ToString();
-                if (tempime.Length == 0) theSb.Append(",null"); else theSb.Append(",to_date('" + dt.Rows[i]["startdate"].ToString() + "','yyyy-MM-dd')");
+                string startDate = "";
+                if (dt.Rows[i]["startdate"] == null || dt.Rows[i]["startdate"] == DBNull.Value) startDate = ""; else startDate = dt.Rows[i]["startdate"].ToString();
+                if (startDate.Length == 0) theSb.Append(",null"); else theSb.Append(",to_date('" + dt.Rows[i]["startdate"].ToString() + "','yyyy-MM-dd')");
 
                 theSb.Append("," + dt.Rows[i]["iscash"].ToString() + "");
                 theSb.Append(",'" + dt.Rows[i]["helpcode"].ToString().Replace("'", "''") + "'");

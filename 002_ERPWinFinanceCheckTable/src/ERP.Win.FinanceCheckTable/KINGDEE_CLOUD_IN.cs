@@ -42,8 +42,8 @@ namespace ERP.Win.FinanceCheckTable
                 
                 NetAccesser na = new NetAccesser(facadeURL, linkType);
 
-                string theOrgGuid = "";
-                theOrgGuid = drv["OrgCode"].ToString();
+                string theOrgCode = "";
+                theOrgCode = drv["OrgCode"].ToString();
                 string ConnString = drv["ConnString"].ToString();
 
                 
@@ -104,8 +104,8 @@ namespace ERP.Win.FinanceCheckTable
 
                 if (drv == null) return;
 
-                string theOrgGuid = "";
-                theOrgGuid = drv["OrgCode"].ToString();
+                string theOrgCode = "";
+                theOrgCode = drv["OrgCode"].ToString();
                 string ConnString = drv["ConnString"].ToString();
 
 

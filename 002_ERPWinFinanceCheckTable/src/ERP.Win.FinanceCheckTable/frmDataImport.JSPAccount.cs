@@ -123,12 +123,12 @@ namespace ERP.Win.FinanceCheckTable
                 sb.Append("," + dtJSP.Rows[i]["isprofitloss"].ToString());
                 sb.Append(",'" + SqlEscape(dtJSP.Rows[i]["profitlossaccountguid"].ToString()) + "'");
                 sb.Append("," + dtJSP.Rows[i]["lossdirection"].ToString());
-                string stdd = "";
+                string startDate = "";
                 if (dtJSP.Rows[i]["startdate"] == null || dtJSP.Rows[i]["startdate"] == System.DBNull.Value)
-                    stdd = "";
+                    startDate = "";
                 else
-                    stdd = dtJSP.Rows[i]["startdate"].ToString();
-                if (stdd.Length == 0)
+                    startDate = dtJSP.Rows[i]["startdate"].ToString();
+                if (startDate.Length == 0)
                     sb.Append(",null");
                 else
                     sb.Append(",to_date('" + SqlEscape(dtJSP.Rows[i]["startdate"].ToString()) + "','yyyy-MM-dd')");

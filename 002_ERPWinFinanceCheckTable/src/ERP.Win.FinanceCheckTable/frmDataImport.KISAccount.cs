@@ -19,8 +19,8 @@ namespace ERP.Win.FinanceCheckTable
             this.Cursor = Cursors.WaitCursor;
             string orgCode = "";
             orgCode = drv["OrgCode"].ToString();//单位代码
-            string kisAccountDsSql ="Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;User ID=<user>;Password=<password>;Jet OLEDB:System database={1}";
-            kisAccountDsSql = string.Format(kisAccountDsSql,
+            string strConn ="Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;User ID=<user>;Password=<password>;Jet OLEDB:System database={1}";
+            strConn = string.Format(strConn,
                                             drv["PATH1"].ToString(),
                                             drv["PATH2"].ToString());
 
@@ -30,29 +30,29 @@ namespace ERP.Win.FinanceCheckTable
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,FLEVEL,IIF(FDETAIL,1,0) AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,IIF(FCUSTOMER,IIF(FDC='D',0,1),0) AS ISSUPPLIER,IIF(FCUSTOMER,IIF(FDC='D','客户','供应商'),'') AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,IIF(FCUSTOMER,IIF(FDC='D',0,1),0) AS ISCUSTOMER,IIF(FDEPARTMENT,1,0) AS ISDEPARTMENT,IIF(FEMPLOYEE,1,0) AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,FLEVEL,IIF(FDETAIL,1,0) AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,0 as FLEVEL,0 AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
-            Hashtable dirt = new Hashtable();
-            dirt["ConnStr"] = kisAccountDsSql;
-            dirt["QueryInfo"] = queryCmd;
+            Hashtable htParam = new Hashtable();
+            htParam["ConnStr"] = strConn;
+            htParam["QueryInfo"] = queryCmd;
             DataTable dt = new DataTable();
             if (blLocal)
             {
-                dt = local.GetCWTableInfo(dirt);
+                dt = local.GetCWTableInfo(htParam);
             }
             else
-                dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
 
             if (dt == null || !dt.Columns.Contains("KMLEN"))
             {
                 queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,0 as FLEVEL,0 AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'00' AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
-                dirt = new Hashtable();
-                dirt["ConnStr"] = kisAccountDsSql;
-                dirt["QueryInfo"] = queryCmd;
+                htParam = new Hashtable();
+                htParam["ConnStr"] = strConn;
+                htParam["QueryInfo"] = queryCmd;
                 if (blLocal)
                 {
-                    dt = local.GetCWTableInfo(dirt);
+                    dt = local.GetCWTableInfo(htParam);
                 }
                 else
-                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
             }
             if (netAccesser.HasError)
             {
@@ -180,13 +180,13 @@ namespace ERP.Win.FinanceCheckTable
             {
                 queryCmd = "Select T.FACCOUNTID,T.FNUMBER,T.FNAME,A.FDetailID,B.FNUMBER ID,B.FName AS NAME From t_ItemDetailV A INNER JOIN t_ItemClass B ON A.FItemClassID=B.FItemClassID  INNER JOIN T_ACCOUNT T ON A.FDETAILID=T.FDETAILID WHERE A.FDETAILID<>0 ORDER BY A.FITEMCLASSID";
                 queryCmd = "SELECT FAcctID AS FACCOUNTID, FAcctName, 1 AS ID, '往来单位' AS NAME FROM GLAcct WHERE FCUSTOMER UNION ALL SELECT FAcctID AS FACCOUNTID, FAcctName, 2 AS ID, '部门' AS NAME FROM GLAcct WHERE FDepartment UNION ALL SELECT FAcctID AS FACCOUNTID, FAcctName, 3 AS ID, '职员' AS NAME FROM GLAcct WHERE FEmployee UNION ALL SELECT T1.FAcctID AS FACCOUNTID, T1.FAcctName,T1.FClsID AS ID,T2.FClsName AS NAME FROM GLAcct AS T1 INNER JOIN GLCls AS T2 ON T2.FClsID = T1.FClsID ";
-                dirt["QueryInfo"] = queryCmd;
+                htParam["QueryInfo"] = queryCmd;
                 if (blLocal)
                 {
-                    dt = local.GetCWTableInfo(dirt);
+                    dt = local.GetCWTableInfo(htParam);
                 }
                 else
-                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
                 if (netAccesser.HasError)
                     MessageBox.Show(netAccesser.Error.Message);
                 else

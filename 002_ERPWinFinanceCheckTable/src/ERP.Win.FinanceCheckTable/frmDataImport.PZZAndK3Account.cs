@@ -410,12 +410,12 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append(",0");
                     sb.Append(",''");
                     sb.Append(",0");
-                    string sss = "";
+                    string startDate = "";
                     if (dtsource.Rows[i]["startdate"] == null || dtsource.Rows[i]["startdate"] == DBNull.Value)
-                        sss = "";
+                        startDate = "";
                     else
-                        sss = dtsource.Rows[i]["startdate"].ToString();
-                    if (sss.Length == 0)
+                        startDate = dtsource.Rows[i]["startdate"].ToString();
+                    if (startDate.Length == 0)
                         sb.Append(",null");
                     else
                         sb.Append(",to_date('" + EscapeSqlLiteral(dtsource.Rows[i]["startdate"].ToString()) + "','yyyy-MM-dd')");

@@ -199,14 +199,14 @@ namespace ERP.Win.FinanceCheckTable
                 +",isclass7,classcode7,classname7,isclass8,classcode8,classname8,isclass9,classcode9,classname9"
                 +",isclass10,classcode10,classname10) ";
             strQueryinfo += " values (";
-            string strQueryinfo1111 = "Insert Into account (guid,code,name,fullname,flevel,isdetail,direction,accountnatureguid,accounttypeguid"
+            string strInsertAccount = "Insert Into account (guid,code,name,fullname,flevel,isdetail,direction,accountnatureguid,accounttypeguid"
                 + ",CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid"
                 + ",isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount"
                 + ",isbankaccount,isclass1,classcode1,classname1,isclass2,classcode2,classname2,isclass3,classcode3,classname3"
                 + ",isclass4,classcode4,classname4,isclass5,classcode5,classname5,isclass6,classcode6,classname6"
                 + ",isclass7,classcode7,classname7,isclass8,classcode8,classname8,isclass9,classcode9,classname9"
                 + ",isclass10,classcode10,classname10) ";
-            strQueryinfo1111 += " values (";
+            strInsertAccount += " values (";
             StringBuilder strbuilder = new StringBuilder();
             for (int i = 0; i < VTable.Rows.Count; i++)
             {
@@ -425,7 +425,7 @@ namespace ERP.Win.FinanceCheckTable
                         }
                     }
                 }
-                sqllist.Add(strQueryinfo1111 + strbuilder.ToString() + ")");
+                sqllist.Add(strInsertAccount + strbuilder.ToString() + ")");
                 sqllist.Add(strQueryinfo + "'" + EscapeSql(drv["GUID"].ToString()) + "'," + strbuilder.ToString() + ")");
             }
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();

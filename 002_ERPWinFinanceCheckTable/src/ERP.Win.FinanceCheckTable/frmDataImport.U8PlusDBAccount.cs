@@ -79,8 +79,8 @@ namespace ERP.Win.FinanceCheckTable
             StrSql = "Insert Into account_ORG (ORGGUID,guid,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,accounttypeguid,CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
             StrSql += " values (";
 
-            String strSql = "Insert Into account (guid,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,accounttypeguid,CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
-            strSql += " values (";
+            String strAccountSql = "Insert Into account (guid,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,accounttypeguid,CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
+            strAccountSql += " values (";
 
             StringBuilder sbSql = new StringBuilder();
             for (int i = 0; i < val_Table.Rows.Count; i++)
@@ -108,12 +108,12 @@ namespace ERP.Win.FinanceCheckTable
                 sbSql.Append("," + val_Table.Rows[i]["isprofitloss"].ToString());
                 sbSql.Append(",'" + EscapeSqlText(val_Table.Rows[i]["profitlossaccountguid"]) + "'");
                 sbSql.Append("," + val_Table.Rows[i]["lossdirection"].ToString());
-                string test = "";
+                string startDate = "";
                 if (val_Table.Rows[i]["startdate"] == null || val_Table.Rows[i]["startdate"] == System.DBNull.Value)
-                    test = "";
+                    startDate = "";
                 else
-                    test = val_Table.Rows[i]["startdate"].ToString();
-                if (test.Length == 0)
+                    startDate = val_Table.Rows[i]["startdate"].ToString();
+                if (startDate.Length == 0)
                     sbSql.Append(",null");
                 else
                     sbSql.Append(",to_date('" + EscapeSqlText(val_Table.Rows[i]["startdate"]) + "','yyyy-MM-dd')");
@@ -145,7 +145,7 @@ namespace ERP.Win.FinanceCheckTable
                 sbSql.Append(",'" + EscapeSqlText(drv["FClass9"].ToString().Trim().ToUpper()) + "'");
                 sbSql.Append(",'" + EscapeSqlText(drv["FClass10"].ToString().Trim().ToUpper()) + "'");
 
-                sqlList.Add(strSql + sbSql.ToString() + ")");
+                sqlList.Add(strAccountSql + sbSql.ToString() + ")");
                 sqlList.Add(StrSql + "'" + EscapeSqlText(drv["GUID"]) + "'," + sbSql.ToString() + ")");
             }
 
@@ -204,62 +204,62 @@ namespace ERP.Win.FinanceCheckTable
                     for (int i = 0; i < val_Table.Rows.Count; i++)
                     {
                         StrSql = "";
-                        strSql = "";
+                        strAccountSql = "";
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass1"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS1=1,classCODE1='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname1='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname1='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname1='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass2"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS2=1,classCODE2='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname2='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname2='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname2='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass3"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS3=1,classCODE3='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname3='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname3='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname3='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass4"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS4=1,classCODE4='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname4='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname4='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname4='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
 
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass5"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS5=1,classCODE5='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname5='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname5='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname5='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass6"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS6=1,classCODE6='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname6='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname6='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname6='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass7"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS7=1,classCODE7='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname7='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname7='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname7='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass8"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS8=1,classCODE8='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname8='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname8='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname8='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass9"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS9=1,classCODE9='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname9='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname9='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname9='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (val_Table.Rows[i]["ID"].ToString() == drv["FClass10"].ToString().Trim())
                         {
                             StrSql = "UPDATE ACCOUNT_org SET ISCLASS10=1,classCODE10='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname10='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + EscapeSqlText(drv["Guid"]) + "'";
-                            strSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname10='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
+                            strAccountSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + EscapeSqlText(val_Table.Rows[i]["ID"]) + "',classname10='" + EscapeSqlText(val_Table.Rows[i]["NAME"]) + "' WHERE GUID='" + EscapeSqlText(val_Table.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (StrSql.Trim().Length > 0)
                         {
                             sqlList.Add(StrSql);
-                            sqlList.Add(strSql);
+                            sqlList.Add(strAccountSql);
                         }
                     }
 

@@ -92,12 +92,12 @@ namespace ERP.Win.FinanceCheckTable
                 vsqlValues.Append("," + dt.Rows[i]["isprofitloss"].ToString());
                 vsqlValues.Append(",'" + SqlEscape(dt.Rows[i]["profitlossaccountguid"].ToString()) + "'");
                 vsqlValues.Append("," + dt.Rows[i]["lossdirection"].ToString());
-                string vv = "";
+                string startDate = "";
                 if (dt.Rows[i]["startdate"] == null || dt.Rows[i]["startdate"] == DBNull.Value)
-                    vv = "";
+                    startDate = "";
                 else
-                    vv = dt.Rows[i]["startdate"].ToString();
-                if (vv.Length == 0)
+                    startDate = dt.Rows[i]["startdate"].ToString();
+                if (startDate.Length == 0)
                     vsqlValues.Append(",null");
                 else
                     vsqlValues.Append(",to_date('" + SqlEscape(dt.Rows[i]["startdate"].ToString()) + "','yyyy-MM-dd')");
