@@ -39,7 +39,7 @@ namespace ERP.Win.FinanceCheckTable
                 VTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
             if (client.HasError)
             {
-                base.ShowMessage(client.Error.Message);
+                this.ShowMessage(client.Error.Message);
                 this.Cursor = Cursors.Default;
                 return;
             }
@@ -63,9 +63,9 @@ namespace ERP.Win.FinanceCheckTable
             }
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
             if (msg.Length == 0)
-                base.ShowMessage("导入成功!");
+                this.ShowMessage("导入成功!");
             else
-                base.ShowMessage(msg);
+                this.ShowMessage(msg);
             this.Cursor = Cursors.Default;
         }
 
@@ -185,7 +185,7 @@ namespace ERP.Win.FinanceCheckTable
                 VTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetU8PlusAccount", strConnstr) as DataTable;
             if (client.HasError)
             {
-                base.ShowMessage(client.Error.Message); this.Cursor = Cursors.Default;
+                this.ShowMessage(client.Error.Message); this.Cursor = Cursors.Default;
                 return;
             }
             ArrayList sqllist = new ArrayList();
@@ -431,11 +431,11 @@ namespace ERP.Win.FinanceCheckTable
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
             if (msg.Length == 0)
             {
-                base.ShowMessage("导入成功!");
+                this.ShowMessage("导入成功!");
             }
             else
             {
-                base.ShowMessage(msg);
+                this.ShowMessage(msg);
             }
             this.Cursor = Cursors.Default;
         }

@@ -45,7 +45,7 @@ namespace ERP.Win.FinanceCheckTable
 			this.InitializeComponent();
 			this.btnKM.Click += new System.EventHandler(this.btnKM_Click);
 			this.btnPZZ.Click += new System.EventHandler(this.btnPZZ_Click);
-			base.Load += new System.EventHandler(this.frmDataImport_Load);
+			this.Load += new System.EventHandler(this.frmDataImport_Load);
 			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 			this.btnHSXM.Click += new System.EventHandler(this.btnHSXM_Click);
 			this.btnCurrenty.Click += new System.EventHandler(this.btnCurrenty_Click);
@@ -175,7 +175,7 @@ namespace ERP.Win.FinanceCheckTable
 				break;
 			}
 			default:
-				base.ShowMessage("此核算项目设置目前不支持此财务类型!");
+				this.ShowMessage("此核算项目设置目前不支持此财务类型!");
 				return;
 			}
 			if (dataTable == null || dataTable.Rows.Count == 0)
@@ -195,7 +195,7 @@ namespace ERP.Win.FinanceCheckTable
 
 		private void btnExit_Click(object sender, System.EventArgs e)
 		{
-			base.Close();
+			this.Close();
 		}
 
 		private void frmDataImport_Load(object sender, System.EventArgs e)
@@ -229,7 +229,7 @@ namespace ERP.Win.FinanceCheckTable
 			object obj = netAccesser.DoPostBack("Voucher", Romens.Common.PublicString.UserGuid, "GetVoucherSetting", "");
 			if (netAccesser.HasError)
 			{
-				base.ShowMessage(netAccesser.Error.Message);
+				this.ShowMessage(netAccesser.Error.Message);
 			}
 			if (obj == null || obj == DBNull.Value)
 			{
@@ -357,7 +357,7 @@ namespace ERP.Win.FinanceCheckTable
 			}
 			catch (System.Exception ex)
 			{
-				base.ShowMessage(ex.Message);
+				this.ShowMessage(ex.Message);
 				this.Cursor = Cursors.Default;
 			}
 		}
@@ -384,19 +384,19 @@ namespace ERP.Win.FinanceCheckTable
 					switch (fType)
 					{
 					case "10":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportTTAccount(dataRowView);
 						}
 						break;
 					case "3":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportUFAccount(dataRowView);
 						}
 						break;
 					case "4":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportNCAccount(dataRowView);
 						}
@@ -405,19 +405,19 @@ namespace ERP.Win.FinanceCheckTable
 						this.ImportEASAccount(dataRowView);
 						break;
 					case "2":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportK3Account(dataRowView);
 						}
 						break;
 					case "5":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportJSPAccount(dataRowView);
 						}
 						break;
 					case "7":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportBKAccount(dataRowView);
 						}
@@ -426,7 +426,7 @@ namespace ERP.Win.FinanceCheckTable
 						this.ImportLCAccount(dataRowView);
 						break;
 					case "9":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportKISAccount(dataRowView);
 						}
@@ -459,13 +459,13 @@ namespace ERP.Win.FinanceCheckTable
 						break;
 					}
 					case "14":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportT3Account(dataRowView);
 						}
 						break;
 					case "15":
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							this.ImportT6Account(dataRowView);
 						}
@@ -473,7 +473,7 @@ namespace ERP.Win.FinanceCheckTable
 					case "16":
 					{
 						string connStr = dataRowView["ConnString"].ToString().ToUpper();
-						if (base.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
+						if (this.ShowMessage("科目导入前，请先确认已经做好核算项目对应,继续导入科目吗?", emMessageButton.OKCancel, emMessageType.Question) == emMessageResult.OK)
 						{
 							if (connStr.ToUpper().Contains("APPKEY") && connStr.ToUpper().Contains("APPSECRET") && connStr.ToUpper().Contains("FROMACCOUNT") && connStr.ToUpper().Contains("TOACCOUNT") && connStr.ToUpper().Contains("URL"))
 							{
@@ -500,7 +500,7 @@ namespace ERP.Win.FinanceCheckTable
 			}
 			catch (System.Exception ex)
 			{
-				base.ShowMessage(ex.Message);
+				this.ShowMessage(ex.Message);
 			}
 			this.Cursor = Cursors.Default;
 		}
@@ -540,18 +540,18 @@ namespace ERP.Win.FinanceCheckTable
 					string result = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList2).ToString();
 					if (result.Length == 0)
 					{
-						base.ShowMessage("导入成功!");
+						this.ShowMessage("导入成功!");
 					}
 					else
 					{
-						base.ShowMessage(result);
+						this.ShowMessage(result);
 					}
 				}
 				frmEASPZZ.Dispose();
 			}
 			catch (System.Exception ex)
 			{
-				base.ShowMessage(ex.Message);
+				this.ShowMessage(ex.Message);
 			}
 		}
 
@@ -610,11 +610,11 @@ namespace ERP.Win.FinanceCheckTable
 				string result = netAccesser.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arrayList).ToString();
 				if (result.Length == 0)
 				{
-					base.ShowMessage("导入成功!");
+					this.ShowMessage("导入成功!");
 				}
 				else
 				{
-					base.ShowMessage(result);
+					this.ShowMessage(result);
 				}
 			}
 			this.Cursor = Cursors.Default;
