@@ -12,7 +12,7 @@ namespace ERP.Win.FinanceCheckTable
 {
     public partial class frmDataImport : FormBase
     {
-        #region 往来单位
+        #region 从浪潮、NC导入会计科目
         /// <summary>
         /// 导入科目信息
         /// </summary>

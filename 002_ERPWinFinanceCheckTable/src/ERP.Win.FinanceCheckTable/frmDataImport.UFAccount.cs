@@ -16,7 +16,7 @@ namespace ERP.Win.FinanceCheckTable
 {
     public partial class frmDataImport : FormBase
     {
-        #region 成员及与设计器相关的函数
+        #region 从UFDA导入会计科目
 
         private void ImportUFAccount(DataRowView drv)
         {
