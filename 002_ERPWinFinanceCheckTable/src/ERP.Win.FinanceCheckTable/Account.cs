@@ -55,55 +55,55 @@ namespace ERP.Win.FinanceCheckTable
                 string[] strNames = strAccountItemName.Replace("'", "''").Split(',');
                 for (int i = 0; i < strCodes.Length; i++)
                 {
-                    string strMsg = "";
+                    string strSet = "";
                     string strCodeSql = strCodes[i].Replace("'", "''");
                     if (drv["FClass1"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass1=1,ClassName1='" + strNames[i] + "',ClassCODE1='" + strCodeSql + "'";
+                        strSet = "IsClass1=1,ClassName1='" + strNames[i] + "',ClassCODE1='" + strCodeSql + "'";
                     }
                     if (drv["FClass2"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass2=1,ClassName2='" + strNames[i] + "',ClassCODE2='" + strCodeSql + "'";
+                        strSet = "IsClass2=1,ClassName2='" + strNames[i] + "',ClassCODE2='" + strCodeSql + "'";
                     }
                     if (drv["FClass3"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass3=1,ClassName3='" + strNames[i] + "',ClassCODE3='" + strCodeSql + "'";
+                        strSet = "IsClass3=1,ClassName3='" + strNames[i] + "',ClassCODE3='" + strCodeSql + "'";
                     }
                     if (drv["FClass4"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass4=1,ClassName4='" + strNames[i] + "',ClassCODE4='" + strCodeSql + "'";
+                        strSet = "IsClass4=1,ClassName4='" + strNames[i] + "',ClassCODE4='" + strCodeSql + "'";
                     }
                     if (drv["FClass5"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass5=1,ClassName5='" + strNames[i] + "',ClassCODE5='" + strCodeSql + "'";
+                        strSet = "IsClass5=1,ClassName5='" + strNames[i] + "',ClassCODE5='" + strCodeSql + "'";
                     }
                     if (drv["FClass6"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass6=1,ClassName6='" + strNames[i] + "',ClassCODE6='" + strCodeSql + "'";
+                        strSet = "IsClass6=1,ClassName6='" + strNames[i] + "',ClassCODE6='" + strCodeSql + "'";
                     }
                     if (drv["FClass7"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass7=1,ClassName7='" + strNames[i] + "',ClassCODE7='" + strCodeSql + "'";
+                        strSet = "IsClass7=1,ClassName7='" + strNames[i] + "',ClassCODE7='" + strCodeSql + "'";
                     }
                     if (drv["FClass8"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass8=1,ClassName8='" + strNames[i] + "',ClassCODE8='" + strCodeSql + "'";
+                        strSet = "IsClass8=1,ClassName8='" + strNames[i] + "',ClassCODE8='" + strCodeSql + "'";
                     }
                     if (drv["FClass9"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass9=1,ClassName9='" + strNames[i] + "',ClassCODE9='" + strCodeSql + "'";
+                        strSet = "IsClass9=1,ClassName9='" + strNames[i] + "',ClassCODE9='" + strCodeSql + "'";
                     }
                     if (drv["FClass10"].ToString() == strCodes[i])
                     {
-                        strMsg = "IsClass10=1,ClassName10='" + strNames[i] + "',ClassCODE10='" + strCodeSql + "'";
+                        strSet = "IsClass10=1,ClassName10='" + strNames[i] + "',ClassCODE10='" + strCodeSql + "'";
                     }
 
                     if (strClass.Length == 0)
-                        strClass = strMsg;
+                        strClass = strSet;
                     else
                     {
-                        if (strMsg.Trim().Length > 0)
-                            strClass = strClass + "," + strMsg;
+                        if (strSet.Trim().Length > 0)
+                            strClass = strClass + "," + strSet;
                     }
 
                 }

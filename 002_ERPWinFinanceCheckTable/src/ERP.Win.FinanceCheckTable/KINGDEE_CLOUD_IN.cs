@@ -88,9 +88,9 @@ namespace ERP.Win.FinanceCheckTable
                 }
                 return string.Empty;
             }
-            catch (Exception erp)
+            catch (Exception ex)
             {
-                throw erp;
+                throw ex;
             }
         }
         #endregion
@@ -209,9 +209,9 @@ namespace ERP.Win.FinanceCheckTable
                     }
                     err += na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
                 }
-                catch (Exception erp)
+                catch (Exception ex)
                 {
-                    romensForm.ShowMessage("核算项目获取失败!错误信息：" + erp.Message);
+                    romensForm.ShowMessage("核算项目获取失败!错误信息：" + ex.Message);
                 }
 
                 //银行账户
@@ -236,7 +236,7 @@ namespace ERP.Win.FinanceCheckTable
                     err += na.DoPostBack("RCP", Romens.Common.PublicString.UserGuid, "ExecSQLList", arylstCmd).ToString();
 
                 }
-                catch (Exception erp) { err += "银行账户获取失败!错误信息：" + erp.Message; }
+                catch (Exception ex) { err += "银行账户获取失败!错误信息：" + ex.Message; }
 
                 if (err.Length > 0)
                 {
@@ -247,9 +247,9 @@ namespace ERP.Win.FinanceCheckTable
                 }
 
             }
-            catch (Exception erp)
+            catch (Exception ex)
             {
-                throw erp;
+                throw ex;
             }
         }
         #endregion
@@ -264,9 +264,9 @@ namespace ERP.Win.FinanceCheckTable
                 dt.Columns["FName"].ColumnName = "名称";
                 return dt;
             }
-            catch (Exception erp)
+            catch (Exception ex)
             {
-                throw erp;
+                throw ex;
             }
         }
         #endregion

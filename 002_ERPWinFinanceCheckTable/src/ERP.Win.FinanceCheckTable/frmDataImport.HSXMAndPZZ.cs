@@ -42,8 +42,8 @@ namespace ERP.Win.FinanceCheckTable
                 newsql.Add("DELETE FROM VOUCHERTYPE");
                 strSql = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
                 strSql += " values (";
-                string newsql1 = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
-                newsql1 += " values (";
+                string strVoucherTypeSql = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
+                strVoucherTypeSql += " values (";
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < dtResult.Rows.Count; i++)
                 {
@@ -51,7 +51,7 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append("'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["NAME"].ToString().Replace("'", "''") + "'");
-                    newsql.Add(newsql1 + sb.ToString() + ")");
+                    newsql.Add(strVoucherTypeSql + sb.ToString() + ")");
                     newsql.Add(strSql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + sb.ToString() + ")");
                 }
                 string sErr = netHandle.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", newsql).ToString();
@@ -93,8 +93,8 @@ namespace ERP.Win.FinanceCheckTable
                 newsql.Add("DELETE FROM VOUCHERTYPE");
                 strSql = "Insert Into VOUCHERTYPE_ORG (ORGGUID,GUID,CODE,NAME) ";
                 strSql += " values (";
-                string newsql1 = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
-                newsql1 += " values (";
+                string strVoucherTypeSql = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
+                strVoucherTypeSql += " values (";
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < dtResult.Rows.Count; i++)
                 {
@@ -102,7 +102,7 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append("'" + dtResult.Rows[i]["guid"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["name"].ToString().Replace("'", "''") + "'");
-                    newsql.Add(newsql1 + sb.ToString() + ")");
+                    newsql.Add(strVoucherTypeSql + sb.ToString() + ")");
                     newsql.Add(strSql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + sb.ToString() + ")");
                 }
                 string sErr = netHandle.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", newsql).ToString();
@@ -144,8 +144,8 @@ namespace ERP.Win.FinanceCheckTable
                 newsql.Add("DELETE FROM VOUCHERTYPE");
                 strSql = "Insert Into VOUCHERTYPE_ORG (ORGGUID,GUID,CODE,NAME) ";
                 strSql += " values (";
-                string newsql1 = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
-                newsql1 += " values (";
+                string strVoucherTypeSql = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
+                strVoucherTypeSql += " values (";
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < dtResult.Rows.Count; i++)
                 {
@@ -153,7 +153,7 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append("'" + dtResult.Rows[i]["guid"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["name"].ToString().Replace("'", "''") + "'");
-                    newsql.Add(newsql1 + sb.ToString() + ")");
+                    newsql.Add(strVoucherTypeSql + sb.ToString() + ")");
                     newsql.Add(strSql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + sb.ToString() + ")");
                 }
                 string sErr = netHandle.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", newsql).ToString();
@@ -191,8 +191,8 @@ namespace ERP.Win.FinanceCheckTable
                 newsql.Add("DELETE FROM VOUCHERTYPE");
                 strSql = "Insert Into VOUCHERTYPE_org (orgguid,GUID,CODE,NAME) ";
                 strSql += " values (";
-                string newsql1 = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
-                newsql1 += " values (";
+                string strVoucherTypeSql = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
+                strVoucherTypeSql += " values (";
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < dtResult.Rows.Count; i++)
                 {
@@ -200,7 +200,7 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append("'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["GUID"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["NAME"].ToString().Replace("'", "''") + "'");
-                    newsql.Add(newsql1 + sb.ToString() + ")");
+                    newsql.Add(strVoucherTypeSql + sb.ToString() + ")");
                     newsql.Add(strSql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + sb.ToString() + ")");
                 }
                 string sErr = netHandle.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", newsql).ToString();
@@ -564,8 +564,8 @@ namespace ERP.Win.FinanceCheckTable
                 string strSql = string.Empty;
                 strSql = "Insert Into VOUCHERTYPE_ORG (ORGGUID,GUID,CODE,NAME) ";
                 strSql += " values (";
-                string newsql1 = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
-                newsql1 += " values (";
+                string strVoucherTypeSql = "Insert Into VOUCHERTYPE (GUID,CODE,NAME) ";
+                strVoucherTypeSql += " values (";
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < dtResult.Rows.Count; i++)
                 {
@@ -573,7 +573,7 @@ namespace ERP.Win.FinanceCheckTable
                     sb.Append("'" + dtResult.Rows[i]["guid"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["code"].ToString().Replace("'", "''") + "'");
                     sb.Append(",'" + dtResult.Rows[i]["name"].ToString().Replace("'", "''") + "'");
-                    newsql.Add(newsql1 + sb.ToString() + ")");
+                    newsql.Add(strVoucherTypeSql + sb.ToString() + ")");
                     newsql.Add(strSql + "'" + drv["GUID"].ToString().Replace("'", "''") + "'," + sb.ToString() + ")");
                 }
                 string sErr = netHandle.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", newsql).ToString();

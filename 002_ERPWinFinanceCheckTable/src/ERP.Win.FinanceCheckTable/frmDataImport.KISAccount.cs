@@ -102,8 +102,8 @@ namespace ERP.Win.FinanceCheckTable
             sqlist.Add("DELETE FROM account");
             queryCmd = "Insert Into account_ORG (ORGGUID,guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
             queryCmd += " values (";
-            string AccountInsterSql = "Insert Into account (guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
-            AccountInsterSql += " values (";
+            string accountSql = "Insert Into account (guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
+            accountSql += " values (";
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -171,7 +171,7 @@ namespace ERP.Win.FinanceCheckTable
                 sb.Append(",'" + SqlEscape(drv["FClass8"].ToString().Trim().ToUpper()) + "'");//CLASSNAME8
                 sb.Append(",'" + SqlEscape(drv["FClass9"].ToString().Trim().ToUpper()) + "'");//CLASSNAME9
                 sb.Append(",'" + SqlEscape(drv["FClass10"].ToString().Trim().ToUpper()) + "'");//CLASSNAME10
-                sqlist.Add(AccountInsterSql + sb.ToString() + ")");
+                sqlist.Add(accountSql + sb.ToString() + ")");
                 sqlist.Add(queryCmd + "'" + SqlEscape(drv["GUID"]) + "'," + sb.ToString() + ")");
 
             }
@@ -195,59 +195,59 @@ namespace ERP.Win.FinanceCheckTable
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         queryCmd = "";
-                        AccountInsterSql = "";
+                        accountSql = "";
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass1"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass2"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass3"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass4"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass5"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass6"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass7"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass8"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass9"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass10"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         sqlist.Add(queryCmd);
-                        sqlist.Add(AccountInsterSql);
+                        sqlist.Add(accountSql);
                     }
 
                     Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString() ?? netAccesser.Error.Message;

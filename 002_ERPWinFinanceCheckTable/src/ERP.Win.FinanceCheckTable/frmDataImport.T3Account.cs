@@ -48,10 +48,10 @@ namespace ERP.Win.FinanceCheckTable
                 }
                 else
                 {
-                    ArrayList sqlLIst = new ArrayList();
+                    ArrayList sqlList = new ArrayList();
 
-                    sqlLIst.Add("DELETE FROM account_ORG WHERE ORGGUID='" + SqlText(drv["GUID"]) + "'");
-                    sqlLIst.Add("DELETE FROM account");
+                    sqlList.Add("DELETE FROM account_ORG WHERE ORGGUID='" + SqlText(drv["GUID"]) + "'");
+                    sqlList.Add("DELETE FROM account");
                     strSQL = "Insert Into account_ORG (ORGGUID,guid,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,accounttypeguid,CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
                     strSQL += " values (";
 
@@ -125,11 +125,11 @@ namespace ERP.Win.FinanceCheckTable
                         s.Append(",'" + SqlText(drv["FClass9"].ToString().Trim().ToUpper()) + "'");
                         s.Append(",'" + SqlText(drv["FClass10"].ToString().Trim().ToUpper()) + "'");
 
-                        sqlLIst.Add(strSQL1 + s.ToString() + ")");
-                        sqlLIst.Add(strSQL + "'" + SqlText(drv["GUID"]) + "'," + s.ToString() + ")");
+                        sqlList.Add(strSQL1 + s.ToString() + ")");
+                        sqlList.Add(strSQL + "'" + SqlText(drv["GUID"]) + "'," + s.ToString() + ")");
                     }
 
-                    string msg = (accesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlLIst)).ToString();
+                    string msg = (accesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlList)).ToString();
 
                     DataTable dtT3 = new DataTable();
                     if (msg.Length == 0)
@@ -158,7 +158,7 @@ namespace ERP.Win.FinanceCheckTable
                             MessageBox.Show(accesser.Error.Message);
                         else
                         {
-                            sqlLIst.Clear();
+                            sqlList.Clear();
                             for (int i = 0; i < dt.Rows.Count; i++)
                             {
                                 strSQL = "";
@@ -216,11 +216,11 @@ namespace ERP.Win.FinanceCheckTable
 
                                 if (strSQL.Trim().Length > 0)
                                 {
-                                    sqlLIst.Add(strSQL);
-                                    sqlLIst.Add(strSQL1);
+                                    sqlList.Add(strSQL);
+                                    sqlList.Add(strSQL1);
                                 }
                             }
-                            msg = (accesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlLIst)).ToString();
+                            msg = (accesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlList)).ToString();
                             if (msg.Length == 0)
                             {
                                 ShowMessage("导入成功!");
