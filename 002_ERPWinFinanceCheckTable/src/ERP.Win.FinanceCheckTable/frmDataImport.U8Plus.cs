@@ -39,7 +39,7 @@ namespace ERP.Win.FinanceCheckTable
                 VTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", ht) as DataTable;
             if (client.HasError)
             {
-                base.ShowMessage(client.Error.Message);
+                this.ShowMessage(client.Error.Message);
                 this.Cursor = Cursors.Default;
                 return;
             }
@@ -63,9 +63,9 @@ namespace ERP.Win.FinanceCheckTable
             }
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
             if (msg.Length == 0)
-                base.ShowMessage("导入成功!");
+                this.ShowMessage("导入成功!");
             else
-                base.ShowMessage(msg);
+                this.ShowMessage(msg);
             this.Cursor = Cursors.Default;
         }
 
@@ -185,7 +185,7 @@ namespace ERP.Win.FinanceCheckTable
                 VTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetU8PlusAccount", strConnstr) as DataTable;
             if (client.HasError)
             {
-                base.ShowMessage(client.Error.Message); this.Cursor = Cursors.Default;
+                this.ShowMessage(client.Error.Message); this.Cursor = Cursors.Default;
                 return;
             }
             ArrayList sqllist = new ArrayList();
@@ -199,14 +199,14 @@ namespace ERP.Win.FinanceCheckTable
                 +",isclass7,classcode7,classname7,isclass8,classcode8,classname8,isclass9,classcode9,classname9"
                 +",isclass10,classcode10,classname10) ";
             strQueryinfo += " values (";
-            string strQueryinfo1111 = "Insert Into account (guid,code,name,fullname,flevel,isdetail,direction,accountnatureguid,accounttypeguid"
+            string strInsertAccount = "Insert Into account (guid,code,name,fullname,flevel,isdetail,direction,accountnatureguid,accounttypeguid"
                 + ",CLASS1ITEM,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid"
                 + ",isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount"
                 + ",isbankaccount,isclass1,classcode1,classname1,isclass2,classcode2,classname2,isclass3,classcode3,classname3"
                 + ",isclass4,classcode4,classname4,isclass5,classcode5,classname5,isclass6,classcode6,classname6"
                 + ",isclass7,classcode7,classname7,isclass8,classcode8,classname8,isclass9,classcode9,classname9"
                 + ",isclass10,classcode10,classname10) ";
-            strQueryinfo1111 += " values (";
+            strInsertAccount += " values (";
             StringBuilder strbuilder = new StringBuilder();
             for (int i = 0; i < VTable.Rows.Count; i++)
             {
@@ -256,7 +256,6 @@ namespace ERP.Win.FinanceCheckTable
                 strbuilder.Append(",0");
                 strbuilder.Append(",0");
                 DataTable HSTable = client.DoPostBack("Voucher", PublicString.UserGuid, "GetHSDt", drv["GUID"].ToString()) as DataTable;
-                string[] strArr = new string[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10" };
                 for (int j = 1; j <= 10; j++)
                 {
                     if (HSTable.Rows[0]["FCLASS" + j.ToString()].ToString().Contains("供应商"))
@@ -426,18 +425,17 @@ namespace ERP.Win.FinanceCheckTable
                         }
                     }
                 }
-                sqllist.Add(strQueryinfo1111 + strbuilder.ToString() + ")");
+                sqllist.Add(strInsertAccount + strbuilder.ToString() + ")");
                 sqllist.Add(strQueryinfo + "'" + EscapeSql(drv["GUID"].ToString()) + "'," + strbuilder.ToString() + ")");
             }
-            string fitstr = string.Join(";\n\r", sqllist.ToArray());
             var msg = client.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqllist).ToString();
             if (msg.Length == 0)
             {
-                base.ShowMessage("导入成功!");
+                this.ShowMessage("导入成功!");
             }
             else
             {
-                base.ShowMessage(msg);
+                this.ShowMessage(msg);
             }
             this.Cursor = Cursors.Default;
         }

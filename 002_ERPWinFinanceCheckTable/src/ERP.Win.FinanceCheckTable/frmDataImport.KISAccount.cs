@@ -19,8 +19,8 @@ namespace ERP.Win.FinanceCheckTable
             this.Cursor = Cursors.WaitCursor;
             string orgCode = "";
             orgCode = drv["OrgCode"].ToString();//单位代码
-            string kisAccountDsSql ="Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;User ID=<user>;Password=<password>;Jet OLEDB:System database={1}";
-            kisAccountDsSql = string.Format(kisAccountDsSql,
+            string strConn ="Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;User ID=<user>;Password=<password>;Jet OLEDB:System database={1}";
+            strConn = string.Format(strConn,
                                             drv["PATH1"].ToString(),
                                             drv["PATH2"].ToString());
 
@@ -30,29 +30,29 @@ namespace ERP.Win.FinanceCheckTable
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,FLEVEL,IIF(FDETAIL,1,0) AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,IIF(FCUSTOMER,IIF(FDC='D',0,1),0) AS ISSUPPLIER,IIF(FCUSTOMER,IIF(FDC='D','客户','供应商'),'') AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,IIF(FCUSTOMER,IIF(FDC='D',0,1),0) AS ISCUSTOMER,IIF(FDEPARTMENT,1,0) AS ISDEPARTMENT,IIF(FEMPLOYEE,1,0) AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,FLEVEL,IIF(FDETAIL,1,0) AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
             queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,0 as FLEVEL,0 AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'0' + FSUBGROUP AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
-            Hashtable dirt = new Hashtable();
-            dirt["ConnStr"] = kisAccountDsSql;
-            dirt["QueryInfo"] = queryCmd;
+            Hashtable htParam = new Hashtable();
+            htParam["ConnStr"] = strConn;
+            htParam["QueryInfo"] = queryCmd;
             DataTable dt = new DataTable();
             if (blLocal)
             {
-                dt = local.GetCWTableInfo(dirt);
+                dt = local.GetCWTableInfo(htParam);
             }
             else
-                dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
 
             if (dt == null || !dt.Columns.Contains("KMLEN"))
             {
                 queryCmd = "SELECT FACCTID AS NM,FACCTID AS CODE,FACCTNAME AS NAME,FACCTNAME AS FULLNAME,0 AS ISFORBIDDEN,0 as FLEVEL,0 AS ISDETAIL,IIF(FDC='D',0,1) AS DIRECTION,''  AS ACCOUNTNATUREGUID,0 AS ISSUPPLIER,'' AS CLASS1ITEM,'00' AS ACCOUNTTYPEGUID,0 AS ISCUSTOMER,0 AS ISDEPARTMENT,0 AS ISEMPLOYEE,0 AS ISMATERIEL,IIF(FQTYAUX,1,0) AS ISQUANTITY,FUNIT AS QUANTITYUNIT,0 AS ISMULTCURRENCY,0 AS ISALLCURRENCY,0 as ISCALCEXCHANGE,0 as ISCALCINTEREST,'' as DEBITACCOUNTGUID,'' as CREDITACCOUNTGUID,0 as ISPROFITLOSS,'' as PROFITLOSSACCOUNTGUID,0 as LOSSDIRECTION,NULL as STARTDATE,IIF(FISCASH,1,0) as ISCASH,'' as devreserveaccontguid,FHELPERCODE as HELPCODE,LEN(FACCTID) as KMLEN, '' as  PARENTGUID,0 as ISCASHACCOUNT,0 as ISBANKACCOUNT " + addStr + " FROM GLACCT ORDER BY FACCTID";
-                dirt = new Hashtable();
-                dirt["ConnStr"] = kisAccountDsSql;
-                dirt["QueryInfo"] = queryCmd;
+                htParam = new Hashtable();
+                htParam["ConnStr"] = strConn;
+                htParam["QueryInfo"] = queryCmd;
                 if (blLocal)
                 {
-                    dt = local.GetCWTableInfo(dirt);
+                    dt = local.GetCWTableInfo(htParam);
                 }
                 else
-                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
             }
             if (netAccesser.HasError)
             {
@@ -102,8 +102,8 @@ namespace ERP.Win.FinanceCheckTable
             sqlist.Add("DELETE FROM account");
             queryCmd = "Insert Into account_ORG (ORGGUID,guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
             queryCmd += " values (";
-            string AccountInsterSql = "Insert Into account (guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
-            AccountInsterSql += " values (";
+            string accountSql = "Insert Into account (guid,CLASS1ITEM,code,name,fullname,isforbidden,flevel,isdetail,direction,accountnatureguid,issupplier,accounttypeguid,iscustomer,isdepartment,isemployee,ismateriel,isquantity,quantityunit,ismultcurrency,isallcurrency,iscalcexchange,iscalcinterest,debitaccountguid,creditaccountguid,isprofitloss,profitlossaccountguid,lossdirection,startdate,iscash,DEVRESERVEACCOUNTGUID,helpcode,parentguid,iscashaccount,isbankaccount,isclass1,isclass2,isclass3,isclass4,isclass5,isclass6,isclass7,isclass8,isclass9,isclass10,classname1,classname2,classname3,classname4,classname5,classname6,classname7,classname8,classname9,classname10) ";
+            accountSql += " values (";
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -171,7 +171,7 @@ namespace ERP.Win.FinanceCheckTable
                 sb.Append(",'" + SqlEscape(drv["FClass8"].ToString().Trim().ToUpper()) + "'");//CLASSNAME8
                 sb.Append(",'" + SqlEscape(drv["FClass9"].ToString().Trim().ToUpper()) + "'");//CLASSNAME9
                 sb.Append(",'" + SqlEscape(drv["FClass10"].ToString().Trim().ToUpper()) + "'");//CLASSNAME10
-                sqlist.Add(AccountInsterSql + sb.ToString() + ")");
+                sqlist.Add(accountSql + sb.ToString() + ")");
                 sqlist.Add(queryCmd + "'" + SqlEscape(drv["GUID"]) + "'," + sb.ToString() + ")");
 
             }
@@ -180,13 +180,13 @@ namespace ERP.Win.FinanceCheckTable
             {
                 queryCmd = "Select T.FACCOUNTID,T.FNUMBER,T.FNAME,A.FDetailID,B.FNUMBER ID,B.FName AS NAME From t_ItemDetailV A INNER JOIN t_ItemClass B ON A.FItemClassID=B.FItemClassID  INNER JOIN T_ACCOUNT T ON A.FDETAILID=T.FDETAILID WHERE A.FDETAILID<>0 ORDER BY A.FITEMCLASSID";
                 queryCmd = "SELECT FAcctID AS FACCOUNTID, FAcctName, 1 AS ID, '往来单位' AS NAME FROM GLAcct WHERE FCUSTOMER UNION ALL SELECT FAcctID AS FACCOUNTID, FAcctName, 2 AS ID, '部门' AS NAME FROM GLAcct WHERE FDepartment UNION ALL SELECT FAcctID AS FACCOUNTID, FAcctName, 3 AS ID, '职员' AS NAME FROM GLAcct WHERE FEmployee UNION ALL SELECT T1.FAcctID AS FACCOUNTID, T1.FAcctName,T1.FClsID AS ID,T2.FClsName AS NAME FROM GLAcct AS T1 INNER JOIN GLCls AS T2 ON T2.FClsID = T1.FClsID ";
-                dirt["QueryInfo"] = queryCmd;
+                htParam["QueryInfo"] = queryCmd;
                 if (blLocal)
                 {
-                    dt = local.GetCWTableInfo(dirt);
+                    dt = local.GetCWTableInfo(htParam);
                 }
                 else
-                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", dirt) as DataTable;
+                    dt = netAccesser.DoPostBack("Voucher", PublicString.UserGuid, "GetCWTableInfo", htParam) as DataTable;
                 if (netAccesser.HasError)
                     MessageBox.Show(netAccesser.Error.Message);
                 else
@@ -195,59 +195,59 @@ namespace ERP.Win.FinanceCheckTable
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         queryCmd = "";
-                        AccountInsterSql = "";
+                        accountSql = "";
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass1"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS1=1,classCODE1='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname1='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass2"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS2=1,classCODE2='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname2='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass3"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS3=1,classCODE3='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname3='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass4"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS4=1,classCODE4='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname4='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass5"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS5=1,classCODE5='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname5='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass6"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS6=1,classCODE6='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname6='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass7"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS7=1,classCODE7='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname7='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass8"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS8=1,classCODE8='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname8='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass9"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS9=1,classCODE9='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname9='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         if (dt.Rows[i]["ID"].ToString() == drv["FClass10"].ToString().Trim())
                         {
                             queryCmd = "UPDATE ACCOUNT_org SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "' and orgguid='" + SqlEscape(drv["Guid"]) + "'";
-                            AccountInsterSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
+                            accountSql = "UPDATE ACCOUNT SET ISCLASS10=1,classCODE10='" + SqlEscape(dt.Rows[i]["ID"]) + "',classname10='" + SqlEscape(dt.Rows[i]["NAME"]) + "' WHERE GUID='" + SqlEscape(dt.Rows[i]["FACCOUNTID"]) + "'";
                         }
                         sqlist.Add(queryCmd);
-                        sqlist.Add(AccountInsterSql);
+                        sqlist.Add(accountSql);
                     }
 
                     Msg = netAccesser.DoPostBack("RCP", PublicString.UserGuid, "ExecSQLList", sqlist)?.ToString() ?? netAccesser.Error.Message;
